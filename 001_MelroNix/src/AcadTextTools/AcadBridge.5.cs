@@ -1,0 +1,269 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Collections.Generic;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.Runtime;
+using MelroNix;
+
+namespace AcadTextTools
+{
+	internal partial class AcadBridge
+	{
+		/// <summary>
+		/// Each value is read before it is set to 0, so RestoreSystemVariables gets back the user's
+		/// own setting. Call the two methods as a pair, with PageIndex unchanged between them,
+		/// because both branch on it in the same way.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void SaveSystemVariables()
+		{
+			AcadBridge.SavedSysVarOne = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2008));
+			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2008), 0);
+			AcadBridge.SavedSysVarTwo = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2040));
+			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2040), 0);
+			if (BelrevelAcadSettings.AppState.PageIndex == 171)
+			{
+				AcadBridge.SavedSysVarThree = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2072));
+				AcadBridge.SavedSysVarFour = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2098));
+				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2072), 0);
+				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2098), 0);
+			}
+			if (BelrevelAcadSettings.AppState.PageIndex >= 172)
+			{
+				AcadBridge.SavedSysVarFive = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2120));
+				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2120), 0);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void RestoreSystemVariables()
+		{
+			// Writes back exactly the values saved for the same PageIndex branches.
+			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2008), AcadBridge.SavedSysVarOne);
+			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2040), AcadBridge.SavedSysVarTwo);
+			if (BelrevelAcadSettings.AppState.PageIndex == 171)
+			{
+				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2072), AcadBridge.SavedSysVarThree);
+				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2098), AcadBridge.SavedSysVarFour);
+			}
+			if (BelrevelAcadSettings.AppState.PageIndex >= 172)
+			{
+				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2120), AcadBridge.SavedSysVarFive);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static List<TkStruct> SortTextsByOrder(List<TkStruct> i)
+		{
+			List<TkStruct> result;
+			// Lists of zero or one item are returned as the same instance, not as a copy.
+			if (i.Count <= 1)
+			{
+				result = i;
+			}
+			else
+			{
+				List<TkStruct> list = new List<TkStruct>();
+				AcadBridge.TabOrderCursor cursor = new AcadBridge.TabOrderCursor();
+				// Tab orders are visited from 0 up to the TabOrder of the last element, so the
+				// input must already be sorted by ascending TabOrder. Values with no frames are
+				// skipped.
+				for (cursor.TargetTabOrder = 0; cursor.TargetTabOrder <= i[i.Count - 1].TabOrder; cursor.TargetTabOrder++)
+				{
+					List<TkStruct> collection = new List<TkStruct>();
+					List<TkStruct> list2 = i.FindAll(cursor.MatchesTabOrder);
+					if (list2.Count != 0)
+					{
+						if (BelrevelAcadSettings.AppState.PrintSettings.PrintSortWay < 4)
+						{
+							list2.Sort(new AcadBridge.MaxYComparer());
+							while (list2.Count > 0)
+							{
+								AcadBridge.AscendingGroup rowGroup = new AcadBridge.AscendingGroup();
+								// A row starts from the last frame after the MaxY sort. The loop
+								// then keeps pulling in frames below the row's current reference
+								// until none remain, so a row can grow over several passes.
+								rowGroup.Reference = list2[list2.Count - 1];
+								List<TkStruct> list3 = list2.FindAll(rowGroup.IsSameRow);
+								list2.RemoveAll(rowGroup.IsSameRow);
+								list3.Sort(new AcadBridge.MinYComparer());
+								rowGroup.Reference = list3[0];
+								List<TkStruct> list4 = list2.FindAll(rowGroup.IsBelow);
+								list2.RemoveAll(rowGroup.IsBelow);
+								while (list4.Count > 0)
+								{
+									list3.AddRange(list4);
+									list3.Sort(new AcadBridge.MinYComparer());
+									rowGroup.Reference = list3[0];
+									list4 = list2.FindAll(rowGroup.IsBelow);
+									list2.RemoveAll(rowGroup.IsBelow);
+								}
+								// AddRange puts each new row after the earlier ones.
+								// InsertRange(0) puts it in front, which reverses the order of the
+								// rows but not the order within a row.
+								switch (BelrevelAcadSettings.AppState.PrintSettings.PrintSortWay)
+								{
+								case 0:
+									list3.Sort(new AcadBridge.LeftToRightComparer());
+									collection.AddRange(list3);
+									break;
+								case 1:
+									list3.Sort(new AcadBridge.LeftToRightComparer());
+									collection.InsertRange(0, list3);
+									break;
+								case 2:
+									list3.Sort(new AcadBridge.ReverseMinXComparer());
+									collection.AddRange(list3);
+									break;
+								case 3:
+									list3.Sort(new AcadBridge.ReverseMinXComparer());
+									collection.InsertRange(0, list3);
+									break;
+								}
+							}
+						}
+						else if (BelrevelAcadSettings.AppState.PrintSettings.PrintSortWay < 8)
+						{
+							list2.Sort(new AcadBridge.MinXComparer());
+							while (list2.Count > 0)
+							{
+								AcadBridge.ColumnFilter columnFilter = new AcadBridge.ColumnFilter();
+								// This mirrors the row pass for columns. A column grows rightward
+								// from its last BottomFirst member until no more frames qualify.
+								columnFilter.Reference = list2[0];
+								List<TkStruct> list5 = list2.FindAll(columnFilter.IsSameColumn);
+								list2.RemoveAll(columnFilter.IsSameColumn);
+								list5.Sort(new AcadBridge.BottomFirstComparer());
+								columnFilter.Reference = list5[list5.Count - 1];
+								List<TkStruct> list6 = list2.FindAll(columnFilter.IsRightOf);
+								list2.RemoveAll(columnFilter.IsRightOf);
+								while (list6.Count > 0)
+								{
+									list5.AddRange(list6);
+									list5.Sort(new AcadBridge.BottomFirstComparer());
+									columnFilter.Reference = list5[list5.Count - 1];
+									list6 = list2.FindAll(columnFilter.IsRightOf);
+									list2.RemoveAll(columnFilter.IsRightOf);
+								}
+								switch (BelrevelAcadSettings.AppState.PrintSettings.PrintSortWay)
+								{
+								case 4:
+									list5.Sort(new AcadBridge.MaxYThenMinXComparer());
+									collection.AddRange(list5);
+									break;
+								case 5:
+									list5.Sort(new AcadBridge.BottomToTopComparer());
+									collection.AddRange(list5);
+									break;
+								case 6:
+									list5.Sort(new AcadBridge.MaxYThenMinXComparer());
+									collection.InsertRange(0, list5);
+									break;
+								case 7:
+									list5.Sort(new AcadBridge.BottomToTopComparer());
+									collection.InsertRange(0, list5);
+									break;
+								}
+							}
+						}
+						// Only PrintSortWay values 0–7 fill the collection. Other values add no
+						// frames for this tab order.
+						list.AddRange(collection);
+					}
+				}
+				result = list;
+			}
+			return result;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static Extents3d GetTextExtents(DBText i)
+		{
+			// The copy sits at the origin with a Z normal, so its extents are in the text's own
+			// unrotated frame. Position and rotation are applied afterwards.
+			DBText dbtext = new DBText();
+			dbtext.Normal = Vector3d.ZAxis;
+			dbtext.Position = Point3d.Origin;
+			dbtext.TextString = i.TextString.Trim();
+			// The property copied through reflection, and the extents property read below, depend
+			// on PageIndex.
+			if (BelrevelAcadSettings.AppState.PageIndex <= 172)
+			{
+				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(2606));
+				i.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(2606));
+				property.SetValue(dbtext, property.GetValue(i, null), null);
+			}
+			else
+			{
+				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(2628));
+				i.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(2628));
+				property.SetValue(dbtext, property.GetValue(i, null), null);
+			}
+			dbtext.LineWeight = i.LineWeight;
+			dbtext.Thickness = i.Thickness;
+			dbtext.HorizontalMode = i.HorizontalMode;
+			dbtext.VerticalMode = i.VerticalMode;
+			dbtext.Height = i.Height;
+			dbtext.WidthFactor = i.WidthFactor;
+			dbtext.IsMirroredInX = i.IsMirroredInX;
+			dbtext.IsMirroredInY = i.IsMirroredInY;
+			dbtext.Oblique = i.Oblique;
+			Extents3d extents3d = default(Extents3d);
+			if (BelrevelAcadSettings.AppState.PageIndex <= 162)
+			{
+				extents3d = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1730)).GetValue(dbtext, null);
+			}
+			else if (BelrevelAcadSettings.AppState.PageIndex <= 172)
+			{
+				extents3d = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1756)).GetValue(dbtext, null);
+			}
+			else
+			{
+				extents3d = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1792)).GetValue(dbtext, null)).Value;
+			}
+			Point3d point3d = extents3d.MinPoint;
+			Point3d point3d2 = extents3d.MaxPoint;
+			// Leading whitespace is dropped by Trim, so the box is shifted right by the width it
+			// adds. For example, if the trimmed text is 10 wide and the text with leading spaces
+			// is 14 wide, both corners move 4 units in X.
+			if (i.TextString != i.TextString.TrimStart(new char[0]))
+			{
+				dbtext.TextString = i.TextString.TrimEnd(new char[0]);
+				Extents3d extents3d2;
+				if (BelrevelAcadSettings.AppState.PageIndex <= 162)
+				{
+					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1730)).GetValue(dbtext, null);
+				}
+				else if (BelrevelAcadSettings.AppState.PageIndex <= 172)
+				{
+					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1756)).GetValue(dbtext, null);
+				}
+				else
+				{
+					extents3d2 = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1792)).GetValue(dbtext, null)).Value;
+				}
+				double num = extents3d2.MaxPoint.X - extents3d2.MinPoint.X - (extents3d.MaxPoint.X - extents3d.MinPoint.X);
+				point3d = new Point3d(num + extents3d.MinPoint.X, extents3d.MinPoint.Y, 0.0);
+				point3d2 = new Point3d(num + extents3d.MaxPoint.X, extents3d.MaxPoint.Y, 0.0);
+			}
+			// Corners are rotated about the text's origin and then placed on the text's own plane.
+			Plane plane = new Plane(i.Position, i.Normal);
+			point3d = plane.EvaluatePoint(point3d.Convert2d(new Plane()).RotateBy(i.Rotation, Point2d.Origin));
+			point3d2 = plane.EvaluatePoint(point3d2.Convert2d(new Plane()).RotateBy(i.Rotation, Point2d.Origin));
+			// The result is expressed in the current UCS, not WCS.
+			point3d = point3d.TransformBy(Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem.Inverse());
+			point3d2 = point3d2.TransformBy(Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem.Inverse());
+			Point3d point3d3 = point3d;
+			// Rotation and the UCS change can swap the corners, so the minimum and maximum are
+			// taken again. Z is flattened to 0.
+			point3d = new Point3d(Math.Min(point3d3.X, point3d2.X), Math.Min(point3d3.Y, point3d2.Y), 0.0);
+			point3d2 = new Point3d(Math.Max(point3d3.X, point3d2.X), Math.Max(point3d3.Y, point3d2.Y), 0.0);
+			extents3d = default(Extents3d);
+			extents3d.Set(point3d, point3d2);
+			return extents3d;
+		}
+	}
+}

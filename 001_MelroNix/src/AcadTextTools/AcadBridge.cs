@@ -1,0 +1,144 @@
+using System;
+using System.Text;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.Runtime;
+using System.Runtime.InteropServices;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Geometry;
+using MelroNix;
+using BelrevelAcadSettings;
+
+namespace AcadTextTools
+{
+    internal partial class AcadBridge
+    {
+        [DllImport("BelrevelData32.dll", EntryPoint = "BelrevelDataFunc", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, SetLastError = false)]
+        extern private static System.IntPtr BelrevelDataFunc32([MarshalAs(UnmanagedType.LPWStr)] String funcname, int count, object[] parmater);
+        [DllImport("BelrevelData64.dll", EntryPoint = "BelrevelDataFunc", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, SetLastError = false)]
+        extern private static System.IntPtr BelrevelDataFunc64([MarshalAs(UnmanagedType.LPWStr)] String funcname, int count, object[] parmater);
+        private static object SavedSysVarOne;
+        private static object SavedSysVarTwo;
+        private static object SavedSysVarThree;
+        private static object SavedSysVarFour;
+        private static object SavedSysVarFive;
+        private static AcadPrintInPrintProgress ActivePrintProgress;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static IntPtr CallBelrevelData(String i, int o, ref object[] p)
+        {
+            // The library whose bitness matches the process is chosen. Any other pointer size
+            // returns IntPtr.Zero, which the Read helpers pass straight to Marshal.ReadInt32.
+            if (System.IntPtr.Size == 4)
+            {
+                return BelrevelDataFunc32(i, o, p);
+            }
+            else if (System.IntPtr.Size == 8)
+            {
+                return BelrevelDataFunc64(i, o, p);
+            }
+            return IntPtr.Zero;
+        }
+        [DllImport("acad.exe", EntryPoint = "?acedGetCurrentView@@YA?AW4ErrorStatus@Acad@@AAVAcDbViewTableRecord@@@Z")]
+        extern private static int AcedGetCurrentView(IntPtr i, IntPtr o);
+        [DllImport("acad.exe", EntryPoint = "?acedSetCurrentView@@YA?AW4ErrorStatus@Acad@@PAVAcDbViewTableRecord@@PAVAcDbViewport@@@Z")]
+        extern private static int AcedSetCurrentView(IntPtr i, IntPtr o);
+        [DllImport("acad.exe", EntryPoint = "?acedGetAcadDwgView@@YAPAVCView@@XZ")]
+        extern private static IntPtr AcedGetAcadDwgView();
+        [DllImport("acad.exe", EntryPoint = "?acedGetAcadDwgView@@YAPAVCView@@XZ")]
+        extern private static IntPtr AcedGetAcadDwgViewAlt();
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static int ReadBelrevelInt(IntPtr i, int o)
+        {
+            // The handle is passed in its decimal string form.
+            object[] p = new object[2] { i.ToString(), o };
+            return System.Runtime.InteropServices.Marshal.ReadInt32(CallBelrevelData("GetCombineMode", p.Length, ref p));
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static ViewTableRecord GetCurrentView(Editor i)
+        {
+            ViewTableRecord o = new ViewTableRecord();
+            // At or below 162 the acad.exe export fills the new record in place. Above 162 the
+            // Editor method is found by reflection and its returned record replaces the new one.
+            if (AppState.PageIndex <= 162)
+            {
+                // The returned status is ignored, so on failure the default record is used.
+                AcedGetCurrentView(o.UnmanagedObject, IntPtr.Zero);
+            }
+            else
+            {
+                o = (ViewTableRecord)i.GetType().GetMethod("GetCurrentView").Invoke(i, null);
+            }
+            return o;
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void SetCurrentView(Editor i, ViewTableRecord o)
+        {
+            if (AppState.PageIndex <= 162)
+            {
+                AcedSetCurrentView(o.UnmanagedObject, IntPtr.Zero);
+            }
+            else
+            {
+                i.GetType().GetMethod("SetCurrentView").Invoke(i, new object[] { o });
+            }
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static int SendBelrevelString(String i)
+        {
+            object[] o = new object[1] { i };
+            return System.Runtime.InteropServices.Marshal.ReadInt32(CallBelrevelData("GetDefCharset", o.Length, ref o));
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static int GetBelrevelStatus()
+        {
+            object[] i = new object[1] { 0 };
+            return System.Runtime.InteropServices.Marshal.ReadInt32(CallBelrevelData("CheckAutoCADSoft", i.Length, ref i));
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static Autodesk.AutoCAD.Geometry.Point2d ConvertUcsPointToView(Point2d i)
+        {
+            Editor o = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor;
+            // The 2D UCS point is taken at Z=0 and moved into world coordinates.
+            Point3d p = new Point3d(i.X, i.Y, 0.0).TransformBy(o.CurrentUserCoordinateSystem);
+            return WorldToDisplay(p.Convert2d(new Autodesk.AutoCAD.Geometry.Plane()));
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static Point2d WorldToDisplay(Point2d i)
+        {
+            ViewTableRecord o = GetCurrentView(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor);
+            Matrix3d p = Matrix3d.PlaneToWorld(o.ViewDirection);
+            Matrix3d s = Matrix3d.Displacement(o.Target - Point3d.Origin);
+            // PreMultiplyBy applies s after p, so the view plane is oriented first and then moved
+            // to the view target. Swapping the order would rotate the target offset too.
+            Matrix3d x = p.PreMultiplyBy(s);
+            // The twist is removed by rotating about the view direction through the target, after
+            // the target has been placed.
+            Matrix3d y = Matrix3d.Rotation(-o.ViewTwist, o.ViewDirection, o.Target);
+            Matrix3d z = x.PreMultiplyBy(y);
+            // The product maps display coordinates to world coordinates, so its inverse takes a
+            // world point into the current view's display coordinates.
+            z = z.Inverse();
+            Point3d w = new Point3d(i.X, i.Y, 0.0).TransformBy(z);
+            return w.Convert2d(new Autodesk.AutoCAD.Geometry.Plane());
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static void SendCopyDataString(IntPtr i, string o)
+        {
+            // The suffix is appended before the byte count, so cbData includes it.
+            o += ("6xE2A9154F7FB22FD6AAF4491");
+            COPYDATASTRUCTW s = new COPYDATASTRUCTW();
+            // The caller's value travels in dwData. The receiving window is always
+            // AppState.AcadWindowHandle.
+            s.dwData = i;
+            // This counts UTF-16 bytes with no terminator, so 30 characters give 60 bytes.
+            s.cbData = System.Text.Encoding.Unicode.GetBytes(o).Length;
+            s.lpData = System.Runtime.InteropServices.Marshal.StringToBSTR(o);
+            // 0x4A is WM_COPYDATA. SendMessage returns only after the receiver has handled it, so
+            // lpData must stay valid until then.
+            WindowMessaging.NativeMethods.SendMessage(AppState.AcadWindowHandle, 0x4a, IntPtr.Zero, ref s);
+        }
+
+    }
+}

@@ -1,0 +1,391 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.PlottingServices;
+using Application = Autodesk.AutoCAD.ApplicationServices.Application;
+using Timer = System.Windows.Forms.Timer;
+
+namespace CalsaTra
+{
+	public class SWndProc : Form
+	{
+		private IContainer components;
+
+		private Timer TkTimer;
+
+		private Timer OutTkTimer;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SWndProc()
+		{
+			this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// Opens one drawing, verifies the plotter, finds and sorts its sheet frames. Returns the
+		/// SortTk result, -888 when no frames were found, or a negative error: -1 file missing, -2
+		/// open failed, -3 plotter not installed, -999 anything else.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static int CollectLayouts()
+		{
+			try
+			{
+				Document doc = null;
+				if (!File.Exists(PrintGlobals.Session.PrintData.FileName))
+				{
+					return -1;
+				}
+				try
+				{
+					doc = Application.DocumentManager.Open(PrintGlobals.Session.PrintData.FileName, true);
+					if (!doc.IsActive)
+					{
+						Application.DocumentManager.MdiActiveDocument = doc;
+					}
+				}
+				catch
+				{
+					return -2;
+				}
+				doc.LockDocument();
+				bool DriverOk = false;
+				IEnumerator enumerator = PlotConfigManager.Devices.GetEnumerator();
+				try
+				{
+					while (enumerator.MoveNext())
+					{
+						// Plotter names are compared case-insensitively.
+						if (((PlotConfigInfo)enumerator.Current).DeviceName.ToLower() == PrintGlobals.Session.PrintData.PrinterName.ToLower())
+						{
+							DriverOk = true;
+							break;
+						}
+					}
+				}
+				finally
+				{
+					if (enumerator is IDisposable)
+					{
+						(enumerator as IDisposable).Dispose();
+					}
+				}
+				if (!DriverOk)
+				{
+					return -3;
+				}
+				TypedValue[] so;
+				// Range 2 filters to group code 67 value 0 (model space), range 3 to value 1
+				// (paper space); any other range applies no filter.
+				if (PrintGlobals.Session.PrintTk.PrintRange == 2)
+				{
+					so = new TypedValue[1]
+					{
+						new TypedValue(67, 0)
+					};
+				}
+				else if (PrintGlobals.Session.PrintTk.PrintRange == 3)
+				{
+					so = new TypedValue[1]
+					{
+						new TypedValue(67, 1)
+					};
+				}
+				else
+				{
+					so = new TypedValue[0];
+				}
+				List<TkStruct> lw = new List<TkStruct>();
+				lw = PrintTools.PrintOps.FindLayout(doc, true, default(Point3d), default(Point3d), so);
+				// Copies accumulates across files and is the total used for the n/total progress
+				// text.
+				PrintGlobals.Session.Copies += lw.Count;
+				int lg = -888;
+				if (lw.Count > 0)
+				{
+					lg = PrintTools.PrintOps.SortTk(lw);
+					// With AllAcadSort, frames are moved into PrintTks tagged with this file's
+					// printer settings so all files can be sorted together later; TkList is
+					// emptied for the next file.
+					if (PrintGlobals.Session.PrintData.AllAcadSort)
+					{
+						for (int i = 0; i <= PrintGlobals.Session.TkList.Count - 1; i++)
+						{
+							TkStruct item = PrintGlobals.Session.TkList[i];
+							item.FileName = PrintGlobals.Session.PrintData.FileName;
+							item.PrinterName = PrintGlobals.Session.PrintData.PrinterName;
+							item.PrinterColor = PrintGlobals.Session.PrintData.PrinterColor;
+							item.PrinterDuplex = PrintGlobals.Session.PrintData.PrinterDuplex;
+							item.PaperName = PrintGlobals.Session.PrintData.PaperName;
+							PrintGlobals.Session.PrintTks.Add(item);
+						}
+						PrintGlobals.Session.TkList.Clear();
+					}
+				}
+				HostApplicationServices.WorkingDatabase = doc.Database;
+				try
+				{
+                    Database db = doc.Database;
+                    PrintTools.PrintOps.DeleteViewportLayer(ref db, 0);
+					// Message 16 is WM_CLOSE, closing the drawing window after cleanup; if cleanup
+					// or the close fails the document is discarded without saving.
+					Interop.WindowNative.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
+				}
+				catch
+				{
+					doc.CloseAndDiscard();
+				}
+				return lg;
+			}
+			catch
+			{
+				return -999;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void TkTimer_Tick(object sender, EventArgs e)
+		{
+			// Disabled first so the tick runs once per command.
+			this.TkTimer.Enabled = false;
+			int result = CollectLayouts();
+			PrintTools.PrintOps.wmm_SendMessage((IntPtr)121112, result.ToString());
+		}
+
+		/// <summary>
+		/// Plots queued frames in sorted order, always taking the head of PrintTks. A stop flag set
+		/// by command 122012 ends the loop after reporting the stop.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void Belrevel_OutSortPrint()
+		{
+			PrintGlobals.Session.PrintTks.Sort(new PrintTools.PrintOps.JobComparer());
+			while (PrintGlobals.Session.PrintTks.Count > 0)
+			{
+				PrintTools.PrintOps.wmm_SendMessage((IntPtr)122112, "Belrevel_SortPrint");
+				if (PrintGlobals.Session.wsBoolean)
+				{
+					PrintTools.PrintOps.wmm_SendMessage((IntPtr)123112, "Belrevel_StopPrint");
+					break;
+				}
+
+				TkStruct stk = PrintGlobals.Session.PrintTks[0];
+				Document doc = null;
+				if (Application.DocumentManager.Count > 0)
+				{
+					doc = Application.DocumentManager.MdiActiveDocument;
+					// Reuses the active document when it already holds the frame's file; names
+					// compare case-insensitively.
+					if (stk.FileName.ToLower() != doc.Name.ToLower())
+					{
+						try
+						{
+							doc = Application.DocumentManager.Open(stk.FileName, true);
+							if (!doc.IsActive)
+							{
+								Application.DocumentManager.MdiActiveDocument = doc;
+							}
+						}
+						catch
+						{
+							// A frame whose file cannot be opened is dropped and plotting
+							// continues with the next one.
+							PrintGlobals.Session.PrintTks.RemoveAt(0);
+							continue;
+						}
+					}
+				}
+				else
+				{
+					try
+					{
+						doc = Application.DocumentManager.Open(stk.FileName, true);
+						if (!doc.IsActive)
+						{
+							Application.DocumentManager.MdiActiveDocument = doc;
+						}
+					}
+					catch
+					{
+						PrintGlobals.Session.PrintTks.RemoveAt(0);
+						continue;
+					}
+				}
+				// Progress example: Copies 10 with 8 frames left gives "3/10".
+				PrintTools.PrintOps.wmm_SendMessage((IntPtr)200001, "Belrevel_PrintI  " + (PrintGlobals.Session.Copies - PrintGlobals.Session.PrintTks.Count + 1) + "/" + PrintGlobals.Session.Copies + ";");
+				PrintGlobals.Session.PrintData.PrinterName = stk.PrinterName;
+				PrintGlobals.Session.PrintData.PrinterColor = stk.PrinterColor;
+				PrintGlobals.Session.PrintData.PrinterDuplex = stk.PrinterDuplex;
+				PrintGlobals.Session.PrintData.PaperName = stk.PaperName;
+				// Each frame is plotted singly with its own printer settings, so one copy per
+				// call.
+				PrintGlobals.Session.PrintData.PrintCopies = 1;
+				PrintTools.PrintOps.AcadPrint(new List<TkStruct>
+				{
+					stk
+				}, false);
+				PrintGlobals.Session.PrintTks.RemoveAt(0);
+				if (PrintGlobals.Session.PrintTks.Count > 0)
+				{
+					// The drawing is closed only when the next frame belongs to another file, so
+					// frames of one file share one open document.
+					if (PrintGlobals.Session.PrintTks[0].FileName.ToLower() != doc.Name.ToLower())
+					{
+						HostApplicationServices.WorkingDatabase = doc.Database;
+						try
+						{
+                            Database db = doc.Database;
+                            PrintTools.PrintOps.DeleteViewportLayer(ref db, 0);
+							Interop.WindowNative.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
+						}
+						catch
+						{
+							doc.CloseAndDiscard();
+						}
+					}
+				}
+				else
+				{
+					HostApplicationServices.WorkingDatabase = doc.Database;
+					try
+					{
+                        Database db = doc.Database;
+                        PrintTools.PrintOps.DeleteViewportLayer(ref db, 0);
+						Interop.WindowNative.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
+					}
+					catch
+					{
+						doc.CloseAndDiscard();
+					}
+					// After the last frame the controller is told plotting has finished.
+					PrintTools.PrintOps.wmm_SendMessage((IntPtr)123112, "Belrevel_StopPrint");
+				}
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void OutTkTimer_Tick(object sender, EventArgs e)
+		{
+			this.OutTkTimer.Enabled = false;
+			SWndProc.Belrevel_OutSortPrint();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected override void DefWndProc(ref Message MyMsg)
+		{
+			// Only WM_COPYDATA (74) whose wParam is the controller's window handle is handled
+			// here; every other message goes to the base handler.
+			if (MyMsg.WParam == PrintGlobals.Session.WsHwnd && MyMsg.Msg == 74)
+			{
+				COPYDATASTRUCTW cds = default(COPYDATASTRUCTW);
+				cds = (COPYDATASTRUCTW)MyMsg.GetLParam(cds.GetType());
+				// dwData selects the command; lpData carries the payload, which for 100002 and
+				// 121012 is marshalled into a fixed struct, so both ends must agree on its layout.
+				switch (((IntPtr)cds.dwData).ToInt32())
+				{
+				// Resets the whole session before a new batch, including the copy counter used for
+				// progress, then stores the print settings.
+				case 100002:
+					PrintGlobals.Session.PrintTks.Clear();
+					PrintGlobals.Session.TkList.Clear();
+					PrintGlobals.Session.List_FileErr.Clear();
+					PrintGlobals.Session.PaperSizeList.Clear();
+					PrintGlobals.Session.wsBoolean = false;
+					PrintGlobals.Session.Copies = 0;
+					PrintGlobals.Session.PrintTk = (TPrintSet)Marshal.PtrToStructure(cds.lpData, typeof(TPrintSet));
+					break;
+				case 121012:
+					PrintGlobals.Session.PrintData = (TPrintData)Marshal.PtrToStructure(cds.lpData, typeof(TPrintData));
+					// Work is deferred to a timer so the message handler returns to the sender
+					// before opening or plotting drawings.
+					this.TkTimer.Enabled = true;
+					break;
+				case 122012:
+					PrintGlobals.Session.wsBoolean = true;
+					break;
+				case 123012:
+					this.OutTkTimer.Enabled = true;
+					break;
+				// Restores print variables, strips viewport layers from every open document, then
+				// quits the host; a document that fails cleanup is discarded instead.
+				case 125012:
+					Main.ResPrintSysVar();
+					IEnumerator enumerator = Application.DocumentManager.GetEnumerator();
+					try
+					{
+						while (enumerator.MoveNext())
+						{
+							Document doc = (Document)enumerator.Current;
+							if (!doc.IsActive)
+							{
+								Application.DocumentManager.MdiActiveDocument = doc;
+							}
+							HostApplicationServices.WorkingDatabase = doc.Database;
+							try
+							{
+                                Database db = doc.Database;
+                                PrintTools.PrintOps.DeleteViewportLayer(ref db, 0);
+							}
+							catch
+							{
+								doc.CloseAndDiscard();
+							}
+							Thread.Sleep(200);
+						}
+					}
+					finally
+					{
+						if (enumerator is IDisposable)
+						{
+							(enumerator as IDisposable).Dispose();
+						}
+					}
+					Application.Quit();
+					break;
+				}
+			}
+			else
+			{
+				base.DefWndProc(ref MyMsg);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void InitializeComponent()
+		{
+			this.components = new Container();
+			this.TkTimer = new Timer(this.components);
+			this.OutTkTimer = new Timer(this.components);
+			base.SuspendLayout();
+			this.TkTimer.Tick += new EventHandler(TkTimer_Tick);
+			this.OutTkTimer.Tick += new EventHandler(OutTkTimer_Tick);
+			base.AutoScaleDimensions = new SizeF(6f, 12f);
+			base.AutoScaleMode = AutoScaleMode.Font;
+			base.ClientSize = new Size(10, 2);
+			base.FormBorderStyle = FormBorderStyle.None;
+			base.Name = "SWndProc";
+			this.Text = "SWndProc";
+			base.ResumeLayout(false);
+		}
+	}
+}

@@ -1,0 +1,281 @@
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.PlottingServices;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace CalsaTra
+{
+public partial class Print : Form
+{
+	private void SelectPlotAreaAndPaper(object i, EventArgs o)
+	{
+		CadSession.SessionState.IsLoaded = false;
+		this.Hide();
+		List<string> list = new List<string>();
+		List<int> list2 = new List<int>();
+		List<int> list3 = new List<int>();
+		// In automatic mode, five slots are pre-filled so each candidate sheet keeps a fixed index
+		// (0 to 4) no matter what order the printer lists its media in.
+		if (CadSession.SessionState.PrintJob.PaperName == ResourceStrings.StringTable.Get(7714))
+		{
+			list.Add("");
+			list.Add("");
+			list.Add("");
+			list.Add("");
+			list.Add("");
+			list3.Add(0);
+			list3.Add(0);
+			list3.Add(0);
+			list3.Add(0);
+			list3.Add(0);
+			list2.Add(0);
+			list2.Add(0);
+			list2.Add(0);
+			list2.Add(0);
+			list2.Add(0);
+		}
+		PlotConfig val = PlotConfigManager.SetCurrentConfig(CadSession.SessionState.PrintJob.PrinterName);
+		val.RefreshMediaNameList();
+		int num = 0;
+		foreach (string canonicalMediaName in val.CanonicalMediaNames)
+		{
+			string localMediaName = val.GetLocalMediaName(canonicalMediaName);
+			if (CadSession.SessionState.PrintJob.PaperName == ResourceStrings.StringTable.Get(7714))
+			{
+				if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7726))
+				{
+					num++;
+					list[0] = canonicalMediaName;
+					Point2d pageSize = val.GetMediaBounds(canonicalMediaName).PageSize;
+					// The printable short side is the smaller rounded page dimension minus margins
+					// 0 and 1. The long side on the next line is the larger one minus margins 2
+					// and 3. Orientation in the printer's media list therefore does not matter.
+					// Example: 297 x 210 with margins 5,5,10,5 gives 200 and 282.
+					list3[0] = (int)Math.Min(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					list2[0] = (int)Math.Max(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+				}
+				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7734))
+				{
+					num++;
+					list[1] = canonicalMediaName;
+					Point2d pageSize2 = val.GetMediaBounds(canonicalMediaName).PageSize;
+					list3[1] = (int)Math.Min(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					list2[1] = (int)Math.Max(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+				}
+				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7742))
+				{
+					num++;
+					list[2] = canonicalMediaName;
+					Point2d pageSize3 = val.GetMediaBounds(canonicalMediaName).PageSize;
+					list3[2] = (int)Math.Min(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					list2[2] = (int)Math.Max(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+				}
+				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7308))
+				{
+					num++;
+					list[3] = canonicalMediaName;
+					Point2d pageSize4 = val.GetMediaBounds(canonicalMediaName).PageSize;
+					list3[3] = (int)Math.Min(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					list2[3] = (int)Math.Max(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+				}
+				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7750))
+				{
+					num++;
+					list[4] = canonicalMediaName;
+					Point2d pageSize5 = val.GetMediaBounds(canonicalMediaName).PageSize;
+					list3[4] = (int)Math.Min(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					list2[4] = (int)Math.Max(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+				}
+				// Once all five sheets have been found, the rest of the media list is skipped.
+				if (num == 5)
+				{
+					break;
+				}
+			}
+			else
+			{
+				// This branch only sets the short side from a fixed size, and sets the long side
+				// to 0. That 0 later makes the length get derived from the picked area's
+				// proportions.
+				if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7758)) && localMediaName.ToLower() == ResourceStrings.StringTable.Get(7766))
+				{
+					list.Add(canonicalMediaName);
+					list2.Add(0);
+					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7726)))
+					{
+						list3.Add(841 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						break;
+					}
+					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7734)))
+					{
+						list3.Add(594 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						break;
+					}
+					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7742)))
+					{
+						list3.Add(420 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						break;
+					}
+					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7308)))
+					{
+						list3.Add(297 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						break;
+					}
+					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7750)))
+					{
+						list3.Add(210 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						break;
+					}
+					break;
+				}
+				// In fixed mode, the first local name that matches the chosen paper name (ignoring
+				// case) is used, and the search stops there.
+				if (localMediaName.ToLower() == CadSession.SessionState.PrintJob.PaperName.ToLower())
+				{
+					list.Add(canonicalMediaName);
+					MediaBounds mediaBounds = val.GetMediaBounds(canonicalMediaName);
+					Point2d pageSize6 = mediaBounds.PageSize;
+					list3.Add((int)Math.Min(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+					list2.Add((int)Math.Max(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3]);
+					break;
+				}
+			}
+		}
+		Document mdiActiveDocument = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
+		Editor editor = mdiActiveDocument.Editor;
+		PromptPointResult point = editor.GetPoint(ResourceStrings.StringTable.Get(9046));
+		// If either pick is cancelled, the dialog is shown again with a message and nothing is
+		// plotted.
+		if (point.Status != PromptStatus.OK)
+		{
+			this.Show();
+			MessageBoxHelper.SeteMsgBox(this.Handle, ResourceStrings.StringTable.Get(1148), ResourceStrings.StringTable.Get(9072), true, ResourceStrings.StringTable.Get(986), false, ResourceStrings.StringTable.Get(1042), "", false);
+			return;
+		}
+		Point3d value = point.Value;
+		point = editor.GetCorner(ResourceStrings.StringTable.Get(9096), value);
+		if (point.Status != PromptStatus.OK)
+		{
+			this.Show();
+			MessageBoxHelper.SeteMsgBox(this.Handle, ResourceStrings.StringTable.Get(1148), ResourceStrings.StringTable.Get(9072), true, ResourceStrings.StringTable.Get(986), false, ResourceStrings.StringTable.Get(1042), "", false);
+			return;
+		}
+		Point3d value2 = point.Value;
+		editor.WriteMessage(ResourceStrings.StringTable.Get(8788));
+		TkStruct val2 = default(TkStruct);
+		val2.MaxX = Math.Max(value.X, value2.X);
+		val2.MaxY = Math.Max(value.Y, value2.Y);
+		val2.MinX = Math.Min(value.X, value2.X);
+		val2.MinY = Math.Min(value.Y, value2.Y);
+		// The corners are ordered so that PP1 to PP2 always runs along the longer side. Length
+		// below is then the long edge and Width is the short one, whichever way the rectangle was
+		// dragged.
+		if (val2.MaxY - val2.MinY > val2.MaxX - val2.MinX)
+		{
+			val2.PP1 = new Point2d(val2.MaxX, val2.MinY);
+			val2.PP2 = new Point2d(val2.MaxX, val2.MaxY);
+			val2.PP3 = new Point2d(val2.MinX, val2.MaxY);
+			val2.PP4 = new Point2d(val2.MinX, val2.MinY);
+		}
+		else
+		{
+			val2.PP1 = new Point2d(val2.MinX, val2.MinY);
+			val2.PP2 = new Point2d(val2.MaxX, val2.MinY);
+			val2.PP3 = new Point2d(val2.MaxX, val2.MaxY);
+			val2.PP4 = new Point2d(val2.MinX, val2.MaxY);
+		}
+		// The picked points are in the user coordinate system. Each corner is moved into world
+		// coordinates before bounds and lengths are taken. The bounds are then recomputed because
+		// a rotated UCS changes which corner is extreme.
+		Matrix3d currentUserCoordinateSystem = editor.CurrentUserCoordinateSystem;
+		Point3d val3 = new Point3d(val2.PP1.X, val2.PP1.Y, 0.0);
+		Point3d val4 = val3.TransformBy(currentUserCoordinateSystem);
+		val2.PP1 = val4.Convert2d(new Plane());
+		Point3d val5 = new Point3d(val2.PP2.X, val2.PP2.Y, 0.0);
+		Point3d val6 = val5.TransformBy(currentUserCoordinateSystem);
+		val2.PP2 = val6.Convert2d(new Plane());
+		Point3d val7 = new Point3d(val2.PP3.X, val2.PP3.Y, 0.0);
+		Point3d val8 = val7.TransformBy(currentUserCoordinateSystem);
+		val2.PP3 = val8.Convert2d(new Plane());
+		Point3d val9 = new Point3d(val2.PP4.X, val2.PP4.Y, 0.0);
+		val2.PP4 = val9.TransformBy(currentUserCoordinateSystem).Convert2d(new Plane());
+		val2.MaxX = Math.Max(Math.Max(val2.PP1.X, val2.PP2.X), Math.Max(val2.PP3.X, val2.PP4.X));
+		val2.MaxY = Math.Max(Math.Max(val2.PP1.Y, val2.PP2.Y), Math.Max(val2.PP3.Y, val2.PP4.Y));
+		val2.MinX = Math.Min(Math.Min(val2.PP1.X, val2.PP2.X), Math.Min(val2.PP3.X, val2.PP4.X));
+		val2.MinY = Math.Min(Math.Min(val2.PP1.Y, val2.PP2.Y), Math.Min(val2.PP3.Y, val2.PP4.Y));
+		val2.Length = val2.PP1.GetDistanceTo(val2.PP2);
+		val2.Width = val2.PP2.GetDistanceTo(val2.PP3);
+		if (CadSession.SessionState.PrintJob.PaperName == ResourceStrings.StringTable.Get(7714))
+		{
+			for (int j = 0; j < list3.Count; j++)
+			{
+				// A zero short side means the matching media name was not found for this printer.
+				// Skipping it avoids dividing by zero.
+				if (list3[j] == 0)
+				{
+					continue;
+				}
+				double num2 = val2.Width / list3[j];
+				double num3 = val2.Length / list2[j];
+				// Sheet j is kept only when the scale across and the scale along agree to three
+				// decimals, so the picked area must have the sheet's proportions. Example: a 400 x
+				// 566 area on a 200 x 283 printable sheet gives 2.0 and 2.0, which match.
+				if (Math.Round(num2 / num3, 3) != 1.0)
+				{
+					continue;
+				}
+				double num4 = Math.Round(num2, 0);
+				double num5 = Math.Round(num2, 1);
+				double num6 = Math.Round(num2, 2);
+				double num7 = Math.Round(num2, 3);
+				double num8 = Math.Round(num2, 4);
+				// The scale must be "round" for its size: from 0.95 up it must be a whole number,
+				// from 0.095 up it must have one decimal, and from 0.00095 up it must have three.
+				// A scale of 2.04 fails because rounding to 0 places gives 2 and rounding to 1
+				// place gives 2.0, which are equal, but 2.04 itself is not whole. The check
+				// compares rounded values, so it allows whatever survives that rounding. If no
+				// sheet passes, the paper fields stay at their default values.
+				if (!((num2 >= 0.95 && num4 == num5) || (num2 < 0.95 && num2 >= 0.095 && num5 == num6) || (num2 < 0.095 && num2 >= 0.00095 && num7 == num8)))
+				{
+					continue;
+				}
+				val2.PaperWidth = list3[j];
+				val2.PaperLength = list2[j];
+				val2.CanonicalPaper = list[j];
+				break;
+			}
+		}
+		else
+		{
+			// In fixed mode this reads slot 0. It assumes the media search above added an entry.
+			val2.PaperWidth = list3[0];
+			val2.PaperLength = list2[0];
+			if (val2.PaperLength == 0)
+			{
+				// The long side keeps the area's own proportions. Example: a 1000 x 500 area with
+				// a 287 short side gives a length of 574.
+				val2.PaperLength = (int)Math.Round(val2.Length / val2.Width * val2.PaperWidth);
+			}
+			val2.CanonicalPaper = list[0];
+		}
+		// A tab order of -1 and the current layout are passed along with the single area to the
+		// plotting call.
+		val2.TabOrder = -1;
+		val2.TkLayout = LayoutManager.Current.CurrentLayout;
+		AcadPlotSettings.AcadInterop.PlotSelectedTabs(new List<TkStruct> { val2 }, true);
+	}
+
+	protected override void Dispose(bool disposing)
+	{
+		if (disposing && components != null)
+		{
+			components.Dispose();
+		}
+		base.Dispose(disposing);
+	}
+}
+}
