@@ -1,0 +1,351 @@
+// Stand-in for AutoCAD's Autodesk.AutoCAD.ApplicationServices namespace: the application (system variables, main
+// window, dialogs), the document manager with its events, documents and their locks.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AcadStub;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using AcadWindow = Autodesk.AutoCAD.Windows.Window;
+
+namespace Autodesk.AutoCAD.ApplicationServices
+{
+    public static class Application
+    {
+        private static readonly Dictionary<string, object> variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["ACADVER"] = "24.1s (LMS Tech)", ["ACADPREFIX"] = "", ["PRODUCT"] = "AutoCAD", ["PLATFORM"] = "Unix",
+            ["BACKUP"] = (short)1, ["BACKGROUNDPLOT"] = (short)0, ["FILEDIA"] = (short)1, ["CMDDIA"] = (short)1, ["CMDECHO"] = (short)1,
+            ["EXPERT"] = (short)0, ["OSMODE"] = (short)4133, ["PICKBOX"] = (short)3, ["PICKFIRST"] = (short)1, ["SDI"] = (short)0,
+            ["LWDISPLAY"] = (short)0, ["PLOTROTMODE"] = (short)2, ["PROXYNOTICE"] = (short)1, ["XREFNOTIFY"] = (short)2,
+            ["NOMUTT"] = (short)0, ["QAFLAGS"] = (short)0, ["REGENMODE"] = (short)1, ["HIGHLIGHT"] = (short)1, ["SAVETIME"] = (short)10,
+            ["LTSCALE"] = 1.0, ["PSLTSCALE"] = (short)1, ["ORTHOMODE"] = (short)0, ["SNAPMODE"] = (short)0, ["GRIDMODE"] = (short)0,
+            ["UCSICON"] = (short)3, ["STARTUP"] = (short)0, ["PUBLISHCOLLATE"] = (short)1, ["TRAYICONS"] = (short)1,
+            ["DEMANDLOAD"] = (short)3, ["SECURELOAD"] = (short)1, ["LOCALE"] = "CHS", ["DWGCHECK"] = (short)0,
+        };
+        private static DocumentCollection documents;
+        private static AcadWindow mainWindow;
+
+        public static DocumentCollection DocumentManager => documents ?? (documents = new DocumentCollection());
+
+        /// <summary>The application's main window: a real form, its handle made on first use.</summary>
+        public static AcadWindow MainWindow => mainWindow ?? (mainWindow = new AcadWindow("AutoCAD", null));
+
+        public static Version Version => new Version(24, 1);
+
+        /// <summary>True when no command is running.</summary>
+        public static bool IsQuiescent => CommandDepth == 0;
+        internal static int CommandDepth;
+
+        /// <summary>Raised by Quit; the host closes its loop.</summary>
+        public static event EventHandler QuitWillStart;
+        public static event SystemVariableChangedEventHandler SystemVariableChanged;
+
+        public static object GetSystemVariable(string name)
+        {
+            Document doc = DocumentManager.MdiActiveDocument;
+            Database db = doc?.Database;
+            switch ((name ?? "").ToUpperInvariant())
+            {
+                case "DWGNAME": return doc == null ? "" : Path.GetFileName(doc.Name);
+                case "DWGPREFIX": return doc == null ? "" : (Path.GetDirectoryName(Path.GetFullPath(doc.Name)) ?? "") + Path.DirectorySeparatorChar;
+                case "DWGTITLED": return (short)(db != null && File.Exists(db.Filename) ? 1 : 0);
+                case "DBMOD": return (short)(db != null && db.Modified ? 1 : 0);
+                case "CTAB": return db == null ? "Model" : LayoutManager.Current.CurrentLayout;
+                case "TILEMODE": return (short)(db == null || db.TileMode ? 1 : 0);
+                case "CLAYER": return db == null ? "0" : ((LayerTableRecord)db.Clayer.GetObject(OpenMode.ForRead)).Name;
+                case "EXTMIN": return db?.Extmin;
+                case "EXTMAX": return db?.Extmax;
+                case "VIEWCTR": { var v = doc.Editor.GetCurrentView(); return new Geometry.Point3d(v.CenterPoint.X, v.CenterPoint.Y, 0); }
+                case "VIEWSIZE": return doc.Editor.GetCurrentView().Height;
+            }
+            lock (variables)
+                if (variables.TryGetValue(name ?? "", out object value)) return value;
+            throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Unknown system variable " + name);
+        }
+
+        public static void SetSystemVariable(string name, object value)
+        {
+            Document doc = DocumentManager.MdiActiveDocument;
+            switch ((name ?? "").ToUpperInvariant())
+            {
+                case "CTAB": LayoutManager.Current.CurrentLayout = Convert.ToString(value); break;
+                case "TILEMODE": doc.Database.TileMode = Convert.ToInt32(value) != 0; break;
+                case "CLAYER": doc.Database.Clayer = doc.Database.LayerTable[Convert.ToString(value)]; break;
+                default:
+                    lock (variables)
+                    {
+                        if (!variables.TryGetValue(name ?? "", out object old)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Unknown system variable " + name);
+                        variables[name] = old is short ? (object)Convert.ToInt16(value) : old is double ? (object)Convert.ToDouble(value) : old is string ? (object)Convert.ToString(value) : value;
+                    }
+                    break;
+            }
+            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
+        }
+
+        public static DialogResult ShowModalDialog(Form formToShow) => ShowModalDialog(MainWindow, formToShow, true);
+        public static DialogResult ShowModalDialog(IWin32Window owner, Form formToShow) => ShowModalDialog(owner, formToShow, true);
+
+        public static DialogResult ShowModalDialog(IWin32Window owner, Form formToShow, bool persist)
+        {
+            if (owner == null || owner.Handle == IntPtr.Zero) return formToShow.ShowDialog();
+            return formToShow.ShowDialog(owner);
+        }
+
+        public static void ShowModelessDialog(Form formToShow) => ShowModelessDialog(MainWindow, formToShow, true);
+        public static void ShowModelessDialog(IWin32Window owner, Form formToShow) => ShowModelessDialog(owner, formToShow, true);
+
+        public static void ShowModelessDialog(IWin32Window owner, Form formToShow, bool persist)
+        {
+            if (owner == null) formToShow.Show(); else formToShow.Show(owner);
+        }
+
+        public static void ShowAlertDialog(string message) => CommandLine.Out.WriteLine(message);
+
+        /// <summary>Closes every document without saving and tells the host to end.</summary>
+        public static void Quit()
+        {
+            QuitWillStart?.Invoke(null, EventArgs.Empty);
+            foreach (Document d in DocumentManager.Cast<Document>().ToList()) d.CloseAndDiscard();
+            Quitting = true;
+        }
+
+        /// <summary>Set by Quit: the host stops reading commands.</summary>
+        public static bool Quitting { get; internal set; }
+
+        public static void UpdateScreen() { }
+    }
+
+    public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
+
+    public class SystemVariableChangedEventArgs : EventArgs
+    {
+        public SystemVariableChangedEventArgs(string name, bool changed) { Name = name; Changed = changed; }
+        public string Name { get; }
+        public bool Changed { get; }
+    }
+
+    public enum DocumentLockMode { NotLocked = 0, AutoWrite = 1, NotLocked2 = 2, Write = 4, ProtectedAutoWrite = 20, Read = 32, ExclusiveWrite = 64 }
+
+    public class DocumentLock : IDisposable
+    {
+        private readonly Document document;
+        internal DocumentLock(Document document) { this.document = document; document.locks++; }
+        public void Dispose() { if (document.locks > 0) document.locks--; }
+    }
+
+    public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
+    public delegate void DocumentDestroyedEventHandler(object sender, DocumentDestroyedEventArgs e);
+    public delegate void DocumentBeginCloseEventHandler(object sender, DocumentBeginCloseEventArgs e);
+
+    public class DocumentCollectionEventArgs : EventArgs
+    {
+        public DocumentCollectionEventArgs(Document document) { Document = document; }
+        public Document Document { get; }
+    }
+
+    public class DocumentDestroyedEventArgs : EventArgs
+    {
+        public DocumentDestroyedEventArgs(string fileName) { FileName = fileName; }
+        public string FileName { get; }
+    }
+
+    public class DocumentBeginCloseEventArgs : EventArgs
+    {
+        internal bool vetoed;
+        public void Veto() => vetoed = true;
+    }
+
+    public class DocumentCollection : IEnumerable
+    {
+        private readonly List<Document> documents = new List<Document>();
+        private Document active;
+        private int untitled;
+
+        internal DocumentCollection() { }
+
+        public int Count => documents.Count;
+        public bool IsApplicationContext => Application.IsQuiescent;
+        public Document CurrentDocument => active;
+
+        public Document MdiActiveDocument
+        {
+            get => active;
+            set
+            {
+                if (value == active) return;
+                if (value != null && !documents.Contains(value)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Not an open document");
+                if (active != null) DocumentToBeDeactivated?.Invoke(this, new DocumentCollectionEventArgs(active));
+                active = value;
+                HostApplicationServices.WorkingDatabase = value?.Database;
+                if (value == null) return;
+                DocumentBecameCurrent?.Invoke(this, new DocumentCollectionEventArgs(value));
+                DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(value));
+            }
+        }
+
+        public event DocumentCollectionEventHandler DocumentCreated;
+        public event DocumentCollectionEventHandler DocumentActivated;
+        public event DocumentCollectionEventHandler DocumentBecameCurrent;
+        public event DocumentCollectionEventHandler DocumentToBeActivated;
+        public event DocumentCollectionEventHandler DocumentToBeDeactivated;
+        public event DocumentCollectionEventHandler DocumentToBeDestroyed;
+        public event DocumentDestroyedEventHandler DocumentDestroyed;
+
+        /// <summary>Opens a drawing (DXF text whatever the extension) as a new active document; an open one is activated.</summary>
+        public Document Open(string fileName, bool forReadOnly, string password)
+        {
+            string full = Path.GetFullPath(fileName);
+            Document open = documents.FirstOrDefault(d => string.Equals(d.Database.Filename, full, StringComparison.OrdinalIgnoreCase));
+            if (open != null) { MdiActiveDocument = open; return open; }
+            var db = new Database(false, false);
+            db.ReadDwgFile(full, FileShare.Read, true, password);
+            return Added(new Document(db, full, forReadOnly));
+        }
+
+        public Document Open(string fileName, bool forReadOnly) => Open(fileName, forReadOnly, null);
+        public Document Open(string fileName) => Open(fileName, false, null);
+
+        /// <summary>A new drawing from a template file (or a default drawing when the template is not found).</summary>
+        public Document Add(string templateFileName)
+        {
+            Database db;
+            if (!string.IsNullOrEmpty(templateFileName) && File.Exists(templateFileName))
+            {
+                db = new Database(false, false);
+                db.ReadDwgFile(templateFileName, FileShare.Read, true, null);
+                db.Filename = "";
+            }
+            else db = new Database(true, false);
+            string name = "Drawing" + (++untitled) + ".dwg";
+            return Added(new Document(db, Path.Combine(Environment.CurrentDirectory, name), false));
+        }
+
+        private Document Added(Document doc)
+        {
+            documents.Add(doc);
+            DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(doc));
+            DocumentToBeActivated?.Invoke(this, new DocumentCollectionEventArgs(doc));
+            MdiActiveDocument = doc;
+            return doc;
+        }
+
+        public Document GetDocument(Database db) => documents.FirstOrDefault(d => d.Database == db);
+
+        internal bool Close(Document doc)
+        {
+            var args = new DocumentBeginCloseEventArgs();
+            doc.RaiseBeginClose(args);
+            if (args.vetoed) return false;
+            DocumentToBeDestroyed?.Invoke(this, new DocumentCollectionEventArgs(doc));
+            documents.Remove(doc);
+            if (active == doc) { active = null; MdiActiveDocument = documents.LastOrDefault(); }
+            doc.DestroyWindow();
+            DocumentDestroyed?.Invoke(this, new DocumentDestroyedEventArgs(doc.Name));
+            return true;
+        }
+
+        public void CloseAll()
+        {
+            foreach (Document d in documents.ToList()) d.CloseAndDiscard();
+        }
+
+        public IEnumerator GetEnumerator() => documents.ToList().GetEnumerator();
+    }
+
+    public class Document : IDisposable
+    {
+        internal int locks;
+        private AcadWindow window;
+
+        internal Document(Database database, string name, bool readOnly)
+        {
+            Database = database;
+            Name = name;
+            IsReadOnly = readOnly;
+            Editor = new Editor(this);
+        }
+
+        public Database Database { get; }
+        public Editor Editor { get; }
+        public string Name { get; internal set; }
+        public bool IsReadOnly { get; }
+        public bool IsActive => Application.DocumentManager.MdiActiveDocument == this;
+        public bool IsDisposed { get; private set; }
+        public int LockCount => locks;
+        public string CommandInProgress { get; internal set; } = "";
+
+        /// <summary>The document's window: a real form, its handle made on first use; closing it closes the document.</summary>
+        public AcadWindow Window => window ?? (window = new AcadWindow(System.IO.Path.GetFileName(Name), this));
+
+        public event DocumentBeginCloseEventHandler BeginDocumentClose;
+        public event EventHandler CloseWillStart;
+        public event CommandEventHandler CommandWillStart;
+        public event CommandEventHandler CommandEnded;
+        public event CommandEventHandler CommandCancelled;
+
+        internal void RaiseBeginClose(DocumentBeginCloseEventArgs e)
+        {
+            BeginDocumentClose?.Invoke(this, e);
+            if (!e.vetoed) CloseWillStart?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal void RaiseCommand(string name, int state)
+        {
+            var e = new CommandEventArgs(name);
+            (state == 0 ? CommandWillStart : state == 1 ? CommandEnded : CommandCancelled)?.Invoke(this, e);
+        }
+
+        public DocumentLock LockDocument() => new DocumentLock(this);
+        public DocumentLock LockDocument(DocumentLockMode lockMode, string globalCommandName, string localCommandName, bool promptIfFails) => new DocumentLock(this);
+
+        /// <summary>Queues the string on the command line; it runs when the current command has ended.</summary>
+        public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
+        {
+            if (activate) Application.DocumentManager.MdiActiveDocument = this;
+            CommandLine.Send(command);
+        }
+
+        public void CloseAndSave(string fileName)
+        {
+            Database.SaveAs(fileName, DwgVersion.Current);
+            Name = Database.Filename;
+            Application.DocumentManager.Close(this);
+        }
+
+        public void CloseAndDiscard() => Application.DocumentManager.Close(this);
+
+        internal void DestroyWindow()
+        {
+            IsDisposed = true;
+            window?.Destroy();
+        }
+
+        public void Dispose() { }
+    }
+
+    public delegate void CommandEventHandler(object sender, CommandEventArgs e);
+
+    public class CommandEventArgs : EventArgs
+    {
+        public CommandEventArgs(string globalCommandName) { GlobalCommandName = globalCommandName; }
+        public string GlobalCommandName { get; }
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices.Core
+{
+    /// <summary>The same application, under the namespace newer releases give it.</summary>
+    public static class Application
+    {
+        public static DocumentCollection DocumentManager => ApplicationServices.Application.DocumentManager;
+        public static Windows.Window MainWindow => ApplicationServices.Application.MainWindow;
+        public static bool IsQuiescent => ApplicationServices.Application.IsQuiescent;
+        public static object GetSystemVariable(string name) => ApplicationServices.Application.GetSystemVariable(name);
+        public static void SetSystemVariable(string name, object value) => ApplicationServices.Application.SetSystemVariable(name, value);
+        public static void Quit() => ApplicationServices.Application.Quit();
+    }
+}
