@@ -26,6 +26,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["UCSICON"] = (short)3, ["STARTUP"] = (short)0, ["PUBLISHCOLLATE"] = (short)1, ["TRAYICONS"] = (short)1,
             ["DEMANDLOAD"] = (short)3, ["SECURELOAD"] = (short)1, ["LOCALE"] = "CHS", ["DWGCHECK"] = (short)0,
         };
+        /// <summary>Variables kept in each drawing (its DXF header); the store above holds their defaults.</summary>
+        internal static readonly string[] DrawingVariables = { "LTSCALE", "PSLTSCALE", "SNAPMODE", "GRIDMODE", "ORTHOMODE" };
         private static DocumentCollection documents;
         private static AcadWindow mainWindow;
 
@@ -40,7 +42,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static bool IsQuiescent => CommandDepth == 0;
         internal static int CommandDepth;
 
-        /// <summary>Raised by Quit; the host closes its loop.</summary>
+        /// <summary>Raised by Quit; the host then ends its loop.</summary>
         public static event EventHandler QuitWillStart;
         public static event SystemVariableChangedEventHandler SystemVariableChanged;
 
@@ -52,6 +54,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             {
                 case "DWGNAME": return doc == null ? "" : Path.GetFileName(doc.Name);
                 case "DWGPREFIX": return doc == null ? "" : (Path.GetDirectoryName(Path.GetFullPath(doc.Name)) ?? "") + Path.DirectorySeparatorChar;
+                case "BACKUP":
                 case "DWGTITLED": return (short)(db != null && File.Exists(db.Filename) ? 1 : 0);
                 case "DBMOD": return (short)(db != null && db.Modified ? 1 : 0);
                 case "CTAB": return db == null ? "Model" : LayoutManager.Current.CurrentLayout;
@@ -63,7 +66,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case "VIEWSIZE": return doc.Editor.GetCurrentView().Height;
             }
             lock (variables)
-                if (variables.TryGetValue(name ?? "", out object value)) return value;
+                if (variables.TryGetValue(name ?? "", out object value))
+                    return db != null && DrawingVariables.Contains(name.ToUpperInvariant()) && db.Header.TryGetValue("$" + name, out object own) ? Typed(value, own) : value;
             throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Unknown system variable " + name);
         }
 
@@ -79,12 +83,18 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     lock (variables)
                     {
                         if (!variables.TryGetValue(name ?? "", out object old)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Unknown system variable " + name);
-                        variables[name] = old is short ? (object)Convert.ToInt16(value) : old is double ? (object)Convert.ToDouble(value) : old is string ? (object)Convert.ToString(value) : value;
+                        if (doc != null && DrawingVariables.Contains(name.ToUpperInvariant())) doc.Database.Header["$" + name.ToUpperInvariant()] = Typed(old, value);
+                        else variables[name] = Typed(old, value);
                     }
                     break;
             }
             SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
         }
+
+        private static object Typed(object like, object value) =>
+            like is short ? Convert.ToInt16(value, System.Globalization.CultureInfo.InvariantCulture)
+            : like is double ? Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture)
+            : like is string ? (object)Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) : value;
 
         public static DialogResult ShowModalDialog(Form formToShow) => ShowModalDialog(MainWindow, formToShow, true);
         public static DialogResult ShowModalDialog(IWin32Window owner, Form formToShow) => ShowModalDialog(owner, formToShow, true);
@@ -110,11 +120,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             QuitWillStart?.Invoke(null, EventArgs.Empty);
             foreach (Document d in DocumentManager.Cast<Document>().ToList()) d.CloseAndDiscard();
-            Quitting = true;
         }
-
-        /// <summary>Set by Quit: the host stops reading commands.</summary>
-        public static bool Quitting { get; internal set; }
 
         public static void UpdateScreen() { }
     }
@@ -220,6 +226,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 db.Filename = "";
             }
             else db = new Database(true, false);
+            db.Modified = false;
             string name = "Drawing" + (++untitled) + ".dwg";
             return Added(new Document(db, Path.Combine(Environment.CurrentDirectory, name), false));
         }
@@ -306,7 +313,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
         {
             if (activate) Application.DocumentManager.MdiActiveDocument = this;
-            CommandLine.Send(command);
+            CommandLine.Send(command, this);
         }
 
         public void CloseAndSave(string fileName)

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 
@@ -54,11 +55,23 @@ namespace AcadStub
         /// <summary>Drops all waiting input.</summary>
         public static void Clear()
         {
-            lock (gate) { typed.Clear(); sent.Clear(); ended = false; RunningSent = false; }
+            lock (gate) { typed.Clear(); sent.Clear(); targets.Clear(); ended = false; RunningSent = false; SentTarget = null; }
         }
 
+        /// <summary>Ends each sent string: a command's prompts read the rest of its own string, never the next one.</summary>
+        private const string EndOfSent = "\0end";
+        private const string StartOfSent = "\0start";
+        private static readonly Dictionary<int, object> targets = new Dictionary<int, object>();
+        private static int groups;
+
+        /// <summary>The document the running sent string was sent to (null for typed input).</summary>
+        public static object SentTarget { get; private set; }
+
         /// <summary>SendStringToExecute: a space or newline ends each input, Esc (27) and Ctrl+C (3) cancel; runs after the current command.</summary>
-        public static void Send(string text)
+        public static void Send(string text) => Send(text, null);
+
+        /// <summary>Sends the text to run in the given document (the host makes it active first).</summary>
+        public static void Send(string text, object document)
         {
             var tokens = new List<string>();
             var token = new StringBuilder();
@@ -73,10 +86,25 @@ namespace AcadStub
             if (token.Length > 0) tokens.Add(token.ToString());
             lock (gate)
             {
+                targets[++groups] = document;
+                sent.AddLast(StartOfSent + groups);
                 foreach (string t in tokens) sent.AddLast(t);
+                sent.AddLast(EndOfSent);
                 Monitor.PulseAll(gate);
             }
             InputArrived?.Invoke();
+        }
+
+        /// <summary>True once standard input has been closed.</summary>
+        public static bool Ended
+        {
+            get { lock (gate) return ended; }
+        }
+
+        /// <summary>True when a sent string or a typed line waits.</summary>
+        public static bool HasInput
+        {
+            get { lock (gate) return typed.Count > 0 || sent.Any(t => !t.StartsWith("\0")); }
         }
 
         /// <summary>The next command input: sent strings first, then typed lines. Null when none waits.</summary>
@@ -84,7 +112,17 @@ namespace AcadStub
         {
             lock (gate)
             {
+                while (sent.Count > 0 && sent.First.Value.StartsWith("\0"))
+                {
+                    string marker = sent.First.Value;
+                    sent.RemoveFirst();
+                    if (!marker.StartsWith(StartOfSent)) continue;
+                    int group = int.Parse(marker.Substring(StartOfSent.Length));
+                    SentTarget = targets[group];
+                    targets.Remove(group);
+                }
                 RunningSent = sent.Count > 0;
+                if (!RunningSent) SentTarget = null;
                 if (RunningSent) return Take(sent, false);
                 return typed.Count > 0 ? Take(typed, false) : null;
             }
@@ -95,7 +133,7 @@ namespace AcadStub
         {
             lock (gate)
             {
-                if (RunningSent && sent.Count > 0) return Take(sent, allowSpaces);
+                if (RunningSent && sent.Count > 0 && !sent.First.Value.StartsWith("\0")) return Take(sent, allowSpaces);
                 RunningSent = false;
                 while (typed.Count == 0 && Wait && !ended) Monitor.Wait(gate);
                 return typed.Count > 0 ? Take(typed, allowSpaces) : null;

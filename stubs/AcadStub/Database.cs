@@ -71,11 +71,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsNewObject => database == null;
         public bool IsWriteEnabled { get; internal set; }
         public bool IsReadEnabled => true;
-        public void UpgradeOpen() { IsWriteEnabled = true; }
+        public void UpgradeOpen() { database?.TransactionManager.TopTransaction?.OpenedForWrite(this); IsWriteEnabled = true; }
         public void DowngradeOpen() { IsWriteEnabled = false; }
         public void Erase() => Erase(true);
         public virtual void Erase(bool erasing) { IsErased = erasing; }
         protected override bool KeepAlive => database != null;
+
+        internal DBObject Snapshot() => (DBObject)MemberwiseClone();
+
+        /// <summary>Puts back the field values of a snapshot (an aborted transaction).</summary>
+        internal void Restore(DBObject snapshot)
+        {
+            for (Type t = GetType(); t != typeof(object); t = t.BaseType)
+                foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly) f.SetValue(this, f.GetValue(snapshot));
+        }
     }
 
     public class Database : DisposableWrapper
@@ -271,6 +281,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         private readonly Database database;
         private readonly TransactionManager manager;
         private readonly List<DBObject> added = new List<DBObject>();
+        private readonly Dictionary<DBObject, DBObject> opened = new Dictionary<DBObject, DBObject>();
         private bool ended;
 
         internal Transaction(Database database, TransactionManager manager) { this.database = database; this.manager = manager; }
@@ -278,6 +289,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public TransactionManager TransactionManager => manager;
 
         internal void Added(DBObject o) => added.Add(o);
+
+        internal void OpenedForWrite(DBObject o)
+        {
+            if (!opened.ContainsKey(o) && !added.Contains(o)) opened[o] = o.Snapshot();
+        }
 
         public DBObject GetObject(ObjectId id, OpenMode mode) => GetObject(id, mode, false, false);
         public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) => GetObject(id, mode, openErased, false);
@@ -290,6 +306,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (mode == OpenMode.ForWrite)
             {
                 if (!forceOpenOnLockedLayer && o is Entity e && e.OnLockedLayer) throw new Runtime.Exception(ErrorStatus.OnLockedLayer);
+                OpenedForWrite(o);
                 o.IsWriteEnabled = true;
                 o.database.Modified = true;
             }
@@ -301,10 +318,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (!add && o.database != null) o.database.Remove(o);
         }
 
-        public void Commit() { added.Clear(); End(); }
+        public void Commit() { added.Clear(); opened.Clear(); End(); }
 
         public void Abort()
         {
+            foreach (KeyValuePair<DBObject, DBObject> o in opened) o.Key.Restore(o.Value);
+            opened.Clear();
             foreach (DBObject o in Enumerable.Reverse(added)) if (o.database != null) o.database.Remove(o);
             added.Clear();
             End();

@@ -353,8 +353,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
              .G(9, "$CLAYER").G(8, ((LayerTableRecord)db.Clayer.GetObject(OpenMode.ForRead)).Name)
              .G(9, "$TILEMODE").G(70, db.TileMode ? 1 : 0)
              .G(9, "$EXTMIN").P(10, db.Extmin).G(9, "$EXTMAX").P(10, db.Extmax)
-             .G(9, "$PEXTMIN").P(10, db.Pextmin).G(9, "$PEXTMAX").P(10, db.Pextmax)
-             .G(0, "ENDSEC");
+             .G(9, "$PEXTMIN").P(10, db.Pextmin).G(9, "$PEXTMAX").P(10, db.Pextmax);
+            foreach (string name in ApplicationServices.Application.DrawingVariables)
+                if (db.Header.TryGetValue("$" + name, out object value))
+                    w.G(9, "$" + name).G(value is double || name == "LTSCALE" ? 40 : 70, value is string t ? double.Parse(t, C) : value);
+            w.G(0, "ENDSEC");
 
             w.G(0, "SECTION").G(2, "TABLES").G(0, "TABLE").G(2, "LAYER");
             foreach (LayerTableRecord l in db.LayerTable.Select(id => id.GetObject(OpenMode.ForRead)).Cast<LayerTableRecord>().Where(l => !l.IsErased))

@@ -557,6 +557,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public AttributeCollection AttributeCollection { get; private set; }
         public bool IsDynamicBlock => false;
 
+        /// <summary>The clipping boundary XCLIP recorded (null when none).</summary>
+        internal Filters.SpatialFilter Clip;
+
         public ObjectId BlockTableRecord
         {
             get

@@ -181,7 +181,7 @@ namespace Autodesk.AutoCAD.PlottingServices
         private static List<string> styles;
         private static string spool;
 
-        internal static string File => Path.Combine(Path.GetDirectoryName(typeof(PlotterSettings).Assembly.Location), "plotters.ini");
+        internal static string File => Path.Combine(Path.GetDirectoryName(new Uri(typeof(PlotterSettings).Assembly.CodeBase).LocalPath), "plotters.ini");
 
         internal static void Reload() { devices = null; }
 

@@ -19,19 +19,21 @@ namespace Autodesk.AutoCAD.Windows
 
         internal Window(string title, Document document) { this.title = title; this.document = document; }
 
-        internal Form Form
+        /// <summary>Set by the host: runs the creation on its UI thread.</summary>
+        internal static Func<Func<Form>, Form> OnUiThread;
+
+        internal Form Form => form ?? (form = OnUiThread != null ? OnUiThread(Create) : Create());
+
+        private Form Create()
         {
-            get
-            {
-                if (form != null) return form;
-                form = new Form { Text = title, ShowInTaskbar = document == null, Width = 800, Height = 600 };
-                if (document != null)
-                    form.FormClosing += (s, e) =>
-                    {
-                        if (!document.IsDisposed && !ApplicationServices.Application.DocumentManager.Close(document)) e.Cancel = true;
-                    };
-                return form;
-            }
+            var f = new Form { Text = title, ShowInTaskbar = document == null, Width = 800, Height = 600 };
+            if (document != null)
+                f.FormClosing += (s, e) =>
+                {
+                    if (!document.IsDisposed && !ApplicationServices.Application.DocumentManager.Close(document)) e.Cancel = true;
+                };
+            IntPtr handle = f.Handle;
+            return f;
         }
 
         public IntPtr Handle => Form.Handle;
@@ -46,7 +48,8 @@ namespace Autodesk.AutoCAD.Windows
             if (form == null) return;
             Form f = form;
             form = null;
-            if (!f.IsDisposed) f.Dispose();
+            if (f.IsDisposed) return;
+            if (f.InvokeRequired) f.BeginInvoke(new Action(f.Dispose)); else f.Dispose();
         }
     }
 
