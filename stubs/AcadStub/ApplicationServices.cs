@@ -13,6 +13,7 @@ using AcadWindow = Autodesk.AutoCAD.Windows.Window;
 
 namespace Autodesk.AutoCAD.ApplicationServices
 {
+    /// <summary>System variables are a plain store: an unknown name reads as null until a value is set under it.</summary>
     public static class Application
     {
         private static readonly Dictionary<string, object> variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
@@ -62,13 +63,13 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case "CLAYER": return db == null ? "0" : ((LayerTableRecord)db.Clayer.GetObject(OpenMode.ForRead)).Name;
                 case "EXTMIN": return db?.Extmin;
                 case "EXTMAX": return db?.Extmax;
-                case "VIEWCTR": { var v = doc.Editor.GetCurrentView(); return new Geometry.Point3d(v.CenterPoint.X, v.CenterPoint.Y, 0); }
-                case "VIEWSIZE": return doc.Editor.GetCurrentView().Height;
+                case "VIEWCTR": { if (doc == null) return null; var v = doc.Editor.GetCurrentView(); return new Geometry.Point3d(v.CenterPoint.X, v.CenterPoint.Y, 0); }
+                case "VIEWSIZE": return doc?.Editor.GetCurrentView().Height;
             }
             lock (variables)
                 if (variables.TryGetValue(name ?? "", out object value))
                     return db != null && DrawingVariables.Contains(name.ToUpperInvariant()) && db.Header.TryGetValue("$" + name, out object own) ? Typed(value, own) : value;
-            throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Unknown system variable " + name);
+            return null;
         }
 
         public static void SetSystemVariable(string name, object value)
@@ -82,8 +83,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 default:
                     lock (variables)
                     {
-                        if (!variables.TryGetValue(name ?? "", out object old)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Unknown system variable " + name);
-                        if (doc != null && DrawingVariables.Contains(name.ToUpperInvariant())) doc.Database.Header["$" + name.ToUpperInvariant()] = Typed(old, value);
+                        if (!variables.TryGetValue(name ?? "", out object old)) variables[name ?? ""] = value;
+                        else if (doc != null && DrawingVariables.Contains(name.ToUpperInvariant())) doc.Database.Header["$" + name.ToUpperInvariant()] = Typed(old, value);
                         else variables[name] = Typed(old, value);
                     }
                     break;
@@ -346,6 +347,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 namespace Autodesk.AutoCAD.ApplicationServices.Core
 {
     /// <summary>The same application, under the namespace newer releases give it.</summary>
+    /// <summary>System variables are a plain store: an unknown name reads as null until a value is set under it.</summary>
     public static class Application
     {
         public static DocumentCollection DocumentManager => ApplicationServices.Application.DocumentManager;
