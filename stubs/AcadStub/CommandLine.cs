@@ -104,7 +104,7 @@ namespace AcadStub
         /// <summary>True when a sent string or a typed line waits.</summary>
         public static bool HasInput
         {
-            get { lock (gate) return typed.Count > 0 || sent.Any(t => !t.StartsWith("\0")); }
+            get { lock (gate) return typed.Count > 0 || sent.Any(t => !t.StartsWith("\0", StringComparison.Ordinal)); }
         }
 
         /// <summary>The next command input: sent strings first, then typed lines. Null when none waits.</summary>
@@ -112,11 +112,11 @@ namespace AcadStub
         {
             lock (gate)
             {
-                while (sent.Count > 0 && sent.First.Value.StartsWith("\0"))
+                while (sent.Count > 0 && sent.First.Value.StartsWith("\0", StringComparison.Ordinal))
                 {
                     string marker = sent.First.Value;
                     sent.RemoveFirst();
-                    if (!marker.StartsWith(StartOfSent)) continue;
+                    if (!marker.StartsWith(StartOfSent, StringComparison.Ordinal)) continue;
                     int group = int.Parse(marker.Substring(StartOfSent.Length));
                     SentTarget = targets[group];
                     targets.Remove(group);
@@ -133,7 +133,7 @@ namespace AcadStub
         {
             lock (gate)
             {
-                if (RunningSent && sent.Count > 0 && !sent.First.Value.StartsWith("\0")) return Take(sent, allowSpaces);
+                if (RunningSent && sent.Count > 0 && !sent.First.Value.StartsWith("\0", StringComparison.Ordinal)) return Take(sent, allowSpaces);
                 RunningSent = false;
                 while (typed.Count == 0 && Wait && !ended) Monitor.Wait(gate);
                 return typed.Count > 0 ? Take(typed, allowSpaces) : null;

@@ -396,7 +396,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             records.Select(h => (SymbolTableRecord)database.Lookup(h)).FirstOrDefault(r => r != null && !r.IsErased && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
 
         public IEnumerator<ObjectId> GetEnumerator() =>
-            records.Where(h => database.Lookup(h) != null).Select(h => new ObjectId(database, h)).ToList().GetEnumerator();
+            records.Where(h => database?.Lookup(h) != null).Select(h => new ObjectId(database, h)).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
@@ -463,7 +463,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 .Select(r => r.ObjectId).ToArray());
 
         public IEnumerator<ObjectId> GetEnumerator() =>
-            entities.Where(h => database.Lookup(h) is DBObject o && !o.IsErased).Select(h => new ObjectId(database, h)).ToList().GetEnumerator();
+            entities.Where(h => database?.Lookup(h) is DBObject o && !o.IsErased).Select(h => new ObjectId(database, h)).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 

@@ -309,8 +309,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     /// <summary>Old-style POLYLINE: its vertices are objects of their own, owned by the polyline.</summary>
     public abstract class PolylineBase : Curve, IEnumerable
     {
-        internal readonly List<long> vertices = new List<long>();
-        internal readonly List<Vertex> pending = new List<Vertex>();
+        internal List<long> vertices = new List<long>();
+        internal List<Vertex> pending = new List<Vertex>();
         internal int flags;
         public override bool Closed { get => (flags & 1) != 0; set => flags = value ? flags | 1 : flags & ~1; }
 
@@ -346,7 +346,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
             for (int i = 1; i < p.Length; i++) entitySet.Add(new Line(p[i - 1], p[i]) { LayerName = LayerName, ColorIndex = ColorIndex });
         }
 
-        public IEnumerator GetEnumerator() => vertices.Where(h => database.Lookup(h) is DBObject o && !o.IsErased).Select(h => (object)new ObjectId(database, h)).ToList().GetEnumerator();
+        internal override DBObject MemberwiseCloneFresh()
+        {
+            var copy = (PolylineBase)base.MemberwiseCloneFresh();
+            copy.pending = Vertices.Select(v => (Vertex)v.MemberwiseCloneFresh()).ToList();
+            copy.vertices = new List<long>();
+            return copy;
+        }
+
+        public IEnumerator GetEnumerator() => vertices.Where(h => database?.Lookup(h) is DBObject o && !o.IsErased).Select(h => (object)new ObjectId(database, h)).ToList().GetEnumerator();
         internal override string DxfName => "POLYLINE";
         internal override object DxfValue(int code) => code == 70 ? (object)flags : null;
     }

@@ -33,6 +33,7 @@ namespace MelroNix.Tests
             Host.Invoke(() => Application.DocumentManager.MdiActiveDocument.SendStringToExecute("_.SAVEAS " + saved + " ", true, false, false));
             Host.Execute("");
 
+            Host.Reset();
             Host.Execute("OPEN " + saved);
             Database db = Application.DocumentManager.MdiActiveDocument.Database;
             using (Transaction t = db.TransactionManager.StartTransaction())
