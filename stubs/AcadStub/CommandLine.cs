@@ -45,6 +45,17 @@ namespace AcadStub
             lock (gate) typed.AddFirst(line ?? "");
         }
 
+        /// <summary>Exact inputs (blanks kept) for the command about to run, read before anything else: a LISP (command ...) call's arguments.</summary>
+        public static void InsertInputs(IList<string> inputs)
+        {
+            lock (gate)
+            {
+                sent.AddFirst(EndOfSent);
+                for (int i = inputs.Count - 1; i >= 0; i--) sent.AddFirst(inputs[i]);
+                RunningSent = true;
+            }
+        }
+
         /// <summary>Standard input is closed: reads that find nothing return null.</summary>
         public static void EndInput()
         {
@@ -76,10 +87,13 @@ namespace AcadStub
             var tokens = new List<string>();
             var token = new StringBuilder();
             bool quoted = false;
+            int depth = 0;
             foreach (char c in text)
             {
                 if (c == '"') quoted = !quoted;
-                if (!quoted && (c == ' ' || c == '\n' || c == '\r')) { tokens.Add(token.ToString()); token.Clear(); }
+                if (!quoted && c == '(') depth++;
+                if (!quoted && c == ')' && depth > 0) depth--;
+                if (!quoted && depth == 0 && (c == ' ' || c == '\n' || c == '\r')) { tokens.Add(token.ToString()); token.Clear(); }
                 else if (c == (char)27 || c == (char)3) { if (token.Length > 0) tokens.Add(token.ToString()); token.Clear(); tokens.Add("\x1b"); }
                 else token.Append(c);
             }
@@ -146,12 +160,14 @@ namespace AcadStub
             queue.RemoveFirst();
             if (allowSpaces || queue == sent) return line;
             string trimmed = line.Trim();
-            int split = -1;
+            int split = -1, depth = 0;
             bool quoted = false;
             for (int i = 0; i < trimmed.Length && split < 0; i++)
             {
                 if (trimmed[i] == '"') quoted = !quoted;
-                else if (!quoted && char.IsWhiteSpace(trimmed[i])) split = i;
+                else if (!quoted && trimmed[i] == '(') depth++;
+                else if (!quoted && trimmed[i] == ')' && depth > 0) depth--;
+                else if (!quoted && depth == 0 && char.IsWhiteSpace(trimmed[i])) split = i;
             }
             if (split < 0) return trimmed;
             queue.AddFirst(trimmed.Substring(split + 1).TrimStart());

@@ -55,7 +55,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             while (cur.At < pairs.Count && !cur.AtZero("EOF"))
             {
                 if (!cur.AtZero("SECTION")) { cur.At++; continue; }
-                string section = cur.Record().FirstOrDefault(p => p.Code == 2)?.Value;
+                cur.At++;
+                string section = cur.Peek.Code == 2 ? cur.Pairs[cur.At++].Value : "";
                 while (cur.At < pairs.Count && !cur.AtZero("ENDSEC") && !cur.AtZero("EOF"))
                 {
                     if (section == "HEADER") { ReadHeader(db, cur); continue; }

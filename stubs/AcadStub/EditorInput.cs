@@ -424,10 +424,7 @@ namespace Autodesk.AutoCAD.EditorInput
                 string a = Ask(options, false);
                 if (a == null) return new PromptEntityResult(PromptStatus.Cancel, "", ObjectId.Null, default(Point3d));
                 if (a.Length == 0)
-                {
-                    if (options.AllowNone) return new PromptEntityResult(PromptStatus.None, "", ObjectId.Null, default(Point3d));
-                    continue;
-                }
+                    return new PromptEntityResult(options.AllowNone ? PromptStatus.None : PromptStatus.Error, "", ObjectId.Null, default(Point3d));
                 if (!TryParsePoint(a, lastPoint, out Point3d p))
                 {
                     string k = MatchKeyword(options, a);
