@@ -1,4 +1,4 @@
 using Xunit;
 
-// The host is one process-wide AutoCAD stand-in (one UI thread, one document manager): tests take turns.
+// The host has one UI thread and one set of open drawings: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
