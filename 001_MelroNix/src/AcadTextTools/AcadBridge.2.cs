@@ -9,7 +9,7 @@ namespace AcadTextTools
 	/// <summary>
 	/// Reads the plot settings section into AppState.PrintSettings and applies the chosen printer.
 	/// </summary>
-	internal class AcadBridge
+	internal partial class AcadBridge
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void LoadPlotSettings()
@@ -70,8 +70,8 @@ namespace AcadTextTools
 			AppState.PrintSettings.TkSetPaperLenght = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(1272), 420);
 			AppState.PrintSettings.TkSetPaperWidth = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(1308), 297);
 			// These three arrays and the loop bound share the fixed size 6; change them together.
-			AppState.PrintSettings.TkSetPoint = new TAcadRect[6];
-			AppState.PrintSettings.TkAttr = new TSetAttr[6];
+			AppState.PrintSettings.TkSetPoint = new TSetPoint[6];
+			AppState.PrintSettings.TkSetName = new TSetName[6];
 			AppState.PrintSettings.TkSelfBlock = new TSetBlock[6];
 			for (int i = 0; i < 6; i++)
 			{
@@ -79,7 +79,7 @@ namespace AcadTextTools
 				// keys give zero coordinates and empty names.
 				AppState.PrintSettings.TkSetPoint[i].MinPoint = new Autodesk.AutoCAD.Geometry.Point2d(AppState.ConfigFile.ReadDouble(StringTable.Get(174), StringTable.Get(1342) + i + StringTable.Get(1366), 0d), AppState.ConfigFile.ReadDouble(StringTable.Get(174), StringTable.Get(1342) + i + StringTable.Get(1378), 0d));
 				AppState.PrintSettings.TkSetPoint[i].MaxPoint = new Autodesk.AutoCAD.Geometry.Point2d(AppState.ConfigFile.ReadDouble(StringTable.Get(174), StringTable.Get(1342) + i + StringTable.Get(1390), 0d), AppState.ConfigFile.ReadDouble(StringTable.Get(174), StringTable.Get(1342) + i + StringTable.Get(1402), 0d));
-				AppState.PrintSettings.TkAttr[i].Name = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(1414) + i, "").Replace(StringTable.Get(168), "").Trim();
+				AppState.PrintSettings.TkSetName[i].Name = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(1414) + i, "").Replace(StringTable.Get(168), "").Trim();
 				AppState.PrintSettings.TkSelfBlock[i].Name = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(1444) + i, "").Replace(StringTable.Get(168), "").Trim();
 				AppState.PrintSettings.TkSelfBlock[i].Value = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(1484) + i, "").Replace(StringTable.Get(168), "").Trim();
 			}

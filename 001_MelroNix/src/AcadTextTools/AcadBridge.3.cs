@@ -36,7 +36,7 @@ namespace AcadTextTools
 				}
 				else
 				{
-					MelroNix.PRINTER_DEFAULTS defaults = default(MelroNix.PRINTER_DEFAULTS);
+					CalsaTra.PRINTER_DEFAULTS defaults = default(CalsaTra.PRINTER_DEFAULTS);
 					// The configuration is released before the printer is opened, so from here on
 					// only the Windows handle is held.
 					config.Dispose();
@@ -53,18 +53,18 @@ namespace AcadTextTools
 							// earlier copy is removed first. The delete result is ignored because
 							// the form may not exist yet.
 							WindowMessaging.NativeMethods.DeleteForm(hPrinter, StringTable.StringTable.GetString(1578));
-							NativeStructs.DevModeStruct form = default(NativeStructs.DevModeStruct);
+							Descriptors.TaggedRecord form = default(Descriptors.TaggedRecord);
 							form.Flags = 0U;
-							form.Name = StringTable.StringTable.GetString(1578);
+							form.Label = StringTable.StringTable.GetString(1578);
 							// Form sizes are in thousandths of a millimetre, so 841 by 1189
 							// becomes 841000 by 1189000.
-							form.Size.Width = (int)(width * 1000.0);
-							form.Size.Height = (int)(height * 1000.0);
+							form.Position.X = (int)(width * 1000.0);
+							form.Position.Y = (int)(height * 1000.0);
 							// The printable area covers the whole sheet, with no margins.
-							form.ImageableArea.Left = 0;
-							form.ImageableArea.Right = form.Size.Width;
-							form.ImageableArea.Top = 0;
-							form.ImageableArea.Bottom = form.Size.Height;
+							form.Bounds.Left = 0;
+							form.Bounds.Right = form.Position.X;
+							form.Bounds.Top = 0;
+							form.Bounds.Bottom = form.Position.Y;
 							// Level 1 means the form is passed in the FORM_INFO_1 layout. Whether
 							// AddForm succeeds is the answer this method gives, and the form stays
 							// registered afterwards.
@@ -116,7 +116,7 @@ namespace AcadTextTools
 			// runs only if none were read.
 			try
 			{
-				PlotConfig plotConfig = PlotConfigManager.SetCurrentConfig(SeteAcadSettings.AppState.PrintSettings.PrinterName);
+				PlotConfig plotConfig = PlotConfigManager.SetCurrentConfig(BelrevelAcadSettings.AppState.PrintSettings.PrinterName);
 				plotConfig.RefreshMediaNameList();
 				foreach (string canonicalName in plotConfig.CanonicalMediaNames)
 				{
@@ -152,7 +152,7 @@ namespace AcadTextTools
 				// configuration yielded no named papers.
 				PlotSettings plotSettings = new PlotSettings(true);
 				PlotSettingsValidator current = PlotSettingsValidator.Current;
-				current.SetPlotConfigurationName(plotSettings, SeteAcadSettings.AppState.PrintSettings.PrinterName, null);
+				current.SetPlotConfigurationName(plotSettings, BelrevelAcadSettings.AppState.PrintSettings.PrinterName, null);
 				current.RefreshLists(plotSettings);
 				foreach (string mediaName in current.GetCanonicalMediaNameList(plotSettings))
 				{
@@ -179,9 +179,9 @@ namespace AcadTextTools
 				current.Dispose();
 			}
 			MelroNix.TPaperData result = new MelroNix.TPaperData();
-			if (SeteAcadSettings.AppState.PrintSettings.PaperWay == 1)
+			if (BelrevelAcadSettings.AppState.PrintSettings.PaperWay == 1)
 			{
-				string paperName = SeteAcadSettings.AppState.PrintSettings.PaperName.ToLower();
+				string paperName = BelrevelAcadSettings.AppState.PrintSettings.PaperName.ToLower();
 				// An exact name match wins over the size aliases below. If names repeat, the first
 				// one is used.
 				int nameIndex = allPapers.LocalPaperLst.IndexOf(paperName);
@@ -265,7 +265,7 @@ namespace AcadTextTools
 					// When the printer accepts a custom form of the full sheet size, one more
 					// entry is added under the configured name with height 0, which no listed
 					// sheet has.
-					if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+					if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 					{
 						result.Count++;
 						result.LocalPaperLst.Add(paperName);
@@ -284,7 +284,7 @@ namespace AcadTextTools
 							result.PaperSizeLst.Add(allPapers.PaperSizeLst[j]);
 						}
 					}
-					if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+					if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 					{
 						result.Count++;
 						result.LocalPaperLst.Add(paperName);
@@ -303,7 +303,7 @@ namespace AcadTextTools
 							result.PaperSizeLst.Add(allPapers.PaperSizeLst[k]);
 						}
 					}
-					if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+					if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 					{
 						result.Count++;
 						result.LocalPaperLst.Add(paperName);
@@ -322,7 +322,7 @@ namespace AcadTextTools
 							result.PaperSizeLst.Add(allPapers.PaperSizeLst[l]);
 						}
 					}
-					if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+					if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 					{
 						result.Count++;
 						result.LocalPaperLst.Add(paperName);
@@ -341,7 +341,7 @@ namespace AcadTextTools
 							result.PaperSizeLst.Add(allPapers.PaperSizeLst[m]);
 						}
 					}
-					if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+					if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 					{
 						result.Count++;
 						result.LocalPaperLst.Add(paperName);
@@ -349,11 +349,11 @@ namespace AcadTextTools
 					}
 				}
 			}
-			else if (SeteAcadSettings.AppState.PrintSettings.PaperWay == 2)
+			else if (BelrevelAcadSettings.AppState.PrintSettings.PaperWay == 2)
 			{
 				// Lines are split on the platform newline. Blank lines are dropped, but
 				// whitespace-only lines are kept and go through the same lookups.
-				string[] paperNames = SeteAcadSettings.AppState.PrintSettings.PaperNameLst.Split(new string[]
+				string[] paperNames = BelrevelAcadSettings.AppState.PrintSettings.PaperNameLst.Split(new string[]
 				{
 					Environment.NewLine
 				}, StringSplitOptions.RemoveEmptyEntries);
@@ -436,7 +436,7 @@ namespace AcadTextTools
 								result.PaperSizeLst.Add(allPapers.PaperSizeLst[j]);
 							}
 						}
-						if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+						if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 						{
 							result.Count++;
 							result.LocalPaperLst.Add(paperName);
@@ -455,7 +455,7 @@ namespace AcadTextTools
 								result.PaperSizeLst.Add(allPapers.PaperSizeLst[j]);
 							}
 						}
-						if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+						if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 						{
 							result.Count++;
 							result.LocalPaperLst.Add(paperName);
@@ -474,7 +474,7 @@ namespace AcadTextTools
 								result.PaperSizeLst.Add(allPapers.PaperSizeLst[j]);
 							}
 						}
-						if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+						if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 						{
 							result.Count++;
 							result.LocalPaperLst.Add(paperName);
@@ -493,7 +493,7 @@ namespace AcadTextTools
 								result.PaperSizeLst.Add(allPapers.PaperSizeLst[j]);
 							}
 						}
-						if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+						if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 						{
 							result.Count++;
 							result.LocalPaperLst.Add(paperName);
@@ -512,7 +512,7 @@ namespace AcadTextTools
 								result.PaperSizeLst.Add(allPapers.PaperSizeLst[j]);
 							}
 						}
-						if (IsCustomSizeSupported(SeteAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
+						if (IsCustomSizeSupported(BelrevelAcadSettings.AppState.PrintSettings.PrinterName, size.Width, size.Height))
 						{
 							result.Count++;
 							result.LocalPaperLst.Add(paperName);

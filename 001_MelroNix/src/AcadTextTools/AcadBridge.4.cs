@@ -48,7 +48,7 @@ internal partial class AcadBridge
                 // extraFilter leaves only the type test.
                 TypedValue[] filterValues = new TypedValue[extraFilter.Length + 1];
                 extraFilter.CopyTo(filterValues, 1);
-                filterValues[0] = new TypedValue(0, "VIEWPORT");
+                filterValues[0] = new TypedValue(0, "~VIEWPORT");
                 selectionSet = editor.SelectAll(new SelectionFilter(filterValues)).Value;
             }
             else
@@ -65,7 +65,7 @@ internal partial class AcadBridge
                 // path has no such limit and spans every layout.
                 TypedValue[] windowFilter =
                 [
-                    new TypedValue(0, "VIEWPORT"),
+                    new TypedValue(0, "~VIEWPORT"),
                     new TypedValue(410, LayoutManager.Current.CurrentLayout)
                 ];
                 selectionSet = editor.SelectWindow(firstCorner, secondCorner, new SelectionFilter(windowFilter)).Value;
@@ -1181,7 +1181,7 @@ internal partial class AcadBridge
                                                                             };
                                                                             for (int paperNo = 0; paperNo <= paperData.Count - 1; paperNo++)
                                                                             {
-                                                                                if (standardPapers.IndexOf(paperData.LocalPaperLst[paperNo]) >= 0)
+                                                                                if (standardPapers.Exists(name => name.ToLower() == paperData.LocalPaperLst[paperNo]))
                                                                                 {
                                                                                     double scale = shortSide / paperData.PaperSizeLst[paperNo].Width;
                                                                                     if ((scale < 1.0 && Math.Round(scale, 3) == Math.Round(scale, 5)) || (scale >= 1.0 && Math.Round(scale, 1) == Math.Round(scale, 3)))
@@ -1334,7 +1334,7 @@ internal partial class AcadBridge
                                                                                 for (int fallbackNo = 0; fallbackNo <= paperData.Count - 1; fallbackNo++)
                                                                                 {
                                                                                     double widthScale = shortSide / paperData.PaperSizeLst[fallbackNo].Width;
-                                                                                    if (fallbackPapers.IndexOf(paperData.LocalPaperLst[fallbackNo]) >= 0)
+                                                                                    if (fallbackPapers.Exists(name => name.ToLower() == paperData.LocalPaperLst[fallbackNo]))
                                                                                     {
                                                                                         // This is the tidy-ratio test negated: the entry is
                                                                                         // skipped unless a ratio below 1 has at most three
@@ -1456,7 +1456,7 @@ internal partial class AcadBridge
                                                                             blockCandidate.PP3 = frameP3;
                                                                             blockCandidate.PP4 = frameP4;
                                                                             blockCandidate.TabOrder = blockLayout.TabOrder;
-                                                                            blockCandidate.PaperIdx = paperIndex;
+                                                                            blockCandidate.PaperIndex = paperIndex;
                                                                             blockCandidate.TkLayout = blockLayout.LayoutName;
                                                                             blockCandidate.TkType = 1;
                                                                             // EntId is recorded only for inserts; other
@@ -2774,7 +2774,7 @@ internal partial class AcadBridge
                         for (int sizeNo = 0; sizeNo <= paperData.Count - 1; sizeNo++)
                         {
                             double sizeRatio;
-                            if (standardSizes.IndexOf(paperData.LocalPaperLst[sizeNo]) >= 0)
+                            if (standardSizes.Exists(name => name.ToLower() == paperData.LocalPaperLst[sizeNo]))
                             {
                                 sizeRatio = minSide / paperData.PaperSizeLst[sizeNo].Width;
                                 if ((sizeRatio < 1.0 && Math.Round(sizeRatio, 3) == Math.Round(sizeRatio, 5)) || (sizeRatio >= 1.0 && Math.Round(sizeRatio, 1) == Math.Round(sizeRatio, 3)))
@@ -2907,7 +2907,7 @@ internal partial class AcadBridge
                             for (int fallbackSize = 0; fallbackSize <= paperData.Count - 1; fallbackSize++)
                             {
                                 double widthRatio = minSide / paperData.PaperSizeLst[fallbackSize].Width;
-                                if (fallbackSizes.IndexOf(paperData.LocalPaperLst[fallbackSize]) >= 0)
+                                if (fallbackSizes.Exists(name => name.ToLower() == paperData.LocalPaperLst[fallbackSize]))
                                 {
                                     if ((widthRatio >= 1.0 || Math.Round(widthRatio, 3) != Math.Round(widthRatio, 5)) && (widthRatio < 1.0 || Math.Round(widthRatio, 1) != Math.Round(widthRatio, 3)))
                                     {
@@ -2945,7 +2945,7 @@ internal partial class AcadBridge
                         // The list element is therefore copied, changed and written back; changing
                         // the copy alone would leave the list untouched.
                         TkStrSim value = candidates[candidateIndex];
-                        value.PaperIdx = matchedPaper;
+                        value.PaperIndex = matchedPaper;
                         candidates[candidateIndex] = value;
                     }
                 }
@@ -3138,25 +3138,25 @@ internal partial class AcadBridge
                         // Width is PP2-PP3 and Height is PP1-PP2, so after normalisation Height
                         // holds the longer side for frames that are not inserts.
                         frame.Width = pt2.GetDistanceTo(pt3);
-                        frame.Height = pt1.GetDistanceTo(pt2);
+                        frame.Length = pt1.GetDistanceTo(pt2);
                         frame.MaxX = Math.Max(Math.Max(pt1.X, pt2.X), Math.Max(pt3.X, pt4.X));
                         frame.MaxY = Math.Max(Math.Max(pt1.Y, pt2.Y), Math.Max(pt3.Y, pt4.Y));
                         frame.MinX = Math.Min(Math.Min(pt1.X, pt2.X), Math.Min(pt3.X, pt4.X));
                         frame.MinY = Math.Min(Math.Min(pt1.Y, pt2.Y), Math.Min(pt3.Y, pt4.Y));
                         frame.TabOrder = candidates[0].TabOrder;
-                        // PaperIdx was set for every candidate that survived the paper pass, and
+                        // PaperIndex was set for every candidate that survived the paper pass, and
                         // inserts carry theirs from the block analysis.
-                        frame.PaperWidth = paperData.PaperSizeLst[candidates[0].PaperIdx].Width;
-                        frame.PaperHeight = paperData.PaperSizeLst[candidates[0].PaperIdx].Height;
+                        frame.PaperWidth = paperData.PaperSizeLst[candidates[0].PaperIndex].Width;
+                        frame.PaperLength = paperData.PaperSizeLst[candidates[0].PaperIndex].Height;
                         // An entry stored with height 0 (the short-side-only lookup) gets a height
                         // scaled from the frame. Height 1189 and Width 841 on a paper width of 297
                         // give round(1189 / 841 * 297) = 420.
-                        if (frame.PaperHeight == 0)
+                        if (frame.PaperLength == 0)
                         {
-                            frame.PaperHeight = (int)Math.Round(frame.Height / frame.Width * frame.PaperWidth);
+                            frame.PaperLength = (int)Math.Round(frame.Length / frame.Width * frame.PaperWidth);
                         }
                         frame.TkLayout = candidates[0].TkLayout;
-                        frame.LocalPaper = paperData.LocalPaperLst[candidates[0].PaperIdx];
+                        frame.LocalPaper = paperData.LocalPaperLst[candidates[0].PaperIndex];
                         frame.EntId = candidates[0].EntId;
                         frames.Add(frame);
                         // The kept frame also leaves the list, so the next pass starts with the
@@ -3188,20 +3188,20 @@ internal partial class AcadBridge
                     frame.PP4 = candidates[rectIndex].PP4;
                 }
                 frame.Width = frame.PP2.GetDistanceTo(frame.PP3);
-                frame.Height = frame.PP1.GetDistanceTo(frame.PP2);
+                frame.Length = frame.PP1.GetDistanceTo(frame.PP2);
                 frame.MaxX = Math.Max(Math.Max(frame.PP1.X, frame.PP2.X), Math.Max(frame.PP3.X, frame.PP4.X));
                 frame.MaxY = Math.Max(Math.Max(frame.PP1.Y, frame.PP2.Y), Math.Max(frame.PP3.Y, frame.PP4.Y));
                 frame.MinX = Math.Min(Math.Min(frame.PP1.X, frame.PP2.X), Math.Min(frame.PP3.X, frame.PP4.X));
                 frame.MinY = Math.Min(Math.Min(frame.PP1.Y, frame.PP2.Y), Math.Min(frame.PP3.Y, frame.PP4.Y));
                 frame.TabOrder = candidates[rectIndex].TabOrder;
-                frame.PaperWidth = paperData.PaperSizeLst[candidates[rectIndex].PaperIdx].Width;
-                frame.PaperHeight = paperData.PaperSizeLst[candidates[rectIndex].PaperIdx].Height;
-                if (frame.PaperHeight == 0)
+                frame.PaperWidth = paperData.PaperSizeLst[candidates[rectIndex].PaperIndex].Width;
+                frame.PaperLength = paperData.PaperSizeLst[candidates[rectIndex].PaperIndex].Height;
+                if (frame.PaperLength == 0)
                 {
-                    frame.PaperHeight = (int)Math.Round(frame.Height / frame.Width * frame.PaperWidth);
+                    frame.PaperLength = (int)Math.Round(frame.Length / frame.Width * frame.PaperWidth);
                 }
                 frame.TkLayout = candidates[rectIndex].TkLayout;
-                frame.LocalPaper = paperData.LocalPaperLst[candidates[rectIndex].PaperIdx];
+                frame.LocalPaper = paperData.LocalPaperLst[candidates[rectIndex].PaperIndex];
                 frame.EntId = candidates[rectIndex].EntId;
                 frames.Add(frame);
             }

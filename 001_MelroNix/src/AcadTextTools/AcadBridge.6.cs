@@ -52,12 +52,12 @@ namespace AcadTextTools
                 switch (AppState.PrintSettings.TkSetReference)
                 {
                     case 1:
-                        Pt[0] = new Point2d(Pt[0].X + Tk.Height, Pt[0].Y);
-                        Pt[1] = new Point2d(Pt[1].X + Tk.Height, Pt[1].Y);
+                        Pt[0] = new Point2d(Pt[0].X + Tk.Length, Pt[0].Y);
+                        Pt[1] = new Point2d(Pt[1].X + Tk.Length, Pt[1].Y);
                         break;
                     case 2:
-                        Pt[0] = new Point2d(Pt[0].X + Tk.Height, Pt[0].Y + Tk.Width);
-                        Pt[1] = new Point2d(Pt[1].X + Tk.Height, Pt[1].Y + Tk.Width);
+                        Pt[0] = new Point2d(Pt[0].X + Tk.Length, Pt[0].Y + Tk.Width);
+                        Pt[1] = new Point2d(Pt[1].X + Tk.Length, Pt[1].Y + Tk.Width);
                         break;
                     case 3:
                         Pt[0] = new Point2d(Pt[0].X, Pt[0].Y + Tk.Width);
@@ -73,10 +73,12 @@ namespace AcadTextTools
                     if ((Tk.PP2 - Tk.PP1).Y > 0)
                     {
                         Pt[0] = new Point2d(-Pt[0].Y, Pt[0].X);
+                        Pt[1] = new Point2d(-Pt[1].Y, Pt[1].X);
                     }
                     else
                     {
                         Pt[0] = new Point2d(Pt[0].Y, -Pt[0].X);
+                        Pt[1] = new Point2d(Pt[1].Y, -Pt[1].X);
                     }
                 }
                 // Without a rotated UCS, the re-based offsets are added to the frame corner that
@@ -290,11 +292,11 @@ namespace AcadTextTools
                         // The view is 5% larger than the frame on each axis. Width and height are
                         // swapped here because the UCS places Tk.Height along X.
                         ViewTable1.Height = Tk.Width * 1.05;
-                        ViewTable1.Width = Tk.Height * 1.05;                        
+                        ViewTable1.Width = Tk.Length * 1.05;                        
                         // The centre is given in UCS terms at the frame's middle, (Height/2,
                         // Width/2).
                         ViewTable1.Target = new Point3d();
-                        ViewTable1.CenterPoint = ConvertUcsPointToView(new Point2d(Tk.Height / 2, Tk.Width / 2));
+                        ViewTable1.CenterPoint = ConvertUcsPointToView(new Point2d(Tk.Length / 2, Tk.Width / 2));
                         SetCurrentView(Ed, ViewTable1);
                     }
                     else
@@ -304,7 +306,7 @@ namespace AcadTextTools
                         // margin.
                         ViewTable1.Height = (Tk.MaxY - Tk.MinY) * 1.05;
                         ViewTable1.Width = (Tk.MaxX - Tk.MinX) * 1.05;
-                        ViewTable1.CenterPoint = ConvertWorldPointToView((new Point2d((Tk.MaxX + Tk.MinX) / 2, (Tk.MaxY + Tk.MinY) / 2)));
+                        ViewTable1.CenterPoint = WorldToDisplay((new Point2d((Tk.MaxX + Tk.MinX) / 2, (Tk.MaxY + Tk.MinY) / 2)));
                         SetCurrentView(Ed, ViewTable1);
                     }
 
@@ -333,7 +335,7 @@ namespace AcadTextTools
             foreach (ObjectId A in MandRef.AttributeCollection)
             {
                 AttributeReference aR = (AttributeReference)Tr.GetObject(A, OpenMode.ForRead);
-                if (aR.Tag.ToLower() == AppState.PrintSettings.TkAttr[AttrIndex].Name.ToLower())
+                if (aR.Tag.ToLower() == AppState.PrintSettings.TkSetName[AttrIndex].Name.ToLower())
                 {
                     return aR.TextString;
                 }
@@ -378,12 +380,12 @@ namespace AcadTextTools
         {
             Autodesk.AutoCAD.Geometry.Point3d P1 = new Autodesk.AutoCAD.Geometry.Point3d();
             Autodesk.AutoCAD.Geometry.Point3d P2 = new Autodesk.AutoCAD.Geometry.Point3d();
-            // With PaperAngle the window runs from the origin to (Width, Height); otherwise it
+            // With PaperAngle the window runs from the origin to (Height, Width); otherwise it
             // uses the frame's stored bounds.
             if (PaperAngle)
             {
                 P1 = new Autodesk.AutoCAD.Geometry.Point3d(0, 0, 0);
-                P2 = new Autodesk.AutoCAD.Geometry.Point3d(Tk.Width, Tk.Height, 0);
+                P2 = new Autodesk.AutoCAD.Geometry.Point3d(Tk.Length, Tk.Width, 0);
             }
             else
             {

@@ -20,14 +20,14 @@ namespace AcadTextTools {
         /// The list is returned in input order or sorted by those fields.
         /// </summary>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        private static List<MelroNix.TkStruct> ArrangeByLayout(List<MelroNix.TkStruct> sheets) {
+        private static List<CalsaTra.TkStruct> ArrangeByLayout(List<CalsaTra.TkStruct> sheets) {
             Document document = Application.DocumentManager.MdiActiveDocument;
             Editor editor = document.Editor;
             Database database = document.Database;
-            List<MelroNix.TkStruct> result = new List<MelroNix.TkStruct>();
+            List<CalsaTra.TkStruct> result = new List<CalsaTra.TkStruct>();
             using (Transaction transaction = database.TransactionManager.StartTransaction()) {
                 for (int index = 0; index <= sheets.Count - 1; index++) {
-                    MelroNix.TkStruct sheet = sheets[index];
+                    CalsaTra.TkStruct sheet = sheets[index];
                     if (LayoutManager.Current.CurrentLayout != sheet.TkLayout) { LayoutManager.Current.CurrentLayout = sheet.TkLayout; }
                     bool bBelrevelViewPort = false;
                     // TabOrder 0 marks a sheet whose frame edge PP1→PP2 may be rotated. The UCS is
@@ -49,11 +49,11 @@ namespace AcadTextTools {
                         // Height is taken from sheet.Width and Width from sheet.Height, each with
                         // a 5% margin, so 420 becomes 441.
                         rotatedView.Height = sheet.Width * 1.05;
-                        rotatedView.Width = sheet.Height * 1.05;
+                        rotatedView.Width = sheet.Length * 1.05;
                         rotatedView.Target = new Point3d(0, 0, 0);
                         // The centre is given in UCS coordinates relative to PP1. Height 297 and
                         // Width 420 put it at (148.5, 210).
-                        rotatedView.CenterPoint = ConvertUcsPointToView(new Point2d(sheet.Height / 2, sheet.Width / 2));
+                        rotatedView.CenterPoint = ConvertUcsPointToView(new Point2d(sheet.Length / 2, sheet.Width / 2));
                         SetCurrentView(editor, rotatedView);
                     } else {
                         // Sheets that are not rotated are framed by their WCS bounding box plus
@@ -61,7 +61,7 @@ namespace AcadTextTools {
                         ViewTableRecord boundsView = GetCurrentView(editor);
                         boundsView.Height = (sheet.MaxY - sheet.MinY) * 1.05;
                         boundsView.Width = (sheet.MaxX - sheet.MinX) * 1.05;
-                        boundsView.CenterPoint = ConvertWcsPointToView(new Point2d((sheet.MaxX + sheet.MinX) / 2, (sheet.MaxY + sheet.MinY) / 2));
+                        boundsView.CenterPoint = WorldToDisplay(new Point2d((sheet.MaxX + sheet.MinX) / 2, (sheet.MaxY + sheet.MinY) / 2));
                         SetCurrentView(editor, boundsView);
                     }
                     // A fresh six-slot array means PlotTargetComparer always finds indices 0 to 5.
@@ -78,14 +78,14 @@ namespace AcadTextTools {
             return result;
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        public static Int32 PrintSheets(Document document, List<MelroNix.TkStruct> sheets) {
+        public static Int32 PrintSheets(Document document, List<CalsaTra.TkStruct> sheets) {
             if (AppState.PrintSettings.PrintSortWay >= 0 && AppState.PrintSettings.PrintSortWay <= 7) {
-                List<MelroNix.TkStruct> sortedSheets = SortTextsByOrder(sheets);
+                List<CalsaTra.TkStruct> sortedSheets = SortTextsByOrder(sheets);
                 int printedCount = PlotSortedSheets(document, sortedSheets);
                 return printedCount;
             }
             if (AppState.PrintSettings.PrintSortWay == 8) {
-                List<MelroNix.TkStruct> arrangedSheets = new List<MelroNix.TkStruct>();
+                List<CalsaTra.TkStruct> arrangedSheets = new List<CalsaTra.TkStruct>();
                 switch (AppState.PrintSettings.TkSetWay) {
                     case 0:
                         arrangedSheets = ExtractAllTexts(sheets);
@@ -125,8 +125,8 @@ namespace AcadTextTools {
                 extentsMin = database.Pextmin;
                 extentsMax = database.Pextmax;
             }
-            Point2d viewMin = ConvertWcsPointToView(new Point2d(extentsMin.X, extentsMin.Y));
-            Point2d viewMax = ConvertWcsPointToView(new Point2d(extentsMax.X, extentsMax.Y));
+            Point2d viewMin = WorldToDisplay(new Point2d(extentsMin.X, extentsMin.Y));
+            Point2d viewMax = WorldToDisplay(new Point2d(extentsMax.X, extentsMax.Y));
             ViewTableRecord view = GetCurrentView(editor);
             view.Height = (viewMax.Y - viewMin.Y) * scale;
             view.Width = (viewMax.X - viewMin.X) * scale;
@@ -141,7 +141,7 @@ namespace AcadTextTools {
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static bool PrinterHasPaperSize(string printerName, int width, int height) {
             IntPtr printerHandle;
-            MelroNix.PRINTER_DEFAULTS defaults = new MelroNix.PRINTER_DEFAULTS();
+            CalsaTra.PRINTER_DEFAULTS defaults = new CalsaTra.PRINTER_DEFAULTS();
             defaults.pDatatype = null; defaults.pDevMode = System.IntPtr.Zero; defaults.DesiredAccess = 983052;
             bool bOpenPrinter = WindowMessaging.NativeMethods.OpenPrinter(printerName, out printerHandle, ref defaults);
             if (bOpenPrinter) {
@@ -149,12 +149,12 @@ namespace AcadTextTools {
                     // A form left under the same name is removed first so AddForm does not meet a
                     // duplicate. The result of the delete is ignored.
                     WindowMessaging.NativeMethods.DeleteForm(printerHandle, StringTable.StringTable.Get(1578));
-                    NativeStructs.DevModeStruct formInfo = new NativeStructs.DevModeStruct();
-                    formInfo.Flags = 0; formInfo.pName = StringTable.StringTable.Get(1578);
+                    Descriptors.TaggedRecord formInfo = new Descriptors.TaggedRecord();
+                    formInfo.Flags = 0; formInfo.Label = StringTable.StringTable.Get(1578);
                     // Win32 form sizes are in thousandths of a millimetre, so 841 becomes 841000.
                     // The imageable area is the whole sheet.
-                    formInfo.Size.Width = Convert.ToInt32(width * 1000);
-                    formInfo.Size.Height = Convert.ToInt32(height * 1000); formInfo.ImageableArea.Left = 0; formInfo.ImageableArea.Right = formInfo.Size.Width; formInfo.ImageableArea.Top = 0; formInfo.ImageableArea.Bottom = formInfo.Size.Height;
+                    formInfo.Position.X = Convert.ToInt32(width * 1000);
+                    formInfo.Position.Y = Convert.ToInt32(height * 1000); formInfo.Bounds.Left = 0; formInfo.Bounds.Right = formInfo.Position.X; formInfo.Bounds.Top = 0; formInfo.Bounds.Bottom = formInfo.Position.Y;
                     bool bAddForm = WindowMessaging.NativeMethods.AddForm(printerHandle, 1, ref formInfo);
                     if (bAddForm) {
                         System.Drawing.Printing.PrinterSettings printerSettings = new System.Drawing.Printing.PrinterSettings();
@@ -245,9 +245,9 @@ namespace AcadTextTools {
             }
         }
 
-        private class TabOrderComparer : IComparer<MelroNix.TkStruct> {
+        private class TabOrderComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 return x.TabOrder.CompareTo(y.TabOrder);
             }
         }
@@ -272,30 +272,30 @@ namespace AcadTextTools {
                 return x.BlockName.CompareTo(y.BlockName);
             }
         }
-        private class MinXComparer : IComparer<MelroNix.TkStruct> {
+        private class MinXComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 return x.MinX.CompareTo(y.MinX);
             }
         }
-        private class MinYComparer : IComparer<MelroNix.TkStruct> {
+        private class MinYComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 return x.MinY.CompareTo(y.MinY);
             }
         }
         /// <summary>
         /// Ascending MaxX.
         /// </summary>
-        private class BottomFirstComparer : IComparer<MelroNix.TkStruct> {
+        private class BottomFirstComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 return x.MaxX.CompareTo(y.MaxX);
             }
         }
-        private class MaxYComparer : IComparer<MelroNix.TkStruct> {
+        private class MaxYComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 return x.MaxY.CompareTo(y.MaxY);
             }
         }
@@ -303,9 +303,9 @@ namespace AcadTextTools {
         /// Ascending MinX, with ties ordered by MaxY descending so the upper sheet comes first.
         /// Ties need exact double equality, so 10.0 and 10.0001 are not tied.
         /// </summary>
-        private class LeftToRightComparer : IComparer<MelroNix.TkStruct> {
+        private class LeftToRightComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 if (x.MinX.CompareTo(y.MinX) == 0) {
                     return y.MaxY.CompareTo(x.MaxY);
                 } else {
@@ -316,9 +316,9 @@ namespace AcadTextTools {
         /// <summary>
         /// Descending MinX, with ties ordered by MaxY ascending.
         /// </summary>
-        private class ReverseMinXComparer : IComparer<MelroNix.TkStruct> {
+        private class ReverseMinXComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 if (x.MinX.CompareTo(y.MinX) == 0) {
                     return x.MaxY.CompareTo(y.MaxY);
                 } else {
@@ -329,9 +329,9 @@ namespace AcadTextTools {
         /// <summary>
         /// Rows from top to bottom by descending MaxY, and left to right within a row by MinX.
         /// </summary>
-        private class MaxYThenMinXComparer : IComparer<MelroNix.TkStruct> {
+        private class MaxYThenMinXComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 if (y.MaxY.CompareTo(x.MaxY) == 0) {
                     return x.MinX.CompareTo(y.MinX);
                 } else {
@@ -342,9 +342,9 @@ namespace AcadTextTools {
         /// <summary>
         /// Ascending MaxY, with ties ordered by MinX descending.
         /// </summary>
-        private class BottomToTopComparer : IComparer<MelroNix.TkStruct> {
+        private class BottomToTopComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 if (y.MaxY.CompareTo(x.MaxY) == 0) {
                     return y.MinX.CompareTo(x.MinX);
                 } else {
@@ -363,9 +363,9 @@ namespace AcadTextTools {
         /// Compares fields 0 to 5 in turn with StrCmpLogicalW, which orders digit runs by value, so
         /// "2" sorts before "10". Both arrays need at least six entries.
         /// </summary>
-        public class PlotTargetComparer : IComparer<MelroNix.TkStruct> {
+        public class PlotTargetComparer : IComparer<CalsaTra.TkStruct> {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            public Int32 Compare(MelroNix.TkStruct x, MelroNix.TkStruct y) {
+            public Int32 Compare(CalsaTra.TkStruct x, CalsaTra.TkStruct y) {
                 Int32 result = WindowMessaging.NativeMethods.StrCmpLogicalW(x.TkSetStr[0], y.TkSetStr[0]);
                 if (result == 0) {
                     result = WindowMessaging.NativeMethods.StrCmpLogicalW(x.TkSetStr[1], y.TkSetStr[1]);

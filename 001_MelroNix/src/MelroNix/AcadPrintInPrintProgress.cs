@@ -33,9 +33,9 @@ public class AcadPrintInPrintProgress : Form
 
     private Panel Panel_Bottom;
 
-    private ProgressBar ProgressBar_Progress;
+    internal ProgressBar ProgressBar_Progress;
 
-    private Label Label_PrintProgress;
+    internal Label Label_PrintProgress;
 
     private System.Windows.Forms.Timer timer1;
 

@@ -132,6 +132,7 @@ namespace CalsaTra
 		public Point2d MaxPt;
 		public bool IsTk;
 		public int PaperIndex;
+		public bool IsChecked;
 	}
 
 	/// <summary>
@@ -178,6 +179,7 @@ namespace CalsaTra
 		public Point2d MaxPt;
 		public bool IsTk;
 		public int PaperIndex;
+		public bool IsChecked;
 	}
 
 	/// <summary>
@@ -257,6 +259,48 @@ namespace CalsaTra
 		public TSetName[] TkSetName;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
 		public int[] TkPageMargin;
+		/// <summary>
+		/// The MelroNix dialog's options follow the CalsaTra ones, so the offsets above keep
+		/// their places.
+		/// </summary>
+		[MarshalAs(UnmanagedType.Bool)]
+		public bool AllAcadSort;
+		[MarshalAs(UnmanagedType.Bool)]
+		public bool SinglePage;
+		[MarshalAs(UnmanagedType.Bool)]
+		public bool ReplaceFont;
+		[MarshalAs(UnmanagedType.Bool)]
+		public bool AutoLayer;
+		[MarshalAs(UnmanagedType.Bool)]
+		public bool TkLayer;
+		[MarshalAs(UnmanagedType.Bool)]
+		public bool IgnoreSmallRec;
+		[MarshalAs(UnmanagedType.Bool)]
+		public bool TkNoTk;
+		public int PrintCopies;
+		public int PaperWay;
+		public int PaperIdentifyWay;
+		public int IgnoreSmallRecValue;
+		public int BlockSubNum;
+		public int SavePathWay;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+		public string ReplaceFontName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+		public string ReplaceBigFontName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+		public string PrinterName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+		public string PaperName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]
+		public string PaperNameLst;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+		public string PrintOutName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+		public string AutoLayerName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+		public string TkLayerName;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+		public TSetBlock[] TkSelfBlock;
 	}
 
 	public struct TSetPoint
@@ -280,6 +324,7 @@ namespace CalsaTra
 		public bool IsBlockTK;
 		public string TkLayout;
 		public ObjectId EntId;
+		public int TkType;
 	}
 
 	/// <summary>
@@ -310,5 +355,15 @@ namespace CalsaTra
 		public int PrinterColor;
 		public int PrinterDuplex;
 		public string PaperName;
+		public string LocalPaper;
+		public int LsNum;
+
+		/// <summary>
+		/// PP1 to PP4 as one array, read only.
+		/// </summary>
+		public Point2d[] Pt
+		{
+			get { return new Point2d[] { PP1, PP2, PP3, PP4 }; }
+		}
 	}
 }
