@@ -15,9 +15,9 @@ namespace AcadTextTools
     internal partial class AcadBridge
     {
         [DllImport("BelrevelData32.dll", EntryPoint = "BelrevelDataFunc", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, SetLastError = false)]
-        extern private static System.IntPtr BelrevelDataFunc32([MarshalAs(UnmanagedType.LPWStr)] String funcname, int count, object[] parmater);
+        extern private static System.IntPtr BelrevelDataFunc32([MarshalAs(UnmanagedType.LPWStr)] String funcname, int count, IntPtr parmater);
         [DllImport("BelrevelData64.dll", EntryPoint = "BelrevelDataFunc", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, SetLastError = false)]
-        extern private static System.IntPtr BelrevelDataFunc64([MarshalAs(UnmanagedType.LPWStr)] String funcname, int count, object[] parmater);
+        extern private static System.IntPtr BelrevelDataFunc64([MarshalAs(UnmanagedType.LPWStr)] String funcname, int count, IntPtr parmater);
         private static object SavedSysVarOne;
         private static object SavedSysVarTwo;
         private static object SavedSysVarThree;
@@ -29,14 +29,17 @@ namespace AcadTextTools
         public static IntPtr CallBelrevelData(String i, int o, ref object[] p)
         {
             // The library whose bitness matches the process is chosen. Any other pointer size
-            // returns IntPtr.Zero, which the Read helpers pass straight to Marshal.ReadInt32.
+            // returns IntPtr.Zero, which the Read helpers pass straight to Marshal.ReadInt32. The arguments
+            // travel as a native array of VARIANTs, 16 bytes each in a 32-bit process and 24 in a 64-bit one.
+            IntPtr v = Marshal.AllocCoTaskMem(p.Length * (8 + 2 * IntPtr.Size));
+            for (int k = 0; k < p.Length; k++) Marshal.GetNativeVariantForObject(p[k], v + k * (8 + 2 * IntPtr.Size));
             if (System.IntPtr.Size == 4)
             {
-                return BelrevelDataFunc32(i, o, p);
+                return BelrevelDataFunc32(i, o, v);
             }
             else if (System.IntPtr.Size == 8)
             {
-                return BelrevelDataFunc64(i, o, p);
+                return BelrevelDataFunc64(i, o, v);
             }
             return IntPtr.Zero;
         }

@@ -24,9 +24,9 @@ namespace AcadPlotSettings
         private static object PlaceholderC;
         private static object PlaceholderD;
         [System.Runtime.InteropServices.DllImport("BelrevelData32.dll", EntryPoint = "BelrevelDataFunc", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-        private extern static nint BelrevelDataFunc(System.Text.StringBuilder command, object[] arguments, int count);
+        private extern static nint BelrevelDataFunc(System.Text.StringBuilder command, nint arguments, int count);
         [System.Runtime.InteropServices.DllImport("BelrevelData64.dll", EntryPoint = "BelrevelDataFunc", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-        private extern static nint BelrevelDataFunc64(System.Text.StringBuilder command, object[] arguments, int count);
+        private extern static nint BelrevelDataFunc64(System.Text.StringBuilder command, nint arguments, int count);
         /// <summary>
         /// Each acdb release is declared twice. The first mangled name takes a 32-bit object
         /// pointer (PAV) and the second a 64-bit one (PEAV), so the pair must stay matched to the
@@ -86,14 +86,17 @@ namespace AcadPlotSettings
         public static nint CallBelrevelData(System.Text.StringBuilder command, ref object[] arguments, int count)
         {
             // The pointer size selects the 32-bit or 64-bit native library. Any other size returns
-            // IntPtr.Zero without calling either one.
+            // IntPtr.Zero without calling either one. The arguments travel as a native array of
+            // VARIANTs, 16 bytes each in a 32-bit process and 24 in a 64-bit one.
+            nint native = Marshal.AllocCoTaskMem(arguments.Length * (8 + 2 * IntPtr.Size));
+            for (int i = 0; i < arguments.Length; i++) Marshal.GetNativeVariantForObject(arguments[i], native + i * (8 + 2 * IntPtr.Size));
             if (System.IntPtr.Size == 4)
             {
-                return BelrevelDataFunc(command, arguments, count);
+                return BelrevelDataFunc(command, native, count);
             }
             else if (System.IntPtr.Size == 8)
             {
-                return BelrevelDataFunc64(command, arguments, count);
+                return BelrevelDataFunc64(command, native, count);
             }
             return System.IntPtr.Zero;
         }

@@ -1,0 +1,269 @@
+// Stand-in glue, not part of AutoCAD: the managed side of stubs/native/libnativestub.so, the stand-in for Windows'
+// DLLs, AutoCAD's native exports and the BelrevelData DLL. The C side calls back here for what needs this process's
+// windows (Windows Forms controls, found by handle) or the stand-in's active drawing. Register runs by itself when
+// this assembly loads; the host also calls it at start.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace AcadStub.Native
+{
+    public static class NativeBridge
+    {
+        // The operations of nativestub.c, in its order.
+        private enum Op
+        {
+            Send, Post, Rect, SetPos, Focus, Capture, Long, Key, Metric, ToClient, Parent, GetDC, Font, Font8, Select,
+            TextColor, BkMode, Text, Text8, Printer, AddForm, DelForm, Command, Command8, DbMod, GetView, SetView,
+            DwgView, Plotter, Find
+        }
+
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        private delegate IntPtr Callback(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d);
+
+        [DllImport("nativestub")]
+        private static extern void NativeStub_Register(Callback callback);
+
+        // Mono's own window system: messages go through its queue and window procedures as on Windows.
+        private static readonly Assembly Forms = typeof(Control).Assembly;
+        private static readonly Type XplatUI = Forms.GetType("System.Windows.Forms.XplatUI");
+        private static readonly Type Msg = Forms.GetType("System.Windows.Forms.Msg");
+        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+
+        private static Callback callback;
+        private static readonly Dictionary<IntPtr, object> GdiObjects = new Dictionary<IntPtr, object>();
+
+        private class DeviceContext
+        {
+            public Control Window;
+            public Font Font;
+            public int Color;
+            public int BkMode = 2;
+        }
+
+        public static void Register()
+        {
+            if (callback != null) return;
+            callback = Call;
+            NativeStub_Register(callback);
+        }
+
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void RegisterOnLoad() => Register();
+
+        private static IntPtr Call(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
+        {
+            // An exception must not unwind into the native frames that called.
+            try { return Serve(op, a, b, c, d); }
+            catch (Exception e) { Console.Error.WriteLine("native " + op + ": " + (e.InnerException ?? e).Message); return IntPtr.Zero; }
+        }
+
+        private static IntPtr Serve(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
+        {
+            Control window = op <= Op.GetDC ? Control.FromHandle(a) : null;
+            switch (op)
+            {
+                case Op.Send:
+                    // A Windows combo box handles CB_SETDROPPEDWIDTH itself; Mono's does not.
+                    if ((int)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)c));
+                    return (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)b), c, d });
+                case Op.Post:
+                    return (bool)XplatUI.GetMethod("PostMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
+                case Op.Find:
+                    return FindWindow(Marshal.PtrToStringUni(a), Marshal.PtrToStringUni(b));
+                case Op.Capture:
+                    object[] grab = { IntPtr.Zero, false, Rectangle.Empty };
+                    XplatUI.GetMethod("GrabInfo", Any).Invoke(null, grab);
+                    if (Control.FromHandle((IntPtr)grab[0]) is Control captured) OnUi(captured, () => { captured.Capture = false; return IntPtr.Zero; });
+                    return (IntPtr)1;
+                case Op.Key:
+                    return (IntPtr)(KeyDown((int)a) ? 0x8000 : 0);
+                case Op.Metric:
+                    switch ((int)a)
+                    {
+                        case 0: return (IntPtr)Screen.PrimaryScreen.Bounds.Width;
+                        case 1: return (IntPtr)Screen.PrimaryScreen.Bounds.Height;
+                        case 2: return (IntPtr)SystemInformation.VerticalScrollBarWidth;
+                        case 3: return (IntPtr)SystemInformation.HorizontalScrollBarHeight;
+                        case 4: return (IntPtr)SystemInformation.CaptionHeight;
+                    }
+                    return IntPtr.Zero;
+                case Op.Font:
+                case Op.Font8:
+                    string face = op == Op.Font ? Marshal.PtrToStringUni(d) : Marshal.PtrToStringAnsi(d);
+                    FontStyle style = ((int)b >= 700 ? FontStyle.Bold : FontStyle.Regular) | (c != IntPtr.Zero ? FontStyle.Italic : FontStyle.Regular);
+                    return AddGdiObject(new Font(face, Math.Max(1, Math.Abs((int)a)), style, GraphicsUnit.Pixel));
+                case Op.Select:
+                case Op.TextColor:
+                case Op.BkMode:
+                case Op.Text:
+                case Op.Text8:
+                    return Draw(op, GdiObjects.TryGetValue(a, out object dc) ? dc as DeviceContext : null, b, c, d);
+            }
+            if (op <= Op.GetDC)
+            {
+                if (window == null) return IntPtr.Zero;
+                return OnUi(window, () => ServeWindow(op, window, b, c));
+            }
+            return ServeDrawing(op, a, b, c, d);
+        }
+
+        private static IntPtr ServeWindow(Op op, Control window, IntPtr b, IntPtr c)
+        {
+            switch (op)
+            {
+                case Op.Rect:
+                    Rectangle r = window.Parent == null ? window.Bounds : window.Parent.RectangleToScreen(window.Bounds);
+                    Marshal.Copy(new[] { r.Left, r.Top, r.Right, r.Bottom }, 0, b, 4);
+                    return (IntPtr)1;
+                case Op.SetPos:
+                    int[] pos = new int[5];
+                    Marshal.Copy(c, pos, 0, 5);
+                    // SWP_NOSIZE 1, SWP_NOMOVE 2, SWP_NOZORDER 4, SWP_SHOWWINDOW 0x40, SWP_HIDEWINDOW 0x80; b is
+                    // HWND_TOP 0, HWND_BOTTOM 1, HWND_TOPMOST -1 or HWND_NOTOPMOST -2.
+                    if ((pos[4] & 2) == 0) window.Location = new Point(pos[0], pos[1]);
+                    if ((pos[4] & 1) == 0) window.Size = new Size(pos[2], pos[3]);
+                    if ((pos[4] & 4) == 0)
+                    {
+                        if ((int)b == 0) window.BringToFront();
+                        else if ((int)b == 1) window.SendToBack();
+                        else if (window is Form form) form.TopMost = (int)b == -1;
+                    }
+                    if ((pos[4] & 0x40) != 0) window.Visible = true;
+                    if ((pos[4] & 0x80) != 0) window.Visible = false;
+                    return (IntPtr)1;
+                case Op.Focus:
+                    IntPtr previous = Form.ActiveForm?.ActiveControl?.Handle ?? IntPtr.Zero;
+                    window.Focus();
+                    return previous;
+                case Op.Long:
+                    // GWL_STYLE -16 and GWL_EXSTYLE -20 are the styles the control creates its window with.
+                    CreateParams cp = (CreateParams)typeof(Control).GetProperty("CreateParams", Any).GetValue(window);
+                    return (IntPtr)((int)b == -20 ? cp.ExStyle : (int)b == -16 ? cp.Style : 0);
+                case Op.ToClient:
+                    int[] xy = new int[2];
+                    Marshal.Copy(b, xy, 0, 2);
+                    Point p = window.PointToClient(new Point(xy[0], xy[1]));
+                    Marshal.Copy(new[] { p.X, p.Y }, 0, b, 2);
+                    return (IntPtr)1;
+                case Op.Parent:
+                    // SetParent: a top-level window becomes a child of the other one (or top-level again with 0).
+                    Control parent = Control.FromHandle(b);
+                    IntPtr old = window.Parent?.Handle ?? IntPtr.Zero;
+                    if (window is Form child) child.TopLevel = parent == null;
+                    window.Parent = parent;
+                    return old;
+                case Op.GetDC:
+                    return AddGdiObject(new DeviceContext { Window = window });
+            }
+            return IntPtr.Zero;
+        }
+
+        private static IntPtr Draw(Op op, DeviceContext dc, IntPtr b, IntPtr c, IntPtr d)
+        {
+            if (dc == null) return IntPtr.Zero;
+            switch (op)
+            {
+                case Op.Select:
+                    IntPtr previousFont = IntPtr.Zero;
+                    foreach (KeyValuePair<IntPtr, object> o in GdiObjects) if (o.Value == dc.Font && dc.Font != null) previousFont = o.Key;
+                    if (GdiObjects.TryGetValue(b, out object font) && font is Font) dc.Font = (Font)font;
+                    return previousFont;
+                case Op.TextColor:
+                    int color = dc.Color;
+                    dc.Color = (int)b;
+                    return (IntPtr)color;
+                case Op.BkMode:
+                    int mode = dc.BkMode;
+                    dc.BkMode = (int)b;
+                    return (IntPtr)mode;
+            }
+            int[] xy = new int[2];
+            Marshal.Copy(b, xy, 0, 2);
+            string text = op == Op.Text ? Marshal.PtrToStringUni(c, (int)d) : Marshal.PtrToStringAnsi(c);
+            return OnUi(dc.Window, () =>
+            {
+                // COLORREF is 0x00BBGGRR; background mode 1 is TRANSPARENT, 2 OPAQUE (on white).
+                using (Graphics g = dc.Window.CreateGraphics())
+                using (Brush brush = new SolidBrush(Color.FromArgb(dc.Color & 0xFF, (dc.Color >> 8) & 0xFF, (dc.Color >> 16) & 0xFF)))
+                {
+                    Font f = dc.Font ?? Control.DefaultFont;
+                    if (dc.BkMode == 2) g.FillRectangle(Brushes.White, new RectangleF(new PointF(xy[0], xy[1]), g.MeasureString(text, f)));
+                    g.DrawString(text, f, brush, xy[0], xy[1]);
+                }
+                return (IntPtr)1;
+            });
+        }
+
+        private static IntPtr ServeDrawing(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
+        {
+            return IntPtr.Zero;
+        }
+
+        private static IntPtr AddGdiObject(object o)
+        {
+            lock (GdiObjects)
+            {
+                IntPtr handle = (IntPtr)(0x1000 + GdiObjects.Count);
+                GdiObjects[handle] = o;
+                return handle;
+            }
+        }
+
+        private static IntPtr OnUi(Control control, Func<IntPtr> f)
+        {
+            return control.InvokeRequired ? (IntPtr)control.Invoke(f) : f();
+        }
+
+        private static bool KeyDown(int key)
+        {
+            // VK_LBUTTON 1, VK_RBUTTON 2, VK_MBUTTON 4; VK_SHIFT 0x10, VK_CONTROL 0x11, VK_MENU 0x12; any other key
+            // as Mono's X11 keyboard last saw it.
+            switch (key)
+            {
+                case 1: return (Control.MouseButtons & MouseButtons.Left) != 0;
+                case 2: return (Control.MouseButtons & MouseButtons.Right) != 0;
+                case 4: return (Control.MouseButtons & MouseButtons.Middle) != 0;
+                case 0x10: return (Control.ModifierKeys & Keys.Shift) != 0;
+                case 0x11: return (Control.ModifierKeys & Keys.Control) != 0;
+                case 0x12: return (Control.ModifierKeys & Keys.Alt) != 0;
+            }
+            Type x11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
+            object driver = x11.GetField("Instance", Any)?.GetValue(null);
+            object keyboard = driver == null ? null : x11.GetField("Keyboard", Any).GetValue(driver);
+            return keyboard != null && key >= 0 && key < 256 && (((byte[])keyboard.GetType().GetField("key_state_table", Any).GetValue(keyboard))[key] & 0x80) != 0;
+        }
+
+        private static IntPtr FindWindow(string className, string title)
+        {
+            // Every window of the process, shown or not, as Mono keeps them.
+            Hashtable windows = (Hashtable)Forms.GetType("System.Windows.Forms.Hwnd").GetField("windows", Any).GetValue(null);
+            lock (windows)
+            {
+                foreach (object handle in windows.Keys)
+                {
+                    Control window = Control.FromHandle((IntPtr)handle);
+                    if (window != null && window.Parent == null && (title == null || window.Text == title)
+                        && (className == null || window.GetType().Name == className))
+                        return window.Handle;
+                }
+            }
+            return IntPtr.Zero;
+        }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    // The attribute C# compiles a module initializer from; .NET Framework 4.8 does not have it.
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
+    }
+}
