@@ -19,7 +19,7 @@ namespace AcadStub.Native
         {
             Send, Post, Rect, SetPos, Focus, Capture, Long, Key, Metric, ToClient, Parent, GetDC, Font, Font8, Select,
             TextColor, BkMode, Text, Text8, Printer, AddForm, DelForm, Command, Command8, DbMod, GetView, SetView,
-            DwgView, Plotter, Find
+            DwgView, Plotter, Find, OleDialog
         }
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
@@ -44,6 +44,9 @@ namespace AcadStub.Native
             public int Color;
             public int BkMode = 2;
         }
+
+        /// <summary>AutoCAD's setting whether pasting an OLE object shows its dialog (acedSetUsingOleDlg).</summary>
+        public static bool UsingOleDialog = true;
 
         public static void Register()
         {
@@ -203,6 +206,13 @@ namespace AcadStub.Native
 
         private static IntPtr ServeDrawing(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
         {
+            switch (op)
+            {
+                case Op.OleDialog:
+                    bool was = UsingOleDialog;
+                    UsingOleDialog = a != IntPtr.Zero;
+                    return (IntPtr)(was ? 1 : 0);
+            }
             return IntPtr.Zero;
         }
 

@@ -24,7 +24,7 @@ enum
 {
     OP_SEND, OP_POST, OP_RECT, OP_SETPOS, OP_FOCUS, OP_CAPTURE, OP_LONG, OP_KEY, OP_METRIC, OP_TOCLIENT,
     OP_PARENT, OP_GETDC, OP_FONT, OP_FONT8, OP_SELECT, OP_TEXTCOLOR, OP_BKMODE, OP_TEXT, OP_TEXT8, OP_PRINTER, OP_ADDFORM,
-    OP_DELFORM, OP_COMMAND, OP_COMMAND8, OP_DBMOD, OP_GETVIEW, OP_SETVIEW, OP_DWGVIEW, OP_PLOTTER, OP_FIND
+    OP_DELFORM, OP_COMMAND, OP_COMMAND8, OP_DBMOD, OP_GETVIEW, OP_SETVIEW, OP_DWGVIEW, OP_PLOTTER, OP_FIND, OP_OLEDIALOG
 };
 
 typedef intptr_t (*callback_fn)(int op, intptr_t a, intptr_t b, intptr_t c, intptr_t d);
@@ -253,7 +253,6 @@ enum { VT_I2 = 2, VT_I4 = 3, VT_R4 = 4, VT_R8 = 5, VT_BSTR = 8, VT_BOOL = 11, VT
 #define TEXT_MAX 4096
 static wchar text[TEXT_MAX];
 static int32_t result;
-static uint8_t using_ole_dialog = 1;
 
 static int same(const wchar *a, const char *b)
 {
@@ -345,8 +344,7 @@ STDCALL intptr_t BelrevelDataFunc(const wchar *name, intptr_t second, intptr_t t
     else if (same(name, "acedSetUsingOleDlg") && count > 0)
     {
         /* Switches whether pasting OLE objects shows its dialog; answers the former setting. */
-        result = using_ole_dialog;
-        using_ole_dialog = args[0].i2 != 0;
+        result = (int32_t)call(OP_OLEDIALOG, args[0].i2 != 0, 0, 0, 0);
     }
     else if (count == 1 && args[0].vt == VT_BSTR && !same(name, "CheckAutoCADSoft"))
     {
