@@ -39,7 +39,7 @@ namespace AcadTextTools
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static void RestoreSystemVariables()
+		internal static void RestoreSystemVariables()
 		{
 			// Writes back exactly the values saved for the same PageIndex branches.
 			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2008), AcadBridge.SavedSysVarOne);

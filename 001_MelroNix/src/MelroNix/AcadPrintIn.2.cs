@@ -29,7 +29,7 @@ namespace MelroNix
             // Every change to this option is written to the settings file right away, like all
             // other options on this form.
             AppState.PrintSettings.PaperWay = 1;
-            AppState.ConfigFile.WriteInteger("Acad Print In", "Paper Param Way", 1);
+            AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(426), 1);
             this.PaperSizeCombo.Enabled = this.OtherPaperRadio.Checked;
         }
 
@@ -37,23 +37,23 @@ namespace MelroNix
         private void PaperNameCombo_Validated(object sender, EventArgs e)
         {
             // Only text not already in the list is added, so repeated names do not pile up.
-            if (!this.PaperSizeCombo.Items.Contains(this.PaperSizeCombo.Text.Trim().Replace("->", "")))
+            if (!this.PaperSizeCombo.Items.Contains(this.PaperSizeCombo.Text.Trim().Replace(StringTable.StringTable.GetString(168), "")))
             {
                 // Trims from the end down to 10 entries before adding, so after the add the list
                 // holds at most 11.
                 while (this.PaperSizeCombo.Items.Count > 10)
                     this.PaperSizeCombo.Items.RemoveAt(this.PaperSizeCombo.Items.Count - 1);
-                this.PaperSizeCombo.Items.Add(this.PaperSizeCombo.Text.Trim().Replace("->", ""));
+                this.PaperSizeCombo.Items.Add(this.PaperSizeCombo.Text.Trim().Replace(StringTable.StringTable.GetString(168), ""));
             }
-            AppState.PrintSettings.PaperName = this.PaperSizeCombo.Text.Trim().Replace("->", "");
-            AppState.ConfigFile.WriteString("Acad Print In", "Paper Param Name", AppState.PrintSettings.PaperName);
+            AppState.PrintSettings.PaperName = this.PaperSizeCombo.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(446), AppState.PrintSettings.PaperName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SavePaperName(object sender, EventArgs e)
         {
-            AppState.PrintSettings.PaperName = this.PaperSizeCombo.Text.Trim().Replace("->", "");
-            AppState.ConfigFile.WriteString("Acad Print In", "Paper Param Name", AppState.PrintSettings.PaperName);
+            AppState.PrintSettings.PaperName = this.PaperSizeCombo.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(446), AppState.PrintSettings.PaperName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -109,7 +109,7 @@ namespace MelroNix
         {
             // Option 2 selects the multi-line paper list instead of a single paper name.
             AppState.PrintSettings.PaperWay = 2;
-            AppState.ConfigFile.WriteInteger("Acad Print In", "Paper Param Way", 2);
+            AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(426), 2);
             this.PaperNameListBox.Enabled = this.PaperRadio.Checked;
         }
 
@@ -126,17 +126,17 @@ namespace MelroNix
             }
             stringList.Reverse();
             this.PaperNameListBox.Lines = stringList.ToArray();
-            AppState.PrintSettings.PaperNameLst = this.PaperNameListBox.Text.Replace("->", "");
+            AppState.PrintSettings.PaperNameLst = this.PaperNameListBox.Text.Replace(StringTable.StringTable.GetString(168), "");
             // The settings entry is a single string, so line breaks are replaced by
             // AppState.DefaultFontName before writing.
-            AppState.ConfigFile.WriteString("Acad Print In", "Paper Param Name List", AppState.PrintSettings.PaperNameLst.Replace(Environment.NewLine, AppState.DefaultFontName));
+            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(476), AppState.PrintSettings.PaperNameLst.Replace(Environment.NewLine, AppState.DefaultFontName));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void IdentifyWayCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
             AppState.PrintSettings.PaperIdentifyWay = this.PaperIdentifyCombo.SelectedIndex;
-            AppState.ConfigFile.WriteInteger("Acad Print In", "Paper Identify Way", AppState.PrintSettings.PaperIdentifyWay);
+            AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(554), AppState.PrintSettings.PaperIdentifyWay);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -145,7 +145,7 @@ namespace MelroNix
             // Trailing NUL characters are removed from the printer name before it is stored and
             // used.
             AppState.PrintSettings.PrinterName = this.PrinterCombo.Text.TrimEnd('\0');
-            AppState.ConfigFile.WriteString("Acad Print In", "Printer Name", AppState.PrintSettings.PrinterName);
+            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(324), AppState.PrintSettings.PrinterName);
             PlotConfig plotConfig = PlotConfigManager.SetCurrentConfig(AppState.PrintSettings.PrinterName);
             plotConfig.RefreshMediaNameList();
             // A driver that cannot plot to file, or must plot to file, forces the box and locks
@@ -170,7 +170,7 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CacheDevMode(object sender, EventArgs e)
         {
-            string pPointer = this.PrinterCombo.Text.Replace("->", "").Trim();
+            string pPointer = this.PrinterCombo.Text.Replace(StringTable.StringTable.GetString(168), "").Trim();
             IntPtr phPrinter;
             IntPtr phPrinter2 = IntPtr.Zero;
             // If the printer cannot be opened, nothing is cached and the earlier entry for this
@@ -216,14 +216,14 @@ namespace MelroNix
         private void PlotToFileCheck_CheckedChanged(object sender, EventArgs e)
         {
             AppState.PrintSettings.PrintToFile = this.NoneCheck.Checked;
-            AppState.ConfigFile.WriteBool("Acad Print In", "Print to File", AppState.PrintSettings.PrintToFile);
+            AppState.ConfigFile.WriteBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(350), AppState.PrintSettings.PrintToFile);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SinglePageCheck_CheckedChanged(object sender, EventArgs e)
         {
             AppState.PrintSettings.SinglePage = this.SinglePageCheck.Checked;
-            AppState.ConfigFile.WriteBool("Acad Print In", "Print to Single Page", AppState.PrintSettings.SinglePage);
+            AppState.ConfigFile.WriteBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(376), AppState.PrintSettings.SinglePage);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -231,16 +231,16 @@ namespace MelroNix
         {
             // The control's decimal value is cast to int for storage.
             AppState.PrintSettings.PrintCopies = (int)this.CopiesUpDown.Value;
-            AppState.ConfigFile.WriteInteger("Acad Print In", "Paper Param Print Copies", AppState.PrintSettings.PrintCopies);
+            AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(400), AppState.PrintSettings.PrintCopies);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OutputNameBox_Leave(object sender, EventArgs e)
         {
-            // Any "->" is removed before the pattern is saved, and the same is done for the other
+            // Any cleaning marker (string 168) is removed before the pattern is saved, and the same is done for the other
             // text settings.
-            AppState.PrintSettings.PrintOutName = this.PrintOutNameBox.Text.Trim().Replace("->", "");
-            AppState.ConfigFile.WriteString("Acad Print In", "Printer Out Name", AppState.PrintSettings.PrintOutName);
+            AppState.PrintSettings.PrintOutName = this.PrintOutNameBox.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(590), AppState.PrintSettings.PrintOutName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -339,7 +339,7 @@ namespace MelroNix
         private void AutoLayerCheck_CheckedChanged(object sender, EventArgs e)
         {
             AppState.PrintSettings.AutoLayer = this.AutoLayerCheck.Checked;
-            AppState.ConfigFile.WriteBool("Acad Print In", "Auto Layer", AppState.PrintSettings.AutoLayer);
+            AppState.ConfigFile.WriteBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(630), AppState.PrintSettings.AutoLayer);
             // The label and the name box follow the check box, so the layer name can only be
             // edited while the option is on.
             this.AutoLayerLabel.Enabled = this.AutoLayerCheck.Checked;
@@ -349,15 +349,15 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AutoLayerNameBox_Leave(object sender, EventArgs e)
         {
-            AppState.PrintSettings.AutoLayerName = this.AutoLayerNameBox.Text.Trim().Replace("->", "");
-            AppState.ConfigFile.WriteString("Acad Print In", "Auto Layer Name", AppState.PrintSettings.AutoLayerName);
+            AppState.PrintSettings.AutoLayerName = this.AutoLayerNameBox.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(652), AppState.PrintSettings.AutoLayerName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TkLayerCheck_CheckedChanged(object sender, EventArgs e)
         {
             AppState.PrintSettings.TkLayer = this.TkLayerCheck.Checked;
-            AppState.ConfigFile.WriteBool("Acad Print In", "Transparent Image Layer", AppState.PrintSettings.TkLayer);
+            AppState.ConfigFile.WriteBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(698), AppState.PrintSettings.TkLayer);
             this.TkLayerLabel.Enabled = this.TkLayerCheck.Checked;
             this.TkLayerNameBox.Enabled = this.TkLayerCheck.Checked;
         }
@@ -365,15 +365,15 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TkLayerNameBox_Leave(object sender, EventArgs e)
         {
-            AppState.PrintSettings.TkLayerName = this.TkLayerNameBox.Text.Trim().Replace("->", "");
-            AppState.ConfigFile.WriteString("Acad Print In", "Transparent Image Layer Name", AppState.PrintSettings.TkLayerName);
+            AppState.PrintSettings.TkLayerName = this.TkLayerNameBox.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(716), AppState.PrintSettings.TkLayerName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void IgnoreSmallRecCheck_CheckedChanged(object sender, EventArgs e)
         {
             AppState.PrintSettings.IgnoreSmallRec = this.IgnoreSmallCheck.Checked;
-            AppState.ConfigFile.WriteBool("Acad Print In", "Ignore Small Rec", AppState.PrintSettings.IgnoreSmallRec);
+            AppState.ConfigFile.WriteBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(756), AppState.PrintSettings.IgnoreSmallRec);
             this.IgnoreLabel.Enabled = this.IgnoreSmallCheck.Checked;
             this.IgnoreSmallRecBox.Enabled = this.IgnoreSmallCheck.Checked;
         }
@@ -383,10 +383,10 @@ namespace MelroNix
         {
             int ignoreValue;
             // Text that does not parse as an integer leaves the stored value unchanged.
-            if (!int.TryParse(this.IgnoreSmallRecBox.Text.Trim().Replace("->", ""), out ignoreValue))
+            if (!int.TryParse(this.IgnoreSmallRecBox.Text.Trim().Replace(StringTable.StringTable.GetString(168), ""), out ignoreValue))
                 return;
             AppState.PrintSettings.IgnoreSmallRecValue = ignoreValue;
-            AppState.ConfigFile.WriteInteger("Acad Print In", "Ignore Small Rec Value", AppState.PrintSettings.IgnoreSmallRecValue);
+            AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(788), AppState.PrintSettings.IgnoreSmallRecValue);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -403,7 +403,7 @@ namespace MelroNix
         private void TkBlockCheck_CheckedChanged(object sender, EventArgs e)
         {
             AppState.PrintSettings.TkBlock = this.BlockCheck.Checked;
-            AppState.ConfigFile.WriteBool("Acad Print In", "Transparent Image Block", AppState.PrintSettings.TkBlock);
+            AppState.ConfigFile.WriteBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(830), AppState.PrintSettings.TkBlock);
             // All title-block fields are enabled or disabled together with the check box.
             this.BlockSubCombo.Enabled = this.BlockCheck.Checked;
             this.FolderLabel.Enabled = this.BlockCheck.Checked;

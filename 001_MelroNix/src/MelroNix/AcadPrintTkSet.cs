@@ -172,30 +172,29 @@ namespace MelroNix
 			AppState.PrintSettings.TkSetPaperLenght = Convert.ToInt32(txbLenght.Text);
 			AppState.PrintSettings.TkSetPaperWidth = Convert.ToInt32(txbHigh.Text);
 			//2.向系统文件写入内容
-			AppState.ConfigFile.WriteInteger("TkSetPub","TkSetWay",AppState.PrintSettings.TkSetWay);
-			AppState.ConfigFile.WriteInteger("TkSetPub","TkSetReference",AppState.PrintSettings.TkSetReference);
-			AppState.ConfigFile.WriteInteger("TkSetPub","TkSetPaperLenght",AppState.PrintSettings.TkSetPaperLenght);
-			AppState.ConfigFile.WriteInteger("TkSetPub","TkSetPaperWidth",AppState.PrintSettings.TkSetPaperWidth);
+			AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1220),AppState.PrintSettings.TkSetWay);
+			AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1240),AppState.PrintSettings.TkSetReference);
+			AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1272),AppState.PrintSettings.TkSetPaperLenght);
+			AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1308),AppState.PrintSettings.TkSetPaperWidth);
 			for (int i = 0; i < 6; i++)
 			{
 				// A null cell converts to 0. A cell edited by hand may hold a string, which is
 				// parsed with the current culture.
 				AppState.PrintSettings.TkSetPoint[i].MinPoint = new Point2d(Convert.ToDouble(dgvPoints[1, i].Value), Convert.ToDouble(dgvPoints[2, i].Value));
 				AppState.PrintSettings.TkSetPoint[i].MaxPoint = new Point2d(Convert.ToDouble(dgvPoints[3, i].Value), Convert.ToDouble(dgvPoints[4, i].Value));
-				// The keys look like "TkSetPoint2MinPointX" for row 2. The load and save handlers
-				// use the same section and keys, so renaming one breaks the others.
-				AppState.ConfigFile.WriteDouble("TkSetPub","TkSetPoint" + i.ToString() + "MinPointX",AppState.PrintSettings.TkSetPoint[i].MinPoint.X);
-				AppState.ConfigFile.WriteDouble("TkSetPub","TkSetPoint" + i.ToString() + "MinPointY",AppState.PrintSettings.TkSetPoint[i].MinPoint.Y);
-				AppState.ConfigFile.WriteDouble("TkSetPub","TkSetPoint" + i.ToString() + "MaxPointX",AppState.PrintSettings.TkSetPoint[i].MaxPoint.X);
-				AppState.ConfigFile.WriteDouble("TkSetPub","TkSetPoint" + i.ToString() + "MaxPointY",AppState.PrintSettings.TkSetPoint[i].MaxPoint.Y);
+				// The keys are those AcadBridge.LoadPlotSettings reads: prefix + row + suffix.
+				AppState.ConfigFile.WriteDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1366),AppState.PrintSettings.TkSetPoint[i].MinPoint.X);
+				AppState.ConfigFile.WriteDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1378),AppState.PrintSettings.TkSetPoint[i].MinPoint.Y);
+				AppState.ConfigFile.WriteDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1390),AppState.PrintSettings.TkSetPoint[i].MaxPoint.X);
+				AppState.ConfigFile.WriteDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1402),AppState.PrintSettings.TkSetPoint[i].MaxPoint.Y);
 				//图块属性赋值
 				AppState.PrintSettings.TkAttr[i].Name = dgvMaps[1, i].Value.ToString();
-				AppState.ConfigFile.WriteString("TkSetPub","TkAttr_name" + i.ToString(),AppState.PrintSettings.TkAttr[i].Name);
+				AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1414) + i,AppState.PrintSettings.TkAttr[i].Name);
 				//绘制的图块信息
 				AppState.PrintSettings.TkSelfBlock[i].Name = dgvBlocks[1, i].Value.ToString();
-				AppState.ConfigFile.WriteString("TkSetPub","TkSelfBlock_name" + i.ToString(),AppState.PrintSettings.TkSelfBlock[i].Name);
+				AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1444) + i,AppState.PrintSettings.TkSelfBlock[i].Name);
 				AppState.PrintSettings.TkSelfBlock[i].Value = dgvBlocks[2, i].Value.ToString();
-				AppState.ConfigFile.WriteString("TkSetPub","TkSelfBlock_value" + i.ToString(),AppState.PrintSettings.TkSelfBlock[i].Value);
+				AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1484) + i,AppState.PrintSettings.TkSelfBlock[i].Value);
 			}
 		}
 		
