@@ -83,7 +83,8 @@ public class IniFiles
 		int i = FindKey(lines, Section, Ident, out end);
 		if (i < 0)
 		{
-			return Default;
+			// As with the Win32 profile calls, a missing key with no default reads as empty.
+			return Default ?? "";
 		}
 		return lines[i].Substring(lines[i].IndexOf('=') + 1).Trim();
 	}
