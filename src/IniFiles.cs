@@ -158,7 +158,7 @@ public class IniFiles
 		{
 			Directory.CreateDirectory(folder);
 		}
-		File.WriteAllLines(FileName, lines.ToArray(), Encoding.UTF8);
+		File.WriteAllLines(FileName, lines.ToArray(), new UTF8Encoding(false));
 	}
 
 	public void WriteInteger(string Section, string Ident, int Value)
@@ -200,7 +200,7 @@ public class IniFiles
 		}
 		if (kept.Count != lines.Count)
 		{
-			File.WriteAllLines(FileName, kept.ToArray(), Encoding.UTF8);
+			File.WriteAllLines(FileName, kept.ToArray(), new UTF8Encoding(false));
 		}
 	}
 }

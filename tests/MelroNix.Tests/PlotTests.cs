@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using AcadHost;
+using AcadTextTools;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using BelrevelAcadSettings;
+using Xunit;
+
+namespace MelroNix.Tests
+{
+    public class PlotTests
+    {
+        /// <summary>
+        /// A model space with three A3 frames (closed 420 x 297 polylines), each holding one text.
+        /// </summary>
+        private static string Drawing(string folder)
+        {
+            StringBuilder dxf = new StringBuilder("0\nSECTION\n2\nENTITIES\n");
+            for (int i = 0; i < 3; i++)
+            {
+                int x = i * 500;
+                dxf.Append("0\nLWPOLYLINE\n8\n0\n90\n4\n70\n1\n");
+                dxf.AppendFormat("10\n{0}\n20\n0\n10\n{1}\n20\n0\n10\n{1}\n20\n297\n10\n{0}\n20\n297\n", x, x + 420);
+                dxf.AppendFormat("0\nTEXT\n8\n0\n10\n{0}\n20\n150\n30\n0\n40\n10\n1\nS{1}\n", x + 200, i + 1);
+            }
+            dxf.Append("0\nENDSEC\n0\nEOF\n");
+            string path = Path.Combine(folder, "frames.dxf");
+            File.WriteAllText(path, dxf.ToString());
+            return path;
+        }
+
+        [Fact]
+        public void FramesFoundInADrawingArePlottedOneFilePerSheet()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "melronix-plot-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            Host.Reset();
+            Host.Execute("OPEN \"" + Drawing(folder) + "\"");
+            Document document = Application.DocumentManager.MdiActiveDocument;
+            // What Main sets at start: the settings file and folder, the host release and a registration
+            // block that holds no registration.
+            AppState.ConfigFile = new IniFiles(Path.Combine(folder, "MelroNix.ini"));
+            AppState.LayerName = folder;
+            AppState.PageIndex = 200;
+            AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
+            Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
+            AcadBridge.LoadPlotSettings();
+            // The choices the batch-plot dialog makes.
+            AppState.PrintSettings.PrinterName = "DWG To PDF.pc3";
+            AppState.PrintSettings.PaperWay = 1;
+            AppState.PrintSettings.PaperName = "ISO full bleed A3 (297.00 x 420.00 MM)";
+            AppState.PrintSettings.PlotStyle = "monochrome.ctb";
+            AppState.PrintSettings.PrintToFile = true;
+            AppState.PrintSettings.SinglePage = true;
+            AppState.PrintSettings.SavePathWay = 1;
+            AppState.PrintSettings.SavePath = folder + Path.DirectorySeparatorChar;
+            AppState.PrintSettings.PrintOutName = "{SheetSet}";
+
+            // The dialog's "all frames" job, on the host's UI thread like the dialog.
+            Assert.True(AcadBridge.TryApplyPrinterConfig());
+            MelroNix.TPaperData papers = AcadBridge.GetAvailablePaperSizes();
+            List<CalsaTra.TkStruct> frames = Host.Invoke(() => AcadBridge.CollectRegions(document, papers, true, default, default, new TypedValue[0]));
+            Assert.Equal(3, frames.Count);
+            Assert.Equal(3, Host.Invoke(() => AcadBridge.PrintSheets(document, frames)));
+
+            string[] plots = Directory.GetFiles(folder, "frames_*.pdf").OrderBy(f => f).ToArray();
+            Assert.Equal(3, plots.Length);
+            for (int i = 0; i < 3; i++)
+            {
+                string plot = File.ReadAllText(plots[i]);
+                Assert.Contains("Media: ISO_full_bleed_A3_(297.00_x_420.00_MM)", plot);
+                // Each file holds its own frame's text and no other.
+                Assert.Equal(new[] { "S" + (i + 1) }, new[] { "S1", "S2", "S3" }.Where(s => plot.Contains("\"" + s + "\"")).ToArray());
+            }
+            Host.Reset();
+            Directory.Delete(folder, true);
+        }
+    }
+}
