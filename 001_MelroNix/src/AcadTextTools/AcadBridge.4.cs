@@ -3095,7 +3095,7 @@ internal partial class AcadBridge
                             // Relabels the corners so that PP1->PP2 is the longer side and its
                             // direction angle is below pi/2 or at least 3*pi/2, that is, pointing
                             // rightward. For an axis-aligned 420 by 297 frame starting at (0,0),
-                            // PP1 is (0,0) and PP2 is (420,0), so Height is 420 and Width is 297.
+                            // PP1 is (0,0) and PP2 is (420,0), so Length is 420 and Width is 297.
                             if (pt1.GetDistanceTo(pt2) < pt1.GetDistanceTo(pt4))
                             {
                                 double sideAngle = (pt1 - pt4).Angle;
@@ -3135,7 +3135,7 @@ internal partial class AcadBridge
                         frame.PP2 = pt2;
                         frame.PP3 = pt3;
                         frame.PP4 = pt4;
-                        // Width is PP2-PP3 and Height is PP1-PP2, so after normalisation Height
+                        // Width is PP2-PP3 and Length is PP1-PP2, so after normalisation Length
                         // holds the longer side for frames that are not inserts.
                         frame.Width = pt2.GetDistanceTo(pt3);
                         frame.Length = pt1.GetDistanceTo(pt2);
@@ -3149,7 +3149,7 @@ internal partial class AcadBridge
                         frame.PaperWidth = paperData.PaperSizeLst[candidates[0].PaperIndex].Width;
                         frame.PaperLength = paperData.PaperSizeLst[candidates[0].PaperIndex].Height;
                         // An entry stored with height 0 (the short-side-only lookup) gets a height
-                        // scaled from the frame. Height 1189 and Width 841 on a paper width of 297
+                        // scaled from the frame. Length 1189 and Width 841 on a paper width of 297
                         // give round(1189 / 841 * 297) = 420.
                         if (frame.PaperLength == 0)
                         {

@@ -47,8 +47,8 @@ namespace AcadTextTools
             if (IsRotateFrame)
             {
                 // Here the UCS origin sits at PP1 with X along the frame, so reference 0 needs no
-                // shift. The frame spans Tk.Height along X and Tk.Width along Y, which is why
-                // Height is added to X.
+                // shift. The frame spans Tk.Length along X and Tk.Width along Y, which is why
+                // Length is added to X.
                 switch (AppState.PrintSettings.TkSetReference)
                 {
                     case 1:
@@ -290,10 +290,10 @@ namespace AcadTextTools
                     {
                         ViewTableRecord ViewTable1 = GetCurrentView(Ed);
                         // The view is 5% larger than the frame on each axis. Width and height are
-                        // swapped here because the UCS places Tk.Height along X.
+                        // swapped here because the UCS places Tk.Length along X.
                         ViewTable1.Height = Tk.Width * 1.05;
                         ViewTable1.Width = Tk.Length * 1.05;                        
-                        // The centre is given in UCS terms at the frame's middle, (Height/2,
+                        // The centre is given in UCS terms at the frame's middle, (Length/2,
                         // Width/2).
                         ViewTable1.Target = new Point3d();
                         ViewTable1.CenterPoint = ConvertUcsPointToView(new Point2d(Tk.Length / 2, Tk.Width / 2));
@@ -380,7 +380,7 @@ namespace AcadTextTools
         {
             Autodesk.AutoCAD.Geometry.Point3d P1 = new Autodesk.AutoCAD.Geometry.Point3d();
             Autodesk.AutoCAD.Geometry.Point3d P2 = new Autodesk.AutoCAD.Geometry.Point3d();
-            // With PaperAngle the window runs from the origin to (Height, Width); otherwise it
+            // With PaperAngle the window runs from the origin to (Length, Width); otherwise it
             // uses the frame's stored bounds.
             if (PaperAngle)
             {

@@ -46,7 +46,7 @@ namespace AcadTextTools {
                     }
                     if (bBelrevelViewPort) {
                         ViewTableRecord rotatedView = GetCurrentView(editor);
-                        // Height is taken from sheet.Width and Width from sheet.Height, each with
+                        // Height is taken from sheet.Width and Width from sheet.Length, each with
                         // a 5% margin, so 420 becomes 441.
                         rotatedView.Height = sheet.Width * 1.05;
                         rotatedView.Width = sheet.Length * 1.05;
