@@ -15,42 +15,45 @@ namespace MelroNix.Tests
 {
     public class PlotTests
     {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "melronix-plot-" + Guid.NewGuid().ToString("N"));
+
         /// <summary>
-        /// A model space with three A3 frames (closed 420 x 297 polylines), each holding one text.
+        /// Opens a model space of three 420 x 297 areas, each holding one text: outlined by a closed
+        /// polyline (frames), or only spanned by a diagonal line (no frames). Then sets what Main
+        /// sets at start (settings file and folder, host release, a registration block that holds
+        /// no registration) and what the batch-plot dialog chooses.
         /// </summary>
-        private static string Drawing(string folder)
+        private Document Open(bool frames)
         {
             StringBuilder dxf = new StringBuilder("0\nSECTION\n2\nENTITIES\n");
             for (int i = 0; i < 3; i++)
             {
                 int x = i * 500;
-                dxf.Append("0\nLWPOLYLINE\n8\n0\n90\n4\n70\n1\n");
-                dxf.AppendFormat("10\n{0}\n20\n0\n10\n{1}\n20\n0\n10\n{1}\n20\n297\n10\n{0}\n20\n297\n", x, x + 420);
+                if (frames)
+                {
+                    dxf.Append("0\nLWPOLYLINE\n8\n0\n90\n4\n70\n1\n");
+                    dxf.AppendFormat("10\n{0}\n20\n0\n10\n{1}\n20\n0\n10\n{1}\n20\n297\n10\n{0}\n20\n297\n", x, x + 420);
+                }
+                else
+                {
+                    dxf.AppendFormat("0\nLINE\n8\n0\n10\n{0}\n20\n0\n30\n0\n11\n{1}\n21\n297\n31\n0\n", x, x + 420);
+                }
                 dxf.AppendFormat("0\nTEXT\n8\n0\n10\n{0}\n20\n150\n30\n0\n40\n10\n1\nS{1}\n", x + 200, i + 1);
             }
             dxf.Append("0\nENDSEC\n0\nEOF\n");
+            Directory.CreateDirectory(folder);
             string path = Path.Combine(folder, "frames.dxf");
             File.WriteAllText(path, dxf.ToString());
-            return path;
-        }
-
-        [Fact]
-        public void FramesFoundInADrawingArePlottedOneFilePerSheet()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "melronix-plot-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
             Host.Reset();
-            Host.Execute("OPEN \"" + Drawing(folder) + "\"");
-            Document document = Application.DocumentManager.MdiActiveDocument;
-            // What Main sets at start: the settings file and folder, the host release and a registration
-            // block that holds no registration.
+            Host.Execute("OPEN \"" + path + "\"");
+
             AppState.ConfigFile = new IniFiles(Path.Combine(folder, "MelroNix.ini"));
             AppState.LayerName = folder;
             AppState.PageIndex = 200;
             AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
             Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
             AcadBridge.LoadPlotSettings();
-            // The choices the batch-plot dialog makes.
+            AppState.PrintSettings.TkNoTk = !frames;
             AppState.PrintSettings.PrinterName = "DWG To PDF.pc3";
             AppState.PrintSettings.PaperWay = 1;
             AppState.PrintSettings.PaperName = "ISO full bleed A3 (297.00 x 420.00 MM)";
@@ -60,13 +63,26 @@ namespace MelroNix.Tests
             AppState.PrintSettings.SavePathWay = 1;
             AppState.PrintSettings.SavePath = folder + Path.DirectorySeparatorChar;
             AppState.PrintSettings.PrintOutName = "{SheetSet}";
+            return Application.DocumentManager.MdiActiveDocument;
+        }
 
-            // The dialog's "all frames" job, on the host's UI thread like the dialog.
+        /// <summary>
+        /// The dialog's "all frames" job, on the host's UI thread like the dialog: find the frames,
+        /// then sort and plot them.
+        /// </summary>
+        private int PlotAll(Document document, int expectedFrames)
+        {
             Assert.True(AcadBridge.TryApplyPrinterConfig());
             MelroNix.TPaperData papers = AcadBridge.GetAvailablePaperSizes();
             List<CalsaTra.TkStruct> frames = Host.Invoke(() => AcadBridge.CollectRegions(document, papers, true, default, default, new TypedValue[0]));
-            Assert.Equal(3, frames.Count);
-            Assert.Equal(3, Host.Invoke(() => AcadBridge.PrintSheets(document, frames)));
+            Assert.Equal(expectedFrames, frames.Count);
+            return Host.Invoke(() => AcadBridge.PrintSheets(document, frames));
+        }
+
+        [Fact]
+        public void FramesFoundInADrawingArePlottedOneFilePerSheet()
+        {
+            Assert.Equal(3, PlotAll(Open(true), 3));
 
             string[] plots = Directory.GetFiles(folder, "frames_*.pdf").OrderBy(f => f).ToArray();
             Assert.Equal(3, plots.Length);
@@ -77,6 +93,16 @@ namespace MelroNix.Tests
                 // Each file holds its own frame's text and no other.
                 Assert.Equal(new[] { "S" + (i + 1) }, new[] { "S1", "S2", "S3" }.Where(s => plot.Contains("\"" + s + "\"")).ToArray());
             }
+            Host.Reset();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void WithoutFramesTheDrawnAreasArePlotted()
+        {
+            // TkNoTk: the boxes of what is drawn, merged where they touch, stand for frames.
+            Assert.Equal(3, PlotAll(Open(false), 3));
+            Assert.Equal(3, Directory.GetFiles(folder, "frames_*.pdf").Length);
             Host.Reset();
             Directory.Delete(folder, true);
         }
