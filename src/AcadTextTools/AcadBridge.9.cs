@@ -112,12 +112,12 @@ namespace AcadTextTools
 						plotSettings.CopyFrom(layout);
 						plotSettings.PlotPlotStyles = true;
 						PlotSettingsValidator validator = PlotSettingsValidator.Current;
-						// LocalPaper holds the lower-cased local name; the printer is given the
-						// canonical name it belongs to.
+						// LocalPaper holds a local name, lower-cased by the frame search; the
+						// printer is given the canonical name it belongs to.
 						string canonicalPaper = sheet.LocalPaper;
 						foreach (string mediaName in config.CanonicalMediaNames)
 						{
-							if (config.GetLocalMediaName(mediaName).ToLower() == sheet.LocalPaper)
+							if (config.GetLocalMediaName(mediaName).ToLower() == sheet.LocalPaper.ToLower())
 							{
 								canonicalPaper = mediaName;
 								break;

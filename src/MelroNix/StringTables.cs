@@ -12,7 +12,7 @@ namespace MelroNix
 	{
 		public static string Get(int offset)
 		{
-			return "~s" + offset.ToString() + "~";
+			return "$s" + offset.ToString() + "$";
 		}
 
 		public static string GetString(int offset)

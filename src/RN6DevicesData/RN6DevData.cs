@@ -8,7 +8,7 @@ namespace RN6DevicesData
 	{
 		public static string cfn_w_String(int offset)
 		{
-			return "~n" + offset.ToString() + "~";
+			return "$n" + offset.ToString() + "$";
 		}
 	}
 }

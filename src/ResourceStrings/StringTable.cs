@@ -8,7 +8,7 @@ namespace ResourceStrings
 	{
 		public static string Get(int offset)
 		{
-			return "~r" + offset.ToString() + "~";
+			return "$r" + offset.ToString() + "$";
 		}
 
 		public static string RRvtz30caB(int offset)

@@ -98,6 +98,19 @@ namespace MelroNix.Tests
         }
 
         [Fact]
+        public void SortedByTitleBlockAttributesFramesThatAreNoInsertsArePlotted()
+        {
+            // Sort way 8 reads the title-block attributes of inserted frames; polyline frames
+            // have none and keep empty texts.
+            Document document = Open(true);
+            AppState.PrintSettings.PrintSortWay = 8;
+            AppState.PrintSettings.TkSetWay = 1;
+            Assert.Equal(3, PlotAll(document, 3));
+            Host.Reset();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void WithoutFramesTheDrawnAreasArePlotted()
         {
             // TkNoTk: the boxes of what is drawn, merged where they touch, stand for frames.

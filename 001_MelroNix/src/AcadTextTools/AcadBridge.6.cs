@@ -355,12 +355,12 @@ namespace AcadTextTools
                     // Frames whose entity is not a block reference are still returned, with six
                     // empty strings.
                     Tk0.TkSetStr = new string[] { "", "", "", "", "", "" };
-                    DBObject Obj = Tr.GetObject(Tk0.EntId, OpenMode.ForRead);
+                    DBObject Obj = Tk0.EntId.IsNull ? null : Tr.GetObject(Tk0.EntId, OpenMode.ForRead);
                     if (Obj is BlockReference)
                     {
                         BlockReference MandRef = (BlockReference)Obj;
-                        // The six slots map to TkAttr entries 0 to 5, so TkAttr needs at least
-                        // six.
+                        // The six slots map to TkSetName entries 0 to 5, so TkSetName needs at
+                        // least six.
                         for (int jj = 0; jj <= 5; jj++)
                         {
                             Tk0.TkSetStr[jj] = GetAttributeValue(Tr, MandRef, jj);
