@@ -286,7 +286,7 @@ namespace MelroNix
 			AppState.PrintSettings.ReplaceFont = ReplaceFontCheck.Checked;
 			FontLabel.Enabled = AppState.PrintSettings.ReplaceFont;
 			FontCombo.Enabled = AppState.PrintSettings.ReplaceFont;
-			IgnoreLabel.Enabled = AppState.PrintSettings.ReplaceFont;
+			BigFontLabel.Enabled = AppState.PrintSettings.ReplaceFont;
 			BigFontCombo.Enabled = AppState.PrintSettings.ReplaceFont;
 			AppState.ConfigFile.WriteBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(224), AppState.PrintSettings.ReplaceFont);
 		}

@@ -10,8 +10,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using AcadTextTools;
-using SeteAcadSettings;
-using _seteCIJU89AH97;
+using BelrevelAcadSettings;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace MelroNix
@@ -558,13 +557,13 @@ namespace MelroNix
             AppState.IsPaperLandscape = false;
             if (!AcadBridge.TryApplyPrinterConfig())
             {
-                MsgBox.SeteMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"B051454A18271!466079354D4A294E692B713A177E2509644,4G3F4639644631205F262G3E1834*%09355*!;29$,13>0!44%!52604343034B845K;6H628747866285I250H275*082940123835;4:0B260I533388<E4O515:414;283A665!7+"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
+                MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"B051454A18271!466079354D4A294E692B713A177E2509644,4G3F4639644631205F262G3E1834*%09355*!;29$,13>0!44%!52604343034B845K;6H628747866285I250H275*082940123835;4:0B260I533388<E4O515:414;283A665!7+"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
             TPaperData paperData = AcadBridge.GetAvailablePaperSizes();
             if (paperData.Count == 0)
             {
-                MsgBox.SeteMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"C3091241543;2500;30213117C2D0;30*43427321E033;27-3B39382E0F1B30;54480F5:3443483C060<283835573B0D4A7=515C523E533F545547*2E723G322%233B1C5F43,1F1335235H0H08;AE4728*1F20257D0E3=2C300F326C425427252D2I3K2K25157;607*71:0450173B3<1718;A15706816111F212B*10:96;7A77355D7A55750<2/"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
+                MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"C3091241543;2500;30213117C2D0;30*43427321E033;27-3B39382E0F1B30;54480F5:3443483C060<283835573B0D4A7=515C523E533F545547*2E723G322%233B1C5F43,1F1335235H0H08;AE4728*1F20257D0E3=2C300F326C425427252D2I3K2K25157;607*71:0450173B3<1718;A15706816111F212B*10:96;7A77355D7A55750<2/"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
             List<TkStruct> allSetedData = new List<TkStruct>();
@@ -582,7 +581,7 @@ namespace MelroNix
             allSetedData = AcadBridge.CollectRegions(Application.DocumentManager.MdiActiveDocument, paperData, true, default(Point3d), default(Point3d), filterlist);
             if (allSetedData.Count == 0)
             {
-                MsgBox.SeteMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"4036293E:2D661F664614I0454788<E642068;A7D1077%401A114221G1B613%5K211920!4646454F713;255;4A580158:D37462A635028271;2453:60T90D"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
+                MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"4036293E:2D661F664614I0454788<E642068;A7D1077%401A114221G1B613%5K211920!4646454F713;255;4A580158:D37462A635028271;2453:60T90D"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
             // Each failed check above shows a message and returns with the dialog still open. The
@@ -612,13 +611,13 @@ namespace MelroNix
             AppState.BlockAttributes.Clear();
             if (!AcadBridge.TryApplyPrinterConfig())
             {
-                MsgBox.SeteMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"B051454A18271!466079354D4A294E692B713A177E2509644,4G3F4639644631205F262G3E1834*%09355*!;29$,13>0!44%!52604343034B845K;6H628747866285I250H275*082940123835;4:0B260I533388<E4O515:414;283A665!7+"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
+                MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"B051454A18271!466079354D4A294E692B713A177E2509644,4G3F4639644631205F262G3E1834*%09355*!;29$,13>0!44%!52604343034B845K;6H628747866285I250H275*082940123835;4:0B260I533388<E4O515:414;283A665!7+"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
             TPaperData paperData = AcadBridge.GetAvailablePaperSizes();
             if (paperData.Count == 0)
             {
-                MsgBox.SeteMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"C3091241543;2500;30213117C2D0;30*43427321E033;27-3B39382E0F1B30;54480F5:3443483C060<283835573B0D4A7=515C523E533F545547*2E723G322%233B1C5F43,1F1335235H0H08;AE4728*1F20257D0E3=2C300F326C425427252D2I3K2K25157;607*71:0450173B3<1718;A15706816111F212B*10:96;7A77355D7A55750<2/"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
+                MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"C3091241543;2500;30213117C2D0;30*43427321E033;27-3B39382E0F1B30;54480F5:3443483C060<283835573B0D4A7=515C523E533F545547*2E723G322%233B1C5F43,1F1335235H0H08;AE4728*1F20257D0E3=2C300F326C425427252D2I3K2K25157;607*71:0450173B3<1718;A15706816111F212B*10:96;7A77355D7A55750<2/"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
             List<TkStruct> allSetedData = new List<TkStruct>();
@@ -628,7 +627,7 @@ namespace MelroNix
             allSetedData = AcadBridge.CollectRegions(Application.DocumentManager.MdiActiveDocument, paperData, true, default(Point3d), default(Point3d), filterlist);
             if (allSetedData.Count == 0)
             {
-                MsgBox.SeteMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"4036293E:2D661F664614I0454788<E642068;A7D1077%401A114221G1B613%5K211920!4646454F713;255;4A580158:D37462A635028271;2453:60T90D"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
+                MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"4036293E:2D661F664614I0454788<E642068;A7D1077%401A114221G1B613%5K211920!4646454F713;255;4A580158:D37462A635028271;2453:60T90D"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
             this.Hide();

@@ -1086,7 +1086,7 @@ namespace MelroNix
                                 //新建库
                                 var oneAttr = new RefAttr
                                 {
-                                    FileName = btr.PathName,
+                                    FileName = blockname,
                                     MinPt = minPoint,
                                     MaxPt = maxPoint,
                                     IsTk = true,
@@ -1099,7 +1099,7 @@ namespace MelroNix
                                 //新建库
                                 var oneAttr = new BlockAttr
                                 {
-                                    BlockName = btr.Name,
+                                    BlockName = blockname1,
                                     MinPt = minPoint,
                                     MaxPt = maxPoint,
                                     IsTk = true,

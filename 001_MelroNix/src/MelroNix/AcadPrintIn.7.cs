@@ -12,7 +12,7 @@ namespace MelroNix
 {
     public partial class AcadPrintIn : Form
     {
-        private void OnPrintWindowClick(object i, EventArgs o)
+        private void ClearListButton_Click(object i, EventArgs o)
         {
             // The window print uses neither the cross-file sort nor a leftover stop flag. The
             // sorted print loop ends as soon as IsPaperLandscape is true.
@@ -143,15 +143,15 @@ namespace MelroNix
         private void WaitForAcadIdle()
         {
             // Keep queuing Escape key down (256) and key up (257) to the main window until AutoCAD
-            // is idle, so any running command is cancelled.
+            // is idle, so any running command is cancelled. Each batch starts a fresh count.
+            AcadPrintIn.escapeAttempts = 0;
             while (!Autodesk.AutoCAD.ApplicationServices.Application.IsQuiescent)
             {
                 WindowMessaging.NativeMethods.PostMessage(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle, 256, 27, 0);
                 Thread.Sleep(50);
                 WindowMessaging.NativeMethods.PostMessage(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle, 257, 27, 0);
                 Thread.Sleep(200);
-                // escapeAttempts is static and never reset here. After about 41 tries (roughly 10
-                // s in total), each later call posts at most one Escape pair.
+                // After about 41 tries (roughly 10 s in total) the batch starts anyway.
                 bool flag = AcadPrintIn.escapeAttempts > 40;
                 if (flag)
                 {
@@ -191,8 +191,8 @@ namespace MelroNix
             for (int i = 0; i <= count - 1; i++)
             {
                 BelrevelAcadSettings.AppState.BlockAttributes.Clear();
-                BelrevelAcadSettings.AppState.CurrentDrawing.FileName = this.LayoutListView.Items[i].SubItems[1].Text;
-                bool flag2 = !File.Exists(BelrevelAcadSettings.AppState.CurrentDrawing.FileName);
+                BelrevelAcadSettings.AppState.PrintData.FileName = this.LayoutListView.Items[i].SubItems[1].Text;
+                bool flag2 = !File.Exists(BelrevelAcadSettings.AppState.PrintData.FileName);
                 if (flag2)
                 {
                     this.LayoutListView.Items[i].SubItems[0].Text = StringTable.StringTable.GetString(4086);
@@ -220,7 +220,7 @@ namespace MelroNix
                                 {
                                     // Open read-only. A file that fails to open only marks its own
                                     // row, and the loop moves on.
-                                    document = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Open(BelrevelAcadSettings.AppState.CurrentDrawing.FileName, true);
+                                    document = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Open(BelrevelAcadSettings.AppState.PrintData.FileName, true);
                                 }
                                 catch
                                 {
@@ -291,7 +291,7 @@ namespace MelroNix
                                         while (num3 <= count2 - 1)
                                         {
                                             TkStruct item = BelrevelAcadSettings.AppState.TextItems[num3];
-                                            item.FileName = BelrevelAcadSettings.AppState.CurrentDrawing.FileName;
+                                            item.FileName = BelrevelAcadSettings.AppState.PrintData.FileName;
                                             item.LocalPaper = BelrevelAcadSettings.AppState.PrintSettings.PaperName;
                                             BelrevelAcadSettings.AppState.PendingTextItems.Add(item);
                                             num3++;

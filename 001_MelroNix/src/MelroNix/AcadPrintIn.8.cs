@@ -10,7 +10,6 @@ using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.PlottingServices;
-using AcadTools;
 using MelroNix;
 using System.IO.Compression;
 

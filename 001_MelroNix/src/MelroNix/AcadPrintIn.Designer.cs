@@ -276,7 +276,7 @@ namespace MelroNix
 			this.ScaleBox.TextAlign = HorizontalAlignment.Center;
 			this.ScaleBox.TextMaskFormat = MaskFormat.IncludePromptAndLiterals;
 			this.PathToolTip.SetToolTip(this.ScaleBox, StringTable.StringTable.IGto26ptJ1(5422));
-			this.ScaleBox.TextChanged += new EventHandler(this.ScaleBox_TextChanged);
+			this.ScaleBox.TextChanged += new EventHandler(this.SavePrintScaleModify);
 			this.SortCombo.Dock = DockStyle.Fill;
 			this.SortCombo.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.SortCombo.FormattingEnabled = true;
@@ -1391,7 +1391,7 @@ namespace MelroNix
 			this.ResetButton.TabIndex = 4;
 			this.ResetButton.Text = StringTable.StringTable.IGto26ptJ1(12840);
 			this.ResetButton.UseVisualStyleBackColor = true;
-			this.ResetButton.Click += new EventHandler(this.ResetButton_Click);
+			this.ResetButton.Click += new EventHandler(this.cmbAdd_Click);
 			this.SelectButton.Dock = DockStyle.Top;
 			this.SelectButton.Enabled = false;
 			this.SelectButton.Location = new Point(0, 0x5c);

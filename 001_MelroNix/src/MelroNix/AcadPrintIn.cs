@@ -304,7 +304,7 @@ namespace MelroNix
         this.PlotButton.Enabled = true;
         this.ExportButton.Enabled = true;
         this.MoveUpButton.Visible = true;
-        this.MoveDownButton.Visible = true;
+        this.PrintButton.Visible = true;
         this.ClearListButton.Visible = true;
         this.PreviewButton.ForeColor = Color.DarkRed;
         this.PlotButton.ForeColor = Color.DarkRed;
@@ -326,7 +326,7 @@ namespace MelroNix
         this.ExportButton.Enabled = false;
       }
       this.MoveUpButton.Visible = false;
-      this.MoveDownButton.Visible = false;
+      this.PrintButton.Visible = false;
       this.ClearListButton.Visible = false;
       this.PreviewButton.ForeColor = Color.Navy;
       this.PlotButton.ForeColor = Color.Navy;
@@ -352,7 +352,7 @@ namespace MelroNix
 
     public static IntPtr AcadPrintInHandle;
 
-    private static int StaticCounter;
+    private static int escapeAttempts;
 
     private IContainer Components;
 
@@ -372,7 +372,7 @@ namespace MelroNix
 
     private Button ClearListButton;
 
-    private Button MoveDownButton;
+    private Button PrintButton;
 
     private Button MoveUpButton;
 
@@ -450,7 +450,7 @@ namespace MelroNix
 
     private Label ColorPreviewLabel;
 
-    private Panel MarginContainerPanel;
+    private Panel TitlePanel;
 
     private Panel MarginRowPanel;
 
@@ -610,7 +610,7 @@ namespace MelroNix
 
     private Button HelpButton;
 
-    private Button ApplyButton;
+    private Button RemoveButton;
 
     private Button ResetButton;
 
@@ -620,7 +620,7 @@ namespace MelroNix
 
     private Button RefreshButton;
 
-    private Button ExtraButton;
+    private Button OpenButton;
 
     private ContextMenuStrip TreeContextMenu;
 

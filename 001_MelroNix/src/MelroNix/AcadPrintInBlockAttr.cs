@@ -147,13 +147,14 @@ namespace MelroNix
             if (comboBoxBlockName.Text.Trim() == "" || comboBoxAttrName.Text.Trim() == "")
             {
                 MsgBox.BelrevelMsgBox(this.Handle, "错误！", "请检查图块或属性标记名称为空。", true, "确定", false, "", "", false);
+                return;
             }
             else
             {
                 AcadBlockName = comboBoxBlockName.Text.Trim();
                 AcadAttrName = comboBoxAttrName.Text.Trim();
             }
-            // The form closes in both cases. After the error message the fields are still empty.
+            // After the error message the form stays open so the empty box can be filled.
             this.Close();
         }
         //窗体顶部面板鼠标按下事件，窗体移动

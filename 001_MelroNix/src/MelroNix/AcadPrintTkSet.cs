@@ -10,7 +10,7 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.EditorInput;
 
-using SeteAcadSettings;
+using BelrevelAcadSettings;
 
 namespace MelroNix
 {
@@ -245,6 +245,7 @@ namespace MelroNix
 				dgvMaps[1, i].Value = LoadFile.ReadString("TkSetPub", "TkAttr_name" + i.ToString(), "");
 				//绘制的图块信息
 				dgvBlocks[1, i].Value = LoadFile.ReadString("TkSetPub", "TkSelfBlock_name" + i.ToString(), "");
+				dgvBlocks[2, i].Value = LoadFile.ReadString("TkSetPub", "TkSelfBlock_value" + i.ToString(), "");
 			}
 		}
 		/// <summary>
@@ -279,6 +280,7 @@ namespace MelroNix
 				SaveFile.WriteString("TkSetPub", "TkAttr_name" + i.ToString(), dgvMaps[1, i].Value.ToString());
 				//绘制的图块信息
 				SaveFile.WriteString("TkSetPub", "TkSelfBlock_name" + i.ToString(), dgvBlocks[1, i].Value.ToString());
+				SaveFile.WriteString("TkSetPub", "TkSelfBlock_value" + i.ToString(), dgvBlocks[2, i].Value.ToString());
 			}
 		}
 		#endregion
@@ -1109,7 +1111,7 @@ namespace MelroNix
 			this.btnSave.Text = "下";
 			this.ttpSet.SetToolTip(this.btnSave, "保存设置信息到文件");
 			this.btnSave.UseVisualStyleBackColor = true;
-			this.btnSave.Click += new System.EventHandler(this.btnLoad_Click);
+			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
 			// 
 			// btnLoad
 			// 
@@ -1121,7 +1123,7 @@ namespace MelroNix
 			this.btnLoad.Text = "上";
 			this.ttpSet.SetToolTip(this.btnLoad, "从文件中获取以前的设置信息，并显示到界面中");
 			this.btnLoad.UseVisualStyleBackColor = true;
-			this.btnLoad.Click += new System.EventHandler(this.btnSave_Click);
+			this.btnLoad.Click += new System.EventHandler(this.btnLoad_Click);
 			// 
 			// lblTitle
 			// 

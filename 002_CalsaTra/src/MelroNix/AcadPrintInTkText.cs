@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
+using BelrevelAcadSettings;
 
 namespace MelroNix
 {
@@ -27,19 +28,19 @@ namespace MelroNix
         //mouse event
         private void TopPanel_MouseDown(object sender, MouseEventArgs e)
         {
-            GzFrCadPubLic.AutoStaticCall.ReleaseCapture();
+            WindowMessaging.NativeMethods.ReleaseCapture();
 
             // 0x0112 is WM_SYSCOMMAND and 0xF012 is SC_MOVE plus HTCAPTION, which starts a native
             // drag of the borderless form. Capture is released first so the panel does not hold
             // the mouse.
-            GzFrCadPubLic.AutoStaticCall.SendMessage(this.Handle, 0x0112, 0xf012, 0);
+            WindowMessaging.NativeMethods.SendMessage(this.Handle, 0x0112, 0xf012, 0);
         }
 
         //mouse event
         private void BottomDesign_MouseDown(object sender, MouseEventArgs e)
         {
-            GzFrCadPubLic.AutoStaticCall.ReleaseCapture();
-            GzFrCadPubLic.AutoStaticCall.SendMessage(this.Handle, 0x0112, 0xf012, 0);
+            WindowMessaging.NativeMethods.ReleaseCapture();
+            WindowMessaging.NativeMethods.SendMessage(this.Handle, 0x0112, 0xf012, 0);
         }
 
         public AcadPrintInTkText()
@@ -52,8 +53,8 @@ namespace MelroNix
 
             // The theme colour replaces the designer's ControlDark and shows through the 1-pixel
             // side padding as a border.
-            this.BackColor = ColorTranslator.FromWin32(GzFormColor.FormColors.BackColors[GzFormColor.FormColors.CurrentIndex]);
-            this.ForeColor = ColorTranslator.FromWin32(GzFormColor.FormColors.ForeColors[GzFormColor.FormColors.CurrentIndex]);
+            this.BackColor = ColorTranslator.FromWin32(AppState.BackColors[AppState.ColorScheme]);
+            this.ForeColor = ColorTranslator.FromWin32(AppState.ForeColors[AppState.ColorScheme]);
             // This must follow InitializeComponent, which fills the item lists.
             comboTkTextWay.SelectedIndex = 0;
             combAcadTkIndex.SelectedIndex = 0;
