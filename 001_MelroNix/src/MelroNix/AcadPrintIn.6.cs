@@ -23,7 +23,7 @@ namespace MelroNix
         /// <summary>
         /// Runs the whole print flow when the print button is clicked: check the printer, let the
         /// user pick frames, measure each frame and match a paper size, then pass the frames to
-        /// SortNumList. Every early exit shows a message box and returns.
+        /// AcadBridge.PrintSheets. Every early exit shows a message box and returns.
         /// </summary>
         private void HandlePrintClick(object Sender, EventArgs e)
         {
@@ -534,7 +534,7 @@ namespace MelroNix
                             MaxY = Math.Max(Math.Max(x1.Y, x2.Y), Math.Max(x3.Y, x4.Y)),
                             MinX = Math.Min(Math.Min(x1.X, x2.X), Math.Min(x3.X, x4.X)),
                             MinY = Math.Min(Math.Min(x1.Y, x2.Y), Math.Min(x3.Y, x4.Y)),
-                            Height = x1.GetDistanceTo(x2),
+                            Length = x1.GetDistanceTo(x2),
                             Width = x2.GetDistanceTo(x3)
                         };
 
@@ -699,11 +699,11 @@ namespace MelroNix
                         var height = p.PaperSizeLst[tkMatch].Height;
                         //一维匹配 取匹配尺寸
                         tkS.PaperWidth = width;
-                        tkS.PaperHeight = height;
+                        tkS.PaperLength = height;
                         // A height of 0 marks a one-dimension paper. Its height is taken from the
                         // frame's proportions, so Height 841, Width 594 and PaperWidth 420 give
                         // 595.
-                        if (tkS.PaperHeight == 0) tkS.PaperHeight = (int)Math.Round(tkS.Height / tkS.Width * tkS.PaperWidth);
+                        if (tkS.PaperLength == 0) tkS.PaperLength = (int)Math.Round(tkS.Length / tkS.Width * tkS.PaperWidth);
                         tkS.LocalPaper = p.LocalPaperLst[tkMatch];
 
 
@@ -1137,7 +1137,7 @@ namespace MelroNix
                             PP2 = np2,
                             PP3 = np3,
                             PP4 = np4,
-                            Height = np1.GetDistanceTo(np2),
+                            Length = np1.GetDistanceTo(np2),
                             Width = np2.GetDistanceTo(np3),
                             MaxX = Math.Max(Math.Max(np1.X, np2.X), Math.Max(np3.X, np4.X)),
                             MaxY = Math.Max(Math.Max(np1.Y, np2.Y), Math.Max(np3.Y, np4.Y)),
@@ -1148,10 +1148,10 @@ namespace MelroNix
 
                         tkS.TabOrder = objLayout.TabOrder;
                         tkS.PaperWidth = p.PaperSizeLst[paperindex].Width;
-                        tkS.PaperHeight = p.PaperSizeLst[paperindex].Height;
+                        tkS.PaperLength = p.PaperSizeLst[paperindex].Height;
                         // Same one-dimension rule as for polylines. Height here runs from np1 to
                         // np2, along the block's X extent.
-                        if (tkS.PaperHeight == 0) tkS.PaperHeight = (int)Math.Round(tkS.Height / tkS.Width * tkS.PaperWidth);
+                        if (tkS.PaperLength == 0) tkS.PaperLength = (int)Math.Round(tkS.Length / tkS.Width * tkS.PaperWidth);
                         tkS.LocalPaper = p.LocalPaperLst[paperindex];
                         tkS.TkLayout = objLayout.LayoutName;
                         tkLitem.Add(tkS);
@@ -1180,10 +1180,10 @@ namespace MelroNix
             }
 
 
-            // SortNumList works on the active document, so that document is locked for the call
+            // PrintSheets works on the active document, so that document is locked for the call
             // and unlocked right after.
             Autodesk.AutoCAD.ApplicationServices.DocumentLock locker = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.LockDocument();
-            AcadBridge.SortNumList(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, tkLitem);
+            AcadBridge.PrintSheets(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, tkLitem);
             locker.Dispose();
         }
     }

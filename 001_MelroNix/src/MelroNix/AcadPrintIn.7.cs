@@ -66,7 +66,7 @@ namespace MelroNix
                             // Height always holds the longer side and Width the shorter, whichever
                             // way the corners were dragged. For example, corners (0,0) and
                             // (420,297) give Height 420 and Width 297.
-                            item.Height = Math.Max(item.MaxY - item.MinY, item.MaxX - item.MinX);
+                            item.Length = Math.Max(item.MaxY - item.MinY, item.MaxX - item.MinX);
                             item.Width = Math.Min(item.MaxY - item.MinY, item.MaxX - item.MinX);
                             // Index 0 is the fallback. The first paper is used when PaperWay is
                             // not 2 or when no paper matches.
@@ -105,7 +105,7 @@ namespace MelroNix
                                     else
                                     {
                                         double num2 = item.Width / tpaperData.PaperSizeLst[j].Width;
-                                        double num3 = item.Height / tpaperData.PaperSizeLst[j].Height;
+                                        double num3 = item.Length / tpaperData.PaperSizeLst[j].Height;
                                         bool flag8 = (Math.Abs(num2 - 0.001) < 1E-07 && Math.Abs(num3 - 0.001) < 1E-07) || (Math.Abs(num2 - 0.01) < 1E-06 && Math.Abs(num3 - 0.01) < 1E-06) || (Math.Abs(num2 - 0.1) < 1E-05 && Math.Abs(num3 - 0.1) < 1E-05) || (Math.Abs(num2 - 1.0) < 0.0001 && Math.Abs(num3 - 1.0) < 0.0001) || (Math.Abs(num2 - 10.0) < 0.001 && Math.Abs(num3 - 10.0) < 0.001) || (Math.Abs(num2 - 100.0) < 0.01 && Math.Abs(num3 - 100.0) < 0.01);
                                         if (flag8)
                                         {
@@ -116,14 +116,14 @@ namespace MelroNix
                                 }
                             }
                             item.PaperWidth = tpaperData.PaperSizeLst[num].Width;
-                            item.PaperHeight = tpaperData.PaperSizeLst[num].Height;
+                            item.PaperLength = tpaperData.PaperSizeLst[num].Height;
                             // If a paper reports zero height, derive it from the picked region's
                             // aspect ratio. For example, Height 420, Width 297 and PaperWidth 297
                             // give 420.
-                            bool flag9 = item.PaperHeight == 0;
+                            bool flag9 = item.PaperLength == 0;
                             if (flag9)
                             {
-                                item.PaperHeight = (int)Math.Round((double)item.Height / (double)item.Width * (double)item.PaperWidth);
+                                item.PaperLength = (int)Math.Round((double)item.Length / (double)item.Width * (double)item.PaperWidth);
                             }
                             item.LocalPaper = tpaperData.LocalPaperLst[num];
                             item.TabOrder = -1;
@@ -132,7 +132,7 @@ namespace MelroNix
                             list.Add(item);
                             // The active document stays locked while the single region is printed.
                             DocumentLock documentLock = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.LockDocument();
-                            AcadTextTools.AcadBridge.PrintRegionList(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, list);
+                            AcadTextTools.AcadBridge.PlotSortedSheets(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, list);
                             documentLock.Dispose();
                         }
                     }
@@ -394,7 +394,7 @@ namespace MelroNix
                 BelrevelAcadSettings.AppState.PrintSettings.PaperName = tkStruct.LocalPaper;
                 List<TkStruct> list = new List<TkStruct>();
                 list.Add(tkStruct);
-                num += AcadTextTools.AcadBridge.PrintRegionList(document, list);
+                num += AcadTextTools.AcadBridge.PlotSortedSheets(document, list);
                 BelrevelAcadSettings.AppState.PendingTextItems.RemoveAt(0);
                 // Close the document when the queue is empty, when the stop flag is set, or when
                 // the next item belongs to a different file (paths compared ignoring case). If

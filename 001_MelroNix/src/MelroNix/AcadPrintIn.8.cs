@@ -24,7 +24,7 @@ namespace MelroNix
 
         class NaturalStringComparer : IComparer<string>
         {
-            public int Compare(string i, string o) { return WindowMessaging.NativeMethods.d9o1Nup1DH(i, o); } 
+            public int Compare(string i, string o) { return WindowMessaging.NativeMethods.StrCmpLogicalW(i, o); } 
         }
 
         class FileNameItemComparer : IComparer
@@ -33,7 +33,7 @@ namespace MelroNix
             {
                 // Column 1 must hold the path; only its file-name part is compared, so the folder
                 // plays no part.
-                return WindowMessaging.NativeMethods.d9o1Nup1DH(Path.GetFileName(((ListViewItem)i).SubItems[1].Text),
+                return WindowMessaging.NativeMethods.StrCmpLogicalW(Path.GetFileName(((ListViewItem)i).SubItems[1].Text),
                                       Path.GetFileName(((ListViewItem)o).SubItems[1].Text));
             }
         }
@@ -43,7 +43,7 @@ namespace MelroNix
             public int Compare(object i, object o)
             {
                 // Compares the whole path text as shown, without lowercasing.
-                return WindowMessaging.NativeMethods.d9o1Nup1DH(((ListViewItem)i).SubItems[1].Text,
+                return WindowMessaging.NativeMethods.StrCmpLogicalW(((ListViewItem)i).SubItems[1].Text,
                                       ((ListViewItem)o).SubItems[1].Text);
             }
         }
@@ -53,7 +53,7 @@ namespace MelroNix
             public int Compare(object i, object o) 
             {
                 // Lowercasing makes folder equality and segment matching ignore case; the file
-                // names are lowercased too before d9o1Nup1DH sees them.
+                // names are lowercased too before StrCmpLogicalW sees them.
                 string ilc = Path.GetDirectoryName(((ListViewItem)i).SubItems[1].Text).ToLower();
                 string inm = Path.GetFileName(((ListViewItem)i).SubItems[1].Text).ToLower();
                 string olc = Path.GetDirectoryName(((ListViewItem)o).SubItems[1].Text).ToLower();
@@ -62,7 +62,7 @@ namespace MelroNix
                 int iRet = 0;
                 if(ilc == olc)
                 {
-                    iRet = WindowMessaging.NativeMethods.d9o1Nup1DH(inm, onm);
+                    iRet = WindowMessaging.NativeMethods.StrCmpLogicalW(inm, onm);
                 }
                 else
                 {
@@ -88,7 +88,7 @@ namespace MelroNix
                         {
                             // Only the first differing segment decides the order; the file names
                             // are not compared here.
-                            iRet = WindowMessaging.NativeMethods.d9o1Nup1DH(iPaths[idx], oPaths[idx]);
+                            iRet = WindowMessaging.NativeMethods.StrCmpLogicalW(iPaths[idx], oPaths[idx]);
                             break;
                         }
                     }

@@ -146,7 +146,7 @@ namespace MelroNix
 				dgvPoints[4, i].Value = AppState.PrintSettings.TkSetPoint[i].MaxPoint.Y;
 				//图块属性命名
 				dgvMaps[0, i].Value = i.ToString();
-				dgvMaps[1, i].Value = AppState.PrintSettings.TkAttr[i].Name;
+				dgvMaps[1, i].Value = AppState.PrintSettings.TkSetName[i].Name;
 				//绘制的图块信息
 				dgvBlocks[0, i].Value = i.ToString();
 				dgvBlocks[1, i].Value = AppState.PrintSettings.TkSelfBlock[i].Name;
@@ -189,8 +189,8 @@ namespace MelroNix
 				AppState.ConfigFile.WriteDouble("TkSetPub","TkSetPoint" + i.ToString() + "MaxPointX",AppState.PrintSettings.TkSetPoint[i].MaxPoint.X);
 				AppState.ConfigFile.WriteDouble("TkSetPub","TkSetPoint" + i.ToString() + "MaxPointY",AppState.PrintSettings.TkSetPoint[i].MaxPoint.Y);
 				//图块属性赋值
-				AppState.PrintSettings.TkAttr[i].Name = dgvMaps[1, i].Value.ToString();
-				AppState.ConfigFile.WriteString("TkSetPub","TkAttr_name" + i.ToString(),AppState.PrintSettings.TkAttr[i].Name);
+				AppState.PrintSettings.TkSetName[i].Name = dgvMaps[1, i].Value.ToString();
+				AppState.ConfigFile.WriteString("TkSetPub","TkAttr_name" + i.ToString(),AppState.PrintSettings.TkSetName[i].Name);
 				//绘制的图块信息
 				AppState.PrintSettings.TkSelfBlock[i].Name = dgvBlocks[1, i].Value.ToString();
 				AppState.ConfigFile.WriteString("TkSetPub","TkSelfBlock_name" + i.ToString(),AppState.PrintSettings.TkSelfBlock[i].Name);
