@@ -14,6 +14,11 @@ namespace MelroNix
 	/// </summary>
 	public class Main : IExtensionApplication
 	{
+		/// <summary>
+		/// The batch-plot dialog, created once in Initialize and shown by the AcadPrintIn command.
+		/// </summary>
+		public static AcadPrintIn PrintInForm;
+
 		public void Initialize()
 		{
 			// The settings folder is the plug-in's own folder; it also takes the saved file list.
@@ -25,6 +30,16 @@ namespace MelroNix
 			// The registration block the frame count check reads: it holds no registration.
 			AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
 			Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
+			PrintInForm = new AcadPrintIn();
+		}
+
+		/// <summary>
+		/// Shows the batch-plot dialog; it stays open beside the drawing (modeless).
+		/// </summary>
+		[CommandMethod("AcadPrintIn")]
+		public static void ShowAcadPrintIn()
+		{
+			PrintInForm.Show();
 		}
 
 		public void Terminate()
