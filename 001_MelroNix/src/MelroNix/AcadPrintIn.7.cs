@@ -12,7 +12,7 @@ namespace MelroNix
 {
     public partial class AcadPrintIn : Form
     {
-        private void OnPrintWindowClick(object i, EventArgs o)
+        private void ClearListButton_Click(object i, EventArgs o)
         {
             // The window print uses neither the cross-file sort nor a leftover stop flag. The
             // sorted print loop ends as soon as IsPaperLandscape is true.
@@ -66,7 +66,7 @@ namespace MelroNix
                             // Height always holds the longer side and Width the shorter, whichever
                             // way the corners were dragged. For example, corners (0,0) and
                             // (420,297) give Height 420 and Width 297.
-                            item.Height = Math.Max(item.MaxY - item.MinY, item.MaxX - item.MinX);
+                            item.Length = Math.Max(item.MaxY - item.MinY, item.MaxX - item.MinX);
                             item.Width = Math.Min(item.MaxY - item.MinY, item.MaxX - item.MinX);
                             // Index 0 is the fallback. The first paper is used when PaperWay is
                             // not 2 or when no paper matches.
@@ -105,7 +105,7 @@ namespace MelroNix
                                     else
                                     {
                                         double num2 = item.Width / tpaperData.PaperSizeLst[j].Width;
-                                        double num3 = item.Height / tpaperData.PaperSizeLst[j].Height;
+                                        double num3 = item.Length / tpaperData.PaperSizeLst[j].Height;
                                         bool flag8 = (Math.Abs(num2 - 0.001) < 1E-07 && Math.Abs(num3 - 0.001) < 1E-07) || (Math.Abs(num2 - 0.01) < 1E-06 && Math.Abs(num3 - 0.01) < 1E-06) || (Math.Abs(num2 - 0.1) < 1E-05 && Math.Abs(num3 - 0.1) < 1E-05) || (Math.Abs(num2 - 1.0) < 0.0001 && Math.Abs(num3 - 1.0) < 0.0001) || (Math.Abs(num2 - 10.0) < 0.001 && Math.Abs(num3 - 10.0) < 0.001) || (Math.Abs(num2 - 100.0) < 0.01 && Math.Abs(num3 - 100.0) < 0.01);
                                         if (flag8)
                                         {
@@ -116,14 +116,14 @@ namespace MelroNix
                                 }
                             }
                             item.PaperWidth = tpaperData.PaperSizeLst[num].Width;
-                            item.PaperHeight = tpaperData.PaperSizeLst[num].Height;
+                            item.PaperLength = tpaperData.PaperSizeLst[num].Height;
                             // If a paper reports zero height, derive it from the picked region's
                             // aspect ratio. For example, Height 420, Width 297 and PaperWidth 297
                             // give 420.
-                            bool flag9 = item.PaperHeight == 0;
+                            bool flag9 = item.PaperLength == 0;
                             if (flag9)
                             {
-                                item.PaperHeight = (int)Math.Round((double)item.Height / (double)item.Width * (double)item.PaperWidth);
+                                item.PaperLength = (int)Math.Round((double)item.Length / (double)item.Width * (double)item.PaperWidth);
                             }
                             item.LocalPaper = tpaperData.LocalPaperLst[num];
                             item.TabOrder = -1;
@@ -132,7 +132,7 @@ namespace MelroNix
                             list.Add(item);
                             // The active document stays locked while the single region is printed.
                             DocumentLock documentLock = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.LockDocument();
-                            AcadTextTools.AcadBridge.PrintRegionList(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, list);
+                            AcadTextTools.AcadBridge.PlotSortedSheets(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, list);
                             documentLock.Dispose();
                         }
                     }
@@ -143,15 +143,15 @@ namespace MelroNix
         private void WaitForAcadIdle()
         {
             // Keep queuing Escape key down (256) and key up (257) to the main window until AutoCAD
-            // is idle, so any running command is cancelled.
+            // is idle, so any running command is cancelled. Each batch starts a fresh count.
+            AcadPrintIn.escapeAttempts = 0;
             while (!Autodesk.AutoCAD.ApplicationServices.Application.IsQuiescent)
             {
                 WindowMessaging.NativeMethods.PostMessage(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle, 256, 27, 0);
                 Thread.Sleep(50);
                 WindowMessaging.NativeMethods.PostMessage(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle, 257, 27, 0);
                 Thread.Sleep(200);
-                // escapeAttempts is static and never reset here. After about 41 tries (roughly 10
-                // s in total), each later call posts at most one Escape pair.
+                // After about 41 tries (roughly 10 s in total) the batch starts anyway.
                 bool flag = AcadPrintIn.escapeAttempts > 40;
                 if (flag)
                 {
@@ -191,8 +191,8 @@ namespace MelroNix
             for (int i = 0; i <= count - 1; i++)
             {
                 BelrevelAcadSettings.AppState.BlockAttributes.Clear();
-                BelrevelAcadSettings.AppState.CurrentDrawing.FileName = this.LayoutListView.Items[i].SubItems[1].Text;
-                bool flag2 = !File.Exists(BelrevelAcadSettings.AppState.CurrentDrawing.FileName);
+                BelrevelAcadSettings.AppState.PrintData.FileName = this.LayoutListView.Items[i].SubItems[1].Text;
+                bool flag2 = !File.Exists(BelrevelAcadSettings.AppState.PrintData.FileName);
                 if (flag2)
                 {
                     this.LayoutListView.Items[i].SubItems[0].Text = StringTable.StringTable.GetString(4086);
@@ -220,7 +220,7 @@ namespace MelroNix
                                 {
                                     // Open read-only. A file that fails to open only marks its own
                                     // row, and the loop moves on.
-                                    document = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Open(BelrevelAcadSettings.AppState.CurrentDrawing.FileName, true);
+                                    document = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Open(BelrevelAcadSettings.AppState.PrintData.FileName, true);
                                 }
                                 catch
                                 {
@@ -291,7 +291,7 @@ namespace MelroNix
                                         while (num3 <= count2 - 1)
                                         {
                                             TkStruct item = BelrevelAcadSettings.AppState.TextItems[num3];
-                                            item.FileName = BelrevelAcadSettings.AppState.CurrentDrawing.FileName;
+                                            item.FileName = BelrevelAcadSettings.AppState.PrintData.FileName;
                                             item.LocalPaper = BelrevelAcadSettings.AppState.PrintSettings.PaperName;
                                             BelrevelAcadSettings.AppState.PendingTextItems.Add(item);
                                             num3++;
@@ -394,7 +394,7 @@ namespace MelroNix
                 BelrevelAcadSettings.AppState.PrintSettings.PaperName = tkStruct.LocalPaper;
                 List<TkStruct> list = new List<TkStruct>();
                 list.Add(tkStruct);
-                num += AcadTextTools.AcadBridge.PrintRegionList(document, list);
+                num += AcadTextTools.AcadBridge.PlotSortedSheets(document, list);
                 BelrevelAcadSettings.AppState.PendingTextItems.RemoveAt(0);
                 // Close the document when the queue is empty, when the stop flag is set, or when
                 // the next item belongs to a different file (paths compared ignoring case). If
