@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using Autodesk.AutoCAD.Runtime;
 using BelrevelAcadSettings;
+using WindowMessaging;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace MelroNix
@@ -14,6 +15,11 @@ namespace MelroNix
 	/// </summary>
 	public class Main : IExtensionApplication
 	{
+		/// <summary>
+		/// The drawing-tab toolbar, docked on top of the AutoCAD window.
+		/// </summary>
+		static AcadToolBar toolBar;
+
 		public void Initialize()
 		{
 			// The settings folder is the plug-in's own folder; it also takes the saved file list.
@@ -25,6 +31,32 @@ namespace MelroNix
 			// The registration block the frame count check reads: it holds no registration.
 			AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
 			Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
+
+			ShowAcadToolBar();
+		}
+
+		/// <summary>
+		/// Shows the toolbar, creating it when there is none, or hides it when it is shown.
+		/// </summary>
+		[CommandMethod("ShowAcadToolBar")]
+		public static void ShowAcadToolBar()
+		{
+			if (toolBar == null || toolBar.IsDisposed)
+			{
+				toolBar = new AcadToolBar();
+				RECT rect = new RECT();
+				NativeMethods.GetWindowRect(AppState.PreviousWindowHandle, ref rect);
+				toolBar.Location = new System.Drawing.Point(rect.Left, rect.Top);
+			}
+
+			if (toolBar.Visible)
+			{
+				toolBar.Hide();
+			}
+			else
+			{
+				toolBar.Show();
+			}
 		}
 
 		public void Terminate()

@@ -520,10 +520,11 @@ namespace MelroNix
                 Database db = (Database)sender;
                 Document doc = docs.GetDocument(db);
 
-                // Returns without touching the tab when the saved database's Filename equals the
-                // DWGNAME system variable. Otherwise the tab text and tooltip are refreshed from
-                // doc.Name, so a save under a new name relabels the tab.
-                if (db.Filename == (string)Application.GetSystemVariable("DWGNAME"))
+                // Returns without touching the tab when the saved file's name equals the DWGNAME
+                // system variable, which still holds the drawing's name during the event. Otherwise
+                // the tab text and tooltip are refreshed from db.Filename, so a save under a new name
+                // relabels the tab.
+                if (Path.GetFileName(db.Filename) == (string)Application.GetSystemVariable("DWGNAME"))
                 {
                     return;
                 }
@@ -535,8 +536,8 @@ namespace MelroNix
                     return;
                 }
 
-                documentToolStrip.Items[index].Text = ShortenName(Path.GetFileNameWithoutExtension(doc.Name));
-                documentToolStrip.Items[index].ToolTipText = doc.Name;
+                documentToolStrip.Items[index].Text = ShortenName(Path.GetFileNameWithoutExtension(db.Filename));
+                documentToolStrip.Items[index].ToolTipText = db.Filename;
             }
             catch
             {
@@ -834,7 +835,8 @@ namespace MelroNix
                 Document doc = (Document)documentList[index];
 
                 // An existing file is closed and saved to its own path. A drawing never saved has
-                // no file, so it is activated and a save command is sent before it is discarded.
+                // no file, so it is activated and a save command is sent; the save is queued, so the
+                // close is queued after it.
                 if (File.Exists(doc.Name))
                 {
                     doc.CloseAndSave(doc.Name);
@@ -847,7 +849,7 @@ namespace MelroNix
                     }
 
                     AcadBridge.SendBelrevelString("_qsave ");
-                    doc.CloseAndDiscard();
+                    AcadBridge.SendBelrevelString("_close ");
                 }
             }
         }
@@ -892,11 +894,14 @@ namespace MelroNix
 
                 private void SaveAndCloseAllMenuItem_Click(object sender, EventArgs e)
         {
-            // The loop depends on every pass closing one document. After each close another
-            // document becomes MdiActiveDocument, until the count reaches 0.
-            while (Application.DocumentManager.Count > 0)
+            // Each drawing is made active in turn. A queued save and close leave the drawing open
+            // until they run, so the loop goes over a copy of the tab list.
+            foreach (Document doc in new ArrayList(documentList))
             {
-                Document doc = Application.DocumentManager.MdiActiveDocument;
+                if (!doc.IsActive)
+                {
+                    Application.DocumentManager.MdiActiveDocument = doc;
+                }
                 // GetSystemVariable returns integer system variables boxed as short. Unboxing into
                 // any other integer type throws InvalidCastException.
                 if ((short)Application.GetSystemVariable("BACKUP") == 1)
@@ -906,7 +911,7 @@ namespace MelroNix
                 else
                 {
                     AcadBridge.SendBelrevelString("_qsave ");
-                    doc.CloseAndDiscard();
+                    AcadBridge.SendBelrevelString("_close ");
                 }
             }
         }
@@ -1262,7 +1267,7 @@ namespace MelroNix
             {
                 using (Transaction acTrans = db.TransactionManager.StartTransaction())
                 {
-                    Line acLine = new Line(new Point3d(0, 0, 0), new Point3d(100, 100, 0));
+                    Line acLine = new Line(ppr.Value, ppr.Value + new Vector3d(100, 100, 0));
 
                     // Open the Block table record Model space for write  
                     BlockTable acBlkTbl = (BlockTable)acTrans.GetObject(db.BlockTableId, OpenMode.ForRead);
