@@ -32,7 +32,10 @@ namespace MelroNix
 			AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
 			Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
 
-			ShowAcadToolBar();
+			if (toolBar == null || toolBar.IsDisposed)
+			{
+				ShowAcadToolBar();
+			}
 		}
 
 		/// <summary>

@@ -73,7 +73,7 @@ namespace MelroNix
         {
             using (Application.DocumentManager.MdiActiveDocument.LockDocument())
             {
-                short style = (short)Application.GetSystemVariable("GRIDSTYLE");
+                short style = Convert.ToInt16(Application.GetSystemVariable("GRIDSTYLE"));
                 Application.SetSystemVariable("GRIDSTYLE", (short)(style ^ 1));
                 Application.SetSystemVariable("GRIDMODE", (short)1);
             }
@@ -132,7 +132,7 @@ namespace MelroNix
             ini.WriteString(Section, "CLAYER", (string)Application.GetSystemVariable("CLAYER"));
             ini.WriteInteger(Section, "SNAPMODE", (short)Application.GetSystemVariable("SNAPMODE"));
             ini.WriteInteger(Section, "GRIDMODE", (short)Application.GetSystemVariable("GRIDMODE"));
-            ini.WriteInteger(Section, "GRIDSTYLE", (short)Application.GetSystemVariable("GRIDSTYLE"));
+            ini.WriteInteger(Section, "GRIDSTYLE", Convert.ToInt16(Application.GetSystemVariable("GRIDSTYLE")));
             ini.WriteDouble(Section, "LTSCALE", (double)Application.GetSystemVariable("LTSCALE"));
         }
     }
