@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using Autodesk.AutoCAD.Runtime;
 using BelrevelAcadSettings;
+using WindowMessaging;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace MelroNix
@@ -19,6 +20,11 @@ namespace MelroNix
 		/// </summary>
 		public static AcadPrintIn PrintInForm;
 
+		/// <summary>
+		/// The drawing-tab toolbar, docked on top of the AutoCAD window.
+		/// </summary>
+		static AcadToolBar toolBar;
+
 		public void Initialize()
 		{
 			// The settings folder is the plug-in's own folder; it also takes the saved file list.
@@ -31,6 +37,10 @@ namespace MelroNix
 			AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
 			Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
 			PrintInForm = new AcadPrintIn();
+			if (toolBar == null || toolBar.IsDisposed)
+			{
+				ShowAcadToolBar();
+			}
 		}
 
 		/// <summary>
@@ -40,6 +50,30 @@ namespace MelroNix
 		public static void ShowAcadPrintIn()
 		{
 			PrintInForm.Show();
+		}
+
+		/// <summary>
+		/// Shows the toolbar, creating it when there is none, or hides it when it is shown.
+		/// </summary>
+		[CommandMethod("ShowAcadToolBar")]
+		public static void ShowAcadToolBar()
+		{
+			if (toolBar == null || toolBar.IsDisposed)
+			{
+				toolBar = new AcadToolBar();
+				RECT rect = new RECT();
+				NativeMethods.GetWindowRect(AppState.PreviousWindowHandle, ref rect);
+				toolBar.Location = new System.Drawing.Point(rect.Left, rect.Top);
+			}
+
+			if (toolBar.Visible)
+			{
+				toolBar.Hide();
+			}
+			else
+			{
+				toolBar.Show();
+			}
 		}
 
 		public void Terminate()
