@@ -17,6 +17,7 @@ namespace AutoCadLayerTools
 {
     class LayerCommands
     {
+        [CommandMethod("TurnAllLayersOn")]
         public static void TurnAllLayersOn()
         {
             // The active document is locked before the transaction starts, so that layer table
@@ -59,6 +60,7 @@ namespace AutoCadLayerTools
             docLock.Dispose();
         }
 
+        [CommandMethod("TurnOffEntityLayer")]
         public static void TurnOffEntityLayer()
         {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
@@ -151,6 +153,7 @@ namespace AutoCadLayerTools
             docLock.Dispose();
         }
 
+        [CommandMethod("UnlockEntityLayer")]
         public static void UnlockEntityLayer()
         {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
@@ -227,6 +230,7 @@ namespace AutoCadLayerTools
             docLock.Dispose();
         }
 
+        [CommandMethod("LockEntityLayer")]
         public static void LockEntityLayer()
         {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
@@ -301,6 +305,7 @@ namespace AutoCadLayerTools
             docLock.Dispose();
         }
 
+        [CommandMethod("ThawAllLayers")]
         public static void ThawAllLayers()
         {
             DocumentLock docLock = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.LockDocument();
@@ -332,6 +337,7 @@ namespace AutoCadLayerTools
             docLock.Dispose();
         }
 
+        [CommandMethod("FreezeEntityLayer")]
         public static void FreezeEntityLayer()
         {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
