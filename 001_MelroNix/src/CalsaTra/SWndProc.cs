@@ -12,8 +12,11 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.PlottingServices;
+using AcadPlotSettings;
+using CadSession;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 using Timer = System.Windows.Forms.Timer;
+using Main = MelroNix.Main;
 
 namespace CalsaTra
 {
@@ -42,13 +45,13 @@ namespace CalsaTra
 			try
 			{
 				Document doc = null;
-				if (!File.Exists(PrintGlobals.Session.PrintData.FileName))
+				if (!File.Exists(SessionState.PrintJob.FileName))
 				{
 					return -1;
 				}
 				try
 				{
-					doc = Application.DocumentManager.Open(PrintGlobals.Session.PrintData.FileName, true);
+					doc = Application.DocumentManager.Open(SessionState.PrintJob.FileName, true);
 					if (!doc.IsActive)
 					{
 						Application.DocumentManager.MdiActiveDocument = doc;
@@ -66,7 +69,7 @@ namespace CalsaTra
 					while (enumerator.MoveNext())
 					{
 						// Plotter names are compared case-insensitively.
-						if (((PlotConfigInfo)enumerator.Current).DeviceName.ToLower() == PrintGlobals.Session.PrintData.PrinterName.ToLower())
+						if (((PlotConfigInfo)enumerator.Current).DeviceName.ToLower() == SessionState.PrintJob.PrinterName.ToLower())
 						{
 							DriverOk = true;
 							break;
@@ -87,14 +90,14 @@ namespace CalsaTra
 				TypedValue[] so;
 				// Range 2 filters to group code 67 value 0 (model space), range 3 to value 1
 				// (paper space); any other range applies no filter.
-				if (PrintGlobals.Session.PrintTk.PrintRange == 2)
+				if (SessionState.PrintSettings.PrintRange == 2)
 				{
 					so = new TypedValue[1]
 					{
 						new TypedValue(67, 0)
 					};
 				}
-				else if (PrintGlobals.Session.PrintTk.PrintRange == 3)
+				else if (SessionState.PrintSettings.PrintRange == 3)
 				{
 					so = new TypedValue[1]
 					{
@@ -106,40 +109,40 @@ namespace CalsaTra
 					so = new TypedValue[0];
 				}
 				List<TkStruct> lw = new List<TkStruct>();
-				lw = PrintTools.PrintOps.FindLayout(doc, true, default(Point3d), default(Point3d), so);
+				lw = AcadInterop.ExtractSheets(doc, true, default(Point3d), default(Point3d), so);
 				// Copies accumulates across files and is the total used for the n/total progress
 				// text.
-				PrintGlobals.Session.Copies += lw.Count;
+				SessionState.Copies += lw.Count;
 				int lg = -888;
 				if (lw.Count > 0)
 				{
-					lg = PrintTools.PrintOps.SortTk(lw);
+					lg = AcadInterop.SortSelection(lw);
 					// With AllAcadSort, frames are moved into PrintTks tagged with this file's
 					// printer settings so all files can be sorted together later; TkList is
 					// emptied for the next file.
-					if (PrintGlobals.Session.PrintData.AllAcadSort)
+					if (SessionState.PrintJob.AllAcadSort)
 					{
-						for (int i = 0; i <= PrintGlobals.Session.TkList.Count - 1; i++)
+						for (int i = 0; i <= SessionState.TokenRecords.Count - 1; i++)
 						{
-							TkStruct item = PrintGlobals.Session.TkList[i];
-							item.FileName = PrintGlobals.Session.PrintData.FileName;
-							item.PrinterName = PrintGlobals.Session.PrintData.PrinterName;
-							item.PrinterColor = PrintGlobals.Session.PrintData.PrinterColor;
-							item.PrinterDuplex = PrintGlobals.Session.PrintData.PrinterDuplex;
-							item.PaperName = PrintGlobals.Session.PrintData.PaperName;
-							PrintGlobals.Session.PrintTks.Add(item);
+							TkStruct item = SessionState.TokenRecords[i];
+							item.FileName = SessionState.PrintJob.FileName;
+							item.PrinterName = SessionState.PrintJob.PrinterName;
+							item.PrinterColor = SessionState.PrintJob.PrinterColor;
+							item.PrinterDuplex = SessionState.PrintJob.PrinterDuplex;
+							item.PaperName = SessionState.PrintJob.PaperName;
+							SessionState.PendingTokens.Add(item);
 						}
-						PrintGlobals.Session.TkList.Clear();
+						SessionState.TokenRecords.Clear();
 					}
 				}
 				HostApplicationServices.WorkingDatabase = doc.Database;
 				try
 				{
                     Database db = doc.Database;
-                    PrintTools.PrintOps.DeleteViewportLayer(ref db, 0);
+                    AcadInterop.SetDatabaseModified(ref db, 0);
 					// Message 16 is WM_CLOSE, closing the drawing window after cleanup; if cleanup
 					// or the close fails the document is discarded without saving.
-					Interop.WindowNative.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
+					WindowMessaging.NativeMethods.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
 				}
 				catch
 				{
@@ -159,7 +162,7 @@ namespace CalsaTra
 			// Disabled first so the tick runs once per command.
 			this.TkTimer.Enabled = false;
 			int result = CollectLayouts();
-			PrintTools.PrintOps.wmm_SendMessage((IntPtr)121112, result.ToString());
+			AcadInterop.SendCopyData((IntPtr)121112, result.ToString());
 		}
 
 		/// <summary>
@@ -169,17 +172,17 @@ namespace CalsaTra
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Belrevel_OutSortPrint()
 		{
-			PrintGlobals.Session.PrintTks.Sort(new PrintTools.PrintOps.JobComparer());
-			while (PrintGlobals.Session.PrintTks.Count > 0)
+			SessionState.PendingTokens.Sort(new AcadInterop.FinalSortComparer());
+			while (SessionState.PendingTokens.Count > 0)
 			{
-				PrintTools.PrintOps.wmm_SendMessage((IntPtr)122112, "Belrevel_SortPrint");
-				if (PrintGlobals.Session.wsBoolean)
+				AcadInterop.SendCopyData((IntPtr)122112, "Belrevel_SortPrint");
+				if (SessionState.IsLoaded)
 				{
-					PrintTools.PrintOps.wmm_SendMessage((IntPtr)123112, "Belrevel_StopPrint");
+					AcadInterop.SendCopyData((IntPtr)123112, "Belrevel_StopPrint");
 					break;
 				}
 
-				TkStruct stk = PrintGlobals.Session.PrintTks[0];
+				TkStruct stk = SessionState.PendingTokens[0];
 				Document doc = null;
 				if (Application.DocumentManager.Count > 0)
 				{
@@ -200,7 +203,7 @@ namespace CalsaTra
 						{
 							// A frame whose file cannot be opened is dropped and plotting
 							// continues with the next one.
-							PrintGlobals.Session.PrintTks.RemoveAt(0);
+							SessionState.PendingTokens.RemoveAt(0);
 							continue;
 						}
 					}
@@ -217,36 +220,36 @@ namespace CalsaTra
 					}
 					catch
 					{
-						PrintGlobals.Session.PrintTks.RemoveAt(0);
+						SessionState.PendingTokens.RemoveAt(0);
 						continue;
 					}
 				}
 				// Progress example: Copies 10 with 8 frames left gives "3/10".
-				PrintTools.PrintOps.wmm_SendMessage((IntPtr)200001, "Belrevel_PrintI  " + (PrintGlobals.Session.Copies - PrintGlobals.Session.PrintTks.Count + 1) + "/" + PrintGlobals.Session.Copies + ";");
-				PrintGlobals.Session.PrintData.PrinterName = stk.PrinterName;
-				PrintGlobals.Session.PrintData.PrinterColor = stk.PrinterColor;
-				PrintGlobals.Session.PrintData.PrinterDuplex = stk.PrinterDuplex;
-				PrintGlobals.Session.PrintData.PaperName = stk.PaperName;
+				AcadInterop.SendCopyData((IntPtr)200001, "Belrevel_PrintI  " + (SessionState.Copies - SessionState.PendingTokens.Count + 1) + "/" + SessionState.Copies + ";");
+				SessionState.PrintJob.PrinterName = stk.PrinterName;
+				SessionState.PrintJob.PrinterColor = stk.PrinterColor;
+				SessionState.PrintJob.PrinterDuplex = stk.PrinterDuplex;
+				SessionState.PrintJob.PaperName = stk.PaperName;
 				// Each frame is plotted singly with its own printer settings, so one copy per
 				// call.
-				PrintGlobals.Session.PrintData.PrintCopies = 1;
-				PrintTools.PrintOps.AcadPrint(new List<TkStruct>
+				SessionState.PrintJob.PrintCopies = 1;
+				AcadInterop.PlotSelectedTabs(new List<TkStruct>
 				{
 					stk
 				}, false);
-				PrintGlobals.Session.PrintTks.RemoveAt(0);
-				if (PrintGlobals.Session.PrintTks.Count > 0)
+				SessionState.PendingTokens.RemoveAt(0);
+				if (SessionState.PendingTokens.Count > 0)
 				{
 					// The drawing is closed only when the next frame belongs to another file, so
 					// frames of one file share one open document.
-					if (PrintGlobals.Session.PrintTks[0].FileName.ToLower() != doc.Name.ToLower())
+					if (SessionState.PendingTokens[0].FileName.ToLower() != doc.Name.ToLower())
 					{
 						HostApplicationServices.WorkingDatabase = doc.Database;
 						try
 						{
                             Database db = doc.Database;
-                            PrintTools.PrintOps.DeleteViewportLayer(ref db, 0);
-							Interop.WindowNative.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
+                            AcadInterop.SetDatabaseModified(ref db, 0);
+							WindowMessaging.NativeMethods.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
 						}
 						catch
 						{
@@ -260,15 +263,15 @@ namespace CalsaTra
 					try
 					{
                         Database db = doc.Database;
-                        PrintTools.PrintOps.DeleteViewportLayer(ref db, 0);
-						Interop.WindowNative.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
+                        AcadInterop.SetDatabaseModified(ref db, 0);
+						WindowMessaging.NativeMethods.SendMessage(doc.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
 					}
 					catch
 					{
 						doc.CloseAndDiscard();
 					}
 					// After the last frame the controller is told plotting has finished.
-					PrintTools.PrintOps.wmm_SendMessage((IntPtr)123112, "Belrevel_StopPrint");
+					AcadInterop.SendCopyData((IntPtr)123112, "Belrevel_StopPrint");
 				}
 			}
 		}
@@ -285,7 +288,7 @@ namespace CalsaTra
 		{
 			// Only WM_COPYDATA (74) whose wParam is the controller's window handle is handled
 			// here; every other message goes to the base handler.
-			if (MyMsg.WParam == PrintGlobals.Session.WsHwnd && MyMsg.Msg == 74)
+			if (MyMsg.WParam == SessionState.WindowHandle && MyMsg.Msg == 74)
 			{
 				COPYDATASTRUCTW cds = default(COPYDATASTRUCTW);
 				cds = (COPYDATASTRUCTW)MyMsg.GetLParam(cds.GetType());
@@ -296,22 +299,22 @@ namespace CalsaTra
 				// Resets the whole session before a new batch, including the copy counter used for
 				// progress, then stores the print settings.
 				case 100002:
-					PrintGlobals.Session.PrintTks.Clear();
-					PrintGlobals.Session.TkList.Clear();
-					PrintGlobals.Session.List_FileErr.Clear();
-					PrintGlobals.Session.PaperSizeList.Clear();
-					PrintGlobals.Session.wsBoolean = false;
-					PrintGlobals.Session.Copies = 0;
-					PrintGlobals.Session.PrintTk = (TPrintSet)Marshal.PtrToStructure(cds.lpData, typeof(TPrintSet));
+					SessionState.PendingTokens.Clear();
+					SessionState.TokenRecords.Clear();
+					SessionState.List_FileErr.Clear();
+					SessionState.PaperSizeList.Clear();
+					SessionState.IsLoaded = false;
+					SessionState.Copies = 0;
+					SessionState.PrintSettings = (TPrintSet)Marshal.PtrToStructure(cds.lpData, typeof(TPrintSet));
 					break;
 				case 121012:
-					PrintGlobals.Session.PrintData = (TPrintData)Marshal.PtrToStructure(cds.lpData, typeof(TPrintData));
+					SessionState.PrintJob = (TPrintData)Marshal.PtrToStructure(cds.lpData, typeof(TPrintData));
 					// Work is deferred to a timer so the message handler returns to the sender
 					// before opening or plotting drawings.
 					this.TkTimer.Enabled = true;
 					break;
 				case 122012:
-					PrintGlobals.Session.wsBoolean = true;
+					SessionState.IsLoaded = true;
 					break;
 				case 123012:
 					this.OutTkTimer.Enabled = true;
@@ -334,7 +337,7 @@ namespace CalsaTra
 							try
 							{
                                 Database db = doc.Database;
-                                PrintTools.PrintOps.DeleteViewportLayer(ref db, 0);
+                                AcadInterop.SetDatabaseModified(ref db, 0);
 							}
 							catch
 							{

@@ -178,6 +178,92 @@ namespace AcadPlotSettings
             return SortLst;
         }
 
+        /// <summary>
+        /// The counterpart of LoadBlockTkStructs for TkSetWay 0: TkSetStr[0..3] are the texts found
+        /// in the four TkSetPoint areas of each frame. An area is given in paper units from the
+        /// paper corner that TkSetReference names and is scaled by Width / TkSetPaperWidth onto the
+        /// frame, measured along PP1-PP2 and PP2-PP3 from the matching corner PP1 to PP4.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static List<TkStruct> LoadTkStructsByPosition(List<TkStruct> SelTkLst)
+        {
+            Autodesk.AutoCAD.ApplicationServices.Document Doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
+            Autodesk.AutoCAD.DatabaseServices.Transaction Tr = Doc.Database.TransactionManager.StartTransaction();
+            List<TkStruct> SortLst = new List<TkStruct>();
+            for (int i = 0; i <= SelTkLst.Count - 1; i++)
+            {
+                TkStruct TkSut = SelTkLst[i];
+                TkSut.TkSetStr = new string[] { "", "", "", "" };
+                if (Autodesk.AutoCAD.DatabaseServices.LayoutManager.Current.CurrentLayout != TkSut.TkLayout)
+                {
+                    Autodesk.AutoCAD.DatabaseServices.LayoutManager.Current.CurrentLayout = TkSut.TkLayout;
+                }
+                // The frame's own axes: u along PP1-PP2 (Length), v along PP2-PP3 (Width).
+                Vector2d u = (TkSut.PP2 - TkSut.PP1).GetNormal();
+                Vector2d v = (TkSut.PP3 - TkSut.PP2).GetNormal();
+                double f = TkSut.Width / PrintSettings.TkSetPaperWidth;
+                Point2d[] Corner = new Point2d[] { new Point2d(0, 0), new Point2d(TkSut.Length, 0), new Point2d(TkSut.Length, TkSut.Width), new Point2d(0, TkSut.Width) };
+                Point2d[] Paper = new Point2d[] { new Point2d(0, 0), new Point2d(PrintSettings.TkSetPaperLenght, 0), new Point2d(PrintSettings.TkSetPaperLenght, PrintSettings.TkSetPaperWidth), new Point2d(0, PrintSettings.TkSetPaperWidth) };
+                int r = PrintSettings.TkSetReference;
+                Autodesk.AutoCAD.EditorInput.SelectionSet Ss = Doc.Editor.SelectCrossingWindow(new Point3d(TkSut.MinX, TkSut.MinY, 0), new Point3d(TkSut.MaxX, TkSut.MaxY, 0)).Value;
+                for (int y = 0; y <= 3; y++)
+                {
+                    // Area corners in frame units, measured from PP1 along u and v.
+                    Point2d AMin = Corner[r] + (PrintSettings.TkSetPoint[y].MinPoint - Paper[r]) * f;
+                    Point2d AMax = Corner[r] + (PrintSettings.TkSetPoint[y].MaxPoint - Paper[r]) * f;
+                    if (Ss == null || AMin.GetDistanceTo(AMax) <= 0.001)
+                    {
+                        continue;
+                    }
+                    // Texts in the upper half of the area come first, each half read along u.
+                    List<MelroNix.SelTextStr> UpperT = new List<MelroNix.SelTextStr>();
+                    List<MelroNix.SelTextStr> LowerT = new List<MelroNix.SelTextStr>();
+                    foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId id in Ss.GetObjectIds())
+                    {
+                        Autodesk.AutoCAD.DatabaseServices.DBText Txt = Tr.GetObject(id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as Autodesk.AutoCAD.DatabaseServices.DBText;
+                        if (Txt == null || Txt.TextString.Trim() == "")
+                        {
+                            continue;
+                        }
+                        Autodesk.AutoCAD.DatabaseServices.LayerTableRecord Ltr = (Autodesk.AutoCAD.DatabaseServices.LayerTableRecord)Tr.GetObject(Txt.LayerId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+                        if (Ltr.IsOff || Ltr.IsFrozen)
+                        {
+                            continue;
+                        }
+                        Extents3d Ext = Txt.GeometricExtents;
+                        Vector2d d = new Point2d((Ext.MinPoint.X + Ext.MaxPoint.X) / 2, (Ext.MinPoint.Y + Ext.MaxPoint.Y) / 2) - TkSut.PP1;
+                        double x = Math.Round(d.DotProduct(u), 4);
+                        double yv = Math.Round(d.DotProduct(v), 4);
+                        if (x < Math.Min(AMin.X, AMax.X) || x > Math.Max(AMin.X, AMax.X) || yv < Math.Min(AMin.Y, AMax.Y) || yv > Math.Max(AMin.Y, AMax.Y))
+                        {
+                            continue;
+                        }
+                        MelroNix.SelTextStr Sel = new MelroNix.SelTextStr(Txt.TextString, x);
+                        // Stacked copies of one text at one spot are read once.
+                        if (UpperT.IndexOf(Sel) < 0 && LowerT.IndexOf(Sel) < 0)
+                        {
+                            if (yv > (AMin.Y + AMax.Y) / 2)
+                            {
+                                UpperT.Add(Sel);
+                            }
+                            else
+                            {
+                                LowerT.Add(Sel);
+                            }
+                        }
+                    }
+                    UpperT.Sort(new PositionComparer());
+                    LowerT.Sort(new PositionComparer());
+                    UpperT.AddRange(LowerT);
+                    TkSut.TkSetStr[y] = string.Concat(UpperT.Select(t => t.TextStr));
+                }
+                SortLst.Add(TkSut);
+            }
+            SortLst.Sort(new FinalSortComparer());
+            Tr.Dispose();
+            return SortLst;
+        }
+
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static void SaveSystemVariables()
         {

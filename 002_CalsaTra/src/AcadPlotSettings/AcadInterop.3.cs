@@ -84,7 +84,7 @@ namespace AcadPlotSettings
                         }
                     }
                 }
-            CalsaTra.PrintProgress pProgress = null;
+            MelroNix.AcadPrintInPrintProgress pProgress = null;
             PlotEngine engine = null;
             bool firtdoc = true;
             // Counter for the "_001", "_002" suffix; starts at 1 and rises once per document
@@ -262,14 +262,14 @@ namespace AcadPlotSettings
                         // The progress maximum allows 8 steps per page, though 4 PerformStep calls
                         // are made per page. The dialog runs modally on its own thread so this
                         // loop keeps going.
-                        pProgress = new CalsaTra.PrintProgress(SelTkLst.Count * SessionState.PrintJob.PrintCopies * (5 + 3));
+                        pProgress = new MelroNix.AcadPrintInPrintProgress(SelTkLst.Count * SessionState.PrintJob.PrintCopies * (5 + 3));
                         Thread pProgress_Thread = new Thread(new ParameterizedThreadStart(
                             ShowProgressDialog));
                         pProgress_Thread.Start(pProgress);
                     }
                     if (showProgress)
                     {
-                        pProgress.label1.Text = ccnt + "/" + (SelTkLst.Count * SessionState.PrintJob.PrintCopies);
+                        pProgress.Label_PrintProgress.Text = ccnt + "/" + (SelTkLst.Count * SessionState.PrintJob.PrintCopies);
                         pProgress.BringToFront();
                     }
                     else
@@ -353,16 +353,16 @@ namespace AcadPlotSettings
                     // or the engine sequence breaks.
                     engine.BeginPage(ppi, pi, firtdoc, null);
                     if (showProgress)
-                        pProgress.progressBar1.PerformStep();
+                        pProgress.ProgressBar_Progress.PerformStep();
                     engine.BeginGenerateGraphics(null);
                     if (showProgress)
-                        pProgress.progressBar1.PerformStep();
+                        pProgress.ProgressBar_Progress.PerformStep();
                     engine.EndGenerateGraphics(null);
                     if (showProgress)
-                        pProgress.progressBar1.PerformStep();
+                        pProgress.ProgressBar_Progress.PerformStep();
                     engine.EndPage(null);
                     if (showProgress)
-                        pProgress.progressBar1.PerformStep();
+                        pProgress.ProgressBar_Progress.PerformStep();
                     // Closing the document here leaves firtdoc true, so the next page begins a new
                     // engine and document.
                     if (firtdoc)

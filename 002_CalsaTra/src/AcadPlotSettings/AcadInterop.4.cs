@@ -13,6 +13,7 @@ using Autodesk.AutoCAD.Geometry;
 using CadSession;
 using CalsaTra;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
+using SelTextStr = MelroNix.SelTextStr;
 
 namespace AcadPlotSettings
 {
@@ -142,7 +143,7 @@ namespace AcadPlotSettings
         {
             // The font is created once and kept for the life of the loop; each pass only selects
             // it into a new device context.
-            int hFont = Win32Interop.NativeMethods.CreateFont(10, 10, 0, 0, 8, 0, 0, 0, 1, 4, 32, 2, 0, new StringBuilder(ResourceStrings.StringTable.RRvtz30caB(8476)));
+            int hFont = WindowMessaging.NativeMethods.CreateFont(10, 10, 0, 0, 8, 0, 0, 0, 1, 4, 32, 2, 0, new StringBuilder(ResourceStrings.StringTable.RRvtz30caB(8476)));
             
             // This loop never returns, so it must run on a thread of its own and not on the
             // drawing program's main thread.
@@ -154,20 +155,20 @@ namespace AcadPlotSettings
             // asked for a device context of that window on every pass.
             IntPtr HandleMV = Marshal.ReadIntPtr(GetAcadDwgView(), 32);
 
-            IntPtr MVWndProcPtr = Win32Interop.NativeMethods.GetDC(HandleMV);
+            IntPtr MVWndProcPtr = WindowMessaging.NativeMethods.GetDC(HandleMV);
 
-            Win32Interop.NativeMethods.SelectObject(MVWndProcPtr, hFont);
-            Win32Interop.NativeMethods.SetTextColor(MVWndProcPtr, 0x888888);
+            WindowMessaging.NativeMethods.SelectObject(MVWndProcPtr, hFont);
+            WindowMessaging.NativeMethods.SetTextColor(MVWndProcPtr, 0x888888);
             // Mode 1 leaves the background transparent, so only the grey glyphs are drawn over the
             // drawing.
-            Win32Interop.NativeMethods.SetBkMode(MVWndProcPtr, 1);
+            WindowMessaging.NativeMethods.SetBkMode(MVWndProcPtr, 1);
 
             Point CursorPos = Cursor.Position;
             // The screen cursor position is converted to client coordinates so the message appears
             // at the pointer.
-            Win32Interop.NativeMethods.ScreenToClient(HandleMV, ref CursorPos);
+            WindowMessaging.NativeMethods.ScreenToClient(HandleMV, ref CursorPos);
 
-            Win32Interop.NativeMethods.TextOut(MVWndProcPtr, CursorPos.X, CursorPos.Y, new StringBuilder(SessionState.LastMessage), SessionState.LastMessage.Length * 2);
+            WindowMessaging.NativeMethods.TextOut(MVWndProcPtr, CursorPos.X, CursorPos.Y, new StringBuilder(SessionState.LastMessage), SessionState.LastMessage.Length * 2);
             }
 
             // The status text is redrawn about twice a second; while no work runs, the loop only
@@ -231,17 +232,17 @@ namespace AcadPlotSettings
                 // Areas are compared by the four label parts in turn, each in natural order so
                 // that 2 comes before 10; a later part is checked only when every earlier part is
                 // equal.
-                int i = Win32Interop.NativeMethods.StrCmpLogicalW(x.TkSetStr[0], y.TkSetStr[0]);
+                int i = WindowMessaging.NativeMethods.StrCmpLogicalW(x.TkSetStr[0], y.TkSetStr[0]);
 
                 if (i == 0)
                 {
-                    i = Win32Interop.NativeMethods.StrCmpLogicalW(x.TkSetStr[1], y.TkSetStr[1]);
+                    i = WindowMessaging.NativeMethods.StrCmpLogicalW(x.TkSetStr[1], y.TkSetStr[1]);
                     if (i == 0)
                     {
-                        i = Win32Interop.NativeMethods.StrCmpLogicalW(x.TkSetStr[2], y.TkSetStr[2]);
+                        i = WindowMessaging.NativeMethods.StrCmpLogicalW(x.TkSetStr[2], y.TkSetStr[2]);
                         if (i == 0)
                         {
-                            i = Win32Interop.NativeMethods.StrCmpLogicalW(x.TkSetStr[3], y.TkSetStr[3]);
+                            i = WindowMessaging.NativeMethods.StrCmpLogicalW(x.TkSetStr[3], y.TkSetStr[3]);
                         }
                     }
                 }

@@ -249,7 +249,7 @@ namespace AcadPlotSettings
             COPYDATASTRUCTW.lpData = System.Runtime.InteropServices.Marshal.StringToBSTR(message);
             // SendMessage is synchronous, so the receiving window reads lpData before this call
             // returns.
-            Win32Interop.NativeMethods.SendMessage(CadSession.SessionState.WindowHandle, WM_COPYDATA, System.IntPtr.Zero, ref COPYDATASTRUCTW);
+            WindowMessaging.NativeMethods.SendMessage(CadSession.SessionState.WindowHandle, WM_COPYDATA, System.IntPtr.Zero, ref COPYDATASTRUCTW);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void LoadPlotSettings()

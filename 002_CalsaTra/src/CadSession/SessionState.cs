@@ -72,5 +72,20 @@ namespace CadSession
 
         public static TPrintData PrintJob = default(TPrintData);
 
+        /// <summary>
+        /// The default save path: the program's settings folder, which AcadBridge.LoadPlotSettings
+        /// also uses when no save path is stored.
+        /// </summary>
+        public static string Kmem0jIgjd { get { return BelrevelAcadSettings.AppState.LayerName; } }
+
+        /// <summary>
+        /// Frames found across all files of a controller batch, the total of the n/total progress.
+        /// </summary>
+        public static int Copies;
+
+        public static List<string> List_FileErr = new List<string>();
+
+        public static List<string> PaperSizeList = new List<string>();
+
     }
 }

@@ -8,7 +8,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using AcadPlotSettings;
 using CadSession;
-using Win32Interop;
+using WindowMessaging;
+using MessageBoxHelper = MelroNix.MsgBox;
 
 namespace CalsaTra
 {

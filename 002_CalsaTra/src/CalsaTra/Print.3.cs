@@ -6,6 +6,7 @@ using Autodesk.AutoCAD.PlottingServices;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using MessageBoxHelper = MelroNix.MsgBox;
 
 namespace CalsaTra
 {
@@ -153,7 +154,7 @@ public partial class Print : Form
 		if (point.Status != PromptStatus.OK)
 		{
 			this.Show();
-			MessageBoxHelper.SeteMsgBox(this.Handle, ResourceStrings.StringTable.Get(1148), ResourceStrings.StringTable.Get(9072), true, ResourceStrings.StringTable.Get(986), false, ResourceStrings.StringTable.Get(1042), "", false);
+			MessageBoxHelper.BelrevelMsgBox(this.Handle, ResourceStrings.StringTable.Get(1148), ResourceStrings.StringTable.Get(9072), true, ResourceStrings.StringTable.Get(986), false, ResourceStrings.StringTable.Get(1042), "", false);
 			return;
 		}
 		Point3d value = point.Value;
@@ -161,7 +162,7 @@ public partial class Print : Form
 		if (point.Status != PromptStatus.OK)
 		{
 			this.Show();
-			MessageBoxHelper.SeteMsgBox(this.Handle, ResourceStrings.StringTable.Get(1148), ResourceStrings.StringTable.Get(9072), true, ResourceStrings.StringTable.Get(986), false, ResourceStrings.StringTable.Get(1042), "", false);
+			MessageBoxHelper.BelrevelMsgBox(this.Handle, ResourceStrings.StringTable.Get(1148), ResourceStrings.StringTable.Get(9072), true, ResourceStrings.StringTable.Get(986), false, ResourceStrings.StringTable.Get(1042), "", false);
 			return;
 		}
 		Point3d value2 = point.Value;

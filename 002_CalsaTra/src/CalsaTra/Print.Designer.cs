@@ -367,7 +367,7 @@ public partial class Print : System.Windows.Forms.Form
         customSortButton.Text = "Advanced…";
         toolTip.SetToolTip(customSortButton, "Use the page sizing and layout options on the Plot dialog box");
         customSortButton.UseVisualStyleBackColor = true;
-        customSortButton.Click += new System.EventHandler(CustomSortClick);
+        customSortButton.Click += new System.EventHandler(CustomSortButtonClick);
         // 
         // scaleWayBox
         // 
@@ -474,7 +474,7 @@ public partial class Print : System.Windows.Forms.Form
         bottomMarginBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
         toolTip.SetToolTip(bottomMarginBox, "Perfixed with a \'/\' to seperate by two AutoCAD variables (or leave before to sepa" +
         "rate only one)");
-        bottomMarginBox.TextChanged += new System.EventHandler(RightMarginChanged);
+        bottomMarginBox.TextChanged += new System.EventHandler(BottomMarginChanged);
         bottomMarginBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(SortKeyPress);
         // 
         // rightMarginBox
@@ -488,7 +488,7 @@ public partial class Print : System.Windows.Forms.Form
         rightMarginBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
         toolTip.SetToolTip(rightMarginBox, "Perfixed with a \'/\' to seperate by two AutoCAD variables (or leave before to sepa" +
         "rate only one)");
-        rightMarginBox.TextChanged += new System.EventHandler(BottomMarginChanged);
+        rightMarginBox.TextChanged += new System.EventHandler(RightMarginChanged);
         rightMarginBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(PageNumberKeyPress);
         // 
         // topMarginBox
@@ -1038,5 +1038,79 @@ public partial class Print : System.Windows.Forms.Form
         this.ResumeLayout(false);
 
     }
+
+    private System.ComponentModel.IContainer components;
+    private System.Windows.Forms.ToolTip toolTip;
+    private System.Windows.Forms.CheckBox blockCheck;
+    private System.Windows.Forms.CheckBox polylineCheck;
+    private System.Windows.Forms.CheckBox lineCheck;
+    private System.Windows.Forms.TextBox nameBox;
+    private System.Windows.Forms.CheckBox reverseCheck;
+    private System.Windows.Forms.MaskedTextBox scaleBox;
+    private System.Windows.Forms.ComboBox sortWayBox;
+    private System.Windows.Forms.ComboBox identifyWayBox;
+    private System.Windows.Forms.Button browseButton;
+    private System.Windows.Forms.TextBox savePathBox;
+    private System.Windows.Forms.Button selectInDrawingButton;
+    private System.Windows.Forms.Button selectAllButton;
+    private System.Windows.Forms.Button selectByWindowButton;
+    private System.Windows.Forms.Button collectButton;
+    private System.Windows.Forms.Button plotAreaButton;
+    private System.Windows.Forms.NumericUpDown countBox;
+    private System.Windows.Forms.Label closeLabel;
+    private System.Windows.Forms.Button customSortButton;
+    private System.Windows.Forms.ComboBox scaleWayBox;
+    private System.Windows.Forms.ComboBox paperBox;
+    private System.Windows.Forms.ComboBox plotStyleBox;
+    private System.Windows.Forms.ComboBox rotationBox;
+    private System.Windows.Forms.ComboBox deviceBox;
+    private System.Windows.Forms.ComboBox orderBox;
+    private System.Windows.Forms.CheckBox noNameCheck;
+    private System.Windows.Forms.TextBox bottomMarginBox;
+    private System.Windows.Forms.TextBox rightMarginBox;
+    private System.Windows.Forms.TextBox topMarginBox;
+    private System.Windows.Forms.TextBox leftMarginBox;
+    private System.Windows.Forms.CheckBox previewCheck;
+    private System.Windows.Forms.OpenFileDialog openDialog;
+    private System.Windows.Forms.FolderBrowserDialog folderDialog;
+    private System.Windows.Forms.SaveFileDialog saveDialog;
+    private System.Windows.Forms.TableLayoutPanel optionsTable;
+    private System.Windows.Forms.Panel savePathPanel;
+    private System.Windows.Forms.Panel savePathBoxPanel;
+    private System.Windows.Forms.Label savePathLabel;
+    private System.Windows.Forms.Panel identifyWayPanel;
+    private System.Windows.Forms.Label identifyWayLabel;
+    private System.Windows.Forms.Panel sortWayPanel;
+    private System.Windows.Forms.Panel sortWayBoxPanel;
+    private System.Windows.Forms.Label sortWayLabel;
+    private System.Windows.Forms.Panel scalePanel;
+    private System.Windows.Forms.Label scaleLabel;
+    private System.Windows.Forms.Label scaleWayLabel;
+    private System.Windows.Forms.Panel devicePanel;
+    private System.Windows.Forms.Panel paperPanel;
+    private System.Windows.Forms.Label paperLabel;
+    private System.Windows.Forms.Panel plotStylePanel;
+    private System.Windows.Forms.Label plotStyleLabel;
+    private System.Windows.Forms.Panel deviceRowPanel;
+    private System.Windows.Forms.Label deviceLabel;
+    private System.Windows.Forms.Panel entityPanel;
+    private System.Windows.Forms.Panel namePanel;
+    private System.Windows.Forms.Label passwordLabel;
+    private System.Windows.Forms.Panel entityCheckPanel;
+    private System.Windows.Forms.Panel marginPanel;
+    private System.Windows.Forms.Label bottomMarginLabel;
+    private System.Windows.Forms.Label rightMarginLabel;
+    private System.Windows.Forms.Label topMarginLabel;
+    private System.Windows.Forms.Label leftMarginLabel;
+    private System.Windows.Forms.Label marginLabel;
+    private System.Windows.Forms.Panel leftPanel;
+    private System.Windows.Forms.Panel countPanel;
+    private System.Windows.Forms.Label countLabel;
+    private System.Windows.Forms.Panel buttonPanel;
+    private System.Windows.Forms.Panel contentPanel;
+    private System.Windows.Forms.Label titleLabel;
+    private System.Windows.Forms.Panel titlePanel;
+    private System.Windows.Forms.Button cancelButton;
+    private System.Windows.Forms.Panel resizePanel;
 }
 }

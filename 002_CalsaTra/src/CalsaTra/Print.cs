@@ -8,11 +8,19 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using AcadPlotSettings;
 using CadSession;
+using MessageBoxHelper = MelroNix.MsgBox;
+using TkSet = MelroNix.AcadPrintTkSet;
 
 namespace CalsaTra
 {
     public partial class Print : System.Windows.Forms.Form
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Print()
+        {
+            InitializeComponent();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ScaleWayChanged(object sender, EventArgs e)
         {
@@ -28,7 +36,7 @@ namespace CalsaTra
                 scaleLabel.Enabled = false;
                 scaleBox.Enabled = false;
             }
-            SessionState.IniStore.WriteInteger("Print", "PrintScaleWay", SessionState.PrintSettings.PrintScaleWay);
+            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7394), SessionState.PrintSettings.PrintScaleWay);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -42,7 +50,7 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.PrintScaleModify = scale;
-            SessionState.IniStore.WriteString("Print", "PrintScaleModify", SessionState.PrintSettings.PrintScaleModify.ToString());
+            SessionState.IniStore.WriteString(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7424), SessionState.PrintSettings.PrintScaleModify.ToString());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -58,7 +66,7 @@ namespace CalsaTra
             {
                 customSortButton.Enabled = false;
             }
-            SessionState.IniStore.WriteInteger("Print", "PrintSortWay", SessionState.PrintSettings.PrintSortWay);
+            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7466), SessionState.PrintSettings.PrintSortWay);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -78,16 +86,16 @@ namespace CalsaTra
             // The name-related controls follow the block checkbox, so their enabled state always
             // mirrors TkBlock.
             passwordLabel.Enabled = blockCheck.Checked;
-            hk88Glsy3g.Enabled = blockCheck.Checked;
-            Bx5834PASS.Enabled = blockCheck.Checked;
-            SessionState.IniStore.WriteBool("Print", "TkBlock", SessionState.PrintSettings.TkBlock);
+            noNameCheck.Enabled = blockCheck.Checked;
+            nameBox.Enabled = blockCheck.Checked;
+            SessionState.IniStore.WriteBool(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7494), SessionState.PrintSettings.TkBlock);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void NoNameCheckChanged(object sender, EventArgs e)
         {
             // This value is held only for the session. Unlike the other options here, it is not
             // written to the INI store.
-            SessionState.PrintSettings.TkNoName = hk88Glsy3g.Checked;
+            SessionState.PrintSettings.TkNoName = noNameCheck.Checked;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -96,44 +104,44 @@ namespace CalsaTra
             System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
             // Walks the lines from last to first and keeps only non-blank, trimmed ones. The
             // reverse below restores the original top-to-bottom order.
-            for (int i = Bx5834PASS.Lines.Length - 1; i >= 0; i--)
+            for (int i = nameBox.Lines.Length - 1; i >= 0; i--)
             {
-                if (Bx5834PASS.Lines[i].Trim() != "")
+                if (nameBox.Lines[i].Trim() != "")
                 {
-                    list.Add(Bx5834PASS.Lines[i].Trim());
+                    list.Add(nameBox.Lines[i].Trim());
                 }
             }
             list.Reverse();
             // Writing the cleaned array back removes blank lines and padding from the box itself,
             // so the stored text and the visible text match.
-            Bx5834PASS.Lines = list.ToArray();
+            nameBox.Lines = list.ToArray();
             // Embedded NUL characters are stripped before the text is stored, so the settings
             // value and the INI string carry only the visible names.
-            SessionState.PrintSettings.TkName = Bx5834PASS.Text.Replace("\0", "");
-            // The INI value is a single line, so each line break becomes "|". Three names "A",
-            // "B", "C" are written as "A|B|C".
-            SessionState.IniStore.WriteString("Print", "TkName", SessionState.PrintSettings.TkName.Replace(System.Environment.NewLine, "|"));
+            SessionState.PrintSettings.TkName = nameBox.Text.Replace("\0", "");
+            // The INI value is a single line, so each line break becomes the separator that
+            // LoadPlotSettings turns back into line breaks.
+            SessionState.IniStore.WriteString(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7566), SessionState.PrintSettings.TkName.Replace(System.Environment.NewLine, ResourceStrings.StringTable.RRvtz30caB(7606)));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PolylineCheckChanged(object sender, EventArgs e)
         {
             SessionState.PrintSettings.TkPLine = polylineCheck.Checked;
-            SessionState.IniStore.WriteBool("Print", "TkPLine", SessionState.PrintSettings.TkPLine);
+            SessionState.IniStore.WriteBool(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7512), SessionState.PrintSettings.TkPLine);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LineCheckChanged(object sender, EventArgs e)
         {
             SessionState.PrintSettings.TkLine = lineCheck.Checked;
-            SessionState.IniStore.WriteBool("Print", "TkLine", SessionState.PrintSettings.TkLine);
+            SessionState.IniStore.WriteBool(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7530), SessionState.PrintSettings.TkLine);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void IdentifyWayChanged(object sender, EventArgs e)
         {
             SessionState.PrintSettings.TkIdentifyWay = identifyWayBox.SelectedIndex;
-            SessionState.IniStore.WriteInteger("Print", "TkIdentifyWay", SessionState.PrintSettings.TkIdentifyWay);
+            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7622), SessionState.PrintSettings.TkIdentifyWay);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -146,7 +154,7 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.TkPageMargin[0] = margin;
-            SessionState.IniStore.WriteInteger("Print", "TkPageMargin", SessionState.PrintSettings.TkPageMargin[0]);
+            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7686) + 0, SessionState.PrintSettings.TkPageMargin[0]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -158,19 +166,19 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.TkPageMargin[1] = margin;
-            SessionState.IniStore.WriteInteger("Print", "TkPageMargin", SessionState.PrintSettings.TkPageMargin[1]);
+            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7686) + 1, SessionState.PrintSettings.TkPageMargin[1]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BottomMarginChanged(object sender, EventArgs e)
         {
             int margin;
-            if (!int.TryParse(topMarginBox.Text, out margin))
+            if (!int.TryParse(bottomMarginBox.Text, out margin))
             {
                 return;
             }
             SessionState.PrintSettings.TkPageMargin[2] = margin;
-            SessionState.IniStore.WriteInteger("Print", "TkPageMargin", SessionState.PrintSettings.TkPageMargin[2]);
+            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7686) + 2, SessionState.PrintSettings.TkPageMargin[2]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -182,7 +190,7 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.TkPageMargin[3] = margin;
-            SessionState.IniStore.WriteInteger("Print", "TkPageMargin", SessionState.PrintSettings.TkPageMargin[3]);
+            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7686) + 3, SessionState.PrintSettings.TkPageMargin[3]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -192,7 +200,7 @@ namespace CalsaTra
             // Exactly one trailing backslash is always kept, whatever the user typed. "C:\out\\"
             // and "C:\out" both become "C:\out\". An empty box becomes "\".
             SessionState.PrintSettings.SavePath = SessionState.PrintSettings.SavePath.TrimEnd('\\') + "\\";
-            SessionState.IniStore.WriteString("Print", "SavePath", SessionState.PrintSettings.SavePath);
+            SessionState.IniStore.WriteString(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7652), SessionState.PrintSettings.SavePath);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -333,6 +341,150 @@ namespace CalsaTra
             }
             // On success the dialog stays hidden while the sorted sheets are processed.
             AcadInterop.SortSelection(tkList);
+        }
+
+        /// <summary>
+        /// Fills the form from the stored settings each time it is shown: the plotters, their
+        /// media and the plot style sheets to choose from.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void PrintShown(object sender, EventArgs e)
+        {
+            AcadInterop.LoadPlotSettings();
+            string printerName = SessionState.PrintJob.PrinterName;
+            string paperName = SessionState.PrintJob.PaperName;
+            string plotStyle = SessionState.PrintSettings.PlotStyle;
+            deviceBox.Items.Clear();
+            foreach (Autodesk.AutoCAD.PlottingServices.PlotConfigInfo info in Autodesk.AutoCAD.PlottingServices.PlotConfigManager.Devices)
+            {
+                deviceBox.Items.Add(info.DeviceName);
+            }
+            plotStyleBox.Items.Clear();
+            foreach (string sheet in PlotSettingsValidator.Current.GetPlotStyleSheetList())
+            {
+                plotStyleBox.Items.Add(sheet);
+            }
+            // Selecting the plotter refills the media list, so the paper is chosen after it.
+            deviceBox.SelectedItem = printerName;
+            paperBox.SelectedItem = paperName;
+            plotStyleBox.SelectedItem = plotStyle;
+            countBox.Value = Math.Max(countBox.Minimum, Math.Min(countBox.Maximum, SessionState.PrintJob.PrintCopies));
+            scaleWayBox.SelectedIndex = SessionState.PrintSettings.PrintScaleWay < scaleWayBox.Items.Count ? SessionState.PrintSettings.PrintScaleWay : -1;
+            sortWayBox.SelectedIndex = SessionState.PrintSettings.PrintSortWay < sortWayBox.Items.Count ? SessionState.PrintSettings.PrintSortWay : -1;
+            identifyWayBox.SelectedIndex = SessionState.PrintSettings.TkIdentifyWay < identifyWayBox.Items.Count ? SessionState.PrintSettings.TkIdentifyWay : -1;
+            blockCheck.Checked = SessionState.PrintSettings.TkBlock;
+            polylineCheck.Checked = SessionState.PrintSettings.TkPLine;
+            lineCheck.Checked = SessionState.PrintSettings.TkLine;
+            noNameCheck.Checked = SessionState.PrintSettings.TkNoName;
+            nameBox.Text = SessionState.PrintSettings.TkName;
+            savePathBox.Text = SessionState.PrintSettings.SavePath;
+            leftMarginBox.Text = SessionState.PrintSettings.TkPageMargin[0].ToString();
+            topMarginBox.Text = SessionState.PrintSettings.TkPageMargin[1].ToString();
+            bottomMarginBox.Text = SessionState.PrintSettings.TkPageMargin[2].ToString();
+            rightMarginBox.Text = SessionState.PrintSettings.TkPageMargin[3].ToString();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void DeviceChanged(object sender, EventArgs e)
+        {
+            SessionState.PrintJob.PrinterName = deviceBox.Text;
+            SessionState.IniStore.WriteString(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7202), SessionState.PrintJob.PrinterName);
+            // The media list follows the plotter; its local names are what PaperName holds.
+            paperBox.Items.Clear();
+            Autodesk.AutoCAD.PlottingServices.PlotConfig plotConfig = Autodesk.AutoCAD.PlottingServices.PlotConfigManager.SetCurrentConfig(SessionState.PrintJob.PrinterName);
+            plotConfig.RefreshMediaNameList();
+            foreach (string canonicalName in plotConfig.CanonicalMediaNames)
+            {
+                paperBox.Items.Add(plotConfig.GetLocalMediaName(canonicalName));
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void PaperChanged(object sender, EventArgs e)
+        {
+            SessionState.PrintJob.PaperName = paperBox.Text;
+            SessionState.IniStore.WriteString(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7286), SessionState.PrintJob.PaperName);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void PlotStyleChanged(object sender, EventArgs e)
+        {
+            SessionState.PrintSettings.PlotStyle = plotStyleBox.Text;
+            SessionState.IniStore.WriteString(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7316), SessionState.PrintSettings.PlotStyle);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CountChanged(object sender, EventArgs e)
+        {
+            SessionState.PrintJob.PrintCopies = (int)countBox.Value;
+            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.RRvtz30caB(4954), ResourceStrings.StringTable.RRvtz30caB(7150), SessionState.PrintJob.PrintCopies);
+        }
+
+        /// <summary>
+        /// Reverse, rotation, order and preview have no setting in SessionState: the plot run
+        /// takes the order from the sort way and the rotation from each frame, so the choice stays
+        /// on the form.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ReverseCheckChanged(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RotationChanged(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OrderChanged(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void PreviewCheckChanged(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CloseLabelClick(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CloseLabelMouseMove(object sender, MouseEventArgs e)
+        {
+            closeLabel.BackColor = System.Drawing.Color.Red;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CloseLabelMouseLeave(object sender, EventArgs e)
+        {
+            closeLabel.BackColor = System.Drawing.SystemColors.ControlDark;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void TitleMouseDown(object sender, MouseEventArgs e)
+        {
+            // 274 and 61458 are WM_SYSCOMMAND with SC_MOVE plus HTCAPTION: the borderless form is
+            // dragged by its title.
+            WindowMessaging.NativeMethods.ReleaseCapture();
+            WindowMessaging.NativeMethods.SendMessage(Handle, 274, 61458, 0);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ResizeMouseDown(object sender, MouseEventArgs e)
+        {
+            // 61446 is SC_SIZE with the bottom edge: the strip at the bottom sizes the form.
+            WindowMessaging.NativeMethods.ReleaseCapture();
+            WindowMessaging.NativeMethods.SendMessage(Handle, 274, 61446, 0);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void PrintResize(object sender, EventArgs e)
+        {
+            // The panels are docked; the borderless form only needs repainting.
+            Invalidate(true);
         }
     }
 }
