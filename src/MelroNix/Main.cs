@@ -15,5 +15,13 @@ namespace MelroNix
         public void Terminate()
         {
         }
+
+        /// <summary>
+        /// Restores the system variables a plot run saved and changed.
+        /// </summary>
+        public static void ResPrintSysVar()
+        {
+            AcadPlotSettings.AcadInterop.RestoreSystemVariables();
+        }
     }
 }
