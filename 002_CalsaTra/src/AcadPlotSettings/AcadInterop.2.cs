@@ -291,7 +291,7 @@ namespace AcadPlotSettings
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void RestoreSystemVariables()
+        static void RestoreSystemVariables()
         {
             // Values are restored only for the same branches that saved them in
             // SaveSystemVariables.
