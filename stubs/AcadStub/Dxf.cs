@@ -186,8 +186,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 block = new BlockTableRecord { Name = name, Origin = Pt(r, 10), PathName = Str(r, 1) };
                 db.BlockTable.Add(block);
             }
-            string handle = Str(r, 5);
-            if (handle.Length > 0) handles[handle] = block;
+            // A layout names its block by the block record's handle, which the BLOCK gives as its owner (330).
+            foreach (string handle in new[] { Str(r, 5), Str(r, 330) })
+                if (handle.Length > 0) handles[handle] = block;
             while (cur.At < cur.Pairs.Count && !cur.AtZero("ENDBLK") && !cur.AtZero("ENDSEC"))
             {
                 Entity e = ReadEntity(cur);
