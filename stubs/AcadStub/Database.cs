@@ -453,6 +453,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
             ObjectId id = database.Add(entity, handle);
             entities.Add(id.Value);
             if (entity.LayerName == null) entity.SetDatabaseDefaults(database);
+            if (entity is PolylineBase polyline) polyline.AddPending();
+            if (entity is BlockReference reference)
+            {
+                List<AttributeReference> pending = reference.AttributeCollection.pending.ToList();
+                reference.AttributeCollection.pending.Clear();
+                foreach (AttributeReference a in pending) reference.AttributeCollection.AppendAttribute(a);
+            }
             return id;
         }
 

@@ -202,14 +202,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             string layer = e.LayerName ?? "0";
             if (!block.database.LayerTable.Has(layer)) block.database.LayerTable.Add(new LayerTableRecord { Name = layer });
             block.AppendEntity(e);
-            e.LayerName = layer;
-            if (e is PolylineBase pl) pl.AddPending();
-            if (e is BlockReference br)
-            {
-                List<AttributeReference> pending = br.AttributeCollection.pending.ToList();
-                br.AttributeCollection.pending.Clear();
-                foreach (AttributeReference a in pending) br.AttributeCollection.AppendAttribute(a);
-            }
         }
 
         /// <summary>Reads one entity at the cursor (with its vertices or attributes); null for one not handled.</summary>

@@ -276,7 +276,7 @@ namespace Autodesk.AutoCAD.EditorInput
 
         private string Ask(string message, bool allowSpaces)
         {
-            WriteMessage(message.TrimEnd(':', ' ') + (message.TrimEnd().EndsWith(":") || message.TrimEnd().EndsWith("：") ? ": " : " "));
+            WriteMessage(message.TrimEnd() + " ");
             string answer = CommandLine.Read(allowSpaces);
             if (answer != null) WriteMessage(answer + Environment.NewLine);
             else WriteMessage("*Cancel*" + Environment.NewLine);
@@ -455,7 +455,7 @@ namespace Autodesk.AutoCAD.EditorInput
             Db.AllObjects.OfType<Entity>()
               .Where(e => !e.IsErased && (layout == null ? LayoutOf(e) != "" : LayoutOf(e).Equals(layout, StringComparison.OrdinalIgnoreCase)))
               .Where(e => !visibleOnly || !(Db.LayerTable.Find(e.Layer) is LayerTableRecord l) || !(l.IsOff || l.IsFrozen))
-              .ToList();
+              .OrderBy(e => e.handle).ToList();
 
         /// <summary>The pick distance: PICKBOX drawing units scaled to the current view height over 500.</summary>
         private Entity Pick(Point3d world)
