@@ -213,7 +213,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void ReadDwgFile(string fileName, FileShare share, bool allowCPConversion, string password)
         {
             if (!File.Exists(fileName)) throw new Runtime.Exception(ErrorStatus.FileNotFound, fileName);
-            Dxf.Read(this, File.ReadAllLines(fileName));
+            try { Dxf.Read(this, File.ReadAllLines(fileName)); }
+            catch (FormatException) { throw new Runtime.Exception(ErrorStatus.InvalidInput, fileName + " is not a drawing in DXF text"); }
             Filename = Path.GetFullPath(fileName);
             Modified = false;
         }
