@@ -213,7 +213,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void ReadDwgFile(string fileName, FileShare share, bool allowCPConversion, string password)
         {
             if (!File.Exists(fileName)) throw new Runtime.Exception(ErrorStatus.FileNotFound, fileName);
-            Dxf.Read(this, File.ReadAllLines(fileName));
+            try { Dxf.Read(this, File.ReadAllLines(fileName)); }
+            catch (FormatException) { throw new Runtime.Exception(ErrorStatus.InvalidInput, fileName + " is not a drawing in DXF text"); }
             Filename = Path.GetFullPath(fileName);
             Modified = false;
         }
@@ -453,6 +454,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
             ObjectId id = database.Add(entity, handle);
             entities.Add(id.Value);
             if (entity.LayerName == null) entity.SetDatabaseDefaults(database);
+            if (entity is PolylineBase polyline) polyline.AddPending();
+            if (entity is BlockReference reference)
+            {
+                List<AttributeReference> pending = reference.AttributeCollection.pending.ToList();
+                reference.AttributeCollection.pending.Clear();
+                foreach (AttributeReference a in pending) reference.AttributeCollection.AppendAttribute(a);
+            }
             return id;
         }
 
