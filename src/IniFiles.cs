@@ -83,7 +83,8 @@ public class IniFiles
 		int i = FindKey(lines, Section, Ident, out end);
 		if (i < 0)
 		{
-			return Default;
+			// As with the Win32 profile calls, a missing key with no default reads as empty.
+			return Default ?? "";
 		}
 		return lines[i].Substring(lines[i].IndexOf('=') + 1).Trim();
 	}
@@ -157,7 +158,7 @@ public class IniFiles
 		{
 			Directory.CreateDirectory(folder);
 		}
-		File.WriteAllLines(FileName, lines.ToArray(), Encoding.UTF8);
+		File.WriteAllLines(FileName, lines.ToArray(), new UTF8Encoding(false));
 	}
 
 	public void WriteInteger(string Section, string Ident, int Value)
@@ -199,7 +200,7 @@ public class IniFiles
 		}
 		if (kept.Count != lines.Count)
 		{
-			File.WriteAllLines(FileName, kept.ToArray(), Encoding.UTF8);
+			File.WriteAllLines(FileName, kept.ToArray(), new UTF8Encoding(false));
 		}
 	}
 }
