@@ -6,9 +6,16 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.PlottingServices;
+using Autodesk.AutoCAD.Runtime;
+using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace AcadStub.Native
 {
@@ -62,7 +69,7 @@ namespace AcadStub.Native
         {
             // An exception must not unwind into the native frames that called.
             try { return Serve(op, a, b, c, d); }
-            catch (Exception e) { Console.Error.WriteLine("native " + op + ": " + (e.InnerException ?? e).Message); return IntPtr.Zero; }
+            catch (System.Exception e) { Console.Error.WriteLine("native " + op + ": " + (e.InnerException ?? e).Message); return IntPtr.Zero; }
         }
 
         private static IntPtr Serve(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
@@ -206,8 +213,57 @@ namespace AcadStub.Native
 
         private static IntPtr ServeDrawing(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
         {
+            Document doc = Application.DocumentManager.MdiActiveDocument;
             switch (op)
             {
+                case Op.Command:
+                case Op.Command8:
+                    // GetDefCharset, the LISP strings and acedPostCommand: the text runs on the active drawing's command line.
+                    if (doc == null) return IntPtr.Zero;
+                    doc.SendStringToExecute(op == Op.Command ? Marshal.PtrToStringUni(a) : Marshal.PtrToStringAnsi(a), true, false, false);
+                    return (IntPtr)1;
+                case Op.DbMod:
+                    // acdbSetDbmod: sets the drawing's modified flag and answers the former one.
+                    if (!(DisposableWrapper.FromUnmanaged(a) is Database db)) return IntPtr.Zero;
+                    bool modified = db.Modified;
+                    db.Modified = b != IntPtr.Zero;
+                    return (IntPtr)(modified ? 1 : 0);
+                case Op.GetView:
+                    // acedGetCurrentView fills the given record in place; 0 is Acad::eOk.
+                    if (doc == null || !(DisposableWrapper.FromUnmanaged(a) is ViewTableRecord view)) return (IntPtr)(-1);
+                    ViewTableRecord current = doc.Editor.GetCurrentView();
+                    view.CenterPoint = current.CenterPoint;
+                    view.Height = current.Height;
+                    view.Width = current.Width;
+                    view.Target = current.Target;
+                    view.ViewDirection = current.ViewDirection;
+                    view.ViewTwist = current.ViewTwist;
+                    return IntPtr.Zero;
+                case Op.SetView:
+                    if (doc == null || !(DisposableWrapper.FromUnmanaged(a) is ViewTableRecord newView)) return (IntPtr)(-1);
+                    doc.Editor.SetCurrentView(newView);
+                    return IntPtr.Zero;
+                case Op.DwgView:
+                    return doc == null ? IntPtr.Zero : doc.Window.Handle;
+                case Op.Printer:
+                    return (IntPtr)(PlotterSettings.Device(Marshal.PtrToStringUni(a)) != null ? 1 : 0);
+                case Op.AddForm:
+                case Op.DelForm:
+                    // A printer's forms are its media; sizes come in thousandths of a millimetre.
+                    DeviceInfo device = PlotterSettings.Device(Marshal.PtrToStringUni(a));
+                    string form = Marshal.PtrToStringUni(b);
+                    MediaInfo media = device?.MediaList.Find(m => m.Canonical.Equals(form, StringComparison.OrdinalIgnoreCase) || m.Local.Equals(form, StringComparison.OrdinalIgnoreCase));
+                    if (device == null || (op == Op.AddForm) == (media != null)) return IntPtr.Zero;
+                    if (op == Op.DelForm) device.MediaList.Remove(media);
+                    else device.MediaList.Add(new MediaInfo { Canonical = form, Local = form, Width = (int)c / 1000.0, Height = (int)d / 1000.0 });
+                    return (IntPtr)1;
+                case Op.Plotter:
+                    // A PC3 file's device drives the plotter of its own name.
+                    string path = Marshal.PtrToStringUni(a);
+                    DeviceInfo pc3 = PlotterSettings.Devices.FirstOrDefault(x => x.Name.Equals(Path.GetFileName(path), StringComparison.OrdinalIgnoreCase));
+                    string name = pc3 == null ? "" : Path.GetFileNameWithoutExtension(pc3.Name);
+                    Marshal.Copy((name + "\0").ToCharArray(), 0, b, Math.Min(name.Length + 1, (int)c));
+                    return (IntPtr)1;
                 case Op.OleDialog:
                     bool was = UsingOleDialog;
                     UsingOleDialog = a != IntPtr.Zero;

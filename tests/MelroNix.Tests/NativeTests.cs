@@ -1,38 +1,29 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using AcadHost;
+using AcadTextTools;
+using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 using Xunit;
 
 namespace MelroNix.Tests
 {
     public class NativeTests
     {
-        [StructLayout(LayoutKind.Sequential)]
-        private struct COPYDATASTRUCTW
-        {
-            public IntPtr dwData;
-            public int cbData;
-            public IntPtr lpData;
-        }
-
-        [DllImport("user32.dll")]
-        private static extern int SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, ref COPYDATASTRUCTW lParam);
-
-        [DllImport("shlwapi.dll", CharSet = CharSet.Unicode)]
-        private static extern int StrCmpLogicalW(string psz1, string psz2);
-
         private class Receiver : Form
         {
             public string Received;
-            public IntPtr Sender;
+            public IntPtr Tag;
 
             protected override void WndProc(ref Message m)
             {
                 if (m.Msg == 0x4A)
                 {
-                    var data = (COPYDATASTRUCTW)m.GetLParam(typeof(COPYDATASTRUCTW));
+                    var data = (CalsaTra.COPYDATASTRUCTW)m.GetLParam(typeof(CalsaTra.COPYDATASTRUCTW));
                     Received = Marshal.PtrToStringUni(data.lpData, data.cbData / 2);
-                    Sender = m.WParam;
+                    Tag = data.dwData;
                     m.Result = (IntPtr)7;
                     return;
                 }
@@ -43,23 +34,38 @@ namespace MelroNix.Tests
         [Fact]
         public void CopyDataReachesTheOtherWindowAndAnswers()
         {
-            AcadStub.Native.NativeBridge.Register();
+            Host.Reset();
             using (var sender = new Form())
             using (var receiver = new Receiver())
             {
-                var data = new COPYDATASTRUCTW { dwData = (IntPtr)5, cbData = 6, lpData = Marshal.StringToBSTR("abc") };
-                Assert.Equal(7, SendMessage(receiver.Handle, 0x4A, sender.Handle, ref data));
-                Assert.Equal("abc", receiver.Received);
-                Assert.Equal(sender.Handle, receiver.Sender);
+                BelrevelAcadSettings.AppState.AcadWindowHandle = receiver.Handle;
+                AcadBridge.SendCopyDataString((IntPtr)0x1DD00, "abc");
+                Assert.StartsWith("abc", receiver.Received);
+                Assert.Equal((IntPtr)0x1DD00, receiver.Tag);
+
+                var data = new CalsaTra.COPYDATASTRUCTW { cbData = 2, lpData = Marshal.StringToBSTR("x") };
+                Assert.Equal(7, WindowMessaging.NativeMethods.SendMessage(receiver.Handle, 0x4A, sender.Handle, ref data));
+                Assert.Equal("x", receiver.Received);
             }
         }
 
         [Fact]
-        public void StrCmpLogicalWOrdersNumbersByValue()
+        public void PlotTargetsSortNaturally()
         {
-            Assert.True(StrCmpLogicalW("a2", "a10") < 0);
-            Assert.True(StrCmpLogicalW("A10", "a9") > 0);
-            Assert.Equal(0, StrCmpLogicalW("Sheet-02", "sheet-2"));
+            var targets = new[] { "a10", "A2", "a9" }.Select(s => new CalsaTra.TkStruct { TkSetStr = new[] { s, "", "", "", "", "" } }).ToList();
+            targets.Sort(new AcadBridge.PlotTargetComparer());
+            Assert.Equal(new[] { "A2", "a9", "a10" }, targets.Select(t => t.TkSetStr[0]));
+        }
+
+        [Fact]
+        public void BelrevelDataRunsCommandsAndClearsTheModifiedFlag()
+        {
+            Host.Reset();
+            Host.Execute("QNEW");
+            Host.Execute("-LAYER New X ");
+            Assert.Equal((short)1, Application.GetSystemVariable("DBMOD"));
+            Host.Invoke(() => AcadBridge.ReadBelrevelInt(Application.DocumentManager.MdiActiveDocument.Database.UnmanagedObject, 0));
+            Assert.Equal((short)0, Application.GetSystemVariable("DBMOD"));
         }
     }
 }
