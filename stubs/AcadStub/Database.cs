@@ -213,7 +213,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void ReadDwgFile(string fileName, FileShare share, bool allowCPConversion, string password)
         {
             if (!File.Exists(fileName)) throw new Runtime.Exception(ErrorStatus.FileNotFound, fileName);
-            Dxf.Read(this, File.ReadAllLines(fileName));
+            try { Dxf.Read(this, File.ReadAllLines(fileName)); }
+            catch (FormatException) { throw new Runtime.Exception(ErrorStatus.InvalidInput, fileName + " is not a drawing in DXF text"); }
             Filename = Path.GetFullPath(fileName);
             Modified = false;
         }
@@ -396,7 +397,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             records.Select(h => (SymbolTableRecord)database.Lookup(h)).FirstOrDefault(r => r != null && !r.IsErased && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
 
         public IEnumerator<ObjectId> GetEnumerator() =>
-            records.Where(h => database.Lookup(h) != null).Select(h => new ObjectId(database, h)).ToList().GetEnumerator();
+            records.Where(h => database?.Lookup(h) != null).Select(h => new ObjectId(database, h)).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
@@ -453,6 +454,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
             ObjectId id = database.Add(entity, handle);
             entities.Add(id.Value);
             if (entity.LayerName == null) entity.SetDatabaseDefaults(database);
+            if (entity is PolylineBase polyline) polyline.AddPending();
+            if (entity is BlockReference reference)
+            {
+                List<AttributeReference> pending = reference.AttributeCollection.pending.ToList();
+                reference.AttributeCollection.pending.Clear();
+                foreach (AttributeReference a in pending) reference.AttributeCollection.AppendAttribute(a);
+            }
             return id;
         }
 
@@ -463,7 +471,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 .Select(r => r.ObjectId).ToArray());
 
         public IEnumerator<ObjectId> GetEnumerator() =>
-            entities.Where(h => database.Lookup(h) is DBObject o && !o.IsErased).Select(h => new ObjectId(database, h)).ToList().GetEnumerator();
+            entities.Where(h => database?.Lookup(h) is DBObject o && !o.IsErased).Select(h => new ObjectId(database, h)).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 

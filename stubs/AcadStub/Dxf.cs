@@ -55,7 +55,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             while (cur.At < pairs.Count && !cur.AtZero("EOF"))
             {
                 if (!cur.AtZero("SECTION")) { cur.At++; continue; }
-                string section = cur.Record().FirstOrDefault(p => p.Code == 2)?.Value;
+                cur.At++;
+                string section = cur.Peek.Code == 2 ? cur.Pairs[cur.At++].Value : "";
                 while (cur.At < pairs.Count && !cur.AtZero("ENDSEC") && !cur.AtZero("EOF"))
                 {
                     if (section == "HEADER") { ReadHeader(db, cur); continue; }
@@ -185,8 +186,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 block = new BlockTableRecord { Name = name, Origin = Pt(r, 10), PathName = Str(r, 1) };
                 db.BlockTable.Add(block);
             }
-            string handle = Str(r, 5);
-            if (handle.Length > 0) handles[handle] = block;
+            // A layout names its block by the block record's handle, which the BLOCK gives as its owner (330).
+            foreach (string handle in new[] { Str(r, 5), Str(r, 330) })
+                if (handle.Length > 0) handles[handle] = block;
             while (cur.At < cur.Pairs.Count && !cur.AtZero("ENDBLK") && !cur.AtZero("ENDSEC"))
             {
                 Entity e = ReadEntity(cur);
@@ -200,14 +202,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             string layer = e.LayerName ?? "0";
             if (!block.database.LayerTable.Has(layer)) block.database.LayerTable.Add(new LayerTableRecord { Name = layer });
             block.AppendEntity(e);
-            e.LayerName = layer;
-            if (e is PolylineBase pl) pl.AddPending();
-            if (e is BlockReference br)
-            {
-                List<AttributeReference> pending = br.AttributeCollection.pending.ToList();
-                br.AttributeCollection.pending.Clear();
-                foreach (AttributeReference a in pending) br.AttributeCollection.AppendAttribute(a);
-            }
         }
 
         /// <summary>Reads one entity at the cursor (with its vertices or attributes); null for one not handled.</summary>

@@ -276,7 +276,7 @@ namespace Autodesk.AutoCAD.EditorInput
 
         private string Ask(string message, bool allowSpaces)
         {
-            WriteMessage(message.TrimEnd(':', ' ') + (message.TrimEnd().EndsWith(":") || message.TrimEnd().EndsWith("：") ? ": " : " "));
+            WriteMessage(message.TrimEnd() + " ");
             string answer = CommandLine.Read(allowSpaces);
             if (answer != null) WriteMessage(answer + Environment.NewLine);
             else WriteMessage("*Cancel*" + Environment.NewLine);
@@ -424,10 +424,7 @@ namespace Autodesk.AutoCAD.EditorInput
                 string a = Ask(options, false);
                 if (a == null) return new PromptEntityResult(PromptStatus.Cancel, "", ObjectId.Null, default(Point3d));
                 if (a.Length == 0)
-                {
-                    if (options.AllowNone) return new PromptEntityResult(PromptStatus.None, "", ObjectId.Null, default(Point3d));
-                    continue;
-                }
+                    return new PromptEntityResult(options.AllowNone ? PromptStatus.None : PromptStatus.Error, "", ObjectId.Null, default(Point3d));
                 if (!TryParsePoint(a, lastPoint, out Point3d p))
                 {
                     string k = MatchKeyword(options, a);
@@ -458,7 +455,7 @@ namespace Autodesk.AutoCAD.EditorInput
             Db.AllObjects.OfType<Entity>()
               .Where(e => !e.IsErased && (layout == null ? LayoutOf(e) != "" : LayoutOf(e).Equals(layout, StringComparison.OrdinalIgnoreCase)))
               .Where(e => !visibleOnly || !(Db.LayerTable.Find(e.Layer) is LayerTableRecord l) || !(l.IsOff || l.IsFrozen))
-              .ToList();
+              .OrderBy(e => e.handle).ToList();
 
         /// <summary>The pick distance: PICKBOX drawing units scaled to the current view height over 500.</summary>
         private Entity Pick(Point3d world)
