@@ -6,9 +6,12 @@
  * code, which registers one callback at start (stubs/AcadStub/NativeBridge.cs). Strings are UTF-16, as the
  * callers' CharSet.Unicode sends them; CharSet.Auto and Ansi strings come as UTF-8 under Mono.
  */
+#define _GNU_SOURCE
 #include <stdint.h>
 #include <string.h>
 #include <stdio.h>
+#include <dlfcn.h>
+#include <link.h>
 
 #if defined(__i386__)
 #define STDCALL __attribute__((stdcall))
@@ -31,9 +34,25 @@ typedef intptr_t (*callback_fn)(int op, intptr_t a, intptr_t b, intptr_t c, intp
 static callback_fn managed;
 
 void NativeStub_Register(callback_fn fn) { managed = fn; }
+callback_fn NativeStub_Callback(void) { return managed; }
+
+/* Mono loads the copy beside each calling assembly (the host's, the plug-in's folder...), so a copy that was
+ * not registered itself takes the callback from a copy that was. */
+static int find_registered(struct dl_phdr_info *info, size_t size, void *data)
+{
+    void *other;
+    callback_fn (*get)(void);
+    if (!strstr(info->dlpi_name, "libnativestub.so") || !(other = dlopen(info->dlpi_name, RTLD_LAZY | RTLD_NOLOAD)))
+        return 0;
+    get = (callback_fn (*)(void))dlsym(other, "NativeStub_Callback");
+    if (get) *(callback_fn *)data = get();
+    dlclose(other);
+    return *(callback_fn *)data != 0;
+}
 
 static intptr_t call(int op, intptr_t a, intptr_t b, intptr_t c, intptr_t d)
 {
+    if (!managed) dl_iterate_phdr(find_registered, &managed);
     return managed ? managed(op, a, b, c, d) : 0;
 }
 
@@ -226,7 +245,7 @@ int acedGetCurrentView(intptr_t view, intptr_t viewport) { return (int)call(OP_G
 int acedSetCurrentView(intptr_t view, intptr_t viewport) { return (int)call(OP_SETVIEW, view, viewport, 0, 0); }
 
 /* The drawing's view object; callers read the window handle at offset 32. */
-static intptr_t dwg_view[8];
+static intptr_t dwg_view[16];
 
 intptr_t acedGetAcadDwgView(void)
 {
