@@ -66,6 +66,10 @@ namespace MelroNix.Tests
             Assert.Equal((short)1, Application.GetSystemVariable("DBMOD"));
             Host.Invoke(() => AcadBridge.ReadBelrevelInt(Application.DocumentManager.MdiActiveDocument.Database.UnmanagedObject, 0));
             Assert.Equal((short)0, Application.GetSystemVariable("DBMOD"));
+
+            Host.Invoke(() => AcadBridge.SendBelrevelString("_qnew "));
+            Host.Execute("");
+            Assert.Equal(2, Application.DocumentManager.Count);
         }
     }
 }
