@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using AcadHost;
 using AcadTextTools;
+using Autodesk.AutoCAD.DatabaseServices;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 using Xunit;
 
@@ -58,7 +60,7 @@ namespace MelroNix.Tests
         }
 
         [Fact]
-        public void BelrevelDataRunsCommandsAndClearsTheModifiedFlag()
+        public void BelrevelDataRunsCommandsAndLispAndClearsTheModifiedFlag()
         {
             Host.Reset();
             Host.Execute("QNEW");
@@ -70,6 +72,13 @@ namespace MelroNix.Tests
             Host.Invoke(() => AcadBridge.SendBelrevelString("_qnew "));
             Host.Execute("");
             Assert.Equal(2, Application.DocumentManager.Count);
+
+            object[] args = { "P 1" };
+            Host.Invoke(() => AcadPlotSettings.AcadInterop.CallBelrevelData(new StringBuilder("(command \"-LAYER\" \"New\" \"{0}\" \"\")"), ref args, args.Length));
+            Host.Execute("");
+            Database db = Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction t = db.TransactionManager.StartTransaction())
+                Assert.True(((LayerTable)t.GetObject(db.LayerTableId, OpenMode.ForRead)).Has("P 1"));
         }
     }
 }
