@@ -80,8 +80,12 @@ namespace AcadStub.Native
                 case Op.Send:
                     // A Windows combo box handles CB_SETDROPPEDWIDTH itself; Mono's does not.
                     if ((int)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)c));
-                    return (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                    IntPtr result = (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
                         .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)b), c, d });
+                    // WM_SYSCOMMAND SC_MOVE: where Windows' default window procedure lets the mouse drag the window,
+                    // X11 asks the window manager to (_NET_WM_MOVERESIZE_MOVE, 8).
+                    if ((int)b == 0x112 && ((int)c & 0xFFF0) == 0xF010 && window != null) OnUi(window, () => MoveResize(window.TopLevelControl ?? window, 8));
+                    return result;
                 case Op.Post:
                     return (bool)XplatUI.GetMethod("PostMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
                         .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
@@ -304,6 +308,18 @@ namespace AcadStub.Native
             object driver = x11.GetField("Instance", Any)?.GetValue(null);
             object keyboard = driver == null ? null : x11.GetField("Keyboard", Any).GetValue(driver);
             return keyboard != null && key >= 0 && key < 256 && (((byte[])keyboard.GetType().GetField("key_state_table", Any).GetValue(keyboard))[key] & 0x80) != 0;
+        }
+
+        private static IntPtr MoveResize(Control window, int direction)
+        {
+            Type x11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
+            object driver = x11.GetField("Instance", Any)?.GetValue(null);
+            if (driver == null) return IntPtr.Zero;
+            object hwnd = Forms.GetType("System.Windows.Forms.Hwnd").GetMethod("ObjectFromHandle", Any).Invoke(null, new object[] { window.Handle });
+            Point p = Cursor.Position;
+            x11.GetMethod("SendNetWMMessage", Any, null, new[] { typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(driver, new object[] { hwnd.GetType().GetField("whole_window", Any).GetValue(hwnd), x11.GetField("_NET_WM_MOVERESIZE", Any).GetValue(null), (IntPtr)p.X, (IntPtr)p.Y, (IntPtr)direction, (IntPtr)1 });
+            return IntPtr.Zero;
         }
 
         private static IntPtr FindWindow(string className, string title)
