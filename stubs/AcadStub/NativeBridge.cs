@@ -79,16 +79,16 @@ namespace AcadStub.Native
             {
                 case Op.Send:
                     // A Windows combo box handles CB_SETDROPPEDWIDTH itself; Mono's does not.
-                    if ((int)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)c));
+                    if ((int)(long)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)(long)c));
                     IntPtr result = (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)b), c, d });
+                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d });
                     // WM_SYSCOMMAND SC_MOVE: where Windows' default window procedure lets the mouse drag the window,
                     // X11 asks the window manager to (_NET_WM_MOVERESIZE_MOVE, 8).
-                    if ((int)b == 0x112 && ((int)c & 0xFFF0) == 0xF010 && window != null) OnUi(window, () => MoveResize(window.TopLevelControl ?? window, 8));
+                    if ((int)(long)b == 0x112 && ((int)(long)c & 0xFFF0) == 0xF010 && window != null) OnUi(window, () => MoveResize(window.TopLevelControl ?? window, 8));
                     return result;
                 case Op.Post:
                     return (bool)XplatUI.GetMethod("PostMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
+                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
                 case Op.Find:
                     return FindWindow(Marshal.PtrToStringUni(a), Marshal.PtrToStringUni(b));
                 case Op.Capture:
@@ -97,9 +97,9 @@ namespace AcadStub.Native
                     if (Control.FromHandle((IntPtr)grab[0]) is Control captured) OnUi(captured, () => { captured.Capture = false; return IntPtr.Zero; });
                     return (IntPtr)1;
                 case Op.Key:
-                    return (IntPtr)(KeyDown((int)a) ? 0x8000 : 0);
+                    return (IntPtr)(KeyDown((int)(long)a) ? 0x8000 : 0);
                 case Op.Metric:
-                    switch ((int)a)
+                    switch ((int)(long)a)
                     {
                         case 0: return (IntPtr)Screen.PrimaryScreen.Bounds.Width;
                         case 1: return (IntPtr)Screen.PrimaryScreen.Bounds.Height;
@@ -111,8 +111,8 @@ namespace AcadStub.Native
                 case Op.Font:
                 case Op.Font8:
                     string face = op == Op.Font ? Marshal.PtrToStringUni(d) : Marshal.PtrToStringAnsi(d);
-                    FontStyle style = ((int)b >= 700 ? FontStyle.Bold : FontStyle.Regular) | (c != IntPtr.Zero ? FontStyle.Italic : FontStyle.Regular);
-                    return AddGdiObject(new Font(face, Math.Max(1, Math.Abs((int)a)), style, GraphicsUnit.Pixel));
+                    FontStyle style = ((int)(long)b >= 700 ? FontStyle.Bold : FontStyle.Regular) | (c != IntPtr.Zero ? FontStyle.Italic : FontStyle.Regular);
+                    return AddGdiObject(new Font(face, Math.Max(1, Math.Abs((int)(long)a)), style, GraphicsUnit.Pixel));
                 case Op.Select:
                 case Op.TextColor:
                 case Op.BkMode:
@@ -145,9 +145,9 @@ namespace AcadStub.Native
                     if ((pos[4] & 1) == 0) window.Size = new Size(pos[2], pos[3]);
                     if ((pos[4] & 4) == 0)
                     {
-                        if ((int)b == 0) window.BringToFront();
-                        else if ((int)b == 1) window.SendToBack();
-                        else if (window is Form form) form.TopMost = (int)b == -1;
+                        if ((int)(long)b == 0) window.BringToFront();
+                        else if ((int)(long)b == 1) window.SendToBack();
+                        else if (window is Form form) form.TopMost = (int)(long)b == -1;
                     }
                     if ((pos[4] & 0x40) != 0) window.Visible = true;
                     if ((pos[4] & 0x80) != 0) window.Visible = false;
@@ -159,7 +159,7 @@ namespace AcadStub.Native
                 case Op.Long:
                     // GWL_STYLE -16 and GWL_EXSTYLE -20 are the styles the control creates its window with.
                     CreateParams cp = (CreateParams)typeof(Control).GetProperty("CreateParams", Any).GetValue(window);
-                    return (IntPtr)((int)b == -20 ? cp.ExStyle : (int)b == -16 ? cp.Style : 0);
+                    return (IntPtr)((int)(long)b == -20 ? cp.ExStyle : (int)(long)b == -16 ? cp.Style : 0);
                 case Op.ToClient:
                     int[] xy = new int[2];
                     Marshal.Copy(b, xy, 0, 2);
@@ -191,16 +191,16 @@ namespace AcadStub.Native
                     return previousFont;
                 case Op.TextColor:
                     int color = dc.Color;
-                    dc.Color = (int)b;
+                    dc.Color = (int)(long)b;
                     return (IntPtr)color;
                 case Op.BkMode:
                     int mode = dc.BkMode;
-                    dc.BkMode = (int)b;
+                    dc.BkMode = (int)(long)b;
                     return (IntPtr)mode;
             }
             int[] xy = new int[2];
             Marshal.Copy(b, xy, 0, 2);
-            string text = op == Op.Text ? Marshal.PtrToStringUni(c, (int)d) : Marshal.PtrToStringAnsi(c);
+            string text = op == Op.Text ? Marshal.PtrToStringUni(c, (int)(long)d) : Marshal.PtrToStringAnsi(c);
             return OnUi(dc.Window, () =>
             {
                 // COLORREF is 0x00BBGGRR; background mode 1 is TRANSPARENT, 2 OPAQUE (on white).
@@ -259,14 +259,14 @@ namespace AcadStub.Native
                     MediaInfo media = device?.MediaList.Find(m => m.Canonical.Equals(form, StringComparison.OrdinalIgnoreCase) || m.Local.Equals(form, StringComparison.OrdinalIgnoreCase));
                     if (device == null || (op == Op.AddForm) == (media != null)) return IntPtr.Zero;
                     if (op == Op.DelForm) device.MediaList.Remove(media);
-                    else device.MediaList.Add(new MediaInfo { Canonical = form, Local = form, Width = (int)c / 1000.0, Height = (int)d / 1000.0 });
+                    else device.MediaList.Add(new MediaInfo { Canonical = form, Local = form, Width = (int)(long)c / 1000.0, Height = (int)(long)d / 1000.0 });
                     return (IntPtr)1;
                 case Op.Plotter:
                     // A PC3 file's device drives the plotter of its own name.
                     string path = Marshal.PtrToStringUni(a);
                     DeviceInfo pc3 = PlotterSettings.Devices.FirstOrDefault(x => x.Name.Equals(Path.GetFileName(path), StringComparison.OrdinalIgnoreCase));
                     string name = pc3 == null ? "" : Path.GetFileNameWithoutExtension(pc3.Name);
-                    Marshal.Copy((name + "\0").ToCharArray(), 0, b, Math.Min(name.Length + 1, (int)c));
+                    Marshal.Copy((name + "\0").ToCharArray(), 0, b, Math.Min(name.Length + 1, (int)(long)c));
                     return (IntPtr)1;
                 case Op.OleDialog:
                     bool was = UsingOleDialog;
