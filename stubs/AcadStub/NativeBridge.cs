@@ -80,8 +80,10 @@ namespace AcadStub.Native
                 case Op.Send:
                     // A Windows combo box handles CB_SETDROPPEDWIDTH itself; Mono's does not.
                     if ((int)(long)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)(long)c));
-                    IntPtr result = (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                    // A message sent from another thread waits for the window's own thread to handle it.
+                    Func<IntPtr> send = () => (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
                         .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d });
+                    IntPtr result = window == null ? send() : OnUi(window, send);
                     // WM_SYSCOMMAND SC_MOVE: where Windows' default window procedure lets the mouse drag the window,
                     // X11 asks the window manager to (_NET_WM_MOVERESIZE_MOVE, 8).
                     if ((int)(long)b == 0x112 && ((int)(long)c & 0xFFF0) == 0xF010 && window != null) OnUi(window, () => MoveResize(window.TopLevelControl ?? window, 8));
