@@ -135,7 +135,9 @@ namespace AcadStub.Native
             switch (op)
             {
                 case Op.Rect:
-                    Rectangle r = window.Parent == null ? window.Bounds : window.Parent.RectangleToScreen(window.Bounds);
+                    // A child's bounds count from its parent's client area (the parent SetParent gave it, too).
+                    Control holder = Control.FromHandle((IntPtr)XplatUI.GetMethod("GetParent", Any).Invoke(null, new object[] { window.Handle, false })) ?? window.Parent;
+                    Rectangle r = holder == null ? window.Bounds : holder.RectangleToScreen(window.Bounds);
                     Marshal.Copy(new[] { r.Left, r.Top, r.Right, r.Bottom }, 0, b, 4);
                     return (IntPtr)1;
                 case Op.SetPos:
@@ -169,12 +171,9 @@ namespace AcadStub.Native
                     Marshal.Copy(new[] { p.X, p.Y }, 0, b, 2);
                     return (IntPtr)1;
                 case Op.Parent:
-                    // SetParent: a top-level window becomes a child of the other one (or top-level again with 0).
-                    Control parent = Control.FromHandle(b);
-                    IntPtr old = window.Parent?.Handle ?? IntPtr.Zero;
-                    if (window is Form child) child.TopLevel = parent == null;
-                    window.Parent = parent;
-                    return old;
+                    // SetParent: the window keeps its handle and now lies in the other one (its position counts from
+                    // that window's corner); as on Windows the controls' own Parent stays as it was.
+                    return (IntPtr)XplatUI.GetMethod("SetParent", Any).Invoke(null, new object[] { window.Handle, b });
                 case Op.GetDC:
                     return AddGdiObject(new DeviceContext { Window = window });
             }
