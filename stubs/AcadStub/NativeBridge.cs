@@ -6,9 +6,16 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.PlottingServices;
+using Autodesk.AutoCAD.Runtime;
+using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace AcadStub.Native
 {
@@ -62,7 +69,7 @@ namespace AcadStub.Native
         {
             // An exception must not unwind into the native frames that called.
             try { return Serve(op, a, b, c, d); }
-            catch (Exception e) { Console.Error.WriteLine("native " + op + ": " + (e.InnerException ?? e).Message); return IntPtr.Zero; }
+            catch (System.Exception e) { Console.Error.WriteLine("native " + op + ": " + (e.InnerException ?? e).Message); return IntPtr.Zero; }
         }
 
         private static IntPtr Serve(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
@@ -72,12 +79,18 @@ namespace AcadStub.Native
             {
                 case Op.Send:
                     // A Windows combo box handles CB_SETDROPPEDWIDTH itself; Mono's does not.
-                    if ((int)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)c));
-                    return (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)b), c, d });
+                    if ((int)(long)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)(long)c));
+                    // A message sent from another thread waits for the window's own thread to handle it.
+                    Func<IntPtr> send = () => (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d });
+                    IntPtr result = window == null ? send() : OnUi(window, send);
+                    // WM_SYSCOMMAND SC_MOVE: where Windows' default window procedure lets the mouse drag the window,
+                    // X11 asks the window manager to (_NET_WM_MOVERESIZE_MOVE, 8).
+                    if ((int)(long)b == 0x112 && ((int)(long)c & 0xFFF0) == 0xF010 && window != null) OnUi(window, () => MoveResize(window.TopLevelControl ?? window, 8));
+                    return result;
                 case Op.Post:
                     return (bool)XplatUI.GetMethod("PostMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
+                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
                 case Op.Find:
                     return FindWindow(Marshal.PtrToStringUni(a), Marshal.PtrToStringUni(b));
                 case Op.Capture:
@@ -86,9 +99,9 @@ namespace AcadStub.Native
                     if (Control.FromHandle((IntPtr)grab[0]) is Control captured) OnUi(captured, () => { captured.Capture = false; return IntPtr.Zero; });
                     return (IntPtr)1;
                 case Op.Key:
-                    return (IntPtr)(KeyDown((int)a) ? 0x8000 : 0);
+                    return (IntPtr)(KeyDown((int)(long)a) ? 0x8000 : 0);
                 case Op.Metric:
-                    switch ((int)a)
+                    switch ((int)(long)a)
                     {
                         case 0: return (IntPtr)Screen.PrimaryScreen.Bounds.Width;
                         case 1: return (IntPtr)Screen.PrimaryScreen.Bounds.Height;
@@ -100,8 +113,8 @@ namespace AcadStub.Native
                 case Op.Font:
                 case Op.Font8:
                     string face = op == Op.Font ? Marshal.PtrToStringUni(d) : Marshal.PtrToStringAnsi(d);
-                    FontStyle style = ((int)b >= 700 ? FontStyle.Bold : FontStyle.Regular) | (c != IntPtr.Zero ? FontStyle.Italic : FontStyle.Regular);
-                    return AddGdiObject(new Font(face, Math.Max(1, Math.Abs((int)a)), style, GraphicsUnit.Pixel));
+                    FontStyle style = ((int)(long)b >= 700 ? FontStyle.Bold : FontStyle.Regular) | (c != IntPtr.Zero ? FontStyle.Italic : FontStyle.Regular);
+                    return AddGdiObject(new Font(face, Math.Max(1, Math.Abs((int)(long)a)), style, GraphicsUnit.Pixel));
                 case Op.Select:
                 case Op.TextColor:
                 case Op.BkMode:
@@ -122,7 +135,9 @@ namespace AcadStub.Native
             switch (op)
             {
                 case Op.Rect:
-                    Rectangle r = window.Parent == null ? window.Bounds : window.Parent.RectangleToScreen(window.Bounds);
+                    // A child's bounds count from its parent's client area (the parent SetParent gave it, too).
+                    Control holder = Control.FromHandle((IntPtr)XplatUI.GetMethod("GetParent", Any).Invoke(null, new object[] { window.Handle, false })) ?? window.Parent;
+                    Rectangle r = holder == null ? window.Bounds : holder.RectangleToScreen(window.Bounds);
                     Marshal.Copy(new[] { r.Left, r.Top, r.Right, r.Bottom }, 0, b, 4);
                     return (IntPtr)1;
                 case Op.SetPos:
@@ -134,9 +149,9 @@ namespace AcadStub.Native
                     if ((pos[4] & 1) == 0) window.Size = new Size(pos[2], pos[3]);
                     if ((pos[4] & 4) == 0)
                     {
-                        if ((int)b == 0) window.BringToFront();
-                        else if ((int)b == 1) window.SendToBack();
-                        else if (window is Form form) form.TopMost = (int)b == -1;
+                        if ((int)(long)b == 0) window.BringToFront();
+                        else if ((int)(long)b == 1) window.SendToBack();
+                        else if (window is Form form) form.TopMost = (int)(long)b == -1;
                     }
                     if ((pos[4] & 0x40) != 0) window.Visible = true;
                     if ((pos[4] & 0x80) != 0) window.Visible = false;
@@ -148,7 +163,7 @@ namespace AcadStub.Native
                 case Op.Long:
                     // GWL_STYLE -16 and GWL_EXSTYLE -20 are the styles the control creates its window with.
                     CreateParams cp = (CreateParams)typeof(Control).GetProperty("CreateParams", Any).GetValue(window);
-                    return (IntPtr)((int)b == -20 ? cp.ExStyle : (int)b == -16 ? cp.Style : 0);
+                    return (IntPtr)((int)(long)b == -20 ? cp.ExStyle : (int)(long)b == -16 ? cp.Style : 0);
                 case Op.ToClient:
                     int[] xy = new int[2];
                     Marshal.Copy(b, xy, 0, 2);
@@ -156,12 +171,9 @@ namespace AcadStub.Native
                     Marshal.Copy(new[] { p.X, p.Y }, 0, b, 2);
                     return (IntPtr)1;
                 case Op.Parent:
-                    // SetParent: a top-level window becomes a child of the other one (or top-level again with 0).
-                    Control parent = Control.FromHandle(b);
-                    IntPtr old = window.Parent?.Handle ?? IntPtr.Zero;
-                    if (window is Form child) child.TopLevel = parent == null;
-                    window.Parent = parent;
-                    return old;
+                    // SetParent: the window keeps its handle and now lies in the other one (its position counts from
+                    // that window's corner); as on Windows the controls' own Parent stays as it was.
+                    return (IntPtr)XplatUI.GetMethod("SetParent", Any).Invoke(null, new object[] { window.Handle, b });
                 case Op.GetDC:
                     return AddGdiObject(new DeviceContext { Window = window });
             }
@@ -180,16 +192,16 @@ namespace AcadStub.Native
                     return previousFont;
                 case Op.TextColor:
                     int color = dc.Color;
-                    dc.Color = (int)b;
+                    dc.Color = (int)(long)b;
                     return (IntPtr)color;
                 case Op.BkMode:
                     int mode = dc.BkMode;
-                    dc.BkMode = (int)b;
+                    dc.BkMode = (int)(long)b;
                     return (IntPtr)mode;
             }
             int[] xy = new int[2];
             Marshal.Copy(b, xy, 0, 2);
-            string text = op == Op.Text ? Marshal.PtrToStringUni(c, (int)d) : Marshal.PtrToStringAnsi(c);
+            string text = op == Op.Text ? Marshal.PtrToStringUni(c, (int)(long)d) : Marshal.PtrToStringAnsi(c);
             return OnUi(dc.Window, () =>
             {
                 // COLORREF is 0x00BBGGRR; background mode 1 is TRANSPARENT, 2 OPAQUE (on white).
@@ -206,8 +218,57 @@ namespace AcadStub.Native
 
         private static IntPtr ServeDrawing(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
         {
+            Document doc = Application.DocumentManager.MdiActiveDocument;
             switch (op)
             {
+                case Op.Command:
+                case Op.Command8:
+                    // GetDefCharset, the LISP strings and acedPostCommand: the text runs on the active drawing's command line.
+                    if (doc == null) return IntPtr.Zero;
+                    doc.SendStringToExecute(op == Op.Command ? Marshal.PtrToStringUni(a) : Marshal.PtrToStringAnsi(a), true, false, false);
+                    return (IntPtr)1;
+                case Op.DbMod:
+                    // acdbSetDbmod: sets the drawing's modified flag and answers the former one.
+                    if (!(DisposableWrapper.FromUnmanaged(a) is Database db)) return IntPtr.Zero;
+                    bool modified = db.Modified;
+                    db.Modified = b != IntPtr.Zero;
+                    return (IntPtr)(modified ? 1 : 0);
+                case Op.GetView:
+                    // acedGetCurrentView fills the given record in place; 0 is Acad::eOk.
+                    if (doc == null || !(DisposableWrapper.FromUnmanaged(a) is ViewTableRecord view)) return (IntPtr)(-1);
+                    ViewTableRecord current = doc.Editor.GetCurrentView();
+                    view.CenterPoint = current.CenterPoint;
+                    view.Height = current.Height;
+                    view.Width = current.Width;
+                    view.Target = current.Target;
+                    view.ViewDirection = current.ViewDirection;
+                    view.ViewTwist = current.ViewTwist;
+                    return IntPtr.Zero;
+                case Op.SetView:
+                    if (doc == null || !(DisposableWrapper.FromUnmanaged(a) is ViewTableRecord newView)) return (IntPtr)(-1);
+                    doc.Editor.SetCurrentView(newView);
+                    return IntPtr.Zero;
+                case Op.DwgView:
+                    return doc == null ? IntPtr.Zero : doc.Window.Handle;
+                case Op.Printer:
+                    return (IntPtr)(PlotterSettings.Device(Marshal.PtrToStringUni(a)) != null ? 1 : 0);
+                case Op.AddForm:
+                case Op.DelForm:
+                    // A printer's forms are its media; sizes come in thousandths of a millimetre.
+                    DeviceInfo device = PlotterSettings.Device(Marshal.PtrToStringUni(a));
+                    string form = Marshal.PtrToStringUni(b);
+                    MediaInfo media = device?.MediaList.Find(m => m.Canonical.Equals(form, StringComparison.OrdinalIgnoreCase) || m.Local.Equals(form, StringComparison.OrdinalIgnoreCase));
+                    if (device == null || (op == Op.AddForm) == (media != null)) return IntPtr.Zero;
+                    if (op == Op.DelForm) device.MediaList.Remove(media);
+                    else device.MediaList.Add(new MediaInfo { Canonical = form, Local = form, Width = (int)(long)c / 1000.0, Height = (int)(long)d / 1000.0 });
+                    return (IntPtr)1;
+                case Op.Plotter:
+                    // A PC3 file's device drives the plotter of its own name.
+                    string path = Marshal.PtrToStringUni(a);
+                    DeviceInfo pc3 = PlotterSettings.Devices.FirstOrDefault(x => x.Name.Equals(Path.GetFileName(path), StringComparison.OrdinalIgnoreCase));
+                    string name = pc3 == null ? "" : Path.GetFileNameWithoutExtension(pc3.Name);
+                    Marshal.Copy((name + "\0").ToCharArray(), 0, b, Math.Min(name.Length + 1, (int)(long)c));
+                    return (IntPtr)1;
                 case Op.OleDialog:
                     bool was = UsingOleDialog;
                     UsingOleDialog = a != IntPtr.Zero;
@@ -248,6 +309,18 @@ namespace AcadStub.Native
             object driver = x11.GetField("Instance", Any)?.GetValue(null);
             object keyboard = driver == null ? null : x11.GetField("Keyboard", Any).GetValue(driver);
             return keyboard != null && key >= 0 && key < 256 && (((byte[])keyboard.GetType().GetField("key_state_table", Any).GetValue(keyboard))[key] & 0x80) != 0;
+        }
+
+        private static IntPtr MoveResize(Control window, int direction)
+        {
+            Type x11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
+            object driver = x11.GetField("Instance", Any)?.GetValue(null);
+            if (driver == null) return IntPtr.Zero;
+            object hwnd = Forms.GetType("System.Windows.Forms.Hwnd").GetMethod("ObjectFromHandle", Any).Invoke(null, new object[] { window.Handle });
+            Point p = Cursor.Position;
+            x11.GetMethod("SendNetWMMessage", Any, null, new[] { typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(driver, new object[] { hwnd.GetType().GetField("whole_window", Any).GetValue(hwnd), x11.GetField("_NET_WM_MOVERESIZE", Any).GetValue(null), (IntPtr)p.X, (IntPtr)p.Y, (IntPtr)direction, (IntPtr)1 });
+            return IntPtr.Zero;
         }
 
         private static IntPtr FindWindow(string className, string title)
