@@ -1,0 +1,449 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using AcadHost;
+using AcadStub;
+using BelrevelAcadSettings;
+using Xunit;
+
+namespace MelroNix.Tests
+{
+    /// <summary>
+    /// The batch-plot dialog as Main creates it and the AcadPrintIn command shows it, driven through its controls
+    /// on drawings made here; the stand-in's PlotEngine writes the plot files beside them.
+    /// </summary>
+    public class PrintInTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "printin-" + Guid.NewGuid().ToString("N"));
+
+        private static AcadPrintIn Dialog => Main.PrintInForm;
+
+        private static T Field<T>(object form, string name) =>
+            (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        private static T Get<T>(string name) => Field<T>(Dialog, name);
+
+        private static object Call(object form, string method, params object[] args) =>
+            form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+
+        /// <summary>A click as the control's own Click event raises it.</summary>
+        private static void Click(Control control) =>
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+
+        private static string Hidden(int id) => StringTables.Get(id);
+
+        /// <summary>A drawing of closed rectangles (x, y, width, height) in model space, plus any other entities.</summary>
+        private string Drawing(string name, double[][] rects, string blocks = "", string more = "")
+        {
+            Directory.CreateDirectory(dir);
+            string text = blocks == "" ? "" : "  0\nSECTION\n  2\nBLOCKS\n" + blocks + "  0\nENDSEC\n";
+            text += "  0\nSECTION\n  2\nENTITIES\n" + more;
+            foreach (double[] r in rects)
+                text += string.Format(CultureInfo.InvariantCulture,
+                    "  0\nLWPOLYLINE\n  8\n0\n 90\n4\n 70\n1\n 10\n{0}\n 20\n{1}\n 10\n{2}\n 20\n{1}\n 10\n{2}\n 20\n{3}\n 10\n{0}\n 20\n{3}\n",
+                    r[0], r[1], r[0] + r[2], r[1] + r[3]);
+            string path = Path.Combine(dir, name);
+            File.WriteAllText(path, text + "  0\nENDSEC\n  0\nEOF\n");
+            return path;
+        }
+
+        private static readonly double[][] ThreeFrames = { new[] { 0d, 0, 420, 297 }, new[] { 500d, 0, 420, 297 }, new[] { 1000d, 0, 420, 297 } };
+
+        /// <summary>Loads the plug-in (Main creates the dialog), opens the drawing and shows the dialog with the AcadPrintIn
+        /// command, then chooses printer, paper and output through its controls.</summary>
+        private void Open(string drawing, bool choose = true)
+        {
+            Host.Reset();
+            AppState.IsPrinting = false;
+            Host.NetLoad(typeof(Main).Assembly.Location);
+            if (drawing != null) Host.Execute("OPEN \"" + drawing + "\"");
+            Host.Execute("AcadPrintIn");
+            if (!choose) return;
+            Host.Invoke(() =>
+            {
+                Get<ComboBox>("PrinterCombo").Text = "DWG To PDF.pc3";
+                Get<RadioButton>("OtherPaperRadio").Checked = true;
+                Get<ComboBox>("PaperSizeCombo").Text = "ISO full bleed A3 (297.00 x 420.00 MM)";
+                Get<ComboBox>("SavePathCombo").SelectedIndex = 0;
+                Get<CheckBox>("SinglePageCheck").Checked = true;
+                Get<NumericUpDown>("CopiesUpDown").Value = 1;
+                Get<TextBox>("PrintOutNameBox").Text = "{SheetSet}";
+                Get<CheckBox>("NoTkCheck").Checked = false;
+                Get<CheckBox>("PolylineCheck").Checked = true;
+                Get<CheckBox>("BlockCheck").Checked = false;
+                Get<ComboBox>("SortCombo").SelectedIndex = 0;
+                Get<ComboBox>("ScaleCombo").SelectedIndex = 0;
+            });
+        }
+
+        /// <summary>
+        /// Runs code on the host's UI thread and waits until it returns and, if asked, until a message box came. Each
+        /// message box is answered with OK, each other dialog of the program with answer; returns the messages shown.
+        /// </summary>
+        private static List<string> Run(Action code, Action<Form> answer = null, bool untilMessage = false)
+        {
+            var messages = new List<string>();
+            Task task = Task.Run(() => Host.Invoke(code));
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!task.IsCompleted || untilMessage && messages.Count == 0)
+            {
+                Assert.True(DateTime.Now < end, "timed out; messages: " + string.Join(" | ", messages));
+                Thread.Sleep(50);
+                Host.Invoke(() =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    {
+                        if (form is MsgBox)
+                        {
+                            messages.Add(Field<Label>(form, "messageLabel").Text);
+                            Field<Button>(form, "okButton").PerformClick();
+                        }
+                        else answer?.Invoke(form);
+                    }
+                });
+            }
+            task.Wait();
+            return messages;
+        }
+
+        private string[] Plots() => Directory.GetFiles(dir, "*.pdf").Select(Path.GetFileName).OrderBy(f => f).ToArray();
+
+        public void Dispose()
+        {
+            Host.Reset();
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void SettingsAreKeptAndReadBackByTheNextDialog()
+        {
+            Open(null);
+            Host.Invoke(() =>
+            {
+                // A device that may plot to file leaves the box free; one that must plot to file ticks and locks it.
+                Get<ComboBox>("PrinterCombo").Text = "Office Laser";
+                Assert.True(Get<CheckBox>("NoneCheck").Enabled);
+                Get<ComboBox>("PrinterCombo").Text = "DWG To PDF.pc3";
+                Assert.True(Get<CheckBox>("NoneCheck").Checked);
+                Assert.False(Get<CheckBox>("NoneCheck").Enabled);
+                Get<NumericUpDown>("CopiesUpDown").Value = 3;
+                Get<RadioButton>("PaperRadio").Checked = true;
+                Get<TextBox>("PaperNameListBox").Text = "ISO A4 (210.00 x 297.00 MM)\r\n\r\nISO A3 (297.00 x 420.00 MM)";
+                Call(Dialog, "PaperListTextBox_Leave", null, EventArgs.Empty);
+                Get<ComboBox>("SortCombo").SelectedIndex = 8;
+                Assert.True(Get<CheckBox>("ExtraCheck").Enabled);
+                Get<CheckBox>("ReplaceFontCheck").Checked = true;
+                Assert.True(Get<Label>("BigFontLabel").Enabled);
+                Get<CheckBox>("LineCheck").Checked = true;
+                Get<CheckBox>("IgnoreSmallCheck").Checked = true;
+                Get<TextBox>("IgnoreSmallRecBox").Text = "25";
+                Get<TextBox>("NameBox").Text = "TK\r\n\r\nA3TK";
+                Call(Dialog, "SaveTextLines", null, EventArgs.Empty);
+                Get<ComboBox>("ScaleCombo").SelectedIndex = 1;
+                Assert.False(Get<MaskedTextBox>("ScaleBox").Enabled);
+            });
+
+            Open(null, false);
+            Host.Invoke(() =>
+            {
+                Assert.Equal("DWG To PDF.pc3", Get<ComboBox>("PrinterCombo").Text);
+                Assert.Equal(3, Get<NumericUpDown>("CopiesUpDown").Value);
+                Assert.True(Get<RadioButton>("PaperRadio").Checked);
+                Assert.Equal(new[] { "ISO A4 (210.00 x 297.00 MM)", "ISO A3 (297.00 x 420.00 MM)" }, Get<TextBox>("PaperNameListBox").Lines);
+                Assert.Equal(8, Get<ComboBox>("SortCombo").SelectedIndex);
+                Assert.True(Get<CheckBox>("ReplaceFontCheck").Checked);
+                Assert.True(Get<CheckBox>("LineCheck").Checked);
+                Assert.Equal("25", Get<TextBox>("IgnoreSmallRecBox").Text);
+                Assert.Equal(new[] { "TK", "A3TK" }, Get<TextBox>("NameBox").Lines);
+                Assert.Equal(1, Get<ComboBox>("ScaleCombo").SelectedIndex);
+            });
+        }
+
+        [Fact]
+        public void AllFramesButtonPlotsEachFrameOnItsOwnSheet()
+        {
+            Open(Drawing("plan.dxf", ThreeFrames));
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(new[] { "plan_001.pdf", "plan_002.pdf", "plan_003.pdf" }, Plots());
+            string first = File.ReadAllText(Path.Combine(dir, "plan_001.pdf"));
+            Assert.Contains("Device: DWG To PDF.pc3", first);
+            Assert.Contains("Media: ISO_full_bleed_A3_(297.00_x_420.00_MM)", first);
+            Assert.Contains("Window: -0.042,-0.0297 - 420.042,297.0297", first);
+            Assert.False(Dialog.Visible);
+        }
+
+        [Fact]
+        public void ModelAndPaperSpaceButtonsPlotOnlyTheFramesOfTheirSpace()
+        {
+            Open(Drawing("plan.dxf", ThreeFrames));
+
+            // The frames are all in model space: the paper-space button finds none and says so.
+            Assert.Single(Run(() => Get<Button>("ExportButton").PerformClick()));
+            Assert.Empty(Plots());
+            Assert.Empty(Run(() => Get<Button>("PlotButton").PerformClick()));
+            Assert.Equal(3, Plots().Length);
+        }
+
+        [Fact]
+        public void PickedFramesArePlottedOncePickedTwiceOrNot()
+        {
+            Open(Drawing("plan.dxf", ThreeFrames));
+
+            // The left edges of the first and third frame, the first again (already chosen), then Enter.
+            CommandLine.Type("0,100", "1000,100", "0,100", "");
+            Assert.Empty(Run(() => Get<Button>("PrintButton").PerformClick()));
+
+            Assert.Equal(2, Plots().Length);
+            Assert.Contains("Window: 999.958,", File.ReadAllText(Path.Combine(dir, Plots()[1])));
+        }
+
+        [Fact]
+        public void APickedWindowIsPlottedAsOneSheet()
+        {
+            Open(Drawing("plan.dxf", ThreeFrames));
+
+            CommandLine.Type("-10,-10", "1430,310");
+            Assert.Empty(Run(() => Get<Button>("ClearListButton").PerformClick()));
+
+            Assert.Equal(new[] { "plan.pdf" }, Plots());
+            string plot = File.ReadAllText(Path.Combine(dir, "plan.pdf"));
+            Assert.Contains("Window: -10.", plot);
+            Assert.Equal(3, plot.Split('\n').Count(l => l.Contains("LWPOLYLINE")));
+        }
+
+        [Fact]
+        public void OutputNamePatternTakesTheMenuTokensBlockAttributesAndTextPositions()
+        {
+            string blocks = "  0\nBLOCK\n  8\n0\n  2\nTK\n 70\n2\n 10\n0\n 20\n0\n 30\n0\n  3\nTK\n"
+                + "  0\nLWPOLYLINE\n  8\n0\n 90\n4\n 70\n1\n 10\n0\n 20\n0\n 10\n420\n 20\n0\n 10\n420\n 20\n297\n 10\n0\n 20\n297\n"
+                + "  0\nATTDEF\n  8\n0\n 10\n300\n 20\n10\n 30\n0\n 40\n3.5\n  1\n\n  3\nNumber\n  2\nNO\n 70\n0\n  0\nENDBLK\n  8\n0\n";
+            string insert = "  0\nINSERT\n  8\n0\n  2\nTK\n 10\n0\n 20\n0\n 30\n0\n";
+            Open(Drawing("plan.dxf", new double[0][], blocks, insert));
+            Host.Invoke(() =>
+            {
+                Get<TextBox>("PrintOutNameBox").Text = "N";
+                Call(Dialog, "TrackCaretPosition", null, EventArgs.Empty);
+                Get<ToolStripMenuItem>("RemoveMenuItem").PerformClick();
+            });
+            // The text-position dialog: way 1, index 3.
+            Run(() => Get<ToolStripMenuItem>("ExportMenuItem").PerformClick(), form =>
+            {
+                Field<ComboBox>(form, "comboTkTextWay").SelectedIndex = 1;
+                Field<ComboBox>(form, "combAcadTkIndex").SelectedIndex = 3;
+                Field<Button>(form, "buttonOK").PerformClick();
+            });
+            // The block-attribute dialog: the block is picked in the drawing, its tags listed.
+            var blockNames = new List<string>();
+            var tags = new List<string>();
+            Run(() => Get<ToolStripMenuItem>("DuplicateMenuItem").PerformClick(), form =>
+            {
+                blockNames.AddRange(Field<ComboBox>(form, "comboBoxBlockName").Items.Cast<string>());
+                CommandLine.Type("0,100");
+                Field<Button>(form, "btnBlockIO").PerformClick();
+                Call(form, "comboBoxLinearKind_DropDown", null, EventArgs.Empty);
+                ComboBox attributes = Field<ComboBox>(form, "comboBoxAttrName");
+                tags.AddRange(attributes.Items.Cast<string>());
+                attributes.Text = "NO";
+                Field<Button>(form, "modifyBtn").PerformClick();
+            });
+
+            Assert.Equal(new[] { "TK" }, blockNames);
+            Assert.Equal(new[] { "NO" }, tags);
+            Assert.Equal("N{TK:NO/}{Text:1:3/}{SheetSet}", Host.Invoke(() => Get<TextBox>("PrintOutNameBox").Text));
+            Assert.Equal("N{TK:NO/}{Text:1:3/}{SheetSet}", AppState.PrintSettings.PrintOutName);
+        }
+
+        [Fact]
+        public void BlockAttributeDialogStaysOpenWhenANameIsMissing()
+        {
+            Open(Drawing("plan.dxf", ThreeFrames));
+            var form = Host.Invoke(() => { var f = new AcadPrintInBlockAttr(); f.Show(); return f; });
+
+            Assert.Single(Run(() => Field<Button>(form, "modifyBtn").PerformClick()));
+
+            Assert.True(Host.Invoke(() => form.Visible));
+            Assert.Equal("", form.AcadBlockName);
+            Host.Invoke(form.Close);
+        }
+
+        [Fact]
+        public void FrameSettingsArePickedInTheDrawingSavedToAFileAndLoadedBack()
+        {
+            Open(Drawing("plan.dxf", ThreeFrames));
+            string tkg = Path.Combine(dir, "frame.tkg");
+            var points = new List<object>();
+            var loaded = new List<object>();
+            Run(() => Get<Button>("BrowseButton").PerformClick(), form =>
+            {
+                // On the points page: the frame, then its six areas, two corners each.
+                Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 0;
+                CommandLine.Type("10,20", "430,317", "150,120", "50,60", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30");
+                Field<Button>(form, "btnSelf").PerformClick();
+                Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 1;
+                Assert.Equal(1, Field<TabControl>(form, "tabBody").SelectedIndex);
+                DataGridView grid = Field<DataGridView>(form, "dgvPoints");
+                points.AddRange(new[] { Field<TextBox>(form, "txbLenght").Text, Field<TextBox>(form, "txbHigh").Text, grid[1, 0].Value, grid[2, 0].Value, grid[3, 0].Value, grid[4, 0].Value });
+                DataGridView blocks = Field<DataGridView>(form, "dgvBlocks");
+                blocks[1, 0].Value = "B1";
+                blocks[2, 0].Value = "V1";
+                Field<SaveFileDialog>(form, "dlgSave").FileName = tkg;
+                Call(form, "dlgSave_FileOk", null, new CancelEventArgs());
+                blocks[2, 0].Value = "";
+                grid[1, 0].Value = 0d;
+                Field<OpenFileDialog>(form, "dlgLoad").FileName = tkg;
+                Call(form, "dlgLoad_FileOk", null, new CancelEventArgs());
+                loaded.AddRange(new[] { grid[1, 0].Value, blocks[1, 0].Value, blocks[2, 0].Value });
+                Click(Field<Label>(form, "lblCancel"));
+            });
+
+            Assert.Equal(new object[] { "420", "297", 40d, 40d, 140d, 100d }, points);
+            Assert.Equal(new object[] { 40d, "B1", "V1" }, loaded);
+            Assert.Equal(1, AppState.PrintSettings.TkSetWay);
+            Assert.Equal(140d, AppState.PrintSettings.TkSetPoint[0].MaxPoint.X);
+            Assert.Equal("V1", AppState.PrintSettings.TkSelfBlock[0].Value);
+        }
+
+        /// <summary>Drawings the batch list takes: their names end in the drawing extension, a hidden string.</summary>
+        private string ListedDrawing(string name, params double[][] rects) => Drawing(name + Hidden(3288), rects);
+
+        private static string[] Rows() => Host.Invoke(() => Get<ListView>("LayoutListView").Items.Cast<ListViewItem>().Select(i => Path.GetFileName(i.SubItems[1].Text)).ToArray());
+
+        private static void Select(params int[] rows) => Host.Invoke(() =>
+        {
+            ListView list = Get<ListView>("LayoutListView");
+            foreach (ListViewItem item in list.Items) item.Selected = rows.Contains(item.Index);
+        });
+
+        private static void Press(string button) => Host.Invoke(() => Get<Button>(button).PerformClick());
+
+        [Fact]
+        public void BatchListIsEditedAndKeptWithTheDialog()
+        {
+            string[] names = new[] { "c10", "a2", "b1" }.Select(n => n + Hidden(3288)).ToArray();
+            string listFile = Path.Combine(dir, "list.txt");
+            foreach (string n in names) ListedDrawing(n.Substring(0, n.Length - Hidden(3288).Length), ThreeFrames[0]);
+            File.WriteAllLines(listFile, names.Select(n => Path.Combine(dir, n)).Concat(new[] { "", Path.Combine(dir, "gone" + Hidden(3288)) }));
+            Open(null);
+            Host.Invoke(() =>
+            {
+                Get<ListView>("LayoutListView").Items.Clear();
+                Click(Get<Label>("ToggleLabel"));
+                Call(Dialog, "LoadFileList", listFile);
+            });
+            Assert.Equal(names, Rows());
+
+            Select(2);
+            Press("OkButton");
+            Assert.Equal(new[] { names[0], names[2], names[1] }, Rows());
+            Press("HelpButton");
+            Assert.Equal(new[] { names[2], names[0], names[1] }, Rows());
+            Press("CancelButton");
+            Assert.Equal(new[] { names[0], names[1], names[2] }, Rows());
+            Select(0);
+            Press("RightButton");
+            Assert.Equal(new[] { names[1], names[0], names[2] }, Rows());
+            Press("SelectButton");
+            Assert.Equal(new[] { names[2], names[0], names[1] }, Rows());
+            Press("LeftButton");
+            Assert.Equal(new[] { names[1], names[2], names[0] }, Rows());
+            Host.Invoke(() =>
+            {
+                Get<ListView>("LayoutListView").Items.Add(Hidden(3264)).SubItems.AddRange(new[] { "/other/sub/z1" + Hidden(3288), "z1" + Hidden(3288) });
+                Get<Button>("UpButton").PerformClick();
+            });
+            Assert.Equal("z1" + Hidden(3288), Rows()[0]);
+            Select(0);
+            Press("RemoveButton");
+            Assert.Equal(new[] { names[1], names[2], names[0] }, Rows());
+            Host.Invoke(() =>
+            {
+                ListView list = Get<ListView>("LayoutListView");
+                Call(Dialog, "ShowItemTooltip", null, new ListViewItemMouseHoverEventArgs(list.Items[0]));
+                Assert.Equal(Path.Combine(dir, names[1]), Get<ToolTip>("PathToolTip").GetToolTip(list));
+                Get<Button>("ScanButton").PerformClick();
+                Assert.Equal(0, list.Columns[1].Width);
+                Assert.True(list.Columns[2].Width > 0);
+            });
+
+            // Hidden by its X label, the dialog keeps the list for the next one.
+            Host.Invoke(() => Click(Get<Label>("ColorPreviewLabel")));
+            Assert.False(Dialog.Visible);
+            Open(null, false);
+            Assert.Equal(new[] { names[1], names[2], names[0] }, Rows());
+            Press("DeselectButton");
+            Assert.Empty(Rows());
+        }
+
+        [Fact]
+        public void BatchPlotPlotsEveryListedDrawingAndGivesTheTotal()
+        {
+            string first = ListedDrawing("d1", ThreeFrames[0], ThreeFrames[1]);
+            string second = ListedDrawing("d2", ThreeFrames[2]);
+            File.WriteAllLines(Path.Combine(dir, "list.txt"), new[] { first, second });
+            Open(null);
+            Host.Invoke(() =>
+            {
+                Get<ListView>("LayoutListView").Items.Clear();
+                Call(Dialog, "LoadFileList", Path.Combine(dir, "list.txt"));
+                Click(Get<Label>("ToggleLabel"));
+            });
+
+            List<string> messages = Run(() => Get<Button>("PreviewButton").PerformClick(), untilMessage: true);
+
+            Assert.Equal(new[] { Hidden(4216) + "3" + Hidden(2332) }, messages);
+            Assert.Equal(3, Plots().Length);
+            Assert.Equal(new[] { Hidden(4176) + "2" + Hidden(2332), Hidden(4176) + "1" + Hidden(2332) },
+                Host.Invoke(() => Get<ListView>("LayoutListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
+            Assert.Empty(Host.Invoke(() => Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Cast<object>().ToArray()));
+        }
+
+        [Fact]
+        public void WindowExpandsCollapsesAndHidesByTheXLabelAndEsc()
+        {
+            Open(null);
+            Host.Invoke(() =>
+            {
+                int collapsed = Dialog.Width;
+                Click(Get<Label>("ToggleLabel"));
+                Assert.True(Dialog.Width > collapsed);
+                Assert.False(Get<Button>("PrintButton").Visible);
+                Click(Get<Label>("ToggleLabel"));
+                Assert.Equal(collapsed, Dialog.Width);
+                Assert.True(Get<Button>("PrintButton").Visible);
+                Click(Get<Label>("ColorPreviewLabel"));
+                Assert.False(Dialog.Visible);
+            });
+            Host.Execute("AcadPrintIn");
+            Host.Invoke(() => typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Dialog, new object[] { Keys.Escape }));
+            Assert.False(Host.Invoke(() => Dialog.Visible));
+        }
+
+        [Fact]
+        public void MessageBoxShowsTheReasonAndAnswersOkOrCancel()
+        {
+            Host.Invoke(() =>
+            {
+                var box = new MsgBox(IntPtr.Zero, "caption", "message", true, "OK", true, "Cancel", "reason", false);
+                box.Show();
+                Field<Button>(box, "reasonButton").PerformClick();
+                Assert.Equal("reason", Field<Label>(box, "messageLabel").Text);
+                Field<Button>(box, "cancelButton").PerformClick();
+                Assert.Equal(DialogResult.Cancel, box.DialogResult);
+                box = new MsgBox(IntPtr.Zero, "caption", "message", true, "OK", true, "Cancel", "", false);
+                box.Show();
+                Assert.False(Field<Button>(box, "reasonButton").Visible);
+                Field<Button>(box, "okButton").PerformClick();
+                Assert.Equal(DialogResult.OK, box.DialogResult);
+            });
+        }
+    }
+}
