@@ -54,6 +54,15 @@ namespace MelroNix.Tests
             return path;
         }
 
+        /// <summary>Block TK: a 420 x 297 outline with the attribute NO.</summary>
+        private const string TitleBlock = "  0\nBLOCK\n  8\n0\n  2\nTK\n 70\n2\n 10\n0\n 20\n0\n 30\n0\n  3\nTK\n"
+            + "  0\nLWPOLYLINE\n  8\n0\n 90\n4\n 70\n1\n 10\n0\n 20\n0\n 10\n420\n 20\n0\n 10\n420\n 20\n297\n 10\n0\n 20\n297\n"
+            + "  0\nATTDEF\n  8\n0\n 10\n300\n 20\n10\n 30\n0\n 40\n3.5\n  1\n\n  3\nNumber\n  2\nNO\n 70\n0\n  0\nENDBLK\n  8\n0\n";
+
+        private static string Insert(double x, string number) => string.Format(CultureInfo.InvariantCulture,
+            "  0\nINSERT\n  8\n0\n 66\n1\n  2\nTK\n 10\n{0}\n 20\n0\n 30\n0\n  0\nATTRIB\n  8\n0\n 10\n{1}\n 20\n10\n 30\n0\n 40\n3.5\n  1\n{2}\n  2\nNO\n 70\n0\n  0\nSEQEND\n  8\n0\n",
+            x, x + 300, number);
+
         private static readonly double[][] ThreeFrames = { new[] { 0d, 0, 420, 297 }, new[] { 500d, 0, 420, 297 }, new[] { 1000d, 0, 420, 297 } };
 
         /// <summary>Loads the plug-in (Main creates the dialog), opens the drawing and shows the dialog with the AcadPrintIn
@@ -148,6 +157,7 @@ namespace MelroNix.Tests
                 Call(Dialog, "SaveTextLines", null, EventArgs.Empty);
                 Get<ComboBox>("ScaleCombo").SelectedIndex = 1;
                 Assert.False(Get<MaskedTextBox>("ScaleBox").Enabled);
+                Assert.Equal("$t6744$", Get<ToolTip>("PathToolTip").GetToolTip(Get<ComboBox>("PaperSizeCombo")));
             });
 
             Open(null, false);
@@ -223,11 +233,7 @@ namespace MelroNix.Tests
         [Fact]
         public void OutputNamePatternTakesTheMenuTokensBlockAttributesAndTextPositions()
         {
-            string blocks = "  0\nBLOCK\n  8\n0\n  2\nTK\n 70\n2\n 10\n0\n 20\n0\n 30\n0\n  3\nTK\n"
-                + "  0\nLWPOLYLINE\n  8\n0\n 90\n4\n 70\n1\n 10\n0\n 20\n0\n 10\n420\n 20\n0\n 10\n420\n 20\n297\n 10\n0\n 20\n297\n"
-                + "  0\nATTDEF\n  8\n0\n 10\n300\n 20\n10\n 30\n0\n 40\n3.5\n  1\n\n  3\nNumber\n  2\nNO\n 70\n0\n  0\nENDBLK\n  8\n0\n";
-            string insert = "  0\nINSERT\n  8\n0\n  2\nTK\n 10\n0\n 20\n0\n 30\n0\n";
-            Open(Drawing("plan.dxf", new double[0][], blocks, insert));
+            Open(Drawing("plan.dxf", new double[0][], TitleBlock, Insert(0, "S1")));
             Host.Invoke(() =>
             {
                 Get<TextBox>("PrintOutNameBox").Text = "N";
@@ -404,6 +410,37 @@ namespace MelroNix.Tests
             Assert.Equal(new[] { Hidden(4176) + "2" + Hidden(2332), Hidden(4176) + "1" + Hidden(2332) },
                 Host.Invoke(() => Get<ListView>("LayoutListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
             Assert.Empty(Host.Invoke(() => Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Cast<object>().ToArray()));
+        }
+
+        [Fact]
+        public void CrossFileSortPlotsTheFramesOfAllListedDrawingsTogether()
+        {
+            // Title-block frames numbered by their attribute NO, which the frame settings name as the first sort key.
+            string first = Drawing("d1" + Hidden(3288), new double[0][], TitleBlock, Insert(0, "S3") + Insert(500, "S1"));
+            string second = Drawing("d2" + Hidden(3288), new double[0][], TitleBlock, Insert(1000, "S2"));
+            File.WriteAllLines(Path.Combine(dir, "list.txt"), new[] { first, second });
+            Open(null);
+            Host.Invoke(() =>
+            {
+                Get<ListView>("LayoutListView").Items.Clear();
+                Call(Dialog, "LoadFileList", Path.Combine(dir, "list.txt"));
+                Click(Get<Label>("ToggleLabel"));
+                Get<ComboBox>("SortCombo").SelectedIndex = 8;
+                Get<CheckBox>("ExtraCheck").Checked = true;
+                Get<CheckBox>("PolylineCheck").Checked = false;
+                Get<CheckBox>("BlockCheck").Checked = true;
+                Get<TextBox>("NameBox").Text = "TK";
+                Call(Dialog, "SaveTextLines", null, EventArgs.Empty);
+                Get<TextBox>("PrintOutNameBox").Text = "{SheetCode1}";
+            });
+            AppState.PrintSettings.TkSetWay = 1;
+            AppState.PrintSettings.TkSetName[0].Name = "NO";
+
+            int written = Autodesk.AutoCAD.PlottingServices.PlotEngine.WrittenFiles.Count;
+            List<string> messages = Run(() => Get<Button>("PlotButton").PerformClick(), untilMessage: true);
+
+            Assert.Equal(new[] { Hidden(4216) + "3" + Hidden(2332) }, messages);
+            Assert.Equal(new[] { "S1.pdf", "S2.pdf", "S3.pdf" }, Autodesk.AutoCAD.PlottingServices.PlotEngine.WrittenFiles.Skip(written).Select(Path.GetFileName));
         }
 
         [Fact]
