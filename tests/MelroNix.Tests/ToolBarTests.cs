@@ -79,6 +79,9 @@ namespace MelroNix.Tests
             }
         }
 
+        /// <summary>The linetype scale a saved drawing file holds.</summary>
+        private static string LtScale(string file) => File.ReadAllLines(file).SkipWhile(l => l != "$LTSCALE").Skip(2).First().Trim();
+
         private static Document Doc(string path) => Application.DocumentManager.Cast<Document>().First(d => d.Name == Path.GetFullPath(path));
 
         [Fact]
@@ -180,8 +183,11 @@ namespace MelroNix.Tests
 
             Host.Invoke(() => Application.SetSystemVariable("LTSCALE", 5.0));
             MenuClick(-1, "saveMenuItem", "");
-            Assert.Contains("5", File.ReadAllLines(b).SkipWhile(l => l != "$LTSCALE").Skip(2).First());
+            Assert.Equal("5", LtScale(b));
+            foreach (string f in new[] { renamed, b })
+                Host.Invoke(() => { Application.DocumentManager.MdiActiveDocument = Doc(f); Application.SetSystemVariable("LTSCALE", 6.0); });
             MenuClick(-1, "saveAllMenuItem");
+            Assert.Equal(new[] { "6", "6" }, new[] { LtScale(renamed), LtScale(b) });
             MenuClick(-1, "closeAllMenuItem");
             Assert.Empty(Application.DocumentManager);
 
@@ -189,7 +195,7 @@ namespace MelroNix.Tests
             Host.Invoke(() => Application.SetSystemVariable("LTSCALE", 7.0));
             MenuClick(-1, "saveAndCloseAllMenuItem");
             Assert.Empty(Application.DocumentManager);
-            Assert.Contains("7", File.ReadAllLines(b).SkipWhile(l => l != "$LTSCALE").Skip(2).First());
+            Assert.Equal("7", LtScale(b));
 
             Start(renamed, b);
             MenuClick(-1, "discardAllMenuItem");
@@ -260,6 +266,7 @@ namespace MelroNix.Tests
             Environment.SetEnvironmentVariable("PATH", Opener + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Start(Drawing("ha"));
             Click("techSupportMenuItem");
+            Recorded(opened, 1);
             Click("trainingMenuItem");
             Assert.Equal(new[] { "IEXPLORE.EXE -nofullscreen http://www.zwsoft.cn/zh/support/techsupport/techsupport_1.aspx", "Wps.exe " }, Recorded(opened, 2));
 
