@@ -156,7 +156,7 @@ namespace MelroNix
 			try
 			{
 				AppState.PrintSettings.TkPageMargin[0] = Convert.ToInt32(MarginTopBox.Text);
-				AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(3124), AppState.PrintSettings.TkPageMargin[0]);
+				AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1526) + 0, AppState.PrintSettings.TkPageMargin[0]);
 			}
 			catch
 			{
@@ -169,7 +169,7 @@ namespace MelroNix
 			try
 			{
 				AppState.PrintSettings.TkPageMargin[1] = Convert.ToInt32(MarginRightBox.Text);
-				AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(3154), AppState.PrintSettings.TkPageMargin[1]);
+				AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1526) + 1, AppState.PrintSettings.TkPageMargin[1]);
 			}
 			catch
 			{
@@ -182,7 +182,7 @@ namespace MelroNix
 			try
 			{
 				AppState.PrintSettings.TkPageMargin[2] = Convert.ToInt32(MarginBottomBox.Text);
-				AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(3184), AppState.PrintSettings.TkPageMargin[2]);
+				AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1526) + 2, AppState.PrintSettings.TkPageMargin[2]);
 			}
 			catch
 			{
@@ -195,7 +195,7 @@ namespace MelroNix
 			try
 			{
 				AppState.PrintSettings.TkPageMargin[3] = Convert.ToInt32(MarginLeftBox.Text);
-				AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(3214), AppState.PrintSettings.TkPageMargin[3]);
+				AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1526) + 3, AppState.PrintSettings.TkPageMargin[3]);
 			}
 			catch
 			{
@@ -269,7 +269,7 @@ namespace MelroNix
 				SavePathBox.Text = FolderDialog.SelectedPath.TrimEnd('\\') + StringTable.StringTable.GetString(1214);
 				PathToolTip.SetToolTip(SavePathBox, SavePathBox.Text);
 				AppState.PrintSettings.SavePath = SavePathBox.Text;
-				AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(3244), AppState.PrintSettings.SavePath);
+				AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1186), AppState.PrintSettings.SavePath);
 			}
 		}
 
