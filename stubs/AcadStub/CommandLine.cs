@@ -22,6 +22,9 @@ namespace AcadStub
         /// <summary>Where WriteMessage and prompts write.</summary>
         public static TextWriter Out = Console.Out;
 
+        /// <summary>False after a message that did not end its line (the next "Command:" starts a new one).</summary>
+        public static bool AtLineStart = true;
+
         /// <summary>Raised when input arrives (the host then runs waiting commands on its UI thread).</summary>
         public static event Action InputArrived;
 

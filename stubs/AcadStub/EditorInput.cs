@@ -262,7 +262,12 @@ namespace Autodesk.AutoCAD.EditorInput
 
         private Database Db => document.Database;
 
-        public void WriteMessage(string message) { CommandLine.Out.Write(message); CommandLine.Out.Flush(); }
+        public void WriteMessage(string message)
+        {
+            CommandLine.Out.Write(message);
+            CommandLine.Out.Flush();
+            if (!string.IsNullOrEmpty(message)) CommandLine.AtLineStart = message.EndsWith("\n");
+        }
         public void WriteMessage(string message, params object[] parameter) => WriteMessage(string.Format(message, parameter));
 
         /// <summary>Reads one answer: null for Cancel (Esc, "*Cancel*" or the end of input), else the trimmed text.</summary>
