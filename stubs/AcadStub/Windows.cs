@@ -16,13 +16,21 @@ namespace Autodesk.AutoCAD.Windows
         private readonly string title;
         private readonly Document document;
         private Form form;
+        private IntPtr handle;
 
         internal Window(string title, Document document) { this.title = title; this.document = document; }
 
         /// <summary>Set by the host: runs the creation on its UI thread.</summary>
         internal static Func<Func<Form>, Form> OnUiThread;
 
-        internal Form Form => form ?? (form = OnUiThread != null ? OnUiThread(Create) : Create());
+        internal Form Form
+        {
+            get
+            {
+                if (form != null) return form;
+                return form = OnUiThread != null ? OnUiThread(Create) : Create();
+            }
+        }
 
         private Form Create()
         {
@@ -32,11 +40,12 @@ namespace Autodesk.AutoCAD.Windows
                 {
                     if (!document.IsDisposed && !ApplicationServices.Application.DocumentManager.Close(document)) e.Cancel = true;
                 };
-            IntPtr handle = f.Handle;
+            handle = f.Handle;
             return f;
         }
 
-        public IntPtr Handle => Form.Handle;
+        /// <summary>Readable from any thread, as a window handle is.</summary>
+        public IntPtr Handle => form != null || Form != null ? handle : IntPtr.Zero;
         public string Text { get => Form.Text; set => Form.Text = value; }
         public bool Visible { get => Form.Visible; set => Form.Visible = value; }
         public System.Drawing.Point Location { get => Form.Location; set => Form.Location = value; }
