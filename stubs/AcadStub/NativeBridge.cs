@@ -249,7 +249,8 @@ namespace AcadStub.Native
                     doc.Editor.SetCurrentView(newView);
                     return IntPtr.Zero;
                 case Op.DwgView:
-                    return doc == null ? IntPtr.Zero : doc.Window.Handle;
+                    // Read as memory is read on Windows: from any thread, without waiting for the window's own.
+                    return doc == null ? IntPtr.Zero : ((NativeWindow)typeof(Control).GetField("window", Any).GetValue(doc.Window.Form)).Handle;
                 case Op.Printer:
                     return (IntPtr)(PlotterSettings.Device(Marshal.PtrToStringUni(a)) != null ? 1 : 0);
                 case Op.AddForm:
