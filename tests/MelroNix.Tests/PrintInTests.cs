@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -214,6 +215,56 @@ namespace MelroNix.Tests
 
             Assert.Equal(2, Plots().Length);
             Assert.Contains("Window: 999.958,", File.ReadAllText(Path.Combine(dir, Plots()[1])));
+        }
+
+        [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [DllImport("libX11.so.6")] private static extern int XFlush(IntPtr display);
+        [DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool isPress, UIntPtr delay);
+
+        /// <summary>The command line, where the user presses Shift (on the X display) while the chosen prompts show.</summary>
+        private class ShiftAtPrompts : StringWriter
+        {
+            private readonly int press, release;
+            private int prompts;
+            public ShiftAtPrompts(int press, int release) { this.press = press; this.release = release; }
+
+            public override void Write(string value)
+            {
+                base.Write(value);
+                if (!value.Contains("图框")) return;
+                prompts++;
+                if (prompts != press && prompts != release) return;
+                IntPtr display = XOpenDisplay(IntPtr.Zero);
+                XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)0xffe1), prompts == press, UIntPtr.Zero);
+                XFlush(display);
+                for (int i = 0; i < 40 && ((Control.ModifierKeys & Keys.Shift) != 0) != (prompts == press); i++)
+                {
+                    Thread.Sleep(25);
+                    Application.DoEvents();
+                }
+            }
+        }
+
+        [Fact]
+        public void AShiftPickTakesAPickedFrameBackOut()
+        {
+            Open(Drawing("plan.dxf", ThreeFrames));
+            TextWriter console = CommandLine.Out;
+            CommandLine.Out = new ShiftAtPrompts(3, 4);
+            try
+            {
+                // The first and third frame, the first again with Shift held, then Enter.
+                CommandLine.Type("0,100", "1000,100", "0,100", "");
+                Assert.Empty(Run(() => Get<Button>("PrintButton").PerformClick()));
+            }
+            finally
+            {
+                CommandLine.Out = console;
+            }
+
+            Assert.Single(Plots());
+            Assert.Contains("Window: 999.958,", File.ReadAllText(Path.Combine(dir, Plots()[0])));
         }
 
         [Fact]
