@@ -88,6 +88,9 @@ namespace MelroNix.Tests
                 Get<CheckBox>("NoTkCheck").Checked = false;
                 Get<CheckBox>("PolylineCheck").Checked = true;
                 Get<CheckBox>("BlockCheck").Checked = false;
+                Get<CheckBox>("LineCheck").Checked = false;
+                Get<CheckBox>("TkLayerCheck").Checked = false;
+                Get<CheckBox>("IgnoreSmallCheck").Checked = false;
                 Get<ComboBox>("SortCombo").SelectedIndex = 0;
                 Get<ComboBox>("ScaleCombo").SelectedIndex = 0;
             });
@@ -159,6 +162,24 @@ namespace MelroNix.Tests
                 Get<ComboBox>("ScaleCombo").SelectedIndex = 1;
                 Assert.False(Get<MaskedTextBox>("ScaleBox").Enabled);
                 Assert.Equal("$t6744$", Get<ToolTip>("PathToolTip").GetToolTip(Get<ComboBox>("PaperSizeCombo")));
+                Get<ComboBox>("PaperIdentifyCombo").SelectedIndex = 2;
+                Get<ComboBox>("PlotStyleCombo").Text = "monochrome.ctb";
+                Get<CheckBox>("DefaultStyleCheck").Checked = true;
+                Get<CheckBox>("AutoLayerCheck").Checked = true;
+                Get<TextBox>("AutoLayerNameBox").Text = "PLOTS";
+                Get<CheckBox>("TkLayerCheck").Checked = true;
+                Get<TextBox>("TkLayerNameBox").Text = "FRAME";
+                Get<ComboBox>("BlockSubCombo").SelectedIndex = 3;
+                Get<ComboBox>("SavePathCombo").SelectedIndex = 1;
+                Assert.True(Get<Button>("BrowseSavePathButton").Enabled);
+                Get<CheckBox>("NoTkCheck").Checked = true;
+                Assert.False(Get<CheckBox>("PolylineCheck").Enabled);
+                // The printer's media names, shown and hidden by the same button.
+                Get<Button>("AddButton").PerformClick();
+                Assert.True(Get<TextBox>("ProgressBox").Visible);
+                Assert.Contains("ISO full bleed A3 (297.00 x 420.00 MM)", Get<TextBox>("ProgressBox").Lines);
+                Get<Button>("AddButton").PerformClick();
+                Assert.False(Get<TextBox>("ProgressBox").Visible);
             });
 
             Open(null, false);
@@ -174,6 +195,14 @@ namespace MelroNix.Tests
                 Assert.Equal("25", Get<TextBox>("IgnoreSmallRecBox").Text);
                 Assert.Equal(new[] { "TK", "A3TK" }, Get<TextBox>("NameBox").Lines);
                 Assert.Equal(1, Get<ComboBox>("ScaleCombo").SelectedIndex);
+                Assert.Equal(2, Get<ComboBox>("PaperIdentifyCombo").SelectedIndex);
+                Assert.Equal("monochrome.ctb", Get<ComboBox>("PlotStyleCombo").Text);
+                Assert.True(Get<CheckBox>("DefaultStyleCheck").Checked);
+                Assert.Equal(new[] { true, true }, new[] { Get<CheckBox>("AutoLayerCheck").Checked, Get<CheckBox>("TkLayerCheck").Checked });
+                Assert.Equal(new[] { "PLOTS", "FRAME" }, new[] { Get<TextBox>("AutoLayerNameBox").Text, Get<TextBox>("TkLayerNameBox").Text });
+                Assert.Equal(3, Get<ComboBox>("BlockSubCombo").SelectedIndex);
+                Assert.Equal(1, Get<ComboBox>("SavePathCombo").SelectedIndex);
+                Assert.True(Get<CheckBox>("NoTkCheck").Checked);
             });
         }
 
