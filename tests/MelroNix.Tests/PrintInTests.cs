@@ -104,7 +104,7 @@ namespace MelroNix.Tests
         {
             var messages = new List<string>();
             Task task = Task.Run(() => Host.Invoke(code));
-            DateTime end = DateTime.Now.AddSeconds(60);
+            DateTime end = DateTime.Now.AddSeconds(30);
             while (!task.IsCompleted || untilMessage && messages.Count == 0)
             {
                 Assert.True(DateTime.Now < end, "timed out; messages: " + string.Join(" | ", messages));
@@ -246,6 +246,19 @@ namespace MelroNix.Tests
             Assert.Contains("Window: 999.958,", File.ReadAllText(Path.Combine(dir, Plots()[1])));
         }
 
+        [Fact]
+        public void PickedTitleBlocksArePlottedAndTheirBlockMeasuredOnce()
+        {
+            Open(Drawing("plan.dxf", new double[0][], TitleBlock, Insert(0, "S1") + Insert(500, "S2")));
+
+            CommandLine.Type("0,100", "500,100", "");
+            Assert.Empty(Run(() => Get<Button>("PrintButton").PerformClick()));
+
+            Assert.Equal(2, Plots().Length);
+            Assert.Contains("Window: 499.958,", File.ReadAllText(Path.Combine(dir, Plots()[1])));
+            Assert.Single(AppState.BlockAttributes);
+        }
+
         [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
         [DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
         [DllImport("libX11.so.6")] private static extern int XFlush(IntPtr display);
@@ -368,29 +381,54 @@ namespace MelroNix.Tests
             string tkg = Path.Combine(dir, "frame.tkg");
             var points = new List<object>();
             var loaded = new List<object>();
+            var fileDialogs = new List<string>();
+            int step = 0;
             Run(() => Get<Button>("BrowseButton").PerformClick(), form =>
             {
-                // On the points page: the frame, then its six areas, two corners each.
-                Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 0;
-                CommandLine.Type("10,20", "430,317", "150,120", "50,60", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30");
-                Field<Button>(form, "btnSelf").PerformClick();
-                Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 1;
-                Assert.Equal(1, Field<TabControl>(form, "tabBody").SelectedIndex);
-                DataGridView grid = Field<DataGridView>(form, "dgvPoints");
-                points.AddRange(new[] { Field<TextBox>(form, "txbLenght").Text, Field<TextBox>(form, "txbHigh").Text, grid[1, 0].Value, grid[2, 0].Value, grid[3, 0].Value, grid[4, 0].Value });
-                DataGridView blocks = Field<DataGridView>(form, "dgvBlocks");
-                blocks[1, 0].Value = "B1";
-                blocks[2, 0].Value = "V1";
-                Field<SaveFileDialog>(form, "dlgSave").FileName = tkg;
-                Call(form, "dlgSave_FileOk", null, new CancelEventArgs());
-                blocks[2, 0].Value = "";
-                grid[1, 0].Value = 0d;
-                Field<OpenFileDialog>(form, "dlgLoad").FileName = tkg;
-                Call(form, "dlgLoad_FileOk", null, new CancelEventArgs());
-                loaded.AddRange(new[] { grid[1, 0].Value, blocks[1, 0].Value, blocks[2, 0].Value });
-                Click(Field<Label>(form, "lblCancel"));
+                if (form is AcadPrintTkSet)
+                {
+                    DataGridView grid = Field<DataGridView>(form, "dgvPoints");
+                    DataGridView blocks = Field<DataGridView>(form, "dgvBlocks");
+                    if (step == 0)
+                    {
+                        // On the points page: the frame, then its six areas, two corners each.
+                        Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 0;
+                        CommandLine.Type("10,20", "430,317", "150,120", "50,60", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30");
+                        Field<Button>(form, "btnSelf").PerformClick();
+                        Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 1;
+                        Assert.Equal(1, Field<TabControl>(form, "tabBody").SelectedIndex);
+                        points.AddRange(new[] { Field<TextBox>(form, "txbLenght").Text, Field<TextBox>(form, "txbHigh").Text, grid[1, 0].Value, grid[2, 0].Value, grid[3, 0].Value, grid[4, 0].Value });
+                        blocks[1, 0].Value = "B1";
+                        blocks[2, 0].Value = "V1";
+                        step = 1;
+                        form.BeginInvoke((Action)(() => Field<Button>(form, "btnSave").PerformClick()));
+                    }
+                    else if (step == 2)
+                    {
+                        blocks[2, 0].Value = "";
+                        grid[1, 0].Value = 0d;
+                        step = 3;
+                        form.BeginInvoke((Action)(() => Field<Button>(form, "btnLoad").PerformClick()));
+                    }
+                    else if (step == 4)
+                    {
+                        loaded.AddRange(new[] { grid[1, 0].Value, blocks[1, 0].Value, blocks[2, 0].Value });
+                        step = 5;
+                        Click(Field<Label>(form, "lblCancel"));
+                    }
+                }
+                else if (step == 1 || step == 3)
+                {
+                    // The file dialog: the file's name, then its Save or Open button.
+                    fileDialogs.Add(form.Text);
+                    form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = tkg;
+                    step++;
+                    Button button = form.Controls.OfType<Button>().First(c => c.Text == "Save" || c.Text == "Open");
+                    form.BeginInvoke((Action)button.PerformClick);
+                }
             });
 
+            Assert.Equal(new[] { "图幅属性编辑保存", "图幅属性编辑加载" }, fileDialogs);
             Assert.Equal(new object[] { "420", "297", 40d, 40d, 140d, 100d }, points);
             Assert.Equal(new object[] { 40d, "B1", "V1" }, loaded);
             Assert.Equal(1, AppState.PrintSettings.TkSetWay);
