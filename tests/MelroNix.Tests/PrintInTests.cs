@@ -224,13 +224,18 @@ namespace MelroNix.Tests
         [Fact]
         public void ModelAndPaperSpaceButtonsPlotOnlyTheFramesOfTheirSpace()
         {
-            Open(Drawing("plan.dxf", ThreeFrames));
+            // Three frames in model space and one on the layout Layout1.
+            string paperFrame = "  0\nLWPOLYLINE\n 67\n1\n410\nLayout1\n  8\n0\n 90\n4\n 70\n1\n 10\n10\n 20\n10\n 10\n430\n 20\n10\n 10\n430\n 20\n307\n 10\n10\n 20\n307\n";
+            Open(Drawing("plan.dxf", ThreeFrames, "", paperFrame));
 
-            // The frames are all in model space: the paper-space button finds none and says so.
-            Assert.Single(Run(() => Get<Button>("ExportButton").PerformClick()));
-            Assert.Empty(Plots());
+            Assert.Empty(Run(() => Get<Button>("ExportButton").PerformClick()));
+            Assert.Equal(new[] { "plan.pdf" }, Plots());
+            Assert.Contains("Layout: Layout1", File.ReadAllText(Path.Combine(dir, "plan.pdf")));
+            File.Delete(Path.Combine(dir, "plan.pdf"));
+            Host.Execute("AcadPrintIn");
             Assert.Empty(Run(() => Get<Button>("PlotButton").PerformClick()));
             Assert.Equal(3, Plots().Length);
+            Assert.All(Plots(), f => Assert.Contains("Layout: Model", File.ReadAllText(Path.Combine(dir, f))));
         }
 
         [Fact]
