@@ -88,6 +88,9 @@ namespace MelroNix.Tests
                 Get<CheckBox>("NoTkCheck").Checked = false;
                 Get<CheckBox>("PolylineCheck").Checked = true;
                 Get<CheckBox>("BlockCheck").Checked = false;
+                Get<CheckBox>("LineCheck").Checked = false;
+                Get<CheckBox>("TkLayerCheck").Checked = false;
+                Get<CheckBox>("IgnoreSmallCheck").Checked = false;
                 Get<ComboBox>("SortCombo").SelectedIndex = 0;
                 Get<ComboBox>("ScaleCombo").SelectedIndex = 0;
             });
@@ -101,7 +104,7 @@ namespace MelroNix.Tests
         {
             var messages = new List<string>();
             Task task = Task.Run(() => Host.Invoke(code));
-            DateTime end = DateTime.Now.AddSeconds(60);
+            DateTime end = DateTime.Now.AddSeconds(30);
             while (!task.IsCompleted || untilMessage && messages.Count == 0)
             {
                 Assert.True(DateTime.Now < end, "timed out; messages: " + string.Join(" | ", messages));
@@ -159,6 +162,24 @@ namespace MelroNix.Tests
                 Get<ComboBox>("ScaleCombo").SelectedIndex = 1;
                 Assert.False(Get<MaskedTextBox>("ScaleBox").Enabled);
                 Assert.Equal("$t6744$", Get<ToolTip>("PathToolTip").GetToolTip(Get<ComboBox>("PaperSizeCombo")));
+                Get<ComboBox>("PaperIdentifyCombo").SelectedIndex = 2;
+                Get<ComboBox>("PlotStyleCombo").Text = "monochrome.ctb";
+                Get<CheckBox>("DefaultStyleCheck").Checked = true;
+                Get<CheckBox>("AutoLayerCheck").Checked = true;
+                Get<TextBox>("AutoLayerNameBox").Text = "PLOTS";
+                Get<CheckBox>("TkLayerCheck").Checked = true;
+                Get<TextBox>("TkLayerNameBox").Text = "FRAME";
+                Get<ComboBox>("BlockSubCombo").SelectedIndex = 3;
+                Get<ComboBox>("SavePathCombo").SelectedIndex = 1;
+                Assert.True(Get<Button>("BrowseSavePathButton").Enabled);
+                Get<CheckBox>("NoTkCheck").Checked = true;
+                Assert.False(Get<CheckBox>("PolylineCheck").Enabled);
+                // The printer's media names, shown and hidden by the same button.
+                Get<Button>("AddButton").PerformClick();
+                Assert.True(Get<TextBox>("ProgressBox").Visible);
+                Assert.Contains("ISO full bleed A3 (297.00 x 420.00 MM)", Get<TextBox>("ProgressBox").Lines);
+                Get<Button>("AddButton").PerformClick();
+                Assert.False(Get<TextBox>("ProgressBox").Visible);
             });
 
             Open(null, false);
@@ -174,6 +195,14 @@ namespace MelroNix.Tests
                 Assert.Equal("25", Get<TextBox>("IgnoreSmallRecBox").Text);
                 Assert.Equal(new[] { "TK", "A3TK" }, Get<TextBox>("NameBox").Lines);
                 Assert.Equal(1, Get<ComboBox>("ScaleCombo").SelectedIndex);
+                Assert.Equal(2, Get<ComboBox>("PaperIdentifyCombo").SelectedIndex);
+                Assert.Equal("monochrome.ctb", Get<ComboBox>("PlotStyleCombo").Text);
+                Assert.True(Get<CheckBox>("DefaultStyleCheck").Checked);
+                Assert.Equal(new[] { true, true }, new[] { Get<CheckBox>("AutoLayerCheck").Checked, Get<CheckBox>("TkLayerCheck").Checked });
+                Assert.Equal(new[] { "PLOTS", "FRAME" }, new[] { Get<TextBox>("AutoLayerNameBox").Text, Get<TextBox>("TkLayerNameBox").Text });
+                Assert.Equal(3, Get<ComboBox>("BlockSubCombo").SelectedIndex);
+                Assert.Equal(1, Get<ComboBox>("SavePathCombo").SelectedIndex);
+                Assert.True(Get<CheckBox>("NoTkCheck").Checked);
             });
         }
 
@@ -195,13 +224,18 @@ namespace MelroNix.Tests
         [Fact]
         public void ModelAndPaperSpaceButtonsPlotOnlyTheFramesOfTheirSpace()
         {
-            Open(Drawing("plan.dxf", ThreeFrames));
+            // Three frames in model space and one on the layout Layout1.
+            string paperFrame = "  0\nLWPOLYLINE\n 67\n1\n410\nLayout1\n  8\n0\n 90\n4\n 70\n1\n 10\n10\n 20\n10\n 10\n430\n 20\n10\n 10\n430\n 20\n307\n 10\n10\n 20\n307\n";
+            Open(Drawing("plan.dxf", ThreeFrames, "", paperFrame));
 
-            // The frames are all in model space: the paper-space button finds none and says so.
-            Assert.Single(Run(() => Get<Button>("ExportButton").PerformClick()));
-            Assert.Empty(Plots());
+            Assert.Empty(Run(() => Get<Button>("ExportButton").PerformClick()));
+            Assert.Equal(new[] { "plan.pdf" }, Plots());
+            Assert.Contains("Layout: Layout1", File.ReadAllText(Path.Combine(dir, "plan.pdf")));
+            File.Delete(Path.Combine(dir, "plan.pdf"));
+            Host.Execute("AcadPrintIn");
             Assert.Empty(Run(() => Get<Button>("PlotButton").PerformClick()));
             Assert.Equal(3, Plots().Length);
+            Assert.All(Plots(), f => Assert.Contains("Layout: Model", File.ReadAllText(Path.Combine(dir, f))));
         }
 
         [Fact]
@@ -215,6 +249,19 @@ namespace MelroNix.Tests
 
             Assert.Equal(2, Plots().Length);
             Assert.Contains("Window: 999.958,", File.ReadAllText(Path.Combine(dir, Plots()[1])));
+        }
+
+        [Fact]
+        public void PickedTitleBlocksArePlottedAndTheirBlockMeasuredOnce()
+        {
+            Open(Drawing("plan.dxf", new double[0][], TitleBlock, Insert(0, "S1") + Insert(500, "S2")));
+
+            CommandLine.Type("0,100", "500,100", "");
+            Assert.Empty(Run(() => Get<Button>("PrintButton").PerformClick()));
+
+            Assert.Equal(2, Plots().Length);
+            Assert.Contains("Window: 499.958,", File.ReadAllText(Path.Combine(dir, Plots()[1])));
+            Assert.Single(AppState.BlockAttributes);
         }
 
         [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
@@ -339,29 +386,54 @@ namespace MelroNix.Tests
             string tkg = Path.Combine(dir, "frame.tkg");
             var points = new List<object>();
             var loaded = new List<object>();
+            var fileDialogs = new List<string>();
+            int step = 0;
             Run(() => Get<Button>("BrowseButton").PerformClick(), form =>
             {
-                // On the points page: the frame, then its six areas, two corners each.
-                Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 0;
-                CommandLine.Type("10,20", "430,317", "150,120", "50,60", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30");
-                Field<Button>(form, "btnSelf").PerformClick();
-                Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 1;
-                Assert.Equal(1, Field<TabControl>(form, "tabBody").SelectedIndex);
-                DataGridView grid = Field<DataGridView>(form, "dgvPoints");
-                points.AddRange(new[] { Field<TextBox>(form, "txbLenght").Text, Field<TextBox>(form, "txbHigh").Text, grid[1, 0].Value, grid[2, 0].Value, grid[3, 0].Value, grid[4, 0].Value });
-                DataGridView blocks = Field<DataGridView>(form, "dgvBlocks");
-                blocks[1, 0].Value = "B1";
-                blocks[2, 0].Value = "V1";
-                Field<SaveFileDialog>(form, "dlgSave").FileName = tkg;
-                Call(form, "dlgSave_FileOk", null, new CancelEventArgs());
-                blocks[2, 0].Value = "";
-                grid[1, 0].Value = 0d;
-                Field<OpenFileDialog>(form, "dlgLoad").FileName = tkg;
-                Call(form, "dlgLoad_FileOk", null, new CancelEventArgs());
-                loaded.AddRange(new[] { grid[1, 0].Value, blocks[1, 0].Value, blocks[2, 0].Value });
-                Click(Field<Label>(form, "lblCancel"));
+                if (form is AcadPrintTkSet)
+                {
+                    DataGridView grid = Field<DataGridView>(form, "dgvPoints");
+                    DataGridView blocks = Field<DataGridView>(form, "dgvBlocks");
+                    if (step == 0)
+                    {
+                        // On the points page: the frame, then its six areas, two corners each.
+                        Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 0;
+                        CommandLine.Type("10,20", "430,317", "150,120", "50,60", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30", "10,20", "20,30");
+                        Field<Button>(form, "btnSelf").PerformClick();
+                        Field<ComboBox>(form, "cmbTkSkew").SelectedIndex = 1;
+                        Assert.Equal(1, Field<TabControl>(form, "tabBody").SelectedIndex);
+                        points.AddRange(new[] { Field<TextBox>(form, "txbLenght").Text, Field<TextBox>(form, "txbHigh").Text, grid[1, 0].Value, grid[2, 0].Value, grid[3, 0].Value, grid[4, 0].Value });
+                        blocks[1, 0].Value = "B1";
+                        blocks[2, 0].Value = "V1";
+                        step = 1;
+                        form.BeginInvoke((Action)(() => Field<Button>(form, "btnSave").PerformClick()));
+                    }
+                    else if (step == 2)
+                    {
+                        blocks[2, 0].Value = "";
+                        grid[1, 0].Value = 0d;
+                        step = 3;
+                        form.BeginInvoke((Action)(() => Field<Button>(form, "btnLoad").PerformClick()));
+                    }
+                    else if (step == 4)
+                    {
+                        loaded.AddRange(new[] { grid[1, 0].Value, blocks[1, 0].Value, blocks[2, 0].Value });
+                        step = 5;
+                        Click(Field<Label>(form, "lblCancel"));
+                    }
+                }
+                else if (step == 1 || step == 3)
+                {
+                    // The file dialog: the file's name, then its Save or Open button.
+                    fileDialogs.Add(form.Text);
+                    form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = tkg;
+                    step++;
+                    Button button = form.Controls.OfType<Button>().First(c => c.Text == "Save" || c.Text == "Open");
+                    form.BeginInvoke((Action)button.PerformClick);
+                }
             });
 
+            Assert.Equal(new[] { "图幅属性编辑保存", "图幅属性编辑加载" }, fileDialogs);
             Assert.Equal(new object[] { "420", "297", 40d, 40d, 140d, 100d }, points);
             Assert.Equal(new object[] { 40d, "B1", "V1" }, loaded);
             Assert.Equal(1, AppState.PrintSettings.TkSetWay);
