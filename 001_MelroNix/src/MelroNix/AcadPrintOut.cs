@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -293,7 +294,7 @@ namespace MelroNix
 						{
 						}
 					}
-					AcadBridge.SendCopyDataString((IntPtr)120102, deviceList.Substring(6));
+					AcadBridge.SendCopyDataString((IntPtr)120102, deviceList.TrimStart('|'));
 					return;
 				}
 				case 120002:
@@ -309,7 +310,7 @@ namespace MelroNix
 							mediaList = mediaList + "||" + localMediaName;
 						}
 						((DisposableWrapper)plotConfig).Dispose();
-						mediaList = mediaList.Substring(6);
+						mediaList = mediaList.TrimStart('|');
 					}
 					catch
 					{
@@ -325,6 +326,7 @@ namespace MelroNix
 					AppState.ReferenceAttributes.Clear();
 					AppState.IsPaperLandscape = false;
 					AppState.RetryCount = 0;
+					printedCount = 0;
 					TPrintSetOld printSet = (TPrintSetOld)Marshal.PtrToStructure(copyData.lpData, typeof(TPrintSetOld));
 					AppState.PrintSettings.AllAcadSort = printSet.AllAcadSort;
 					AppState.PrintSettings.PrintRange = printSet.PrintRange;
@@ -430,7 +432,7 @@ namespace MelroNix
 				{
 					// Closes every drawing without saving, then quits the host. The sleeps space
 					// out the window closes.
-					foreach (Document item in Application.DocumentManager)
+					foreach (Document item in Application.DocumentManager.Cast<Document>().ToList())
 					{
 						if (!item.IsActive)
 						{
@@ -514,20 +516,24 @@ namespace MelroNix
 			// pending, the text shows 1/10.
 			AcadBridge.SendCopyDataString((IntPtr)130105, "正在打印圖檔" + (AppState.RetryCount - AppState.PendingTextItems.Count + 1).ToString() + "/" + AppState.RetryCount.ToString() + "張圖…");
 			AcadBridge.SendCopyDataString((IntPtr)140101, "");
-			// Once 121003 has set this flag, nothing is printed or removed from the queue.
+			// Once 121003 has set this flag, nothing more is printed: the queue is dropped and the
+			// drawing is closed below, so the next tick sends the total.
+			int num = 0;
 			if (AppState.IsPaperLandscape)
 			{
-				return 0;
+				AppState.PendingTextItems.Clear();
 			}
-			// Each sheet carries the paper chosen when its file was scanned, so it overrides the
-			// job-level paper.
-			AppState.PrintSettings.PaperName = tkStruct.LocalPaper;
-			List<TkStruct> list = new List<TkStruct>();
-			list.Add(tkStruct);
-			int num = 0;
-			num += AcadBridge.PrintQueuedSheets(document, list);
-			AppState.PendingTextItems.RemoveAt(0);
-			AcadBridge.SendCopyDataString((IntPtr)140101, "");
+			else
+			{
+				// Each sheet carries the paper chosen when its file was scanned, so it overrides the
+				// job-level paper.
+				AppState.PrintSettings.PaperName = tkStruct.LocalPaper;
+				List<TkStruct> list = new List<TkStruct>();
+				list.Add(tkStruct);
+				num += AcadBridge.PrintQueuedSheets(document, list);
+				AppState.PendingTextItems.RemoveAt(0);
+				AcadBridge.SendCopyDataString((IntPtr)140101, "");
+			}
 			// The drawing is closed when no items remain, when the flag is set, or when the next
 			// item belongs to another file.
 			if (AppState.PendingTextItems.Count == 0 || AppState.IsPaperLandscape || AppState.PendingTextItems[0].FileName.ToLower() != document.Name.ToLower())
