@@ -83,7 +83,7 @@ namespace MelroNix
 		{
 			try
 			{
-				if (!File.Exists(AppState.CurrentPrintData.FileName))
+				if (!File.Exists(AppState.PrintData.FileName))
 				{
 					return -1;
 				}
@@ -98,7 +98,7 @@ namespace MelroNix
 				Document document = null;
 				try
 				{
-					document = Application.DocumentManager.Open(AppState.CurrentPrintData.FileName, forReadOnly: true);
+					document = Application.DocumentManager.Open(AppState.PrintData.FileName, forReadOnly: true);
 				}
 				catch (Exception ex)
 				{
@@ -150,7 +150,7 @@ namespace MelroNix
 						for (int i = 0; i <= AppState.TextItems.Count - 1; i++)
 						{
 							TkStruct item = AppState.TextItems[i];
-							item.FileName = AppState.CurrentPrintData.FileName;
+							item.FileName = AppState.PrintData.FileName;
 							item.LocalPaper = AppState.PrintSettings.PaperName;
 							AppState.PendingTextItems.Add(item);
 						}
@@ -370,14 +370,14 @@ namespace MelroNix
 					AppState.PrintSettings.TkSetReference = printSet.TkSetReference;
 					AppState.PrintSettings.TkSetPaperLenght = printSet.TkSetPaperLenght;
 					AppState.PrintSettings.TkSetPaperWidth = printSet.TkSetPaperWidth;
-					AppState.PrintSettings.TkSetPoint = new TAcadRect[6];
-					AppState.PrintSettings.TkAttr = new TSetAttr[6];
+					AppState.PrintSettings.TkSetPoint = new TSetPoint[6];
+					AppState.PrintSettings.TkSetName = new TSetName[6];
 					AppState.PrintSettings.TkSelfBlock = new TSetBlock[6];
 					for (int i = 0; i < 6; i++)
 					{
 						AppState.PrintSettings.TkSetPoint[i].MinPoint = new Point2d(AppState.ConfigFile.ReadDouble("Options", "TkSetPoint" + i + "MinX", 0.0), AppState.ConfigFile.ReadDouble("Options", "TkSetPoint" + i + "MinY", 0.0));
 						AppState.PrintSettings.TkSetPoint[i].MaxPoint = new Point2d(AppState.ConfigFile.ReadDouble("Options", "TkSetPoint" + i + "MaxX", 0.0), AppState.ConfigFile.ReadDouble("Options", "TkSetPoint" + i + "MaxY", 0.0));
-						AppState.PrintSettings.TkAttr[i].Name = AppState.ConfigFile.ReadString("Options", "TkAttrName" + i, "").Replace("/", "").Trim();
+						AppState.PrintSettings.TkSetName[i].Name = AppState.ConfigFile.ReadString("Options", "TkAttrName" + i, "").Replace("/", "").Trim();
 						AppState.PrintSettings.TkSelfBlock[i].Name = AppState.ConfigFile.ReadString("Options", "TkSelfBlockName" + i, "").Replace("/", "").Trim();
 						AppState.PrintSettings.TkSelfBlock[i].Value = AppState.ConfigFile.ReadString("Options", "TkSelfBlockValue" + i, "").Replace("/", "").Trim();
 					}
@@ -404,7 +404,7 @@ namespace MelroNix
 				{
 					AppState.BlockAttributes.Clear();
 					// One file per message. Printing starts only after the host is idle.
-					AppState.CurrentPrintData = (TPrintData)Marshal.PtrToStructure(copyData.lpData, typeof(TPrintData));
+					AppState.PrintData = (TPrintData)Marshal.PtrToStructure(copyData.lpData, typeof(TPrintData));
 					escapeAttempts = 0;
 					new Thread(WaitForIdleThenPrintFile).Start();
 					break;
@@ -530,7 +530,7 @@ namespace MelroNix
 				AppState.PrintSettings.PaperName = tkStruct.LocalPaper;
 				List<TkStruct> list = new List<TkStruct>();
 				list.Add(tkStruct);
-				num += AcadBridge.PrintQueuedSheets(document, list);
+				num += AcadBridge.PlotSortedSheets(document, list);
 				AppState.PendingTextItems.RemoveAt(0);
 				AcadBridge.SendCopyDataString((IntPtr)140101, "");
 			}
