@@ -29,6 +29,8 @@ namespace BatchController
         [DllImport("user32.dll")]
         private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, ref COPYDATASTRUCT lParam);
 
+        private const string Mark = "6xE2A9154F7FB22FD6AAF4491";
+
         private static ControllerWindow window;
 
         private static IntPtr receiver;
@@ -45,8 +47,9 @@ namespace BatchController
             {
                 COPYDATASTRUCT data = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
                 int code = data.dwData.ToInt32();
-                string text = code == 130102 ? Describe(Marshal.PtrToStructure(data.lpData, PluginType("TPrintPageSize"))) : Marshal.PtrToStringUni(data.lpData, data.cbData / 2);
-                Console.WriteLine("Controller <- " + code + " " + text);
+                string text = code == 130102 ? Describe(Marshal.PtrToStructure(data.lpData, PluginType("MelroNix.TPrintPageSize"))) : Marshal.PtrToStringUni(data.lpData, data.cbData / 2);
+                // The receiver ends each reply text with its mark; the controller shows the text without it.
+                Console.WriteLine("Controller <- " + code + " " + (text.EndsWith(Mark) ? text.Substring(0, text.Length - Mark.Length) : text));
                 m.Result = (IntPtr)1;
                 return;
             }
@@ -57,8 +60,11 @@ namespace BatchController
         [CommandMethod("BATCHLINK")]
         public static void Link()
         {
-            window = new ControllerWindow();
-            window.Show();
+            if (window == null)
+            {
+                window = new ControllerWindow();
+                window.Show();
+            }
             receiver = FindWindow(null, "MelroNix-PdfToDwg");
             Console.WriteLine("Controller window " + window.Handle + ", receiver " + receiver);
             Application.DocumentManager.MdiActiveDocument.SendStringToExecute("PRINTOUTLINK " + window.Handle + "\n", true, false, false);
@@ -82,14 +88,14 @@ namespace BatchController
         [CommandMethod("BATCHSTART")]
         public static void Start()
         {
-            Send(121001, Fill("TPrintSetOld", Ask("Job settings (Name=Value;...): ")));
+            Send(121001, Fill("MelroNix.TPrintSetOld", Ask("Job settings (Name=Value;...): ")));
         }
 
         /// <summary>121002: plot one drawing file.</summary>
         [CommandMethod("BATCHFILE")]
         public static void File()
         {
-            Send(121002, Fill("TPrintData", "FileName=" + Ask("Drawing file: ")));
+            Send(121002, Fill("CalsaTra.TPrintData", "FileName=" + Ask("Drawing file: ")));
         }
 
         /// <summary>121004: plot the frames queued from all files in sorted order.</summary>
@@ -182,7 +188,7 @@ namespace BatchController
         {
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type type = assembly.GetType("MelroNix." + name);
+                Type type = assembly.GetType(name);
                 if (type != null)
                 {
                     return type;
