@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 using BelrevelAcadSettings;
+using WindowMessaging;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace MelroNix
@@ -15,6 +16,19 @@ namespace MelroNix
 	/// </summary>
 	public class Main : IExtensionApplication
 	{
+		/// <summary>
+		/// The batch-plot dialog, created once in Initialize and shown by the AcadPrintIn command.
+		/// </summary>
+		public static AcadPrintIn PrintInForm;
+
+		/// <summary>
+		/// The drawing-tab toolbar, docked on top of the AutoCAD window.
+		/// </summary>
+		static AcadToolBar toolBar;
+
+		/// <summary>
+		/// The batch controller's receiver, a hidden window.
+		/// </summary>
 		static AcadPrintOut printOut;
 
 		public void Initialize()
@@ -28,22 +42,51 @@ namespace MelroNix
 			// The registration block the frame count check reads: it holds no registration.
 			AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
 			Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
-			// The batch controller's receiver: reading Handle creates the hidden window, which the
-			// controller finds by its title.
+			PrintInForm = new AcadPrintIn();
+			// Reading Handle creates the receiver's window, which the controller finds by its title.
 			printOut = new AcadPrintOut();
 			IntPtr printOutHandle = printOut.Handle;
+			if (toolBar == null || toolBar.IsDisposed)
+			{
+				ShowAcadToolBar();
+			}
+		}
+
+		/// <summary>
+		/// Shows the batch-plot dialog; it stays open beside the drawing (modeless).
+		/// </summary>
+		[CommandMethod("AcadPrintIn")]
+		public static void ShowAcadPrintIn()
+		{
+			PrintInForm.Show();
+		}
+
+		/// <summary>
+		/// Shows the toolbar, creating it when there is none, or hides it when it is shown.
+		/// </summary>
+		[CommandMethod("ShowAcadToolBar")]
+		public static void ShowAcadToolBar()
+		{
+			if (toolBar == null || toolBar.IsDisposed)
+			{
+				toolBar = new AcadToolBar();
+				RECT rect = new RECT();
+				NativeMethods.GetWindowRect(AppState.PreviousWindowHandle, ref rect);
+				toolBar.Location = new System.Drawing.Point(rect.Left, rect.Top);
+			}
+
+			if (toolBar.Visible)
+			{
+				toolBar.Hide();
+			}
+			else
+			{
+				toolBar.Show();
+			}
 		}
 
 		public void Terminate()
 		{
-		}
-
-		/// <summary>
-		/// Puts back the system variables the last plot run saved.
-		/// </summary>
-		public static void ResPrintSysVar()
-		{
-			AcadTextTools.AcadBridge.RestoreSystemVariables();
 		}
 
 		/// <summary>
@@ -58,6 +101,14 @@ namespace MelroNix
 			{
 				AppState.AcadWindowHandle = (nint)long.Parse(result.StringResult);
 			}
+		}
+
+		/// <summary>
+		/// Puts back the system variables the last plot run saved.
+		/// </summary>
+		public static void ResPrintSysVar()
+		{
+			AcadTextTools.AcadBridge.RestoreSystemVariables();
 		}
 	}
 }

@@ -10,7 +10,7 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.EditorInput;
 
-using SeteAcadSettings;
+using BelrevelAcadSettings;
 
 namespace MelroNix
 {
@@ -146,7 +146,7 @@ namespace MelroNix
 				dgvPoints[4, i].Value = AppState.PrintSettings.TkSetPoint[i].MaxPoint.Y;
 				//图块属性命名
 				dgvMaps[0, i].Value = i.ToString();
-				dgvMaps[1, i].Value = AppState.PrintSettings.TkAttr[i].Name;
+				dgvMaps[1, i].Value = AppState.PrintSettings.TkSetName[i].Name;
 				//绘制的图块信息
 				dgvBlocks[0, i].Value = i.ToString();
 				dgvBlocks[1, i].Value = AppState.PrintSettings.TkSelfBlock[i].Name;
@@ -188,8 +188,8 @@ namespace MelroNix
 				AppState.ConfigFile.WriteDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1390),AppState.PrintSettings.TkSetPoint[i].MaxPoint.X);
 				AppState.ConfigFile.WriteDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1402),AppState.PrintSettings.TkSetPoint[i].MaxPoint.Y);
 				//图块属性赋值
-				AppState.PrintSettings.TkAttr[i].Name = dgvMaps[1, i].Value.ToString();
-				AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1414) + i,AppState.PrintSettings.TkAttr[i].Name);
+				AppState.PrintSettings.TkSetName[i].Name = dgvMaps[1, i].Value.ToString();
+				AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1414) + i,AppState.PrintSettings.TkSetName[i].Name);
 				//绘制的图块信息
 				AppState.PrintSettings.TkSelfBlock[i].Name = dgvBlocks[1, i].Value.ToString();
 				AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1444) + i,AppState.PrintSettings.TkSelfBlock[i].Name);
@@ -244,6 +244,7 @@ namespace MelroNix
 				dgvMaps[1, i].Value = LoadFile.ReadString("TkSetPub", "TkAttr_name" + i.ToString(), "");
 				//绘制的图块信息
 				dgvBlocks[1, i].Value = LoadFile.ReadString("TkSetPub", "TkSelfBlock_name" + i.ToString(), "");
+				dgvBlocks[2, i].Value = LoadFile.ReadString("TkSetPub", "TkSelfBlock_value" + i.ToString(), "");
 			}
 		}
 		/// <summary>
@@ -278,6 +279,7 @@ namespace MelroNix
 				SaveFile.WriteString("TkSetPub", "TkAttr_name" + i.ToString(), dgvMaps[1, i].Value.ToString());
 				//绘制的图块信息
 				SaveFile.WriteString("TkSetPub", "TkSelfBlock_name" + i.ToString(), dgvBlocks[1, i].Value.ToString());
+				SaveFile.WriteString("TkSetPub", "TkSelfBlock_value" + i.ToString(), dgvBlocks[2, i].Value.ToString());
 			}
 		}
 		#endregion
@@ -1108,7 +1110,7 @@ namespace MelroNix
 			this.btnSave.Text = "下";
 			this.ttpSet.SetToolTip(this.btnSave, "保存设置信息到文件");
 			this.btnSave.UseVisualStyleBackColor = true;
-			this.btnSave.Click += new System.EventHandler(this.btnLoad_Click);
+			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
 			// 
 			// btnLoad
 			// 
@@ -1120,7 +1122,7 @@ namespace MelroNix
 			this.btnLoad.Text = "上";
 			this.ttpSet.SetToolTip(this.btnLoad, "从文件中获取以前的设置信息，并显示到界面中");
 			this.btnLoad.UseVisualStyleBackColor = true;
-			this.btnLoad.Click += new System.EventHandler(this.btnSave_Click);
+			this.btnLoad.Click += new System.EventHandler(this.btnLoad_Click);
 			// 
 			// lblTitle
 			// 
