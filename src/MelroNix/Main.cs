@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 using BelrevelAcadSettings;
 using WindowMessaging;
@@ -25,6 +26,11 @@ namespace MelroNix
 		/// </summary>
 		static AcadToolBar toolBar;
 
+		/// <summary>
+		/// The batch controller's receiver, a hidden window.
+		/// </summary>
+		static AcadPrintOut printOut;
+
 		public void Initialize()
 		{
 			// The settings folder is the plug-in's own folder; it also takes the saved file list.
@@ -37,6 +43,9 @@ namespace MelroNix
 			AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
 			Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
 			PrintInForm = new AcadPrintIn();
+			// Reading Handle creates the receiver's window, which the controller finds by its title.
+			printOut = new AcadPrintOut();
+			IntPtr printOutHandle = printOut.Handle;
 			if (toolBar == null || toolBar.IsDisposed)
 			{
 				ShowAcadToolBar();
@@ -78,6 +87,20 @@ namespace MelroNix
 
 		public void Terminate()
 		{
+		}
+
+		/// <summary>
+		/// Run by the batch controller with its window handle: AcadPrintOut answers that window and
+		/// takes only the messages that carry it in wParam.
+		/// </summary>
+		[CommandMethod("PRINTOUTLINK")]
+		public static void PrintOutLink()
+		{
+			PromptResult result = Application.DocumentManager.MdiActiveDocument.Editor.GetString("\nController window handle: ");
+			if (result.Status == PromptStatus.OK)
+			{
+				AppState.AcadWindowHandle = (nint)long.Parse(result.StringResult);
+			}
 		}
 
 		/// <summary>
