@@ -31,8 +31,8 @@ namespace MelroNix.Tests
             }
             Host.NetLoad(typeof(BatchController.ControllerWindow).Assembly.Location);
             // The settings file keys a job start reads: the frame block's attribute that sorts frames, and the plot file name.
-            AppState.ConfigFile.WriteString("Options", "TkAttrName0", "NO");
-            AppState.ConfigFile.WriteString("Options", "PrintOutName", "{SheetSet}_{SheetCode1}");
+            AppState.ConfigFile.WriteString(StringTables.Get(174), StringTables.Get(1414) + 0, "NO");
+            AppState.ConfigFile.WriteString(StringTables.Get(174), StringTables.Get(590), "{SheetSet}_{SheetCode1}");
             Host.Execute("QNEW");
             Host.Execute("BATCHLINK");
         }
