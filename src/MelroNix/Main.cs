@@ -46,7 +46,7 @@ namespace MelroNix
 			// Reading Handle creates the receiver's window, which the controller finds by its title.
 			printOut = new AcadPrintOut();
 			IntPtr printOutHandle = printOut.Handle;
-			if (toolBar == null || toolBar.IsDisposed)
+			if (toolBar == null || toolBar.IsDisposed || !toolBar.Visible)
 			{
 				ShowAcadToolBar();
 			}

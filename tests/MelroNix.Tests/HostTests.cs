@@ -15,10 +15,13 @@ namespace MelroNix.Tests
         private static string Sample => Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "sample.dxf");
 
         [Fact]
-        public void NetLoadCallsInitialize()
+        public void NetLoadStartsTheProgramAndRegistersItsCommands()
         {
             Host.NetLoad(typeof(MelroNix.Main).Assembly.Location);
             Assert.Contains(Host.Applications, a => a is MelroNix.Main);
+            Assert.True(Host.Invoke(() => System.Windows.Forms.Application.OpenForms.OfType<MelroNix.AcadToolBar>().Any(f => f.Visible)));
+            Assert.NotNull(MelroNix.Main.PrintInForm);
+            Assert.Subset(new System.Collections.Generic.HashSet<string>(Host.Commands.Keys), new System.Collections.Generic.HashSet<string> { "AcadPrintIn", "ShowAcadToolBar", "PRINTOUTLINK", "TurnAllLayersOn" });
         }
 
         [Fact]
