@@ -181,7 +181,7 @@ namespace AcadTextTools
 						WindowMessaging.NativeMethods.SendMessage(AcadPrintInPrintProgress.PrintProgressHandle, 2025, 0, 0);
 						if (newDocument)
 						{
-							string fileName = PlotFileName(drawingName, sheet, pageCount);
+							string fileName = PlotFileName(database, transaction, drawingName, sheet, pageCount);
 							if (needMultiFile)
 							{
 								fileName += "_" + fileNumber.ToString("000");
@@ -255,11 +255,12 @@ namespace AcadTextTools
 
 		/// <summary>
 		/// The output name: PrintOutName with {SheetSet} as the drawing name, {SheetCodings} as the
-		/// page number and {SheetCode1} to {SheetCode4} as the sheet's first four title-block texts;
-		/// the drawing name when PrintOutName is empty.
+		/// page number, {SheetCode1} to {SheetCode4} as the sheet's first four title-block texts and
+		/// {Block:Attribute/} as that attribute of the block inserted inside the frame (empty when
+		/// there is none); the drawing name when PrintOutName is empty.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static string PlotFileName(string drawingName, TkStruct sheet, int pageNumber)
+		private static string PlotFileName(Database database, Transaction transaction, string drawingName, TkStruct sheet, int pageNumber)
 		{
 			string name = AppState.PrintSettings.PrintOutName ?? "";
 			name = name.Replace("{SheetSet}", drawingName).Replace("{SheetCodings}", pageNumber.ToString("000"));
@@ -268,11 +269,47 @@ namespace AcadTextTools
 				string text = sheet.TkSetStr != null && sheet.TkSetStr.Length > code ? sheet.TkSetStr[code] : "";
 				name = name.Replace("{SheetCode" + (code + 1) + "}", text);
 			}
+			foreach (System.Text.RegularExpressions.Match token in System.Text.RegularExpressions.Regex.Matches(name, @"\{([^{}:]+):([^{}:/]+)/\}"))
+			{
+				name = name.Replace(token.Value, BlockAttributeInFrame(database, transaction, sheet, token.Groups[1].Value, token.Groups[2].Value));
+			}
 			if (name.Trim() == "")
 			{
 				name = drawingName;
 			}
 			return name;
+		}
+
+		/// <summary>
+		/// The text of the attribute tagged attributeTag on an insert of blockName whose insertion
+		/// point lies inside the sheet's frame, on the sheet's layout; names match in any case.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static string BlockAttributeInFrame(Database database, Transaction transaction, TkStruct sheet, string blockName, string attributeTag)
+		{
+			DBDictionary layouts = (DBDictionary)transaction.GetObject(database.LayoutDictionaryId, OpenMode.ForRead);
+			Layout layout = (Layout)transaction.GetObject((ObjectId)layouts[sheet.TkLayout], OpenMode.ForRead);
+			foreach (ObjectId id in (BlockTableRecord)transaction.GetObject(layout.BlockTableRecordId, OpenMode.ForRead))
+			{
+				BlockReference insert = transaction.GetObject(id, OpenMode.ForRead) as BlockReference;
+				if (insert == null || insert.Position.X < sheet.MinX || insert.Position.X > sheet.MaxX || insert.Position.Y < sheet.MinY || insert.Position.Y > sheet.MaxY)
+				{
+					continue;
+				}
+				if (((BlockTableRecord)transaction.GetObject(insert.BlockTableRecord, OpenMode.ForRead)).Name.ToLower() != blockName.ToLower())
+				{
+					continue;
+				}
+				foreach (ObjectId attributeId in insert.AttributeCollection)
+				{
+					AttributeReference attribute = (AttributeReference)transaction.GetObject(attributeId, OpenMode.ForRead);
+					if (attribute.Tag.ToLower() == attributeTag.ToLower())
+					{
+						return attribute.TextString;
+					}
+				}
+			}
+			return "";
 		}
 	}
 }

@@ -23,9 +23,9 @@ namespace MelroNix.Tests
         /// sets at start (settings file and folder, host release, a registration block that holds
         /// no registration) and what the batch-plot dialog chooses.
         /// </summary>
-        private Document Open(bool frames)
+        private Document Open(bool frames, string blocks = "", string inserts = "")
         {
-            StringBuilder dxf = new StringBuilder("0\nSECTION\n2\nENTITIES\n");
+            StringBuilder dxf = new StringBuilder(blocks + "0\nSECTION\n2\nENTITIES\n" + inserts);
             for (int i = 0; i < 3; i++)
             {
                 int x = i * 500;
@@ -93,6 +93,26 @@ namespace MelroNix.Tests
                 // Each file holds its own frame's text and no other.
                 Assert.Equal(new[] { "S" + (i + 1) }, new[] { "S1", "S2", "S3" }.Where(s => plot.Contains("\"" + s + "\"")).ToArray());
             }
+            Host.Reset();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void BlockAttributeTokensNameThePlotsAfterTheInsertInsideEachFrame()
+        {
+            string block = "0\nSECTION\n2\nBLOCKS\n0\nBLOCK\n8\n0\n2\nTK\n70\n2\n10\n0\n20\n0\n30\n0\n"
+                + "0\nATTDEF\n8\n0\n10\n0\n20\n0\n30\n0\n40\n3\n1\n\n3\nNo\n2\nNO\n70\n0\n0\nENDBLK\n8\n0\n0\nENDSEC\n";
+            string inserts = "";
+            foreach (int x in new[] { 0, 500 })
+            {
+                inserts += "0\nINSERT\n8\n0\n66\n1\n2\nTK\n10\n" + (x + 300) + "\n20\n10\n30\n0\n"
+                    + "0\nATTRIB\n8\n0\n10\n" + (x + 300) + "\n20\n10\n30\n0\n40\n3\n1\nA" + x + "\n2\nNO\n70\n0\n0\nSEQEND\n8\n0\n";
+            }
+            Document document = Open(true, block, inserts);
+            AppState.PrintSettings.PrintOutName = "{tk:No/}-{SheetSet}";
+            Assert.Equal(3, PlotAll(document, 3));
+            Assert.Equal(new[] { "-frames_003.pdf", "A0-frames_001.pdf", "A500-frames_002.pdf" },
+                Directory.GetFiles(folder, "*.pdf").Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal).ToArray());
             Host.Reset();
             Directory.Delete(folder, true);
         }
