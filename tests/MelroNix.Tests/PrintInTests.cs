@@ -93,6 +93,8 @@ namespace MelroNix.Tests
                 Get<CheckBox>("IgnoreSmallCheck").Checked = false;
                 Get<ComboBox>("SortCombo").SelectedIndex = 0;
                 Get<ComboBox>("ScaleCombo").SelectedIndex = 0;
+                foreach (string margin in new[] { "MarginTopBox", "MarginRightBox", "MarginBottomBox", "MarginLeftBox" })
+                    Get<TextBox>(margin).Text = "0";
             });
         }
 
@@ -174,6 +176,11 @@ namespace MelroNix.Tests
                 Assert.True(Get<Button>("BrowseSavePathButton").Enabled);
                 Get<CheckBox>("NoTkCheck").Checked = true;
                 Assert.False(Get<CheckBox>("PolylineCheck").Enabled);
+                Get<TextBox>("MarginTopBox").Text = "5";
+                Get<TextBox>("MarginRightBox").Text = "6";
+                Get<TextBox>("MarginBottomBox").Text = "7";
+                Get<TextBox>("MarginLeftBox").Text = "8";
+                Get<TextBox>("PrintOutNameBox").Text = "{SheetSet}-{SheetCodings}";
                 // The printer's media names, shown and hidden by the same button.
                 Get<Button>("AddButton").PerformClick();
                 Assert.True(Get<TextBox>("ProgressBox").Visible);
@@ -203,6 +210,8 @@ namespace MelroNix.Tests
                 Assert.Equal(3, Get<ComboBox>("BlockSubCombo").SelectedIndex);
                 Assert.Equal(1, Get<ComboBox>("SavePathCombo").SelectedIndex);
                 Assert.True(Get<CheckBox>("NoTkCheck").Checked);
+                Assert.Equal(new[] { "5", "6", "7", "8" }, new[] { "MarginTopBox", "MarginRightBox", "MarginBottomBox", "MarginLeftBox" }.Select(m => Get<TextBox>(m).Text));
+                Assert.Equal("{SheetSet}-{SheetCodings}", Get<TextBox>("PrintOutNameBox").Text);
             });
         }
 
@@ -219,6 +228,16 @@ namespace MelroNix.Tests
             Assert.Contains("Media: ISO_full_bleed_A3_(297.00_x_420.00_MM)", first);
             Assert.Contains("Window: -0.042,-0.0297 - 420.042,297.0297", first);
             Assert.False(Dialog.Visible);
+        }
+
+        [Fact]
+        public void WithoutRegistrationAtMostTenFramesOfADrawingArePlotted()
+        {
+            Open(Drawing("twelve.dxf", Enumerable.Range(0, 12).Select(i => new[] { i * 500d, 0, 420, 297 }).ToArray()));
+
+            Run(() => Get<Button>("PreviewButton").PerformClick());
+
+            Assert.Equal(10, Plots().Length);
         }
 
         [Fact]
@@ -436,6 +455,8 @@ namespace MelroNix.Tests
             Assert.Equal(new[] { "图幅属性编辑保存", "图幅属性编辑加载" }, fileDialogs);
             Assert.Equal(new object[] { "420", "297", 40d, 40d, 140d, 100d }, points);
             Assert.Equal(new object[] { 40d, "B1", "V1" }, loaded);
+            // Closing the dialog keeps the settings, and the next start reads them back.
+            Open(null, false);
             Assert.Equal(1, AppState.PrintSettings.TkSetWay);
             Assert.Equal(140d, AppState.PrintSettings.TkSetPoint[0].MaxPoint.X);
             Assert.Equal("V1", AppState.PrintSettings.TkSelfBlock[0].Value);
