@@ -51,7 +51,7 @@ namespace AcadTextTools {
                         rotatedView.Height = sheet.Width * 1.05;
                         rotatedView.Width = sheet.Length * 1.05;
                         rotatedView.Target = new Point3d(0, 0, 0);
-                        // The centre is given in UCS coordinates relative to PP1. Height 297 and
+                        // The centre is given in UCS coordinates relative to PP1. Length 297 and
                         // Width 420 put it at (148.5, 210).
                         rotatedView.CenterPoint = ConvertUcsPointToView(new Point2d(sheet.Length / 2, sheet.Width / 2));
                         SetCurrentView(editor, rotatedView);

@@ -36,7 +36,7 @@ namespace CalsaTra
 
 		/// <summary>
 		/// Opens one drawing, verifies the plotter, finds and sorts its sheet frames. Returns the
-		/// SortTk result, -888 when no frames were found, or a negative error: -1 file missing, -2
+		/// SortSelection result, -888 when no frames were found, or a negative error: -1 file missing, -2
 		/// open failed, -3 plotter not installed, -999 anything else.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -117,8 +117,8 @@ namespace CalsaTra
 				if (lw.Count > 0)
 				{
 					lg = AcadInterop.SortSelection(lw);
-					// With AllAcadSort, frames are moved into PrintTks tagged with this file's
-					// printer settings so all files can be sorted together later; TkList is
+					// With AllAcadSort, frames are moved into PendingTokens tagged with this file's
+					// printer settings so all files can be sorted together later; TokenRecords is
 					// emptied for the next file.
 					if (SessionState.PrintJob.AllAcadSort)
 					{
@@ -166,7 +166,7 @@ namespace CalsaTra
 		}
 
 		/// <summary>
-		/// Plots queued frames in sorted order, always taking the head of PrintTks. A stop flag set
+		/// Plots queued frames in sorted order, always taking the head of PendingTokens. A stop flag set
 		/// by command 122012 ends the loop after reporting the stop.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -319,7 +319,7 @@ namespace CalsaTra
 				case 123012:
 					this.OutTkTimer.Enabled = true;
 					break;
-				// Restores print variables, strips viewport layers from every open document, then
+				// Restores print variables, clears the modified flag of every open document, then
 				// quits the host; a document that fails cleanup is discarded instead.
 				case 125012:
 					Main.ResPrintSysVar();

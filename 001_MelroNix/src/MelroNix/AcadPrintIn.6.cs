@@ -510,7 +510,7 @@ namespace MelroNix
                         {
                             // When x1→x2 is already the long side, a leftward x1→x2 is turned
                             // round by swapping opposite corners. For the 420×297 example the
-                            // order stays as it is, so Height is 420 and Width is 297.
+                            // order stays as it is, so Length is 420 and Width is 297.
                             Geom.Vector2d a = (x2 - x1);
                             if (a.Angle >= Math.PI * 0.5D
                                 && a.Angle < Math.PI * 1.5D)
@@ -701,7 +701,7 @@ namespace MelroNix
                         tkS.PaperWidth = width;
                         tkS.PaperLength = height;
                         // A height of 0 marks a one-dimension paper. Its height is taken from the
-                        // frame's proportions, so Height 841, Width 594 and PaperWidth 420 give
+                        // frame's proportions, so Length 841, Width 594 and PaperWidth 420 give
                         // 595.
                         if (tkS.PaperLength == 0) tkS.PaperLength = (int)Math.Round(tkS.Length / tkS.Width * tkS.PaperWidth);
                         tkS.LocalPaper = p.LocalPaperLst[tkMatch];
@@ -1149,7 +1149,7 @@ namespace MelroNix
                         tkS.TabOrder = objLayout.TabOrder;
                         tkS.PaperWidth = p.PaperSizeLst[paperindex].Width;
                         tkS.PaperLength = p.PaperSizeLst[paperindex].Height;
-                        // Same one-dimension rule as for polylines. Height here runs from np1 to
+                        // Same one-dimension rule as for polylines. Length here runs from np1 to
                         // np2, along the block's X extent.
                         if (tkS.PaperLength == 0) tkS.PaperLength = (int)Math.Round(tkS.Length / tkS.Width * tkS.PaperWidth);
                         tkS.LocalPaper = p.LocalPaperLst[paperindex];

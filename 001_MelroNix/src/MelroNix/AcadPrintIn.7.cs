@@ -63,9 +63,9 @@ namespace MelroNix
                             item.MaxY = Math.Max(value.Y, value2.Y);
                             item.MinX = Math.Min(value.X, value2.X);
                             item.MinY = Math.Min(value.Y, value2.Y);
-                            // Height always holds the longer side and Width the shorter, whichever
+                            // Length always holds the longer side and Width the shorter, whichever
                             // way the corners were dragged. For example, corners (0,0) and
-                            // (420,297) give Height 420 and Width 297.
+                            // (420,297) give Length 420 and Width 297.
                             item.Length = Math.Max(item.MaxY - item.MinY, item.MaxX - item.MinX);
                             item.Width = Math.Min(item.MaxY - item.MinY, item.MaxX - item.MinX);
                             // Index 0 is the fallback. The first paper is used when PaperWay is
@@ -118,7 +118,7 @@ namespace MelroNix
                             item.PaperWidth = tpaperData.PaperSizeLst[num].Width;
                             item.PaperLength = tpaperData.PaperSizeLst[num].Height;
                             // If a paper reports zero height, derive it from the picked region's
-                            // aspect ratio. For example, Height 420, Width 297 and PaperWidth 297
+                            // aspect ratio. For example, Length 420, Width 297 and PaperWidth 297
                             // give 420.
                             bool flag9 = item.PaperLength == 0;
                             if (flag9)

@@ -120,7 +120,7 @@ namespace MelroNix
 			this.ForeColor = ColorTranslator.FromWin32(AppState.ForeColors[AppState.ColorScheme]);
 
 			// Each grid gets exactly six rows before any indexed cell access. Users cannot add or
-			// delete rows, so the fixed loops over 0–5 stay valid. The TkSetPoint, TkAttr and
+			// delete rows, so the fixed loops over 0–5 stay valid. The TkSetPoint, TkSetName and
 			// TkSelfBlock arrays need at least six entries.
 			dgvPoints.RowCount = 6;
 			dgvBlocks.RowCount = 6;
