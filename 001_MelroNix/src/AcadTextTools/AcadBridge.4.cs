@@ -17,12 +17,12 @@ internal partial class AcadBridge
 {
     /// <summary>
     /// Finds drawing frames and returns them as TkStruct values sorted with TabOrderComparer. With
-    /// TkNoTk set, it boxes the extents of entities from a VIEWPORT selection (TkType 0). Otherwise
+    /// TkNoTk set, it boxes the extents of the selected entities other than viewports (TkType 0). Otherwise
     /// it gathers candidates from title-block inserts (TkType 1), closed four-sided polylines
     /// (TkType 2) and rectangles of four separate lines (TkType 3), each enabled by its own
     /// PrintSettings flag. With selectAll false, the window between the two UCS corners is used and
     /// the current view is moved to it, so the caller's view is left changed. extraFilter is added
-    /// to every select-all filter and to the polyline filters; the viewport, insert and line window
+    /// to every select-all filter and to the polyline filters; the content, insert and line window
     /// selections use the current layout name instead. Block analysis results are added to
     /// AppState.BlockAttributes or AppState.ReferenceAttributes.
     /// </summary>

@@ -261,7 +261,7 @@ namespace MelroNix
 		/// </summary>
 		private void dlgSave_FileOk(object sender, CancelEventArgs e)
 		{
-			// The section and key names must match those used by dlgLoad_FileOk and me_Closed.
+			// The section and key names must match those used by dlgLoad_FileOk.
 			IniFiles SaveFile = new IniFiles(dlgSave.FileName);
 			//尺寸设置
 			SaveFile.WriteInteger("TkSetPub", "TkSetWay", cmbTkSkew.SelectedIndex);

@@ -918,8 +918,7 @@ namespace MelroNix
 
                 private void DiscardAllMenuItem_Click(object sender, EventArgs e)
         {
-            // Same pattern as save-and-close-all: each CloseAndDiscard lowers the count by one
-            // until no drawing remains.
+            // Each CloseAndDiscard lowers the count by one until no drawing remains.
             while (Application.DocumentManager.Count > 0)
             {
                 Document doc = Application.DocumentManager.MdiActiveDocument;
