@@ -114,8 +114,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if (owner == null) formToShow.Show(); else formToShow.Show(owner);
         }
 
-        public static void ShowAlertDialog(string message) => CommandLine.Out.WriteLine(message);
-
         /// <summary>Closes every document without saving and tells the host to end.</summary>
         public static void Quit()
         {

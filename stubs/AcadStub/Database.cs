@@ -72,7 +72,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsWriteEnabled { get; internal set; }
         public bool IsReadEnabled => true;
         public void UpgradeOpen() { database?.TransactionManager.TopTransaction?.OpenedForWrite(this); IsWriteEnabled = true; }
-        public void DowngradeOpen() { IsWriteEnabled = false; }
         public void Erase() => Erase(true);
         public virtual void Erase(bool erasing) { IsErased = erasing; }
         protected override bool KeepAlive => database != null;
@@ -270,7 +269,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Transaction TopTransaction => open.Count == 0 ? null : open[open.Count - 1];
         public int NumberOfActiveTransactions => open.Count;
         public Transaction StartTransaction() { var t = new Transaction(database, this); open.Add(t); return t; }
-        public Transaction StartOpenCloseTransaction() => StartTransaction();
         internal void Ended(Transaction t) => open.Remove(t);
         public DBObject GetObject(ObjectId id, OpenMode mode) => TopTransaction.GetObject(id, mode);
         public void AddNewlyCreatedDBObject(DBObject o, bool add) => TopTransaction?.AddNewlyCreatedDBObject(o, add);
@@ -505,8 +503,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public int LayoutCount => Db.Layouts().Count();
-        public bool LayoutExists(string name) => Db.GetLayout(name) != null;
-        public ObjectId GetLayoutId(string name) => Db.GetLayout(name)?.ObjectId ?? ObjectId.Null;
         public event EventHandler LayoutSwitched;
     }
 }

@@ -41,12 +41,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public KeywordCollection Keywords { get; } = new KeywordCollection();
         public bool AppendKeywordsToMessage { get; set; } = true;
         public bool AllowNone { get; set; }
-        public void SetMessageAndKeywords(string messageAndKeywords, string globalKeywords)
-        {
-            Message = messageAndKeywords;
-            Keywords.Clear();
-            foreach (string k in globalKeywords.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) Keywords.Add(k);
-        }
     }
 
     public class PromptPointOptions : PromptOptions
@@ -73,7 +67,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public bool AllowObjectOnLockedLayer { get; set; }
         public void SetRejectMessage(string message) => reject = message;
         public void AddAllowedClass(Type type, bool exactMatch) => allowed.Add(new KeyValuePair<Type, bool>(type, exactMatch));
-        public void RemoveAllowedClass(Type type) => allowed.RemoveAll(a => a.Key == type);
     }
 
     public class PromptDoubleOptions : PromptOptions
@@ -574,7 +567,6 @@ namespace Autodesk.AutoCAD.EditorInput
             CenterPoint = v.CenterPoint, Height = v.Height, Width = v.Width, Target = v.Target, ViewDirection = v.ViewDirection, ViewTwist = v.ViewTwist
         };
 
-        public void Regen() { }
         public void UpdateScreen() { }
     }
 }

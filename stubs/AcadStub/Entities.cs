@@ -155,8 +155,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return copy;
         }
 
-        public Entity GetTransformedCopy(Matrix3d transform) { Entity e = Clone(); e.TransformBy(transform); return e; }
-
         public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, IntPtr thisGraphicSystemMarker, IntPtr otherGraphicSystemMarker) =>
             Geometry2.Intersections(this, entityPointer, intersectType, points);
         public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, int thisGraphicSystemMarker, int otherGraphicSystemMarker) =>
@@ -230,14 +228,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             widths.Insert(index, new[] { startWidth, endWidth });
         }
 
-        public void RemoveVertexAt(int index) { points.RemoveAt(index); bulges.RemoveAt(index); widths.RemoveAt(index); }
         public Point2d GetPoint2dAt(int index) => points[index];
         public Point3d GetPoint3dAt(int index) => new Point3d(points[index].X, points[index].Y, Elevation);
-        public void SetPointAt(int index, Point2d point) => points[index] = point;
-        public double GetBulgeAt(int index) => bulges[index];
-        public void SetBulgeAt(int index, double bulge) => bulges[index] = bulge;
-        public double GetStartWidthAt(int index) => widths[index][0];
-        public double GetEndWidthAt(int index) => widths[index][1];
         public override Point3d StartPoint { get => points.Count == 0 ? Point3d.Origin : GetPoint3dAt(0); set { } }
         public override Point3d EndPoint { get => points.Count == 0 ? Point3d.Origin : GetPoint3dAt(Closed ? 0 : points.Count - 1); set { } }
         public double Length { get { Point3d[] p = Outline().First(); double l = 0; for (int i = 1; i < p.Length; i++) l += p[i].DistanceTo(p[i - 1]); return l; } }
@@ -467,13 +459,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool Invisible { get; set; }
         internal override string DxfName => "ATTRIB";
         internal override object DxfValue(int code) => code == 2 ? Tag : base.DxfValue(code);
-        public void SetAttributeFromBlock(AttributeDefinition definition, Matrix3d blockTransform)
-        {
-            Tag = definition.Tag; TextString = definition.TextString; Height = definition.Height; WidthFactor = definition.WidthFactor;
-            HorizontalMode = definition.HorizontalMode; VerticalMode = definition.VerticalMode; Rotation = definition.Rotation;
-            Position = definition.Position; AlignmentPoint = definition.AlignmentPoint; LayerName = definition.LayerName;
-            TransformBy(blockTransform);
-        }
     }
 
     public class MText : Entity

@@ -54,7 +54,6 @@ namespace Autodesk.AutoCAD.Geometry
         public Vector2d GetNormal() => this / Length;
         public bool IsPerpendicularTo(Vector2d v) => Math.Abs(DotProduct(v)) <= Tolerance.EqualVector * Length * v.Length + 1e-9 * Length * v.Length;
         public bool IsParallelTo(Vector2d v) => Math.Abs(X * v.Y - Y * v.X) <= 1e-9 * Length * v.Length;
-        public double GetAngleTo(Vector2d v) => Math.Acos(Math.Max(-1, Math.Min(1, DotProduct(v) / (Length * v.Length))));
         public static Vector2d operator /(Vector2d v, double d) => new Vector2d(v.X / d, v.Y / d);
         public static Vector2d operator *(Vector2d v, double d) => new Vector2d(v.X * d, v.Y * d);
         public static Vector2d operator *(double d, Vector2d v) => new Vector2d(v.X * d, v.Y * d);
@@ -164,7 +163,6 @@ namespace Autodesk.AutoCAD.Geometry
         }
 
         public Matrix3d PreMultiplyBy(Matrix3d left) => left * this;
-        public Matrix3d PostMultiplyBy(Matrix3d right) => this * right;
 
         public Matrix3d Inverse()
         {
@@ -218,7 +216,6 @@ namespace Autodesk.AutoCAD.Geometry
         /// <summary>The plane's coordinates to world coordinates, with the arbitrary-axis rule for its X axis.</summary>
         public static Matrix3d PlaneToWorld(Vector3d normal) => PlaneToWorld(new Plane(Point3d.Origin, normal));
         public static Matrix3d PlaneToWorld(Plane plane) => FromAxes(plane.XAxis, plane.YAxis, plane.Normal, plane.PointOnPlane);
-        public static Matrix3d WorldToPlane(Vector3d normal) => PlaneToWorld(normal).Inverse();
     }
 
     public class Plane

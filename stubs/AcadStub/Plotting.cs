@@ -80,10 +80,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public int TabOrder { get; set; }
         public ObjectId BlockTableRecordId { get; internal set; }
         public bool TabSelected { get; set; }
-
-        public ObjectIdCollection GetViewports() =>
-            new ObjectIdCollection(((BlockTableRecord)BlockTableRecordId.GetObject(OpenMode.ForRead))
-                .Where(id => id.GetObject(OpenMode.ForRead) is Viewport).ToArray());
     }
 
     public class PlotSettingsValidator : DisposableWrapper
@@ -125,13 +121,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             var list = new StringCollection();
             list.AddRange(PlottingServices.PlotterSettings.StyleTables.ToArray());
-            return list;
-        }
-
-        public StringCollection GetPlotDeviceList()
-        {
-            var list = new StringCollection();
-            list.AddRange(PlottingServices.PlotterSettings.Devices.Select(d => d.Name).ToArray());
             return list;
         }
 
@@ -336,7 +325,6 @@ namespace Autodesk.AutoCAD.PlottingServices
         private static PlotEngine active;
         public static ProcessPlotState ProcessPlotState => active != null ? ProcessPlotState.ForegroundPlotting : ProcessPlotState.NotPlotting;
         public static PlotEngine CreatePublishEngine() => CreateEngine();
-        public static PlotEngine CreatePreviewEngine(int flags) => CreateEngine();
         private static PlotEngine CreateEngine()
         {
             if (active != null) throw new Runtime.Exception(ErrorStatus.NotApplicable, "A plot is in progress");

@@ -103,7 +103,6 @@ namespace Autodesk.AutoCAD.Colors
 
         public static Color FromColorIndex(ColorMethod method, short index) =>
             new Color(method, index, index >= 0 && index < basic.Length ? basic[index] : System.Drawing.Color.White);
-        public static Color FromRgb(byte red, byte green, byte blue) => FromColor(System.Drawing.Color.FromArgb(red, green, blue));
         public static Color FromColor(System.Drawing.Color value) => new Color(ColorMethod.ByColor, 256, value);
     }
 }
