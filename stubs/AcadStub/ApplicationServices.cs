@@ -137,9 +137,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
     public class DocumentLock : IDisposable
     {
-        private readonly Document document;
-        internal DocumentLock(Document document) { this.document = document; document.locks++; }
-        public void Dispose() { if (document.locks > 0) document.locks--; }
+        internal DocumentLock(Document document) { }
+        public void Dispose() { }
     }
 
     public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
@@ -173,8 +172,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         internal DocumentCollection() { }
 
         public int Count => documents.Count;
-        public bool IsApplicationContext => Application.IsQuiescent;
-        public Document CurrentDocument => active;
 
         public Document MdiActiveDocument
         {
@@ -264,7 +261,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
     public class Document : IDisposable
     {
-        internal int locks;
         private AcadWindow window;
 
         internal Document(Database database, string name, bool readOnly)
@@ -281,8 +277,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public bool IsReadOnly { get; }
         public bool IsActive => Application.DocumentManager.MdiActiveDocument == this;
         public bool IsDisposed { get; private set; }
-        public int LockCount => locks;
-        public string CommandInProgress { get; internal set; } = "";
 
         /// <summary>The document's window: a real form, its handle made on first use; closing it closes the document.</summary>
         public AcadWindow Window => window ?? (window = new AcadWindow(System.IO.Path.GetFileName(Name), this));

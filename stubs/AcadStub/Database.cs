@@ -29,7 +29,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsValid => !IsNull && Database != null && Database.Lookup(Value) != null;
         public bool IsErased => IsValid && Database.Lookup(Value).IsErased;
         public Handle Handle => new Handle(Value);
-        public Type ObjectClass => IsValid ? Database.Lookup(Value).GetType() : null;
         public DBObject GetObject(OpenMode mode) => Database?.Lookup(Value) ?? throw new Runtime.Exception(ErrorStatus.NullObjectId);
         public static bool operator ==(ObjectId a, ObjectId b) => a.Value == b.Value && (a.Value == 0 || a.Database == b.Database);
         public static bool operator !=(ObjectId a, ObjectId b) => !(a == b);
@@ -68,9 +67,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Handle Handle => new Handle(handle);
         public Database Database => database;
         public bool IsErased { get; internal set; }
-        public bool IsNewObject => database == null;
         public bool IsWriteEnabled { get; internal set; }
-        public bool IsReadEnabled => true;
         public void UpgradeOpen() { database?.TransactionManager.TopTransaction?.OpenedForWrite(this); IsWriteEnabled = true; }
         public void Erase() => Erase(true);
         public virtual void Erase(bool erasing) { IsErased = erasing; }
@@ -267,7 +264,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         private readonly List<Transaction> open = new List<Transaction>();
         internal TransactionManager(Database database) { this.database = database; }
         public Transaction TopTransaction => open.Count == 0 ? null : open[open.Count - 1];
-        public int NumberOfActiveTransactions => open.Count;
         public Transaction StartTransaction() { var t = new Transaction(database, this); open.Add(t); return t; }
         internal void Ended(Transaction t) => open.Remove(t);
         public DBObject GetObject(ObjectId id, OpenMode mode) => TopTransaction.GetObject(id, mode);
@@ -439,10 +435,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsLayout => Name.StartsWith("*Model_Space", StringComparison.OrdinalIgnoreCase) || Name.StartsWith("*Paper_Space", StringComparison.OrdinalIgnoreCase);
         public bool IsAnonymous => Name.StartsWith("*") && !IsLayout;
         public string PathName { get; set; } = "";
-        public bool IsFromExternalReference => PathName.Length > 0;
         public XrefStatus XrefStatus => PathName.Length == 0 ? XrefStatus.NotAnXref : File.Exists(PathName) ? XrefStatus.Resolved : XrefStatus.FileNotFound;
         public bool IsDynamicBlock => false;
-        public string Comments { get; set; } = "";
 
         public bool HasAttributeDefinitions => this.Select(id => id.GetObject(OpenMode.ForRead)).Any(o => o is AttributeDefinition && !o.IsErased);
 
@@ -502,7 +496,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public int LayoutCount => Db.Layouts().Count();
         public event EventHandler LayoutSwitched;
     }
 }

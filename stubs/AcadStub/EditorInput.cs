@@ -49,7 +49,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptPointOptions(string messageAndKeywords, string globalKeywords) : base(messageAndKeywords, globalKeywords) { }
         public bool UseBasePoint { get; set; }
         public Point3d BasePoint { get; set; }
-        public bool UseDashedLine { get; set; }
         public bool AllowArbitraryInput { get; set; }
     }
 
@@ -106,7 +105,6 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         public string MessageForAdding { get; set; } = "Select objects: ";
         public bool SingleOnly { get; set; }
-        public bool AllowDuplicates { get; set; }
     }
 
     public class PromptResult

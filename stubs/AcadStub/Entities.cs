@@ -129,7 +129,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal virtual object DxfValue(int code) => null;
 
         public Extents3d GeometricExtents => Bounds ?? throw new Runtime.Exception(ErrorStatus.InvalidInput, "Null extents");
-        public Extents3d GeomExtents => GeometricExtents;
 
         public Extents3d? Bounds
         {
@@ -215,7 +214,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public int NumberOfVertices => points.Count;
         public override bool Closed { get => (flags & 1) != 0; set => flags = value ? flags | 1 : flags & ~1; }
-        public bool Plinegen { get => (flags & 128) != 0; set => flags = value ? flags | 128 : flags & ~128; }
         public double Elevation { get; set; }
         public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public double ConstantWidth { get; set; }
@@ -416,7 +414,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             get => database?.Tables<TextStyleTable>(database.TextStyleTableId).Find(TextStyleName)?.ObjectId ?? ObjectId.Null;
             set => TextStyleName = ((SymbolTableRecord)value.GetObject(OpenMode.ForRead)).Name;
         }
-        public ObjectId TextStyle { get => TextStyleId; set => TextStyleId = value; }
 
         /// <summary>Box of the text: each character is taken as one height wide times the width factor.</summary>
         internal override IEnumerable<Point3d[]> Outline()
@@ -672,7 +669,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public double Area => loops.Sum(l => Math.Abs(Geometry2.SignedArea(l)));
-        public double Perimeter => loops.Sum(l => l.Select((p, i) => p.GetDistanceTo(l[(i + 1) % l.Count])).Sum());
 
         /// <summary>Intersection clips each loop by each loop of the other region (convex clip loops); the other region is emptied.</summary>
         public void BooleanOperation(BooleanOperationType operation, Region otherRegion)

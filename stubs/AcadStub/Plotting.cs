@@ -79,7 +79,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string LayoutName { get; set; } = "";
         public int TabOrder { get; set; }
         public ObjectId BlockTableRecordId { get; internal set; }
-        public bool TabSelected { get; set; }
     }
 
     public class PlotSettingsValidator : DisposableWrapper
@@ -255,7 +254,6 @@ namespace Autodesk.AutoCAD.PlottingServices
         public int DeviceType => device.Type;
         public PlotToFileCapability PlotToFileCapability => device.PlotToFile;
         public string DefaultFileExtension => device.Extension;
-        public bool IsPlotToFile => device.PlotToFile == PlotToFileCapability.MustPlotToFile;
         public StringCollection CanonicalMediaNames
         {
             get { var s = new StringCollection(); s.AddRange(device.MediaList.Select(m => m.Canonical).ToArray()); return s; }
@@ -293,7 +291,6 @@ namespace Autodesk.AutoCAD.PlottingServices
     {
         public ObjectId Layout { get; set; }
         public PlotSettings OverrideSettings { get; set; }
-        public string DeviceOverride { get; set; }
         public bool IsValidated { get; internal set; }
         internal PlotSettings Effective => OverrideSettings ?? (PlotSettings)Layout.GetObject(OpenMode.ForRead);
     }
@@ -347,7 +344,6 @@ namespace Autodesk.AutoCAD.PlottingServices
         /// <summary>Files written by plot engines, newest last.</summary>
         public static readonly List<string> WrittenFiles = new List<string>();
 
-        public bool IsBackgroundPackaging => false;
         public void BeginPlot(PlotProgressDialog progress, object parameters) { pageCount = 0; }
 
         public void BeginDocument(PlotInfo plotInfo, string documentName, object parameters, int copies, bool plotToFile, string fileName)

@@ -66,7 +66,6 @@ namespace Autodesk.AutoCAD.Windows
     public class ColorDialog
     {
         public Colors.Color Color { get; set; } = Colors.Color.FromColorIndex(Colors.ColorMethod.ByAci, 7);
-        public bool IncludeByBlockByLayer { get; set; }
 
         public DialogResult ShowDialog()
         {
