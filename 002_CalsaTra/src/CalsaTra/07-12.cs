@@ -203,8 +203,8 @@ namespace CalsaTra
 	}
 
 	/// <summary>
-	/// Every ByValArray field needs exactly four elements before marshalling; a null or shorter
-	/// array does not fill the fixed slot.
+	/// Every ByValArray field needs exactly its SizeConst elements (four, six for TkSelfBlock)
+	/// before marshalling; a null or shorter array does not fill the fixed slot.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
 	public struct TPrintSet
