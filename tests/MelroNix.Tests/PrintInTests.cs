@@ -425,6 +425,9 @@ namespace MelroNix.Tests
                         blocks[1, 0].Value = "B1";
                         blocks[2, 0].Value = "V1";
                         step = 1;
+                        // Mono's file dialogs start in the folder remembered from the last run, which may be gone.
+                        Field<SaveFileDialog>(form, "dlgSave").InitialDirectory = dir;
+                        Field<OpenFileDialog>(form, "dlgLoad").InitialDirectory = dir;
                         form.BeginInvoke((Action)(() => Field<Button>(form, "btnSave").PerformClick()));
                     }
                     else if (step == 2)
