@@ -181,7 +181,7 @@ namespace AcadTextTools
 						WindowMessaging.NativeMethods.SendMessage(AcadPrintInPrintProgress.PrintProgressHandle, 2025, 0, 0);
 						if (newDocument)
 						{
-							string fileName = PlotFileName(database, transaction, drawingName, sheet, pageCount);
+							string fileName = PlotFileName(transaction, layout, drawingName, sheet, pageCount);
 							if (needMultiFile)
 							{
 								fileName += "_" + fileNumber.ToString("000");
@@ -260,7 +260,7 @@ namespace AcadTextTools
 		/// there is none); the drawing name when PrintOutName is empty.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static string PlotFileName(Database database, Transaction transaction, string drawingName, TkStruct sheet, int pageNumber)
+		private static string PlotFileName(Transaction transaction, Layout layout, string drawingName, TkStruct sheet, int pageNumber)
 		{
 			string name = AppState.PrintSettings.PrintOutName ?? "";
 			name = name.Replace("{SheetSet}", drawingName).Replace("{SheetCodings}", pageNumber.ToString("000"));
@@ -271,7 +271,7 @@ namespace AcadTextTools
 			}
 			foreach (System.Text.RegularExpressions.Match token in System.Text.RegularExpressions.Regex.Matches(name, @"\{([^{}:]+):([^{}:/]+)/\}"))
 			{
-				name = name.Replace(token.Value, BlockAttributeInFrame(database, transaction, sheet, token.Groups[1].Value, token.Groups[2].Value));
+				name = name.Replace(token.Value, BlockAttributeInFrame(transaction, layout, sheet, token.Groups[1].Value, token.Groups[2].Value));
 			}
 			if (name.Trim() == "")
 			{
@@ -285,10 +285,8 @@ namespace AcadTextTools
 		/// point lies inside the sheet's frame, on the sheet's layout; names match in any case.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static string BlockAttributeInFrame(Database database, Transaction transaction, TkStruct sheet, string blockName, string attributeTag)
+		private static string BlockAttributeInFrame(Transaction transaction, Layout layout, TkStruct sheet, string blockName, string attributeTag)
 		{
-			DBDictionary layouts = (DBDictionary)transaction.GetObject(database.LayoutDictionaryId, OpenMode.ForRead);
-			Layout layout = (Layout)transaction.GetObject((ObjectId)layouts[sheet.TkLayout], OpenMode.ForRead);
 			foreach (ObjectId id in (BlockTableRecord)transaction.GetObject(layout.BlockTableRecordId, OpenMode.ForRead))
 			{
 				BlockReference insert = transaction.GetObject(id, OpenMode.ForRead) as BlockReference;
