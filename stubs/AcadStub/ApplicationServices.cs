@@ -118,7 +118,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static void Quit()
         {
             QuitWillStart?.Invoke(null, EventArgs.Empty);
-            foreach (Document d in DocumentManager.Cast<Document>().ToList()) d.CloseAndDiscard();
+            DocumentManager.CloseAll();
         }
 
         public static void UpdateScreen() { }
