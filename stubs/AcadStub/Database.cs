@@ -118,7 +118,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool TileMode
         {
             get => CurrentLayoutName.Equals("Model", StringComparison.OrdinalIgnoreCase);
-            set { if (value != TileMode) CurrentLayoutName = value ? "Model" : Layouts().Where(l => !l.ModelType).OrderBy(l => l.TabOrder).Select(l => l.LayoutName).FirstOrDefault() ?? "Model"; }
+            set { if (value != TileMode) CurrentLayoutName = value ? "Model" : FirstPaperLayout()?.LayoutName ?? "Model"; }
         }
         internal string CurrentLayoutName { get; set; } = "Model";
         internal bool Modified { get; set; }
@@ -181,9 +181,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal Layout GetLayout(string name) =>
             Layouts().FirstOrDefault(l => l.LayoutName.Equals(name, StringComparison.OrdinalIgnoreCase));
 
+        /// <summary>The first paper-space layout by tab order (null when there is none).</summary>
+        internal Layout FirstPaperLayout() => Layouts().Where(l => !l.ModelType).OrderBy(l => l.TabOrder).FirstOrDefault();
+
         internal string PaperSpaceName()
         {
-            Layout l = TileMode ? Layouts().Where(x => !x.ModelType).OrderBy(x => x.TabOrder).FirstOrDefault() : GetLayout(CurrentLayoutName);
+            Layout l = TileMode ? FirstPaperLayout() : GetLayout(CurrentLayoutName);
             return l == null ? BlockTableRecord.PaperSpace : ((BlockTableRecord)Lookup(l.BlockTableRecordId.Value)).Name;
         }
 

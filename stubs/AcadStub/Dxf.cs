@@ -113,9 +113,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             int tab = db.Layouts().Max(l => l.TabOrder);
             foreach (string name in layoutEntities.Select(x => x.Value ?? "").Where(n => n != "" && db.GetLayout(n) == null).Distinct(StringComparer.OrdinalIgnoreCase).ToList())
                 db.AddLayout(name, ++tab, NextPaperBlock(db, ref paperIndex));
-            if (!db.Layouts().Any(l => !l.ModelType)) db.AddLayout("Layout1", ++tab, NextPaperBlock(db, ref paperIndex));
+            if (db.FirstPaperLayout() == null) db.AddLayout("Layout1", ++tab, NextPaperBlock(db, ref paperIndex));
 
-            string firstPaper = db.Layouts().Where(l => !l.ModelType).OrderBy(l => l.TabOrder).First().LayoutName;
+            string firstPaper = db.FirstPaperLayout().LayoutName;
             foreach (var pair in layoutEntities)
             {
                 Layout l = db.GetLayout(pair.Value ?? firstPaper);
