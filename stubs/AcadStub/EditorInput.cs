@@ -450,7 +450,7 @@ namespace Autodesk.AutoCAD.EditorInput
         private IEnumerable<Entity> SpaceEntities(string layout, bool visibleOnly) =>
             Db.AllObjects.OfType<Entity>()
               .Where(e => !e.IsErased && (layout == null ? LayoutOf(e) != "" : LayoutOf(e).Equals(layout, StringComparison.OrdinalIgnoreCase)))
-              .Where(e => !visibleOnly || !(Db.LayerTable.Find(e.Layer) is LayerTableRecord l) || !(l.IsOff || l.IsFrozen))
+              .Where(e => !visibleOnly || !(e.LayerRecord is LayerTableRecord l) || !(l.IsOff || l.IsFrozen))
               .OrderBy(e => e.handle).ToList();
 
         /// <summary>The pick distance: PICKBOX drawing units scaled to the current view height over 500.</summary>

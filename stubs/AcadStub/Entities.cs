@@ -94,7 +94,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
         public ObjectId LayerId
         {
-            get => database?.LayerTable.Find(Layer)?.ObjectId ?? ObjectId.Null;
+            get => LayerRecord?.ObjectId ?? ObjectId.Null;
             set => Layer = ((LayerTableRecord)value.GetObject(OpenMode.ForRead)).Name;
         }
         public ObjectId BlockId => OwnerId;
@@ -105,7 +105,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool Visible { get; set; } = true;
         internal bool Highlighted;
 
-        internal bool OnLockedLayer => database?.LayerTable.Find(Layer) is LayerTableRecord l && l.IsLocked;
+        /// <summary>The record of the entity's layer in its database (null outside a database).</summary>
+        internal LayerTableRecord LayerRecord => database?.LayerTable.Find(Layer) as LayerTableRecord;
+        internal bool OnLockedLayer => LayerRecord is LayerTableRecord l && l.IsLocked;
 
         public void SetDatabaseDefaults() => SetDatabaseDefaults(database ?? HostApplicationServices.WorkingDatabase);
         public void SetDatabaseDefaults(Database db)

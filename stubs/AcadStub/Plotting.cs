@@ -384,7 +384,7 @@ namespace Autodesk.AutoCAD.PlottingServices
             {
                 if (!(id.GetObject(OpenMode.ForRead) is Entity e) || !(e.Bounds is Extents3d b)) continue;
                 if (s.PlotType == PlotType.Window && (b.MaxPoint.X < w.MinPoint.X || b.MinPoint.X > w.MaxPoint.X || b.MaxPoint.Y < w.MinPoint.Y || b.MinPoint.Y > w.MaxPoint.Y)) continue;
-                if (space.database.LayerTable.Find(e.Layer) is LayerTableRecord l && (l.IsOff || l.IsFrozen || !l.IsPlottable)) continue;
+                if (e.LayerRecord is LayerTableRecord l && (l.IsOff || l.IsFrozen || !l.IsPlottable)) continue;
                 pageInfo.EntityCount++;
                 text.AppendLine(string.Format(c, "  {0} layer={1} {2},{3} - {4},{5}{6}", e.DxfName, e.Layer, b.MinPoint.X, b.MinPoint.Y, b.MaxPoint.X, b.MaxPoint.Y,
                     e is DBText t ? " \"" + t.TextString + "\"" : e is MText m ? " \"" + m.Text + "\"" : e is BlockReference r ? " " + r.Name : ""));
