@@ -112,6 +112,10 @@ namespace AcadStub
             InputArrived?.Invoke();
         }
 
+        /// <summary>True for an input that cancels: Esc, Ctrl+C or "*Cancel*".</summary>
+        internal static bool IsCancel(string input) =>
+            input == "\x1b" || input == "\x03" || string.Equals(input, "*Cancel*", StringComparison.OrdinalIgnoreCase);
+
         /// <summary>True once standard input has been closed.</summary>
         public static bool Ended
         {

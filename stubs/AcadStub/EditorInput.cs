@@ -276,7 +276,7 @@ namespace Autodesk.AutoCAD.EditorInput
             string answer = CommandLine.Read(allowSpaces);
             if (answer != null) WriteMessage(answer + Environment.NewLine);
             else WriteMessage("*Cancel*" + Environment.NewLine);
-            if (answer == null || answer == "\x1b" || answer == "\x03" || answer.Equals("*Cancel*", StringComparison.OrdinalIgnoreCase)) return null;
+            if (answer == null || CommandLine.IsCancel(answer)) return null;
             return answer.Trim();
         }
 
