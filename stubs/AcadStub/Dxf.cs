@@ -50,7 +50,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var blockHandles = new Dictionary<string, BlockTableRecord>(StringComparer.OrdinalIgnoreCase);
             var layoutRecords = new List<List<Pair>>();
             var layoutEntities = new List<KeyValuePair<Entity, string>>();
-            bool anyLayer = false;
 
             while (cur.At < pairs.Count && !cur.AtZero("EOF"))
             {
@@ -61,7 +60,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 {
                     if (section == "HEADER") { ReadHeader(db, cur); continue; }
                     string type = cur.Peek.Value;
-                    if (section == "TABLES" && type == "LAYER") { anyLayer = true; ReadLayer(db, cur.Record()); }
+                    if (section == "TABLES" && type == "LAYER") ReadLayer(db, cur.Record());
                     else if (section == "TABLES" && type == "STYLE") ReadStyle(db, cur.Record());
                     else if (section == "BLOCKS" && type == "BLOCK") ReadBlock(db, cur, blockHandles);
                     else if (section == "ENTITIES")
@@ -78,7 +77,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 cur.At++;
             }
 
-            if (!anyLayer || !db.LayerTable.Has("0")) { if (!db.LayerTable.Has("0")) db.LayerTable.Add(new LayerTableRecord { Name = "0" }); }
+            if (!db.LayerTable.Has("0")) db.LayerTable.Add(new LayerTableRecord { Name = "0" });
             var styles = db.Tables<TextStyleTable>(db.TextStyleTableId);
             if (!styles.Has("Standard")) styles.Add(new TextStyleTableRecord { Name = "Standard" });
             if (db.Header.TryGetValue("$CLAYER", out object clayer) && db.LayerTable.Has((string)clayer)) db.Clayer = db.LayerTable[(string)clayer];
@@ -342,7 +341,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal static string Write(Database db)
         {
             var w = new Writer();
-            Layout current = db.GetLayout(db.CurrentLayoutName);
             w.G(0, "SECTION").G(2, "HEADER").G(9, "$ACADVER").G(1, "AC1015")
              .G(9, "$CLAYER").G(8, ((LayerTableRecord)db.Clayer.GetObject(OpenMode.ForRead)).Name)
              .G(9, "$TILEMODE").G(70, db.TileMode ? 1 : 0)
