@@ -479,13 +479,15 @@ namespace Autodesk.AutoCAD.EditorInput
             return w;
         }
 
+        private static bool Inside(Extents3d b, Extents3d w) =>
+            b.MinPoint.X >= w.MinPoint.X && b.MinPoint.Y >= w.MinPoint.Y && b.MaxPoint.X <= w.MaxPoint.X && b.MaxPoint.Y <= w.MaxPoint.Y;
+
         /// <summary>Visible entities of the current space lying wholly inside the window.</summary>
         public PromptSelectionResult SelectWindow(Point3d pt1, Point3d pt2) => SelectWindow(pt1, pt2, null);
         public PromptSelectionResult SelectWindow(Point3d pt1, Point3d pt2, SelectionFilter filter)
         {
             Extents3d w = WindowOf(pt1, pt2);
-            return Select(SpaceEntities(Db.CurrentLayoutName, true).Where(e => e.Bounds is Extents3d b
-                && b.MinPoint.X >= w.MinPoint.X && b.MinPoint.Y >= w.MinPoint.Y && b.MaxPoint.X <= w.MaxPoint.X && b.MaxPoint.Y <= w.MaxPoint.Y), filter);
+            return Select(SpaceEntities(Db.CurrentLayoutName, true).Where(e => e.Bounds is Extents3d b && Inside(b, w)), filter);
         }
 
         /// <summary>Visible entities of the current space inside or crossing the window.</summary>
@@ -502,7 +504,7 @@ namespace Autodesk.AutoCAD.EditorInput
             return Select(SpaceEntities(Db.CurrentLayoutName, true).Where(e =>
             {
                 if (!(e.Bounds is Extents3d b) || b.MaxPoint.X < w.MinPoint.X || b.MinPoint.X > w.MaxPoint.X || b.MaxPoint.Y < w.MinPoint.Y || b.MinPoint.Y > w.MaxPoint.Y) return false;
-                if (b.MinPoint.X >= w.MinPoint.X && b.MinPoint.Y >= w.MinPoint.Y && b.MaxPoint.X <= w.MaxPoint.X && b.MaxPoint.Y <= w.MaxPoint.Y) return true;
+                if (Inside(b, w)) return true;
                 var hits = new Point3dCollection();
                 e.IntersectWith(box, Intersect.OnBothOperands, hits, IntPtr.Zero, IntPtr.Zero);
                 return hits.Count > 0 || Geometry2.DistanceTo(box, b.MinPoint) == 0;
@@ -542,7 +544,7 @@ namespace Autodesk.AutoCAD.EditorInput
                 WriteMessage(ids.Count + " found" + Environment.NewLine);
                 if (options.SingleOnly && ids.Count > 0) break;
             }
-            return ids.Count == 0 ? new PromptSelectionResult(PromptStatus.Error) : new PromptSelectionResult(ids.ToArray());
+            return new PromptSelectionResult(ids.ToArray());
         }
 
         /// <summary>The document's current view; at first the extents of the current space.</summary>
