@@ -45,7 +45,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         /// <summary>Raised by Quit; the host then ends its loop.</summary>
         public static event EventHandler QuitWillStart;
-        public static event SystemVariableChangedEventHandler SystemVariableChanged;
 
         public static object GetSystemVariable(string name)
         {
@@ -89,7 +88,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     }
                     break;
             }
-            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
         }
 
         private static object Typed(object like, object value) =>
@@ -124,15 +122,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static void UpdateScreen() { }
     }
 
-    public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
-
-    public class SystemVariableChangedEventArgs : EventArgs
-    {
-        public SystemVariableChangedEventArgs(string name, bool changed) { Name = name; Changed = changed; }
-        public string Name { get; }
-        public bool Changed { get; }
-    }
-
     public enum DocumentLockMode { NotLocked = 0, AutoWrite = 1, NotLocked2 = 2, Write = 4, ProtectedAutoWrite = 20, Read = 32, ExclusiveWrite = 64 }
 
     public class DocumentLock : IDisposable
@@ -142,7 +131,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
     }
 
     public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
-    public delegate void DocumentDestroyedEventHandler(object sender, DocumentDestroyedEventArgs e);
     public delegate void DocumentBeginCloseEventHandler(object sender, DocumentBeginCloseEventArgs e);
 
     public class DocumentCollectionEventArgs : EventArgs
@@ -151,17 +139,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public Document Document { get; }
     }
 
-    public class DocumentDestroyedEventArgs : EventArgs
-    {
-        public DocumentDestroyedEventArgs(string fileName) { FileName = fileName; }
-        public string FileName { get; }
-    }
-
-    public class DocumentBeginCloseEventArgs : EventArgs
-    {
-        internal bool vetoed;
-        public void Veto() => vetoed = true;
-    }
+    public class DocumentBeginCloseEventArgs : EventArgs { }
 
     public class DocumentCollection : IEnumerable
     {
@@ -180,22 +158,15 @@ namespace Autodesk.AutoCAD.ApplicationServices
             {
                 if (value == active) return;
                 if (value != null && !documents.Contains(value)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Not an open document");
-                if (active != null) DocumentToBeDeactivated?.Invoke(this, new DocumentCollectionEventArgs(active));
                 active = value;
                 HostApplicationServices.WorkingDatabase = value?.Database;
                 if (value == null) return;
-                DocumentBecameCurrent?.Invoke(this, new DocumentCollectionEventArgs(value));
                 DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(value));
             }
         }
 
         public event DocumentCollectionEventHandler DocumentCreated;
         public event DocumentCollectionEventHandler DocumentActivated;
-        public event DocumentCollectionEventHandler DocumentBecameCurrent;
-        public event DocumentCollectionEventHandler DocumentToBeActivated;
-        public event DocumentCollectionEventHandler DocumentToBeDeactivated;
-        public event DocumentCollectionEventHandler DocumentToBeDestroyed;
-        public event DocumentDestroyedEventHandler DocumentDestroyed;
 
         /// <summary>Opens a drawing (DXF text whatever the extension) as a new active document; an open one is activated.</summary>
         public Document Open(string fileName, bool forReadOnly, string password)
@@ -231,24 +202,18 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             documents.Add(doc);
             DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(doc));
-            DocumentToBeActivated?.Invoke(this, new DocumentCollectionEventArgs(doc));
             MdiActiveDocument = doc;
             return doc;
         }
 
         public Document GetDocument(Database db) => documents.FirstOrDefault(d => d.Database == db);
 
-        internal bool Close(Document doc)
+        internal void Close(Document doc)
         {
-            var args = new DocumentBeginCloseEventArgs();
-            doc.RaiseBeginClose(args);
-            if (args.vetoed) return false;
-            DocumentToBeDestroyed?.Invoke(this, new DocumentCollectionEventArgs(doc));
+            doc.RaiseBeginClose();
             documents.Remove(doc);
             if (active == doc) { active = null; MdiActiveDocument = documents.LastOrDefault(); }
             doc.DestroyWindow();
-            DocumentDestroyed?.Invoke(this, new DocumentDestroyedEventArgs(doc.Name));
-            return true;
         }
 
         public void CloseAll()
@@ -282,22 +247,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public AcadWindow Window => window ?? (window = new AcadWindow(System.IO.Path.GetFileName(Name), this));
 
         public event DocumentBeginCloseEventHandler BeginDocumentClose;
-        public event EventHandler CloseWillStart;
-        public event CommandEventHandler CommandWillStart;
-        public event CommandEventHandler CommandEnded;
-        public event CommandEventHandler CommandCancelled;
 
-        internal void RaiseBeginClose(DocumentBeginCloseEventArgs e)
-        {
-            BeginDocumentClose?.Invoke(this, e);
-            if (!e.vetoed) CloseWillStart?.Invoke(this, EventArgs.Empty);
-        }
-
-        internal void RaiseCommand(string name, int state)
-        {
-            var e = new CommandEventArgs(name);
-            (state == 0 ? CommandWillStart : state == 1 ? CommandEnded : CommandCancelled)?.Invoke(this, e);
-        }
+        internal void RaiseBeginClose() => BeginDocumentClose?.Invoke(this, new DocumentBeginCloseEventArgs());
 
         public DocumentLock LockDocument() => new DocumentLock(this);
         public DocumentLock LockDocument(DocumentLockMode lockMode, string globalCommandName, string localCommandName, bool promptIfFails) => new DocumentLock(this);
@@ -325,14 +276,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
 
         public void Dispose() { }
-    }
-
-    public delegate void CommandEventHandler(object sender, CommandEventArgs e);
-
-    public class CommandEventArgs : EventArgs
-    {
-        public CommandEventArgs(string globalCommandName) { GlobalCommandName = globalCommandName; }
-        public string GlobalCommandName { get; }
     }
 }
 

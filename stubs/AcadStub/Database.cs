@@ -70,7 +70,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsWriteEnabled { get; internal set; }
         public void UpgradeOpen() { database?.TransactionManager.TopTransaction?.OpenedForWrite(this); IsWriteEnabled = true; }
         public void Erase() => Erase(true);
-        public virtual void Erase(bool erasing) { IsErased = erasing; }
+        public void Erase(bool erasing) { IsErased = erasing; }
         protected override bool KeepAlive => database != null;
 
         internal DBObject Snapshot() => (DBObject)MemberwiseClone();
@@ -129,8 +129,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d Pextmax => SpaceExtents(PaperSpaceName(), "$PEXTMAX").MaxPoint;
 
         public event DatabaseIOEventHandler SaveComplete;
-        public event ObjectEventHandler ObjectAppended;
-        public event ObjectEventHandler ObjectErased;
 
         internal DBObject Lookup(long handle) => objects.TryGetValue(handle, out DBObject o) ? o : null;
         internal IEnumerable<DBObject> AllObjects => objects.Values;
@@ -152,7 +150,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             objects[handle] = o;
             TransactionManager.TopTransaction?.Added(o);
             Modified = true;
-            if (o is Entity) ObjectAppended?.Invoke(this, new ObjectEventArgs(o));
             return o.ObjectId;
         }
 
@@ -162,8 +159,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (Lookup(o.ownerHandle) is BlockTableRecord owner) owner.entities.Remove(o.handle);
             o.database = null;
         }
-
-        internal void RaiseErased(DBObject o) => ObjectErased?.Invoke(this, new ObjectEventArgs(o));
 
         internal Layout AddLayout(string name, int tabOrder, string blockName)
         {
@@ -241,14 +236,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public DatabaseIOEventArgs(string fileName) { FileName = fileName; }
         public string FileName { get; }
-    }
-
-    public delegate void ObjectEventHandler(object sender, ObjectEventArgs e);
-
-    public class ObjectEventArgs : EventArgs
-    {
-        public ObjectEventArgs(DBObject o) { DBObject = o; }
-        public DBObject DBObject { get; }
     }
 
     public static class HostApplicationServices
@@ -495,10 +482,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 Layout l = Db.GetLayout(value) ?? throw new Runtime.Exception(ErrorStatus.InvalidInput, "No layout " + value);
                 Db.CurrentLayoutName = l.LayoutName;
-                LayoutSwitched?.Invoke(this, EventArgs.Empty);
             }
         }
-
-        public event EventHandler LayoutSwitched;
     }
 }

@@ -162,12 +162,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Geometry2.Intersections(this, entityPointer, intersectType, points);
         public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, long thisGraphicSystemMarker, long otherGraphicSystemMarker) =>
             Geometry2.Intersections(this, entityPointer, intersectType, points);
-
-        public override void Erase(bool erasing)
-        {
-            base.Erase(erasing);
-            if (erasing) database?.RaiseErased(this);
-        }
     }
 
     public abstract class Curve : Entity

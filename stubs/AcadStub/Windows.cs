@@ -38,7 +38,7 @@ namespace Autodesk.AutoCAD.Windows
             if (document != null)
                 f.FormClosing += (s, e) =>
                 {
-                    if (!document.IsDisposed && !ApplicationServices.Application.DocumentManager.Close(document)) e.Cancel = true;
+                    if (!document.IsDisposed) ApplicationServices.Application.DocumentManager.Close(document);
                 };
             handle = f.Handle;
             return f;
