@@ -118,11 +118,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             QuitWillStart?.Invoke(null, EventArgs.Empty);
             DocumentManager.CloseAll();
         }
-
-        public static void UpdateScreen() { }
     }
-
-    public enum DocumentLockMode { NotLocked = 0, AutoWrite = 1, NotLocked2 = 2, Write = 4, ProtectedAutoWrite = 20, Read = 32, ExclusiveWrite = 64 }
 
     public class DocumentLock : IDisposable
     {
@@ -251,7 +247,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         internal void RaiseBeginClose() => BeginDocumentClose?.Invoke(this, new DocumentBeginCloseEventArgs());
 
         public DocumentLock LockDocument() => new DocumentLock(this);
-        public DocumentLock LockDocument(DocumentLockMode lockMode, string globalCommandName, string localCommandName, bool promptIfFails) => new DocumentLock(this);
 
         /// <summary>Queues the string on the command line; it runs when the current command has ended.</summary>
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)

@@ -81,10 +81,8 @@ namespace AcadStub
         /// <summary>The document the running sent string was sent to (null for typed input).</summary>
         public static object SentTarget { get; private set; }
 
-        /// <summary>SendStringToExecute: a space or newline ends each input, Esc (27) and Ctrl+C (3) cancel; runs after the current command.</summary>
-        public static void Send(string text) => Send(text, null);
-
-        /// <summary>Sends the text to run in the given document (the host makes it active first).</summary>
+        /// <summary>SendStringToExecute: a space or newline ends each input, Esc (27) and Ctrl+C (3) cancel; runs after the current
+        /// command, in the given document (the host makes it active first).</summary>
         public static void Send(string text, object document)
         {
             var tokens = new List<string>();

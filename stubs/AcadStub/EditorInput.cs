@@ -160,7 +160,6 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         private readonly TypedValue[] values;
         public SelectionFilter(TypedValue[] value) { values = value ?? new TypedValue[0]; }
-        public TypedValue[] GetFilter() => (TypedValue[])values.Clone();
 
         /// <summary>True when the entity passes the filter: groups are and-ed, -4 "&lt;OR" ... "OR&gt;" (and AND, NOT, XOR) nest.</summary>
         internal bool Matches(Entity e)
@@ -566,7 +565,5 @@ namespace Autodesk.AutoCAD.EditorInput
         {
             CenterPoint = v.CenterPoint, Height = v.Height, Width = v.Width, Target = v.Target, ViewDirection = v.ViewDirection, ViewTwist = v.ViewTwist
         };
-
-        public void UpdateScreen() { }
     }
 }

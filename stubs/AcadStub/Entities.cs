@@ -405,11 +405,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double Oblique { get; set; }
         public double Rotation { get; set; }
         public string TextStyleName { get; set; } = "Standard";
-        public ObjectId TextStyleId
-        {
-            get => database?.Tables<TextStyleTable>(database.TextStyleTableId).Find(TextStyleName)?.ObjectId ?? ObjectId.Null;
-            set => TextStyleName = ((SymbolTableRecord)value.GetObject(OpenMode.ForRead)).Name;
-        }
 
         /// <summary>Box of the text: each character is taken as one height wide times the width factor.</summary>
         internal override IEnumerable<Point3d[]> Outline()

@@ -53,7 +53,6 @@ namespace Autodesk.AutoCAD.Geometry
         public double DotProduct(Vector2d v) => X * v.X + Y * v.Y;
         public Vector2d GetNormal() => this / Length;
         public bool IsPerpendicularTo(Vector2d v) => Math.Abs(DotProduct(v)) <= Tolerance.EqualVector * Length * v.Length + 1e-9 * Length * v.Length;
-        public bool IsParallelTo(Vector2d v) => Math.Abs(X * v.Y - Y * v.X) <= 1e-9 * Length * v.Length;
         public static Vector2d operator /(Vector2d v, double d) => new Vector2d(v.X / d, v.Y / d);
         public static Vector2d operator *(Vector2d v, double d) => new Vector2d(v.X * d, v.Y * d);
         public static Vector2d operator *(double d, Vector2d v) => new Vector2d(v.X * d, v.Y * d);
@@ -110,7 +109,6 @@ namespace Autodesk.AutoCAD.Geometry
         public Vector3d GetNormal() => this / Length;
         public Vector3d Negate() => this * -1;
         public bool IsPerpendicularTo(Vector3d v) => Math.Abs(DotProduct(v)) <= 1e-9 * Length * v.Length;
-        public bool IsParallelTo(Vector3d v) => CrossProduct(v).Length <= 1e-9 * Length * v.Length;
         public Vector3d TransformBy(Matrix3d m) => m.Apply(new Point3d(X, Y, Z), 0).GetAsVector();
         public Vector3d RotateBy(double angle, Vector3d axis) => TransformBy(Matrix3d.Rotation(angle, axis, Point3d.Origin));
         public Vector2d Convert2d(Plane plane) => new Vector2d(DotProduct(plane.XAxis), DotProduct(plane.YAxis));

@@ -53,15 +53,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public Extents2d PlotPaperMargins
-        {
-            get
-            {
-                PlottingServices.MediaInfo m = PlottingServices.PlotterSettings.Device(PlotConfigurationName)?.Media(CanonicalMediaName);
-                return m == null ? new Extents2d(0, 0, 0, 0) : new Extents2d(m.Left, m.Bottom, m.Right, m.Top);
-            }
-        }
-
         public void CopyFrom(DBObject other)
         {
             var o = (PlotSettings)other;
@@ -269,10 +260,6 @@ namespace Autodesk.AutoCAD.PlottingServices
         public static StringCollection ColorDependentPlotStyles
         {
             get { var s = new StringCollection(); s.AddRange(PlotterSettings.StyleTables.Where(x => x.EndsWith(".ctb", StringComparison.OrdinalIgnoreCase)).ToArray()); return s; }
-        }
-        public static StringCollection StyleSheets
-        {
-            get { var s = new StringCollection(); s.AddRange(PlotterSettings.StyleTables.ToArray()); return s; }
         }
         public static PlotConfig CurrentConfig { get; private set; }
 
