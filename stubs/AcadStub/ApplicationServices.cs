@@ -172,7 +172,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if (open != null) { MdiActiveDocument = open; return open; }
             var db = new Database(false, false);
             db.ReadDwgFile(full, FileShare.Read, true, password);
-            return Added(new Document(db, full, forReadOnly));
+            return Added(new Document(db, full));
         }
 
         public Document Open(string fileName, bool forReadOnly) => Open(fileName, forReadOnly, null);
@@ -191,7 +191,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             else db = new Database(true, false);
             db.Modified = false;
             string name = "Drawing" + (++untitled) + ".dwg";
-            return Added(new Document(db, Path.Combine(Environment.CurrentDirectory, name), false));
+            return Added(new Document(db, Path.Combine(Environment.CurrentDirectory, name)));
         }
 
         private Document Added(Document doc)
@@ -224,18 +224,16 @@ namespace Autodesk.AutoCAD.ApplicationServices
     {
         private AcadWindow window;
 
-        internal Document(Database database, string name, bool readOnly)
+        internal Document(Database database, string name)
         {
             Database = database;
             Name = name;
-            IsReadOnly = readOnly;
             Editor = new Editor(this);
         }
 
         public Database Database { get; }
         public Editor Editor { get; }
         public string Name { get; internal set; }
-        public bool IsReadOnly { get; }
         public bool IsActive => Application.DocumentManager.MdiActiveDocument == this;
         public bool IsDisposed { get; private set; }
 

@@ -67,8 +67,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Handle Handle => new Handle(handle);
         public Database Database => database;
         public bool IsErased { get; internal set; }
-        public bool IsWriteEnabled { get; internal set; }
-        public void UpgradeOpen() { database?.TransactionManager.TopTransaction?.OpenedForWrite(this); IsWriteEnabled = true; }
+        public void UpgradeOpen() => database?.TransactionManager.TopTransaction?.OpenedForWrite(this);
         public void Erase() => Erase(true);
         public void Erase(bool erasing) { IsErased = erasing; }
         protected override bool KeepAlive => database != null;
@@ -292,7 +291,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 if (!forceOpenOnLockedLayer && o is Entity e && e.OnLockedLayer) throw new Runtime.Exception(ErrorStatus.OnLockedLayer);
                 OpenedForWrite(o);
-                o.IsWriteEnabled = true;
                 o.database.Modified = true;
             }
             return o;

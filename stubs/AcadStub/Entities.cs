@@ -103,7 +103,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string Linetype { get; set; } = "ByLayer";
         public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
         public bool Visible { get; set; } = true;
-        internal bool Highlighted;
 
         /// <summary>The record of the entity's layer in its database (null outside a database).</summary>
         internal LayerTableRecord LayerRecord => database?.LayerTable.Find(Layer) as LayerTableRecord;
@@ -118,10 +117,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             LineWeight = LineWeight.ByLayer;
         }
 
-        public void Highlight() => Highlighted = true;
-        public void Unhighlight() => Highlighted = false;
-        public void Highlight(FullSubentityPath path, bool highlightAll) => Highlighted = true;
-        public void Unhighlight(FullSubentityPath path, bool highlightAll) => Highlighted = false;
+        public void Highlight(FullSubentityPath path, bool highlightAll) { }
+        public void Unhighlight(FullSubentityPath path, bool highlightAll) { }
 
         /// <summary>The entity's outline as polylines of points (texts as their boxes, arcs as chords).</summary>
         internal abstract IEnumerable<Point3d[]> Outline();

@@ -297,10 +297,7 @@ namespace Autodesk.AutoCAD.PlottingServices
         }
     }
 
-    public class PlotPageInfo : DisposableWrapper
-    {
-        public int EntityCount { get; internal set; }
-    }
+    public class PlotPageInfo : DisposableWrapper { }
 
     public class PlotProgressDialog : DisposableWrapper { }
 
@@ -322,8 +319,6 @@ namespace Autodesk.AutoCAD.PlottingServices
     public class PlotEngine : DisposableWrapper
     {
         private string target;
-        private string documentName;
-        private int copies;
         private PlotInfo page;
         private readonly StringBuilder text = new StringBuilder();
         private int pageCount;
@@ -335,8 +330,6 @@ namespace Autodesk.AutoCAD.PlottingServices
 
         public void BeginDocument(PlotInfo plotInfo, string documentName, object parameters, int copies, bool plotToFile, string fileName)
         {
-            this.documentName = documentName;
-            this.copies = copies;
             if (plotToFile && !string.IsNullOrEmpty(fileName)) target = fileName;
             else
             {
@@ -372,7 +365,6 @@ namespace Autodesk.AutoCAD.PlottingServices
                 if (!(id.GetObject(OpenMode.ForRead) is Entity e) || !(e.Bounds is Extents3d b)) continue;
                 if (s.PlotType == PlotType.Window && (b.MaxPoint.X < w.MinPoint.X || b.MinPoint.X > w.MaxPoint.X || b.MaxPoint.Y < w.MinPoint.Y || b.MinPoint.Y > w.MaxPoint.Y)) continue;
                 if (e.LayerRecord is LayerTableRecord l && (l.IsOff || l.IsFrozen || !l.IsPlottable)) continue;
-                pageInfo.EntityCount++;
                 text.AppendLine(string.Format(c, "  {0} layer={1} {2},{3} - {4},{5}{6}", e.DxfName, e.Layer, b.MinPoint.X, b.MinPoint.Y, b.MaxPoint.X, b.MaxPoint.Y,
                     e is DBText t ? " \"" + t.TextString + "\"" : e is MText m ? " \"" + m.Text + "\"" : e is BlockReference r ? " " + r.Name : ""));
             }
