@@ -27,7 +27,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public void Add(string globalName, string localName) => Add(globalName, localName, localName);
         public void Add(string globalName, string localName, string displayName) =>
             Add(new Keyword { GlobalName = globalName, LocalName = localName, DisplayName = displayName });
-        public string Default { get; set; }
     }
 
     public abstract class PromptOptions
@@ -39,7 +38,6 @@ namespace Autodesk.AutoCAD.EditorInput
         }
         public string Message { get; set; }
         public KeywordCollection Keywords { get; } = new KeywordCollection();
-        public bool AppendKeywordsToMessage { get; set; } = true;
         public bool AllowNone { get; set; }
     }
 
@@ -49,7 +47,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptPointOptions(string messageAndKeywords, string globalKeywords) : base(messageAndKeywords, globalKeywords) { }
         public bool UseBasePoint { get; set; }
         public Point3d BasePoint { get; set; }
-        public bool AllowArbitraryInput { get; set; }
     }
 
     public class PromptCornerOptions : PromptPointOptions
@@ -104,7 +101,6 @@ namespace Autodesk.AutoCAD.EditorInput
     public class PromptSelectionOptions
     {
         public string MessageForAdding { get; set; } = "Select objects: ";
-        public bool SingleOnly { get; set; }
     }
 
     public class PromptResult
@@ -264,7 +260,7 @@ namespace Autodesk.AutoCAD.EditorInput
         private string Ask(PromptOptions options, bool allowSpaces)
         {
             string message = options.Message;
-            if (options.AppendKeywordsToMessage && options.Keywords.Count > 0 && !message.Contains("["))
+            if (options.Keywords.Count > 0 && !message.Contains("["))
                 message += " [" + string.Join("/", options.Keywords.Select(k => k.DisplayName)) + "]";
             return Ask(message, allowSpaces);
         }
@@ -321,7 +317,6 @@ namespace Autodesk.AutoCAD.EditorInput
                 }
                 string k = MatchKeyword(options, a);
                 if (k != null) return new PromptPointResult(PromptStatus.Keyword, k, default(Point3d));
-                if (options.AllowArbitraryInput) return new PromptPointResult(PromptStatus.Keyword, a, default(Point3d));
                 WriteMessage("Invalid point." + Environment.NewLine);
             }
         }
@@ -399,7 +394,6 @@ namespace Autodesk.AutoCAD.EditorInput
                 if (a == null) return new PromptResult(PromptStatus.Cancel, "");
                 if (a.Length == 0)
                 {
-                    if (options.Keywords.Default != null) return new PromptResult(PromptStatus.OK, options.Keywords.Default);
                     if (options.AllowNone) return new PromptResult(PromptStatus.None, "");
                     continue;
                 }
@@ -541,7 +535,6 @@ namespace Autodesk.AutoCAD.EditorInput
                 else { WriteMessage("Invalid selection." + Environment.NewLine); continue; }
                 if (part.Value != null) ids.AddRange(part.Value.GetObjectIds().Where(id => !ids.Contains(id)));
                 WriteMessage(ids.Count + " found" + Environment.NewLine);
-                if (options.SingleOnly && ids.Count > 0) break;
             }
             return new PromptSelectionResult(ids.ToArray());
         }
