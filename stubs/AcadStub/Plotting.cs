@@ -305,8 +305,7 @@ namespace Autodesk.AutoCAD.PlottingServices
     {
         private static PlotEngine active;
         public static ProcessPlotState ProcessPlotState => active != null ? ProcessPlotState.ForegroundPlotting : ProcessPlotState.NotPlotting;
-        public static PlotEngine CreatePublishEngine() => CreateEngine();
-        private static PlotEngine CreateEngine()
+        public static PlotEngine CreatePublishEngine()
         {
             if (active != null) throw new Runtime.Exception(ErrorStatus.NotApplicable, "A plot is in progress");
             return active = new PlotEngine();
