@@ -122,10 +122,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal string CurrentLayoutName { get; set; } = "Model";
         internal bool Modified { get; set; }
 
-        public Point3d Extmin => SpaceExtents(BlockTableRecord.ModelSpace, "$EXTMIN").MinPoint;
-        public Point3d Extmax => SpaceExtents(BlockTableRecord.ModelSpace, "$EXTMAX").MaxPoint;
-        public Point3d Pextmin => SpaceExtents(PaperSpaceName(), "$PEXTMIN").MinPoint;
-        public Point3d Pextmax => SpaceExtents(PaperSpaceName(), "$PEXTMAX").MaxPoint;
+        public Point3d Extmin => SpaceExtents(false).MinPoint;
+        public Point3d Extmax => SpaceExtents(false).MaxPoint;
+        public Point3d Pextmin => SpaceExtents(true).MinPoint;
+        public Point3d Pextmax => SpaceExtents(true).MaxPoint;
 
         public event DatabaseIOEventHandler SaveComplete;
 
@@ -184,8 +184,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return l == null ? BlockTableRecord.PaperSpace : ((BlockTableRecord)Lookup(l.BlockTableRecordId.Value)).Name;
         }
 
-        private Extents3d SpaceExtents(string blockName, string variable)
+        /// <summary>The extents of model space, or of paper space (PaperSpaceName): its entities' bounds, else the header's (or empty) extents.</summary>
+        internal Extents3d SpaceExtents(bool paper)
         {
+            string blockName = paper ? PaperSpaceName() : BlockTableRecord.ModelSpace;
             var ext = new Extents3d();
             bool any = false;
             if (BlockTable.Has(blockName))
@@ -196,7 +198,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                         any = true;
                     }
             if (any) return ext;
-            bool paper = variable.StartsWith("$P");
             var min = Header.TryGetValue(paper ? "$PEXTMIN" : "$EXTMIN", out object a) ? (Point3d)a : new Point3d(1e20, 1e20, 1e20);
             var max = Header.TryGetValue(paper ? "$PEXTMAX" : "$EXTMAX", out object c) ? (Point3d)c : new Point3d(-1e20, -1e20, -1e20);
             return new Extents3d(min, max);

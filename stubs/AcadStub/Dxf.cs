@@ -341,11 +341,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal static string Write(Database db)
         {
             var w = new Writer();
+            Extents3d model = db.SpaceExtents(false), paper = db.SpaceExtents(true);
             w.G(0, "SECTION").G(2, "HEADER").G(9, "$ACADVER").G(1, "AC1015")
              .G(9, "$CLAYER").G(8, ((LayerTableRecord)db.Clayer.GetObject(OpenMode.ForRead)).Name)
              .G(9, "$TILEMODE").G(70, db.TileMode ? 1 : 0)
-             .G(9, "$EXTMIN").P(10, db.Extmin).G(9, "$EXTMAX").P(10, db.Extmax)
-             .G(9, "$PEXTMIN").P(10, db.Pextmin).G(9, "$PEXTMAX").P(10, db.Pextmax);
+             .G(9, "$EXTMIN").P(10, model.MinPoint).G(9, "$EXTMAX").P(10, model.MaxPoint)
+             .G(9, "$PEXTMIN").P(10, paper.MinPoint).G(9, "$PEXTMAX").P(10, paper.MaxPoint);
             foreach (string name in ApplicationServices.Application.DrawingVariables)
                 if (db.Header.TryGetValue("$" + name, out object value))
                     w.G(9, "$" + name).G(value is double || name == "LTSCALE" ? 40 : 70, value is string t ? double.Parse(t, C) : value);

@@ -543,7 +543,8 @@ namespace Autodesk.AutoCAD.EditorInput
         public ViewTableRecord GetCurrentView()
         {
             if (view != null) return Copy(view);
-            Point3d min = Db.TileMode ? Db.Extmin : Db.Pextmin, max = Db.TileMode ? Db.Extmax : Db.Pextmax;
+            Extents3d extents = Db.SpaceExtents(!Db.TileMode);
+            Point3d min = extents.MinPoint, max = extents.MaxPoint;
             if (min.X > max.X) { min = new Point3d(0, 0, 0); max = new Point3d(420, 297, 0); }
             return new ViewTableRecord
             {
