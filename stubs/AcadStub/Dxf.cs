@@ -65,11 +65,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     else if (section == "BLOCKS" && type == "BLOCK") ReadBlock(db, cur, blockHandles);
                     else if (section == "ENTITIES")
                     {
-                        List<Pair> head = cur.Pairs.Skip(cur.At + 1).TakeWhile(p => p.Code != 0).ToList();
-                        Entity e = ReadEntity(cur);
+                        Entity e = ReadEntity(cur, out List<Pair> r);
                         if (e != null)
-                            layoutEntities.Add(new KeyValuePair<Entity, string>(e, head.FirstOrDefault(p => p.Code == 410)?.Value
-                                ?? (head.Any(p => p.Code == 67 && p.I == 1) ? null : "Model")));
+                            layoutEntities.Add(new KeyValuePair<Entity, string>(e, r.FirstOrDefault(p => p.Code == 410)?.Value
+                                ?? (r.Any(p => p.Code == 67 && p.I == 1) ? null : "Model")));
                     }
                     else if (section == "OBJECTS" && type == "LAYOUT") layoutRecords.Add(cur.Record());
                     else cur.Record();
@@ -190,7 +189,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 if (handle.Length > 0) handles[handle] = block;
             while (cur.At < cur.Pairs.Count && !cur.AtZero("ENDBLK") && !cur.AtZero("ENDSEC"))
             {
-                Entity e = ReadEntity(cur);
+                Entity e = ReadEntity(cur, out _);
                 if (e != null) Append(block, e);
             }
             if (cur.AtZero("ENDBLK")) cur.Record();
@@ -203,11 +202,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
             block.AppendEntity(e);
         }
 
-        /// <summary>Reads one entity at the cursor (with its vertices or attributes); null for one not handled.</summary>
-        private static Entity ReadEntity(Cursor cur)
+        /// <summary>Reads one entity at the cursor (with its vertices or attributes); null for one not handled. Its own
+        /// group codes come back in r.</summary>
+        private static Entity ReadEntity(Cursor cur, out List<Pair> r)
         {
             string type = cur.Peek.Value;
-            List<Pair> r = cur.Record();
+            r = cur.Record();
             Entity e;
             switch (type)
             {
