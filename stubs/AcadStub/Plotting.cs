@@ -330,11 +330,7 @@ namespace Autodesk.AutoCAD.PlottingServices
         public void BeginDocument(PlotInfo plotInfo, string documentName, object parameters, int copies, bool plotToFile, string fileName)
         {
             if (plotToFile && !string.IsNullOrEmpty(fileName)) target = fileName;
-            else
-            {
-                Directory.CreateDirectory(PlotterSettings.SpoolFolder);
-                target = Path.Combine(PlotterSettings.SpoolFolder, Path.GetFileName(documentName) + "-" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".plt");
-            }
+            else target = Path.Combine(PlotterSettings.SpoolFolder, Path.GetFileName(documentName) + "-" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".plt");
             text.Clear();
             text.AppendLine("PLOT " + documentName).AppendLine("Copies: " + copies);
         }
