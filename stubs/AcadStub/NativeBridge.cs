@@ -40,6 +40,9 @@ namespace AcadStub.Native
         private static readonly Type XplatUI = Forms.GetType("System.Windows.Forms.XplatUI");
         private static readonly Type Msg = Forms.GetType("System.Windows.Forms.Msg");
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        // Its message calls, looked up once (null under another runtime, where a message then fails as it did).
+        private static readonly MethodInfo SendMessage = XplatUI?.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null);
+        private static readonly MethodInfo PostMessage = XplatUI?.GetMethod("PostMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null);
 
         private static Callback callback;
         private static readonly Dictionary<IntPtr, object> GdiObjects = new Dictionary<IntPtr, object>();
@@ -81,16 +84,14 @@ namespace AcadStub.Native
                     // A Windows combo box handles CB_SETDROPPEDWIDTH itself; Mono's does not.
                     if ((int)(long)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)(long)c));
                     // A message sent from another thread waits for the window's own thread to handle it.
-                    Func<IntPtr> send = () => (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d });
+                    Func<IntPtr> send = () => (IntPtr)SendMessage.Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d });
                     IntPtr result = window == null ? send() : OnUi(window, send);
                     // WM_SYSCOMMAND SC_MOVE: where Windows' default window procedure lets the mouse drag the window,
                     // X11 asks the window manager to (_NET_WM_MOVERESIZE_MOVE, 8).
                     if ((int)(long)b == 0x112 && ((int)(long)c & 0xFFF0) == 0xF010 && window != null) OnUi(window, () => MoveResize(window.TopLevelControl ?? window, 8));
                     return result;
                 case Op.Post:
-                    return (bool)XplatUI.GetMethod("PostMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
+                    return (bool)PostMessage.Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
                 case Op.Find:
                     return FindWindow(Marshal.PtrToStringUni(a), Marshal.PtrToStringUni(b));
                 case Op.Capture:
