@@ -39,6 +39,7 @@ namespace AcadStub.Native
         private static readonly Assembly Forms = typeof(Control).Assembly;
         private static readonly Type XplatUI = Forms.GetType("System.Windows.Forms.XplatUI");
         private static readonly Type Msg = Forms.GetType("System.Windows.Forms.Msg");
+        private static readonly Type X11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
         // Its message calls, looked up once (null under another runtime, where a message then fails as it did).
         private static readonly MethodInfo SendMessage = XplatUI?.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null);
@@ -307,21 +308,22 @@ namespace AcadStub.Native
                 case 0x11: return (Control.ModifierKeys & Keys.Control) != 0;
                 case 0x12: return (Control.ModifierKeys & Keys.Alt) != 0;
             }
-            Type x11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
-            object driver = x11.GetField("Instance", Any)?.GetValue(null);
-            object keyboard = driver == null ? null : x11.GetField("Keyboard", Any).GetValue(driver);
+            object driver = X11Driver;
+            object keyboard = driver == null ? null : X11.GetField("Keyboard", Any).GetValue(driver);
             return keyboard != null && key >= 0 && key < 256 && (((byte[])keyboard.GetType().GetField("key_state_table", Any).GetValue(keyboard))[key] & 0x80) != 0;
         }
 
+        /// <summary>Mono's X11 window driver (null when another one runs).</summary>
+        private static object X11Driver => X11.GetField("Instance", Any)?.GetValue(null);
+
         private static IntPtr MoveResize(Control window, int direction)
         {
-            Type x11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
-            object driver = x11.GetField("Instance", Any)?.GetValue(null);
+            object driver = X11Driver;
             if (driver == null) return IntPtr.Zero;
             object hwnd = Forms.GetType("System.Windows.Forms.Hwnd").GetMethod("ObjectFromHandle", Any).Invoke(null, new object[] { window.Handle });
             Point p = Cursor.Position;
-            x11.GetMethod("SendNetWMMessage", Any, null, new[] { typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr) }, null)
-                .Invoke(driver, new object[] { hwnd.GetType().GetField("whole_window", Any).GetValue(hwnd), x11.GetField("_NET_WM_MOVERESIZE", Any).GetValue(null), (IntPtr)p.X, (IntPtr)p.Y, (IntPtr)direction, (IntPtr)1 });
+            X11.GetMethod("SendNetWMMessage", Any, null, new[] { typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(driver, new object[] { hwnd.GetType().GetField("whole_window", Any).GetValue(hwnd), X11.GetField("_NET_WM_MOVERESIZE", Any).GetValue(null), (IntPtr)p.X, (IntPtr)p.Y, (IntPtr)direction, (IntPtr)1 });
             return IntPtr.Zero;
         }
 
