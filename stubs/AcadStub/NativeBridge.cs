@@ -1,7 +1,7 @@
 // Stand-in glue, not part of AutoCAD: the managed side of stubs/native/libnativestub.so, the stand-in for Windows'
 // DLLs, AutoCAD's native exports and the BelrevelData DLL. The C side calls back here for what needs this process's
 // windows (Windows Forms controls, found by handle) or the stand-in's active drawing. Register runs by itself when
-// this assembly loads; the host also calls it at start.
+// this assembly loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -59,15 +59,12 @@ namespace AcadStub.Native
         /// <summary>AutoCAD's setting whether pasting an OLE object shows its dialog (acedSetUsingOleDlg).</summary>
         public static bool UsingOleDialog = true;
 
-        public static void Register()
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Register()
         {
-            if (callback != null) return;
             callback = Call;
             NativeStub_Register(callback);
         }
-
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void RegisterOnLoad() => Register();
 
         private static IntPtr Call(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
         {
