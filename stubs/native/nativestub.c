@@ -365,7 +365,7 @@ STDCALL intptr_t BelrevelDataFunc(const wchar *name, intptr_t second, intptr_t t
         /* Switches whether pasting OLE objects shows its dialog; answers the former setting. */
         result = (int32_t)call(OP_OLEDIALOG, args[0].i2 != 0, 0, 0, 0);
     }
-    else if (count == 1 && args[0].vt == VT_BSTR && !same(name, "CheckAutoCADSoft"))
+    else if (count == 1 && args[0].vt == VT_BSTR)
     {
         /* The plotter lookup (its name is held in the program's string table): a device's configuration
          * file gives the name of the plotter it drives. */
