@@ -416,10 +416,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d x = (Position + Vector3d.XAxis.RotateBy(Rotation, Vector3d.ZAxis)).TransformBy(m);
+            Rotation = Geometry2.TransformAngle(Position, Rotation, m);
             Position = Position.TransformBy(m);
             AlignmentPoint = AlignmentPoint.TransformBy(m);
-            Rotation = new Vector2d(x.X - Position.X, x.Y - Position.Y).Angle;
         }
 
         public override void Explode(DBObjectCollection entitySet) => throw new Runtime.Exception(ErrorStatus.NotApplicable);
@@ -468,9 +467,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d x = (Location + Vector3d.XAxis.RotateBy(Rotation, Vector3d.ZAxis)).TransformBy(m);
+            Rotation = Geometry2.TransformAngle(Location, Rotation, m);
             Location = Location.TransformBy(m);
-            Rotation = new Vector2d(x.X - Location.X, x.Y - Location.Y).Angle;
         }
 
         /// <summary>One text per line, top-left aligned lines stepping down by 5/3 of the height.</summary>
@@ -577,9 +575,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d x = (Position + Vector3d.XAxis.RotateBy(Rotation, Vector3d.ZAxis)).TransformBy(m);
+            Rotation = Geometry2.TransformAngle(Position, Rotation, m);
             Position = Position.TransformBy(m);
-            Rotation = new Vector2d(x.X - Position.X, x.Y - Position.Y).Angle;
             foreach (AttributeReference a in AttributeCollection.References) a.TransformBy(m);
         }
 
@@ -690,6 +687,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal static Matrix3d Scaling(Scale3d s) =>
             Matrix3d.AlignCoordinateSystem(Point3d.Origin, Vector3d.XAxis, Vector3d.YAxis, Vector3d.ZAxis,
                                            Point3d.Origin, Vector3d.XAxis * s.X, Vector3d.YAxis * s.Y, Vector3d.ZAxis * s.Z);
+
+        /// <summary>The angle that a direction at the point, at the given angle, has after the transform.</summary>
+        internal static double TransformAngle(Point3d at, double angle, Matrix3d m)
+        {
+            Point3d o = at.TransformBy(m), x = (at + Vector3d.XAxis.RotateBy(angle, Vector3d.ZAxis)).TransformBy(m);
+            return new Vector2d(x.X - o.X, x.Y - o.Y).Angle;
+        }
 
         internal static Point3d[] Box(Point3d origin, double dx, double dy, double w, double h, double rotation)
         {
