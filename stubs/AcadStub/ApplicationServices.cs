@@ -45,7 +45,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         /// <summary>Raised by Quit; the host then ends its loop.</summary>
         public static event EventHandler QuitWillStart;
-        public static event SystemVariableChangedEventHandler SystemVariableChanged;
 
         public static object GetSystemVariable(string name)
         {
@@ -89,7 +88,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     }
                     break;
             }
-            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
         }
 
         private static object Typed(object like, object value) =>
@@ -118,22 +116,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static void Quit()
         {
             QuitWillStart?.Invoke(null, EventArgs.Empty);
-            foreach (Document d in DocumentManager.Cast<Document>().ToList()) d.CloseAndDiscard();
+            DocumentManager.CloseAll();
         }
-
-        public static void UpdateScreen() { }
     }
-
-    public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
-
-    public class SystemVariableChangedEventArgs : EventArgs
-    {
-        public SystemVariableChangedEventArgs(string name, bool changed) { Name = name; Changed = changed; }
-        public string Name { get; }
-        public bool Changed { get; }
-    }
-
-    public enum DocumentLockMode { NotLocked = 0, AutoWrite = 1, NotLocked2 = 2, Write = 4, ProtectedAutoWrite = 20, Read = 32, ExclusiveWrite = 64 }
 
     public class DocumentLock : IDisposable
     {
@@ -142,7 +127,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
     }
 
     public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
-    public delegate void DocumentDestroyedEventHandler(object sender, DocumentDestroyedEventArgs e);
     public delegate void DocumentBeginCloseEventHandler(object sender, DocumentBeginCloseEventArgs e);
 
     public class DocumentCollectionEventArgs : EventArgs
@@ -151,17 +135,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public Document Document { get; }
     }
 
-    public class DocumentDestroyedEventArgs : EventArgs
-    {
-        public DocumentDestroyedEventArgs(string fileName) { FileName = fileName; }
-        public string FileName { get; }
-    }
-
-    public class DocumentBeginCloseEventArgs : EventArgs
-    {
-        internal bool vetoed;
-        public void Veto() => vetoed = true;
-    }
+    public class DocumentBeginCloseEventArgs : EventArgs { }
 
     public class DocumentCollection : IEnumerable
     {
@@ -180,22 +154,15 @@ namespace Autodesk.AutoCAD.ApplicationServices
             {
                 if (value == active) return;
                 if (value != null && !documents.Contains(value)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput, "Not an open document");
-                if (active != null) DocumentToBeDeactivated?.Invoke(this, new DocumentCollectionEventArgs(active));
                 active = value;
                 HostApplicationServices.WorkingDatabase = value?.Database;
                 if (value == null) return;
-                DocumentBecameCurrent?.Invoke(this, new DocumentCollectionEventArgs(value));
                 DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(value));
             }
         }
 
         public event DocumentCollectionEventHandler DocumentCreated;
         public event DocumentCollectionEventHandler DocumentActivated;
-        public event DocumentCollectionEventHandler DocumentBecameCurrent;
-        public event DocumentCollectionEventHandler DocumentToBeActivated;
-        public event DocumentCollectionEventHandler DocumentToBeDeactivated;
-        public event DocumentCollectionEventHandler DocumentToBeDestroyed;
-        public event DocumentDestroyedEventHandler DocumentDestroyed;
 
         /// <summary>Opens a drawing (DXF text whatever the extension) as a new active document; an open one is activated.</summary>
         public Document Open(string fileName, bool forReadOnly, string password)
@@ -205,7 +172,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if (open != null) { MdiActiveDocument = open; return open; }
             var db = new Database(false, false);
             db.ReadDwgFile(full, FileShare.Read, true, password);
-            return Added(new Document(db, full, forReadOnly));
+            return Added(new Document(db, full));
         }
 
         public Document Open(string fileName, bool forReadOnly) => Open(fileName, forReadOnly, null);
@@ -224,31 +191,25 @@ namespace Autodesk.AutoCAD.ApplicationServices
             else db = new Database(true, false);
             db.Modified = false;
             string name = "Drawing" + (++untitled) + ".dwg";
-            return Added(new Document(db, Path.Combine(Environment.CurrentDirectory, name), false));
+            return Added(new Document(db, Path.Combine(Environment.CurrentDirectory, name)));
         }
 
         private Document Added(Document doc)
         {
             documents.Add(doc);
             DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(doc));
-            DocumentToBeActivated?.Invoke(this, new DocumentCollectionEventArgs(doc));
             MdiActiveDocument = doc;
             return doc;
         }
 
         public Document GetDocument(Database db) => documents.FirstOrDefault(d => d.Database == db);
 
-        internal bool Close(Document doc)
+        internal void Close(Document doc)
         {
-            var args = new DocumentBeginCloseEventArgs();
-            doc.RaiseBeginClose(args);
-            if (args.vetoed) return false;
-            DocumentToBeDestroyed?.Invoke(this, new DocumentCollectionEventArgs(doc));
+            doc.RaiseBeginClose();
             documents.Remove(doc);
             if (active == doc) { active = null; MdiActiveDocument = documents.LastOrDefault(); }
             doc.DestroyWindow();
-            DocumentDestroyed?.Invoke(this, new DocumentDestroyedEventArgs(doc.Name));
-            return true;
         }
 
         public void CloseAll()
@@ -263,18 +224,16 @@ namespace Autodesk.AutoCAD.ApplicationServices
     {
         private AcadWindow window;
 
-        internal Document(Database database, string name, bool readOnly)
+        internal Document(Database database, string name)
         {
             Database = database;
             Name = name;
-            IsReadOnly = readOnly;
             Editor = new Editor(this);
         }
 
         public Database Database { get; }
         public Editor Editor { get; }
         public string Name { get; internal set; }
-        public bool IsReadOnly { get; }
         public bool IsActive => Application.DocumentManager.MdiActiveDocument == this;
         public bool IsDisposed { get; private set; }
 
@@ -282,25 +241,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public AcadWindow Window => window ?? (window = new AcadWindow(System.IO.Path.GetFileName(Name), this));
 
         public event DocumentBeginCloseEventHandler BeginDocumentClose;
-        public event EventHandler CloseWillStart;
-        public event CommandEventHandler CommandWillStart;
-        public event CommandEventHandler CommandEnded;
-        public event CommandEventHandler CommandCancelled;
 
-        internal void RaiseBeginClose(DocumentBeginCloseEventArgs e)
-        {
-            BeginDocumentClose?.Invoke(this, e);
-            if (!e.vetoed) CloseWillStart?.Invoke(this, EventArgs.Empty);
-        }
-
-        internal void RaiseCommand(string name, int state)
-        {
-            var e = new CommandEventArgs(name);
-            (state == 0 ? CommandWillStart : state == 1 ? CommandEnded : CommandCancelled)?.Invoke(this, e);
-        }
+        internal void RaiseBeginClose() => BeginDocumentClose?.Invoke(this, new DocumentBeginCloseEventArgs());
 
         public DocumentLock LockDocument() => new DocumentLock(this);
-        public DocumentLock LockDocument(DocumentLockMode lockMode, string globalCommandName, string localCommandName, bool promptIfFails) => new DocumentLock(this);
 
         /// <summary>Queues the string on the command line; it runs when the current command has ended.</summary>
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
@@ -325,14 +269,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
 
         public void Dispose() { }
-    }
-
-    public delegate void CommandEventHandler(object sender, CommandEventArgs e);
-
-    public class CommandEventArgs : EventArgs
-    {
-        public CommandEventArgs(string globalCommandName) { GlobalCommandName = globalCommandName; }
-        public string GlobalCommandName { get; }
     }
 }
 

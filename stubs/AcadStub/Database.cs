@@ -67,10 +67,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Handle Handle => new Handle(handle);
         public Database Database => database;
         public bool IsErased { get; internal set; }
-        public bool IsWriteEnabled { get; internal set; }
-        public void UpgradeOpen() { database?.TransactionManager.TopTransaction?.OpenedForWrite(this); IsWriteEnabled = true; }
+        public void UpgradeOpen() => database?.TransactionManager.TopTransaction?.OpenedForWrite(this);
         public void Erase() => Erase(true);
-        public virtual void Erase(bool erasing) { IsErased = erasing; }
+        public void Erase(bool erasing) { IsErased = erasing; }
         protected override bool KeepAlive => database != null;
 
         internal DBObject Snapshot() => (DBObject)MemberwiseClone();
@@ -118,19 +117,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool TileMode
         {
             get => CurrentLayoutName.Equals("Model", StringComparison.OrdinalIgnoreCase);
-            set { if (value != TileMode) CurrentLayoutName = value ? "Model" : Layouts().Where(l => !l.ModelType).OrderBy(l => l.TabOrder).Select(l => l.LayoutName).FirstOrDefault() ?? "Model"; }
+            set { if (value != TileMode) CurrentLayoutName = value ? "Model" : FirstPaperLayout()?.LayoutName ?? "Model"; }
         }
         internal string CurrentLayoutName { get; set; } = "Model";
         internal bool Modified { get; set; }
 
-        public Point3d Extmin => SpaceExtents(BlockTableRecord.ModelSpace, "$EXTMIN").MinPoint;
-        public Point3d Extmax => SpaceExtents(BlockTableRecord.ModelSpace, "$EXTMAX").MaxPoint;
-        public Point3d Pextmin => SpaceExtents(PaperSpaceName(), "$PEXTMIN").MinPoint;
-        public Point3d Pextmax => SpaceExtents(PaperSpaceName(), "$PEXTMAX").MaxPoint;
+        public Point3d Extmin => SpaceExtents(false).MinPoint;
+        public Point3d Extmax => SpaceExtents(false).MaxPoint;
+        public Point3d Pextmin => SpaceExtents(true).MinPoint;
+        public Point3d Pextmax => SpaceExtents(true).MaxPoint;
 
         public event DatabaseIOEventHandler SaveComplete;
-        public event ObjectEventHandler ObjectAppended;
-        public event ObjectEventHandler ObjectErased;
 
         internal DBObject Lookup(long handle) => objects.TryGetValue(handle, out DBObject o) ? o : null;
         internal IEnumerable<DBObject> AllObjects => objects.Values;
@@ -152,7 +149,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             objects[handle] = o;
             TransactionManager.TopTransaction?.Added(o);
             Modified = true;
-            if (o is Entity) ObjectAppended?.Invoke(this, new ObjectEventArgs(o));
             return o.ObjectId;
         }
 
@@ -162,8 +158,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (Lookup(o.ownerHandle) is BlockTableRecord owner) owner.entities.Remove(o.handle);
             o.database = null;
         }
-
-        internal void RaiseErased(DBObject o) => ObjectErased?.Invoke(this, new ObjectEventArgs(o));
 
         internal Layout AddLayout(string name, int tabOrder, string blockName)
         {
@@ -181,14 +175,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal Layout GetLayout(string name) =>
             Layouts().FirstOrDefault(l => l.LayoutName.Equals(name, StringComparison.OrdinalIgnoreCase));
 
+        /// <summary>The first paper-space layout by tab order (null when there is none).</summary>
+        internal Layout FirstPaperLayout() => Layouts().Where(l => !l.ModelType).OrderBy(l => l.TabOrder).FirstOrDefault();
+
         internal string PaperSpaceName()
         {
-            Layout l = TileMode ? Layouts().Where(x => !x.ModelType).OrderBy(x => x.TabOrder).FirstOrDefault() : GetLayout(CurrentLayoutName);
+            Layout l = TileMode ? FirstPaperLayout() : GetLayout(CurrentLayoutName);
             return l == null ? BlockTableRecord.PaperSpace : ((BlockTableRecord)Lookup(l.BlockTableRecordId.Value)).Name;
         }
 
-        private Extents3d SpaceExtents(string blockName, string variable)
+        /// <summary>The extents of model space, or of paper space (PaperSpaceName): its entities' bounds, else the header's (or empty) extents.</summary>
+        internal Extents3d SpaceExtents(bool paper)
         {
+            string blockName = paper ? PaperSpaceName() : BlockTableRecord.ModelSpace;
             var ext = new Extents3d();
             bool any = false;
             if (BlockTable.Has(blockName))
@@ -199,7 +198,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                         any = true;
                     }
             if (any) return ext;
-            bool paper = variable.StartsWith("$P");
             var min = Header.TryGetValue(paper ? "$PEXTMIN" : "$EXTMIN", out object a) ? (Point3d)a : new Point3d(1e20, 1e20, 1e20);
             var max = Header.TryGetValue(paper ? "$PEXTMAX" : "$EXTMAX", out object c) ? (Point3d)c : new Point3d(-1e20, -1e20, -1e20);
             return new Extents3d(min, max);
@@ -238,14 +236,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public DatabaseIOEventArgs(string fileName) { FileName = fileName; }
         public string FileName { get; }
-    }
-
-    public delegate void ObjectEventHandler(object sender, ObjectEventArgs e);
-
-    public class ObjectEventArgs : EventArgs
-    {
-        public ObjectEventArgs(DBObject o) { DBObject = o; }
-        public DBObject DBObject { get; }
     }
 
     public static class HostApplicationServices
@@ -302,7 +292,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 if (!forceOpenOnLockedLayer && o is Entity e && e.OnLockedLayer) throw new Runtime.Exception(ErrorStatus.OnLockedLayer);
                 OpenedForWrite(o);
-                o.IsWriteEnabled = true;
                 o.database.Modified = true;
             }
             return o;
@@ -492,10 +481,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 Layout l = Db.GetLayout(value) ?? throw new Runtime.Exception(ErrorStatus.InvalidInput, "No layout " + value);
                 Db.CurrentLayoutName = l.LayoutName;
-                LayoutSwitched?.Invoke(this, EventArgs.Empty);
             }
         }
-
-        public event EventHandler LayoutSwitched;
     }
 }

@@ -50,7 +50,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var blockHandles = new Dictionary<string, BlockTableRecord>(StringComparer.OrdinalIgnoreCase);
             var layoutRecords = new List<List<Pair>>();
             var layoutEntities = new List<KeyValuePair<Entity, string>>();
-            bool anyLayer = false;
 
             while (cur.At < pairs.Count && !cur.AtZero("EOF"))
             {
@@ -61,16 +60,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 {
                     if (section == "HEADER") { ReadHeader(db, cur); continue; }
                     string type = cur.Peek.Value;
-                    if (section == "TABLES" && type == "LAYER") { anyLayer = true; ReadLayer(db, cur.Record()); }
+                    if (section == "TABLES" && type == "LAYER") ReadLayer(db, cur.Record());
                     else if (section == "TABLES" && type == "STYLE") ReadStyle(db, cur.Record());
                     else if (section == "BLOCKS" && type == "BLOCK") ReadBlock(db, cur, blockHandles);
                     else if (section == "ENTITIES")
                     {
-                        List<Pair> head = cur.Pairs.Skip(cur.At + 1).TakeWhile(p => p.Code != 0).ToList();
-                        Entity e = ReadEntity(cur);
+                        Entity e = ReadEntity(cur, out List<Pair> r);
                         if (e != null)
-                            layoutEntities.Add(new KeyValuePair<Entity, string>(e, head.FirstOrDefault(p => p.Code == 410)?.Value
-                                ?? (head.Any(p => p.Code == 67 && p.I == 1) ? null : "Model")));
+                            layoutEntities.Add(new KeyValuePair<Entity, string>(e, r.FirstOrDefault(p => p.Code == 410)?.Value
+                                ?? (r.Any(p => p.Code == 67 && p.I == 1) ? null : "Model")));
                     }
                     else if (section == "OBJECTS" && type == "LAYOUT") layoutRecords.Add(cur.Record());
                     else cur.Record();
@@ -78,7 +76,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 cur.At++;
             }
 
-            if (!anyLayer || !db.LayerTable.Has("0")) { if (!db.LayerTable.Has("0")) db.LayerTable.Add(new LayerTableRecord { Name = "0" }); }
+            if (!db.LayerTable.Has("0")) db.LayerTable.Add(new LayerTableRecord { Name = "0" });
             var styles = db.Tables<TextStyleTable>(db.TextStyleTableId);
             if (!styles.Has("Standard")) styles.Add(new TextStyleTableRecord { Name = "Standard" });
             if (db.Header.TryGetValue("$CLAYER", out object clayer) && db.LayerTable.Has((string)clayer)) db.Clayer = db.LayerTable[(string)clayer];
@@ -113,9 +111,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             int tab = db.Layouts().Max(l => l.TabOrder);
             foreach (string name in layoutEntities.Select(x => x.Value ?? "").Where(n => n != "" && db.GetLayout(n) == null).Distinct(StringComparer.OrdinalIgnoreCase).ToList())
                 db.AddLayout(name, ++tab, NextPaperBlock(db, ref paperIndex));
-            if (!db.Layouts().Any(l => !l.ModelType)) db.AddLayout("Layout1", ++tab, NextPaperBlock(db, ref paperIndex));
+            if (db.FirstPaperLayout() == null) db.AddLayout("Layout1", ++tab, NextPaperBlock(db, ref paperIndex));
 
-            string firstPaper = db.Layouts().Where(l => !l.ModelType).OrderBy(l => l.TabOrder).First().LayoutName;
+            string firstPaper = db.FirstPaperLayout().LayoutName;
             foreach (var pair in layoutEntities)
             {
                 Layout l = db.GetLayout(pair.Value ?? firstPaper);
@@ -191,7 +189,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 if (handle.Length > 0) handles[handle] = block;
             while (cur.At < cur.Pairs.Count && !cur.AtZero("ENDBLK") && !cur.AtZero("ENDSEC"))
             {
-                Entity e = ReadEntity(cur);
+                Entity e = ReadEntity(cur, out _);
                 if (e != null) Append(block, e);
             }
             if (cur.AtZero("ENDBLK")) cur.Record();
@@ -204,11 +202,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
             block.AppendEntity(e);
         }
 
-        /// <summary>Reads one entity at the cursor (with its vertices or attributes); null for one not handled.</summary>
-        private static Entity ReadEntity(Cursor cur)
+        /// <summary>Reads one entity at the cursor (with its vertices or attributes); null for one not handled. Its own
+        /// group codes come back in r.</summary>
+        private static Entity ReadEntity(Cursor cur, out List<Pair> r)
         {
             string type = cur.Peek.Value;
-            List<Pair> r = cur.Record();
+            r = cur.Record();
             Entity e;
             switch (type)
             {
@@ -342,12 +341,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal static string Write(Database db)
         {
             var w = new Writer();
-            Layout current = db.GetLayout(db.CurrentLayoutName);
+            Extents3d model = db.SpaceExtents(false), paper = db.SpaceExtents(true);
             w.G(0, "SECTION").G(2, "HEADER").G(9, "$ACADVER").G(1, "AC1015")
              .G(9, "$CLAYER").G(8, ((LayerTableRecord)db.Clayer.GetObject(OpenMode.ForRead)).Name)
              .G(9, "$TILEMODE").G(70, db.TileMode ? 1 : 0)
-             .G(9, "$EXTMIN").P(10, db.Extmin).G(9, "$EXTMAX").P(10, db.Extmax)
-             .G(9, "$PEXTMIN").P(10, db.Pextmin).G(9, "$PEXTMAX").P(10, db.Pextmax);
+             .G(9, "$EXTMIN").P(10, model.MinPoint).G(9, "$EXTMAX").P(10, model.MaxPoint)
+             .G(9, "$PEXTMIN").P(10, paper.MinPoint).G(9, "$PEXTMAX").P(10, paper.MaxPoint);
             foreach (string name in ApplicationServices.Application.DrawingVariables)
                 if (db.Header.TryGetValue("$" + name, out object value))
                     w.G(9, "$" + name).G(value is double || name == "LTSCALE" ? 40 : 70, value is string t ? double.Parse(t, C) : value);

@@ -27,7 +27,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public void Add(string globalName, string localName) => Add(globalName, localName, localName);
         public void Add(string globalName, string localName, string displayName) =>
             Add(new Keyword { GlobalName = globalName, LocalName = localName, DisplayName = displayName });
-        public string Default { get; set; }
     }
 
     public abstract class PromptOptions
@@ -39,7 +38,6 @@ namespace Autodesk.AutoCAD.EditorInput
         }
         public string Message { get; set; }
         public KeywordCollection Keywords { get; } = new KeywordCollection();
-        public bool AppendKeywordsToMessage { get; set; } = true;
         public bool AllowNone { get; set; }
     }
 
@@ -49,7 +47,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptPointOptions(string messageAndKeywords, string globalKeywords) : base(messageAndKeywords, globalKeywords) { }
         public bool UseBasePoint { get; set; }
         public Point3d BasePoint { get; set; }
-        public bool AllowArbitraryInput { get; set; }
     }
 
     public class PromptCornerOptions : PromptPointOptions
@@ -104,7 +101,6 @@ namespace Autodesk.AutoCAD.EditorInput
     public class PromptSelectionOptions
     {
         public string MessageForAdding { get; set; } = "Select objects: ";
-        public bool SingleOnly { get; set; }
     }
 
     public class PromptResult
@@ -160,7 +156,6 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         private readonly TypedValue[] values;
         public SelectionFilter(TypedValue[] value) { values = value ?? new TypedValue[0]; }
-        public TypedValue[] GetFilter() => (TypedValue[])values.Clone();
 
         /// <summary>True when the entity passes the filter: groups are and-ed, -4 "&lt;OR" ... "OR&gt;" (and AND, NOT, XOR) nest.</summary>
         internal bool Matches(Entity e)
@@ -265,7 +260,7 @@ namespace Autodesk.AutoCAD.EditorInput
         private string Ask(PromptOptions options, bool allowSpaces)
         {
             string message = options.Message;
-            if (options.AppendKeywordsToMessage && options.Keywords.Count > 0 && !message.Contains("["))
+            if (options.Keywords.Count > 0 && !message.Contains("["))
                 message += " [" + string.Join("/", options.Keywords.Select(k => k.DisplayName)) + "]";
             return Ask(message, allowSpaces);
         }
@@ -276,7 +271,7 @@ namespace Autodesk.AutoCAD.EditorInput
             string answer = CommandLine.Read(allowSpaces);
             if (answer != null) WriteMessage(answer + Environment.NewLine);
             else WriteMessage("*Cancel*" + Environment.NewLine);
-            if (answer == null || answer == "\x1b" || answer == "\x03" || answer.Equals("*Cancel*", StringComparison.OrdinalIgnoreCase)) return null;
+            if (answer == null || CommandLine.IsCancel(answer)) return null;
             return answer.Trim();
         }
 
@@ -322,7 +317,6 @@ namespace Autodesk.AutoCAD.EditorInput
                 }
                 string k = MatchKeyword(options, a);
                 if (k != null) return new PromptPointResult(PromptStatus.Keyword, k, default(Point3d));
-                if (options.AllowArbitraryInput) return new PromptPointResult(PromptStatus.Keyword, a, default(Point3d));
                 WriteMessage("Invalid point." + Environment.NewLine);
             }
         }
@@ -400,7 +394,6 @@ namespace Autodesk.AutoCAD.EditorInput
                 if (a == null) return new PromptResult(PromptStatus.Cancel, "");
                 if (a.Length == 0)
                 {
-                    if (options.Keywords.Default != null) return new PromptResult(PromptStatus.OK, options.Keywords.Default);
                     if (options.AllowNone) return new PromptResult(PromptStatus.None, "");
                     continue;
                 }
@@ -450,7 +443,7 @@ namespace Autodesk.AutoCAD.EditorInput
         private IEnumerable<Entity> SpaceEntities(string layout, bool visibleOnly) =>
             Db.AllObjects.OfType<Entity>()
               .Where(e => !e.IsErased && (layout == null ? LayoutOf(e) != "" : LayoutOf(e).Equals(layout, StringComparison.OrdinalIgnoreCase)))
-              .Where(e => !visibleOnly || !(Db.LayerTable.Find(e.Layer) is LayerTableRecord l) || !(l.IsOff || l.IsFrozen))
+              .Where(e => !visibleOnly || !(e.LayerRecord is LayerTableRecord l) || !(l.IsOff || l.IsFrozen))
               .OrderBy(e => e.handle).ToList();
 
         /// <summary>The pick distance: PICKBOX drawing units scaled to the current view height over 500.</summary>
@@ -479,13 +472,15 @@ namespace Autodesk.AutoCAD.EditorInput
             return w;
         }
 
+        private static bool Inside(Extents3d b, Extents3d w) =>
+            b.MinPoint.X >= w.MinPoint.X && b.MinPoint.Y >= w.MinPoint.Y && b.MaxPoint.X <= w.MaxPoint.X && b.MaxPoint.Y <= w.MaxPoint.Y;
+
         /// <summary>Visible entities of the current space lying wholly inside the window.</summary>
         public PromptSelectionResult SelectWindow(Point3d pt1, Point3d pt2) => SelectWindow(pt1, pt2, null);
         public PromptSelectionResult SelectWindow(Point3d pt1, Point3d pt2, SelectionFilter filter)
         {
             Extents3d w = WindowOf(pt1, pt2);
-            return Select(SpaceEntities(Db.CurrentLayoutName, true).Where(e => e.Bounds is Extents3d b
-                && b.MinPoint.X >= w.MinPoint.X && b.MinPoint.Y >= w.MinPoint.Y && b.MaxPoint.X <= w.MaxPoint.X && b.MaxPoint.Y <= w.MaxPoint.Y), filter);
+            return Select(SpaceEntities(Db.CurrentLayoutName, true).Where(e => e.Bounds is Extents3d b && Inside(b, w)), filter);
         }
 
         /// <summary>Visible entities of the current space inside or crossing the window.</summary>
@@ -502,7 +497,7 @@ namespace Autodesk.AutoCAD.EditorInput
             return Select(SpaceEntities(Db.CurrentLayoutName, true).Where(e =>
             {
                 if (!(e.Bounds is Extents3d b) || b.MaxPoint.X < w.MinPoint.X || b.MinPoint.X > w.MaxPoint.X || b.MaxPoint.Y < w.MinPoint.Y || b.MinPoint.Y > w.MaxPoint.Y) return false;
-                if (b.MinPoint.X >= w.MinPoint.X && b.MinPoint.Y >= w.MinPoint.Y && b.MaxPoint.X <= w.MaxPoint.X && b.MaxPoint.Y <= w.MaxPoint.Y) return true;
+                if (Inside(b, w)) return true;
                 var hits = new Point3dCollection();
                 e.IntersectWith(box, Intersect.OnBothOperands, hits, IntPtr.Zero, IntPtr.Zero);
                 return hits.Count > 0 || Geometry2.DistanceTo(box, b.MinPoint) == 0;
@@ -540,16 +535,16 @@ namespace Autodesk.AutoCAD.EditorInput
                 else { WriteMessage("Invalid selection." + Environment.NewLine); continue; }
                 if (part.Value != null) ids.AddRange(part.Value.GetObjectIds().Where(id => !ids.Contains(id)));
                 WriteMessage(ids.Count + " found" + Environment.NewLine);
-                if (options.SingleOnly && ids.Count > 0) break;
             }
-            return ids.Count == 0 ? new PromptSelectionResult(PromptStatus.Error) : new PromptSelectionResult(ids.ToArray());
+            return new PromptSelectionResult(ids.ToArray());
         }
 
         /// <summary>The document's current view; at first the extents of the current space.</summary>
         public ViewTableRecord GetCurrentView()
         {
             if (view != null) return Copy(view);
-            Point3d min = Db.TileMode ? Db.Extmin : Db.Pextmin, max = Db.TileMode ? Db.Extmax : Db.Pextmax;
+            Extents3d extents = Db.SpaceExtents(!Db.TileMode);
+            Point3d min = extents.MinPoint, max = extents.MaxPoint;
             if (min.X > max.X) { min = new Point3d(0, 0, 0); max = new Point3d(420, 297, 0); }
             return new ViewTableRecord
             {
@@ -564,7 +559,5 @@ namespace Autodesk.AutoCAD.EditorInput
         {
             CenterPoint = v.CenterPoint, Height = v.Height, Width = v.Width, Target = v.Target, ViewDirection = v.ViewDirection, ViewTwist = v.ViewTwist
         };
-
-        public void UpdateScreen() { }
     }
 }

@@ -94,7 +94,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
         public ObjectId LayerId
         {
-            get => database?.LayerTable.Find(Layer)?.ObjectId ?? ObjectId.Null;
+            get => LayerRecord?.ObjectId ?? ObjectId.Null;
             set => Layer = ((LayerTableRecord)value.GetObject(OpenMode.ForRead)).Name;
         }
         public ObjectId BlockId => OwnerId;
@@ -103,9 +103,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string Linetype { get; set; } = "ByLayer";
         public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
         public bool Visible { get; set; } = true;
-        internal bool Highlighted;
 
-        internal bool OnLockedLayer => database?.LayerTable.Find(Layer) is LayerTableRecord l && l.IsLocked;
+        /// <summary>The record of the entity's layer in its database (null outside a database).</summary>
+        internal LayerTableRecord LayerRecord => database?.LayerTable.Find(Layer) as LayerTableRecord;
+        internal bool OnLockedLayer => LayerRecord is LayerTableRecord l && l.IsLocked;
 
         public void SetDatabaseDefaults() => SetDatabaseDefaults(database ?? HostApplicationServices.WorkingDatabase);
         public void SetDatabaseDefaults(Database db)
@@ -116,10 +117,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             LineWeight = LineWeight.ByLayer;
         }
 
-        public void Highlight() => Highlighted = true;
-        public void Unhighlight() => Highlighted = false;
-        public void Highlight(FullSubentityPath path, bool highlightAll) => Highlighted = true;
-        public void Unhighlight(FullSubentityPath path, bool highlightAll) => Highlighted = false;
+        public void Highlight(FullSubentityPath path, bool highlightAll) { }
+        public void Unhighlight(FullSubentityPath path, bool highlightAll) { }
 
         /// <summary>The entity's outline as polylines of points (texts as their boxes, arcs as chords).</summary>
         internal abstract IEnumerable<Point3d[]> Outline();
@@ -160,12 +159,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Geometry2.Intersections(this, entityPointer, intersectType, points);
         public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, long thisGraphicSystemMarker, long otherGraphicSystemMarker) =>
             Geometry2.Intersections(this, entityPointer, intersectType, points);
-
-        public override void Erase(bool erasing)
-        {
-            base.Erase(erasing);
-            if (erasing) database?.RaiseErased(this);
-        }
     }
 
     public abstract class Curve : Entity
@@ -409,11 +402,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double Oblique { get; set; }
         public double Rotation { get; set; }
         public string TextStyleName { get; set; } = "Standard";
-        public ObjectId TextStyleId
-        {
-            get => database?.Tables<TextStyleTable>(database.TextStyleTableId).Find(TextStyleName)?.ObjectId ?? ObjectId.Null;
-            set => TextStyleName = ((SymbolTableRecord)value.GetObject(OpenMode.ForRead)).Name;
-        }
 
         /// <summary>Box of the text: each character is taken as one height wide times the width factor.</summary>
         internal override IEnumerable<Point3d[]> Outline()
@@ -428,10 +416,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d x = (Position + Vector3d.XAxis.RotateBy(Rotation, Vector3d.ZAxis)).TransformBy(m);
+            Rotation = Geometry2.TransformAngle(Position, Rotation, m);
             Position = Position.TransformBy(m);
             AlignmentPoint = AlignmentPoint.TransformBy(m);
-            Rotation = new Vector2d(x.X - Position.X, x.Y - Position.Y).Angle;
         }
 
         public override void Explode(DBObjectCollection entitySet) => throw new Runtime.Exception(ErrorStatus.NotApplicable);
@@ -480,9 +467,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d x = (Location + Vector3d.XAxis.RotateBy(Rotation, Vector3d.ZAxis)).TransformBy(m);
+            Rotation = Geometry2.TransformAngle(Location, Rotation, m);
             Location = Location.TransformBy(m);
-            Rotation = new Vector2d(x.X - Location.X, x.Y - Location.Y).Angle;
         }
 
         /// <summary>One text per line, top-left aligned lines stepping down by 5/3 of the height.</summary>
@@ -589,9 +575,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d m)
         {
-            Point3d x = (Position + Vector3d.XAxis.RotateBy(Rotation, Vector3d.ZAxis)).TransformBy(m);
+            Rotation = Geometry2.TransformAngle(Position, Rotation, m);
             Position = Position.TransformBy(m);
-            Rotation = new Vector2d(x.X - Position.X, x.Y - Position.Y).Angle;
             foreach (AttributeReference a in AttributeCollection.References) a.TransformBy(m);
         }
 
@@ -702,6 +687,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal static Matrix3d Scaling(Scale3d s) =>
             Matrix3d.AlignCoordinateSystem(Point3d.Origin, Vector3d.XAxis, Vector3d.YAxis, Vector3d.ZAxis,
                                            Point3d.Origin, Vector3d.XAxis * s.X, Vector3d.YAxis * s.Y, Vector3d.ZAxis * s.Z);
+
+        /// <summary>The angle that a direction at the point, at the given angle, has after the transform.</summary>
+        internal static double TransformAngle(Point3d at, double angle, Matrix3d m)
+        {
+            Point3d o = at.TransformBy(m), x = (at + Vector3d.XAxis.RotateBy(angle, Vector3d.ZAxis)).TransformBy(m);
+            return new Vector2d(x.X - o.X, x.Y - o.Y).Angle;
+        }
 
         internal static Point3d[] Box(Point3d origin, double dx, double dy, double w, double h, double rotation)
         {

@@ -1,7 +1,7 @@
 // Stand-in glue, not part of AutoCAD: the managed side of stubs/native/libnativestub.so, the stand-in for Windows'
 // DLLs, AutoCAD's native exports and the BelrevelData DLL. The C side calls back here for what needs this process's
 // windows (Windows Forms controls, found by handle) or the stand-in's active drawing. Register runs by itself when
-// this assembly loads; the host also calls it at start.
+// this assembly loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,7 +39,11 @@ namespace AcadStub.Native
         private static readonly Assembly Forms = typeof(Control).Assembly;
         private static readonly Type XplatUI = Forms.GetType("System.Windows.Forms.XplatUI");
         private static readonly Type Msg = Forms.GetType("System.Windows.Forms.Msg");
+        private static readonly Type X11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        // Its message calls, looked up once (null under another runtime, where a message then fails as it did).
+        private static readonly MethodInfo SendMessage = XplatUI?.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null);
+        private static readonly MethodInfo PostMessage = XplatUI?.GetMethod("PostMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null);
 
         private static Callback callback;
         private static readonly Dictionary<IntPtr, object> GdiObjects = new Dictionary<IntPtr, object>();
@@ -55,15 +59,12 @@ namespace AcadStub.Native
         /// <summary>AutoCAD's setting whether pasting an OLE object shows its dialog (acedSetUsingOleDlg).</summary>
         public static bool UsingOleDialog = true;
 
-        public static void Register()
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Register()
         {
-            if (callback != null) return;
             callback = Call;
             NativeStub_Register(callback);
         }
-
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void RegisterOnLoad() => Register();
 
         private static IntPtr Call(Op op, IntPtr a, IntPtr b, IntPtr c, IntPtr d)
         {
@@ -81,16 +82,14 @@ namespace AcadStub.Native
                     // A Windows combo box handles CB_SETDROPPEDWIDTH itself; Mono's does not.
                     if ((int)(long)b == 0x160 && window is ComboBox box) return OnUi(box, () => (IntPtr)(box.DropDownWidth = (int)(long)c));
                     // A message sent from another thread waits for the window's own thread to handle it.
-                    Func<IntPtr> send = () => (IntPtr)XplatUI.GetMethod("SendMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d });
+                    Func<IntPtr> send = () => (IntPtr)SendMessage.Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d });
                     IntPtr result = window == null ? send() : OnUi(window, send);
                     // WM_SYSCOMMAND SC_MOVE: where Windows' default window procedure lets the mouse drag the window,
                     // X11 asks the window manager to (_NET_WM_MOVERESIZE_MOVE, 8).
                     if ((int)(long)b == 0x112 && ((int)(long)c & 0xFFF0) == 0xF010 && window != null) OnUi(window, () => MoveResize(window.TopLevelControl ?? window, 8));
                     return result;
                 case Op.Post:
-                    return (bool)XplatUI.GetMethod("PostMessage", Any, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                        .Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
+                    return (bool)PostMessage.Invoke(null, new object[] { a, Enum.ToObject(Msg, (int)(long)b), c, d }) ? (IntPtr)1 : IntPtr.Zero;
                 case Op.Find:
                     return FindWindow(Marshal.PtrToStringUni(a), Marshal.PtrToStringUni(b));
                 case Op.Capture:
@@ -306,21 +305,22 @@ namespace AcadStub.Native
                 case 0x11: return (Control.ModifierKeys & Keys.Control) != 0;
                 case 0x12: return (Control.ModifierKeys & Keys.Alt) != 0;
             }
-            Type x11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
-            object driver = x11.GetField("Instance", Any)?.GetValue(null);
-            object keyboard = driver == null ? null : x11.GetField("Keyboard", Any).GetValue(driver);
+            object driver = X11Driver;
+            object keyboard = driver == null ? null : X11.GetField("Keyboard", Any).GetValue(driver);
             return keyboard != null && key >= 0 && key < 256 && (((byte[])keyboard.GetType().GetField("key_state_table", Any).GetValue(keyboard))[key] & 0x80) != 0;
         }
 
+        /// <summary>Mono's X11 window driver (null when another one runs).</summary>
+        private static object X11Driver => X11.GetField("Instance", Any)?.GetValue(null);
+
         private static IntPtr MoveResize(Control window, int direction)
         {
-            Type x11 = Forms.GetType("System.Windows.Forms.XplatUIX11");
-            object driver = x11.GetField("Instance", Any)?.GetValue(null);
+            object driver = X11Driver;
             if (driver == null) return IntPtr.Zero;
             object hwnd = Forms.GetType("System.Windows.Forms.Hwnd").GetMethod("ObjectFromHandle", Any).Invoke(null, new object[] { window.Handle });
             Point p = Cursor.Position;
-            x11.GetMethod("SendNetWMMessage", Any, null, new[] { typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr) }, null)
-                .Invoke(driver, new object[] { hwnd.GetType().GetField("whole_window", Any).GetValue(hwnd), x11.GetField("_NET_WM_MOVERESIZE", Any).GetValue(null), (IntPtr)p.X, (IntPtr)p.Y, (IntPtr)direction, (IntPtr)1 });
+            X11.GetMethod("SendNetWMMessage", Any, null, new[] { typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(driver, new object[] { hwnd.GetType().GetField("whole_window", Any).GetValue(hwnd), X11.GetField("_NET_WM_MOVERESIZE", Any).GetValue(null), (IntPtr)p.X, (IntPtr)p.Y, (IntPtr)direction, (IntPtr)1 });
             return IntPtr.Zero;
         }
 

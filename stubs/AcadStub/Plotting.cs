@@ -53,15 +53,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public Extents2d PlotPaperMargins
-        {
-            get
-            {
-                PlottingServices.MediaInfo m = PlottingServices.PlotterSettings.Device(PlotConfigurationName)?.Media(CanonicalMediaName);
-                return m == null ? new Extents2d(0, 0, 0, 0) : new Extents2d(m.Left, m.Bottom, m.Right, m.Top);
-            }
-        }
-
         public void CopyFrom(DBObject other)
         {
             var o = (PlotSettings)other;
@@ -270,10 +261,6 @@ namespace Autodesk.AutoCAD.PlottingServices
         {
             get { var s = new StringCollection(); s.AddRange(PlotterSettings.StyleTables.Where(x => x.EndsWith(".ctb", StringComparison.OrdinalIgnoreCase)).ToArray()); return s; }
         }
-        public static StringCollection StyleSheets
-        {
-            get { var s = new StringCollection(); s.AddRange(PlotterSettings.StyleTables.ToArray()); return s; }
-        }
         public static PlotConfig CurrentConfig { get; private set; }
 
         public static PlotConfig SetCurrentConfig(string deviceName)
@@ -310,10 +297,7 @@ namespace Autodesk.AutoCAD.PlottingServices
         }
     }
 
-    public class PlotPageInfo : DisposableWrapper
-    {
-        public int EntityCount { get; internal set; }
-    }
+    public class PlotPageInfo : DisposableWrapper { }
 
     public class PlotProgressDialog : DisposableWrapper { }
 
@@ -321,8 +305,7 @@ namespace Autodesk.AutoCAD.PlottingServices
     {
         private static PlotEngine active;
         public static ProcessPlotState ProcessPlotState => active != null ? ProcessPlotState.ForegroundPlotting : ProcessPlotState.NotPlotting;
-        public static PlotEngine CreatePublishEngine() => CreateEngine();
-        private static PlotEngine CreateEngine()
+        public static PlotEngine CreatePublishEngine()
         {
             if (active != null) throw new Runtime.Exception(ErrorStatus.NotApplicable, "A plot is in progress");
             return active = new PlotEngine();
@@ -335,8 +318,6 @@ namespace Autodesk.AutoCAD.PlottingServices
     public class PlotEngine : DisposableWrapper
     {
         private string target;
-        private string documentName;
-        private int copies;
         private PlotInfo page;
         private readonly StringBuilder text = new StringBuilder();
         private int pageCount;
@@ -348,14 +329,8 @@ namespace Autodesk.AutoCAD.PlottingServices
 
         public void BeginDocument(PlotInfo plotInfo, string documentName, object parameters, int copies, bool plotToFile, string fileName)
         {
-            this.documentName = documentName;
-            this.copies = copies;
             if (plotToFile && !string.IsNullOrEmpty(fileName)) target = fileName;
-            else
-            {
-                Directory.CreateDirectory(PlotterSettings.SpoolFolder);
-                target = Path.Combine(PlotterSettings.SpoolFolder, Path.GetFileName(documentName) + "-" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".plt");
-            }
+            else target = Path.Combine(PlotterSettings.SpoolFolder, Path.GetFileName(documentName) + "-" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".plt");
             text.Clear();
             text.AppendLine("PLOT " + documentName).AppendLine("Copies: " + copies);
         }
@@ -384,8 +359,7 @@ namespace Autodesk.AutoCAD.PlottingServices
             {
                 if (!(id.GetObject(OpenMode.ForRead) is Entity e) || !(e.Bounds is Extents3d b)) continue;
                 if (s.PlotType == PlotType.Window && (b.MaxPoint.X < w.MinPoint.X || b.MinPoint.X > w.MaxPoint.X || b.MaxPoint.Y < w.MinPoint.Y || b.MinPoint.Y > w.MaxPoint.Y)) continue;
-                if (space.database.LayerTable.Find(e.Layer) is LayerTableRecord l && (l.IsOff || l.IsFrozen || !l.IsPlottable)) continue;
-                pageInfo.EntityCount++;
+                if (e.LayerRecord is LayerTableRecord l && (l.IsOff || l.IsFrozen || !l.IsPlottable)) continue;
                 text.AppendLine(string.Format(c, "  {0} layer={1} {2},{3} - {4},{5}{6}", e.DxfName, e.Layer, b.MinPoint.X, b.MinPoint.Y, b.MaxPoint.X, b.MaxPoint.Y,
                     e is DBText t ? " \"" + t.TextString + "\"" : e is MText m ? " \"" + m.Text + "\"" : e is BlockReference r ? " " + r.Name : ""));
             }
