@@ -66,6 +66,10 @@ namespace MelroNix.Tests
 
         private static readonly double[][] ThreeFrames = { new[] { 0d, 0, 420, 297 }, new[] { 500d, 0, 420, 297 }, new[] { 1000d, 0, 420, 297 } };
 
+        /// <summary>The texts S1, S2 and S3, one in the middle of each of ThreeFrames.</summary>
+        private static readonly string FrameTexts = string.Concat(ThreeFrames.Select((r, i) => string.Format(CultureInfo.InvariantCulture,
+            "  0\nTEXT\n  8\n0\n 10\n{0}\n 20\n150\n 30\n0\n 40\n10\n  1\nS{1}\n", r[0] + 200, i + 1)));
+
         /// <summary>Loads the plug-in (Main creates the dialog), opens the drawing and shows the dialog with the AcadPrintIn
         /// command, then chooses printer, paper and output through its controls.</summary>
         private void Open(string drawing, bool choose = true)
@@ -218,16 +222,68 @@ namespace MelroNix.Tests
         [Fact]
         public void AllFramesButtonPlotsEachFrameOnItsOwnSheet()
         {
-            Open(Drawing("plan.dxf", ThreeFrames));
+            Open(Drawing("plan.dxf", ThreeFrames, "", FrameTexts));
 
             Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
 
             Assert.Equal(new[] { "plan_001.pdf", "plan_002.pdf", "plan_003.pdf" }, Plots());
             string first = File.ReadAllText(Path.Combine(dir, "plan_001.pdf"));
             Assert.Contains("Device: DWG To PDF.pc3", first);
-            Assert.Contains("Media: ISO_full_bleed_A3_(297.00_x_420.00_MM)", first);
             Assert.Contains("Window: -0.042,-0.0297 - 420.042,297.0297", first);
+            for (int i = 0; i < 3; i++)
+            {
+                string plot = File.ReadAllText(Path.Combine(dir, Plots()[i]));
+                Assert.Contains("Media: ISO_full_bleed_A3_(297.00_x_420.00_MM)", plot);
+                // Each file holds its own frame's text and no other.
+                Assert.Equal(new[] { "S" + (i + 1) }, new[] { "S1", "S2", "S3" }.Where(s => plot.Contains("\"" + s + "\"")).ToArray());
+            }
             Assert.False(Dialog.Visible);
+        }
+
+        [Fact]
+        public void BlockAttributeTokensNameThePlotsAfterTheInsertInsideEachFrame()
+        {
+            // Block TK holds only the attribute NO; it is inserted inside the first two frames.
+            string block = "  0\nBLOCK\n  8\n0\n  2\nTK\n 70\n2\n 10\n0\n 20\n0\n 30\n0\n"
+                + "  0\nATTDEF\n  8\n0\n 10\n0\n 20\n0\n 30\n0\n 40\n3\n  1\n\n  3\nNo\n  2\nNO\n 70\n0\n  0\nENDBLK\n  8\n0\n";
+            string inserts = string.Concat(new[] { 0, 500 }.Select(x => "  0\nINSERT\n  8\n0\n 66\n1\n  2\nTK\n 10\n" + (x + 300) + "\n 20\n10\n 30\n0\n"
+                + "  0\nATTRIB\n  8\n0\n 10\n" + (x + 300) + "\n 20\n10\n 30\n0\n 40\n3\n  1\nA" + x + "\n  2\nNO\n 70\n0\n  0\nSEQEND\n  8\n0\n"));
+            Open(Drawing("frames.dxf", ThreeFrames, block, inserts + FrameTexts));
+            Host.Invoke(() => Get<TextBox>("PrintOutNameBox").Text = "{tk:No/}-{SheetSet}");
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(new[] { "-frames_003.pdf", "A0-frames_001.pdf", "A500-frames_002.pdf" },
+                Directory.GetFiles(dir, "*.pdf").Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal).ToArray());
+        }
+
+        [Fact]
+        public void SortedByTitleBlockAttributesFramesThatAreNoInsertsArePlotted()
+        {
+            // Sort way 8 reads the title-block attributes of inserted frames; polyline frames
+            // have none and keep empty texts.
+            Open(Drawing("frames.dxf", ThreeFrames, "", FrameTexts));
+            Host.Invoke(() => Get<ComboBox>("SortCombo").SelectedIndex = 8);
+            AppState.PrintSettings.TkSetWay = 1;
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(3, Plots().Length);
+        }
+
+        [Fact]
+        public void WithoutFramesTheDrawnAreasArePlotted()
+        {
+            // TkNoTk: the boxes of what is drawn, merged where they touch, stand for frames; here
+            // the areas are only spanned by a diagonal line.
+            string lines = string.Concat(ThreeFrames.Select(r => string.Format(CultureInfo.InvariantCulture,
+                "  0\nLINE\n  8\n0\n 10\n{0}\n 20\n0\n 30\n0\n 11\n{1}\n 21\n297\n 31\n0\n", r[0], r[0] + r[2])));
+            Open(Drawing("frames.dxf", new double[0][], "", lines + FrameTexts));
+            Host.Invoke(() => Get<CheckBox>("NoTkCheck").Checked = true);
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(3, Directory.GetFiles(dir, "frames_*.pdf").Length);
         }
 
         [Fact]
