@@ -18,9 +18,15 @@ using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 namespace MelroNix.Tests
 {
     /// <summary>The drawing-tab toolbar as Main makes it at NETLOAD, driven through its own items in the host.</summary>
-    public class ToolBarTests
+    public class ToolBarTests : IClassFixture<ToolBarTests.Folder>
     {
         private static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "toolbar-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        /// <summary>Deletes Dir after the class's last test.</summary>
+        public sealed class Folder : IDisposable
+        {
+            public void Dispose() => Directory.Delete(Dir, true);
+        }
 
         private static AcadToolBar Bar => (AcadToolBar)typeof(Main).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         private static T Field<T>(string name) => (T)typeof(AcadToolBar).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Bar);
