@@ -162,9 +162,7 @@ namespace MelroNix.Tests
         public void TabMenuSavesAndClosesTheDrawings()
         {
             string a = Drawing("ma", Line("0", 0, 0, 10, 0)), b = Drawing("mb"), c = Drawing("mc");
-            string opened = Path.Combine(Dir, "opened.log");
-            Environment.SetEnvironmentVariable("MELRONIX_OPENED", opened);
-            Environment.SetEnvironmentVariable("PATH", Opener + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            string opened = UseOpener("opened.log");
             Start(a, b);
             Host.Invoke(() => Application.SetSystemVariable("LTSCALE", 3.0));
             MenuClick(1, "saveDocumentMenuItem");
@@ -267,9 +265,7 @@ namespace MelroNix.Tests
         [Fact]
         public void LinksAndHelpUseTheOpenerAndTheOleSetting()
         {
-            string opened = Path.Combine(Dir, "help.log");
-            Environment.SetEnvironmentVariable("MELRONIX_OPENED", opened);
-            Environment.SetEnvironmentVariable("PATH", Opener + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            string opened = UseOpener("help.log");
             Start(Drawing("ha"));
             Click("techSupportMenuItem");
             Recorded(opened, 1);
@@ -290,6 +286,16 @@ namespace MelroNix.Tests
         {
             for (int i = 0; i < 100 && (!File.Exists(log) || File.ReadAllLines(log).Length < count); i++) System.Threading.Thread.Sleep(50);
             return File.ReadAllLines(log);
+        }
+
+        /// <summary>Puts the opener stand-in first on PATH (once) and has it record into the given log of Dir; returns the log's path.</summary>
+        private static string UseOpener(string log)
+        {
+            string opened = Path.Combine(Dir, log);
+            Environment.SetEnvironmentVariable("MELRONIX_OPENED", opened);
+            string path = Environment.GetEnvironmentVariable("PATH");
+            if (!path.StartsWith(Opener + Path.PathSeparator, StringComparison.Ordinal)) Environment.SetEnvironmentVariable("PATH", Opener + Path.PathSeparator + path);
+            return opened;
         }
 
         /// <summary>The opener stand-in (stubs/opener) of this source tree.</summary>
