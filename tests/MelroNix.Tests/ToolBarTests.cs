@@ -284,7 +284,12 @@ namespace MelroNix.Tests
         /// <summary>The lines the opener stand-in wrote (it runs in its own process), once there are as many as expected.</summary>
         private static string[] Recorded(string log, int count)
         {
-            for (int i = 0; i < 100 && (!File.Exists(log) || File.ReadAllLines(log).Length < count); i++) System.Threading.Thread.Sleep(50);
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!File.Exists(log) || File.ReadAllLines(log).Length < count)
+            {
+                Assert.True(DateTime.Now < end, "fewer than " + count + " lines in " + log);
+                System.Threading.Thread.Sleep(50);
+            }
             return File.ReadAllLines(log);
         }
 
