@@ -351,20 +351,30 @@ namespace MelroNix.Tests
             private int prompts;
             public ShiftAtPrompts(int press, int release) { this.press = press; this.release = release; }
 
+            /// <summary>Shift was pressed and not yet released.</summary>
+            public bool Held { get; private set; }
+
             public override void Write(string value)
             {
                 base.Write(value);
                 if (!value.Contains("图框")) return;
                 prompts++;
-                if (prompts != press && prompts != release) return;
+                if (prompts == press || prompts == release) Shift(prompts == press);
+            }
+
+            /// <summary>Presses or releases Shift on the X display, then (on the host's UI thread) waits until the program sees it so.</summary>
+            public void Shift(bool down)
+            {
                 IntPtr display = XOpenDisplay(IntPtr.Zero);
-                XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)0xffe1), prompts == press, UIntPtr.Zero);
+                XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)0xffe1), down, UIntPtr.Zero);
                 XFlush(display);
-                for (int i = 0; i < 40 && ((Control.ModifierKeys & Keys.Shift) != 0) != (prompts == press); i++)
+                Held = down;
+                for (int i = 0; i < 40 && ((Control.ModifierKeys & Keys.Shift) != 0) != down; i++)
                 {
                     Thread.Sleep(25);
                     Application.DoEvents();
                 }
+                Assert.True(((Control.ModifierKeys & Keys.Shift) != 0) == down, "Shift not " + (down ? "down" : "up") + " after 1 s");
             }
         }
 
@@ -372,8 +382,14 @@ namespace MelroNix.Tests
         public void AShiftPickTakesAPickedFrameBackOut()
         {
             Open(Drawing("plan.dxf", ThreeFrames));
+            // X sends the keys to the window under the pointer, and the dialog hides while frames are picked: AutoCAD's
+            // window (its stand-in) is shown over the whole screen, as the user's is under the pointer.
+            Autodesk.AutoCAD.Windows.Window acad = Autodesk.AutoCAD.ApplicationServices.Application.MainWindow;
+            var before = Host.Invoke(() => Tuple.Create(acad.Visible, acad.Location, acad.Size));
+            Host.Invoke(() => { acad.Location = System.Drawing.Point.Empty; acad.Size = Screen.PrimaryScreen.Bounds.Size; acad.Visible = true; });
             TextWriter console = CommandLine.Out;
-            CommandLine.Out = new ShiftAtPrompts(3, 4);
+            var shift = new ShiftAtPrompts(3, 4);
+            CommandLine.Out = shift;
             try
             {
                 // The first and third frame, the first again with Shift held, then Enter.
@@ -383,6 +399,9 @@ namespace MelroNix.Tests
             finally
             {
                 CommandLine.Out = console;
+                // Not left pressed for the later tests when this one failed before the fourth prompt.
+                if (shift.Held) Host.Invoke(() => shift.Shift(false));
+                Host.Invoke(() => { acad.Visible = before.Item1; acad.Location = before.Item2; acad.Size = before.Item3; });
             }
 
             Assert.Single(Plots());
