@@ -556,10 +556,10 @@ namespace MelroNix.Tests
         [Fact]
         public void BatchListIsEditedAndKeptWithTheDialog()
         {
-            string[] names = new[] { "c10", "a2", "b1" }.Select(n => n + Hidden(3288)).ToArray();
+            string[] paths = new[] { "c10", "a2", "b1" }.Select(n => ListedDrawing(n, ThreeFrames[0])).ToArray();
+            string[] names = paths.Select(Path.GetFileName).ToArray();
             string listFile = Path.Combine(dir, "list.txt");
-            foreach (string n in names) ListedDrawing(n.Substring(0, n.Length - Hidden(3288).Length), ThreeFrames[0]);
-            File.WriteAllLines(listFile, names.Select(n => Path.Combine(dir, n)).Concat(new[] { "", Path.Combine(dir, "gone" + Hidden(3288)) }));
+            File.WriteAllLines(listFile, paths.Concat(new[] { "", Path.Combine(dir, "gone" + Hidden(3288)) }));
             Open(null);
             Host.Invoke(() =>
             {
