@@ -543,6 +543,20 @@ namespace MelroNix.Tests
         /// <summary>Drawings the batch list takes: their names end in the drawing extension, a hidden string.</summary>
         private string ListedDrawing(string name, params double[][] rects) => Drawing(name + Hidden(3288), rects);
 
+        /// <summary>Writes the list file and has the dialog load it into its emptied batch list, then shows the list (after
+        /// loading: shown empty, the plot buttons are disabled).</summary>
+        private void LoadList(IEnumerable<string> lines)
+        {
+            string listFile = Path.Combine(dir, "list.txt");
+            File.WriteAllLines(listFile, lines);
+            Host.Invoke(() =>
+            {
+                Get<ListView>("LayoutListView").Items.Clear();
+                Call(Dialog, "LoadFileList", listFile);
+                Click(Get<Label>("ToggleLabel"));
+            });
+        }
+
         private static string[] Rows() => Host.Invoke(() => Get<ListView>("LayoutListView").Items.Cast<ListViewItem>().Select(i => Path.GetFileName(i.SubItems[1].Text)).ToArray());
 
         private static void Select(params int[] rows) => Host.Invoke(() =>
@@ -558,15 +572,8 @@ namespace MelroNix.Tests
         {
             string[] paths = new[] { "c10", "a2", "b1" }.Select(n => ListedDrawing(n, ThreeFrames[0])).ToArray();
             string[] names = paths.Select(Path.GetFileName).ToArray();
-            string listFile = Path.Combine(dir, "list.txt");
-            File.WriteAllLines(listFile, paths.Concat(new[] { "", Path.Combine(dir, "gone" + Hidden(3288)) }));
             Open(null);
-            Host.Invoke(() =>
-            {
-                Get<ListView>("LayoutListView").Items.Clear();
-                Click(Get<Label>("ToggleLabel"));
-                Call(Dialog, "LoadFileList", listFile);
-            });
+            LoadList(paths.Concat(new[] { "", Path.Combine(dir, "gone" + Hidden(3288)) }));
             Assert.Equal(names, Rows());
 
             Select(2);
@@ -616,14 +623,8 @@ namespace MelroNix.Tests
         {
             string first = ListedDrawing("d1", ThreeFrames[0], ThreeFrames[1]);
             string second = ListedDrawing("d2", ThreeFrames[2]);
-            File.WriteAllLines(Path.Combine(dir, "list.txt"), new[] { first, second });
             Open(null);
-            Host.Invoke(() =>
-            {
-                Get<ListView>("LayoutListView").Items.Clear();
-                Call(Dialog, "LoadFileList", Path.Combine(dir, "list.txt"));
-                Click(Get<Label>("ToggleLabel"));
-            });
+            LoadList(new[] { first, second });
 
             List<string> messages = Run(() => Get<Button>("PreviewButton").PerformClick(), untilMessage: true);
 
@@ -640,13 +641,10 @@ namespace MelroNix.Tests
             // Title-block frames numbered by their attribute NO, which the frame settings name as the first sort key.
             string first = Drawing("d1" + Hidden(3288), new double[0][], TitleBlock, Insert(0, "S3") + Insert(500, "S1"));
             string second = Drawing("d2" + Hidden(3288), new double[0][], TitleBlock, Insert(1000, "S2"));
-            File.WriteAllLines(Path.Combine(dir, "list.txt"), new[] { first, second });
             Open(null);
+            LoadList(new[] { first, second });
             Host.Invoke(() =>
             {
-                Get<ListView>("LayoutListView").Items.Clear();
-                Call(Dialog, "LoadFileList", Path.Combine(dir, "list.txt"));
-                Click(Get<Label>("ToggleLabel"));
                 Get<ComboBox>("SortCombo").SelectedIndex = 8;
                 Get<CheckBox>("ExtraCheck").Checked = true;
                 Get<CheckBox>("PolylineCheck").Checked = false;
