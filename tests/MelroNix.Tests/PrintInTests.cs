@@ -66,6 +66,10 @@ namespace MelroNix.Tests
 
         private static readonly double[][] ThreeFrames = { new[] { 0d, 0, 420, 297 }, new[] { 500d, 0, 420, 297 }, new[] { 1000d, 0, 420, 297 } };
 
+        /// <summary>The texts S1, S2 and S3, one in the middle of each of ThreeFrames.</summary>
+        private static readonly string FrameTexts = string.Concat(ThreeFrames.Select((r, i) => string.Format(CultureInfo.InvariantCulture,
+            "  0\nTEXT\n  8\n0\n 10\n{0}\n 20\n150\n 30\n0\n 40\n10\n  1\nS{1}\n", r[0] + 200, i + 1)));
+
         /// <summary>Loads the plug-in (Main creates the dialog), opens the drawing and shows the dialog with the AcadPrintIn
         /// command, then chooses printer, paper and output through its controls.</summary>
         private void Open(string drawing, bool choose = true)
@@ -218,16 +222,68 @@ namespace MelroNix.Tests
         [Fact]
         public void AllFramesButtonPlotsEachFrameOnItsOwnSheet()
         {
-            Open(Drawing("plan.dxf", ThreeFrames));
+            Open(Drawing("plan.dxf", ThreeFrames, "", FrameTexts));
 
             Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
 
             Assert.Equal(new[] { "plan_001.pdf", "plan_002.pdf", "plan_003.pdf" }, Plots());
             string first = File.ReadAllText(Path.Combine(dir, "plan_001.pdf"));
             Assert.Contains("Device: DWG To PDF.pc3", first);
-            Assert.Contains("Media: ISO_full_bleed_A3_(297.00_x_420.00_MM)", first);
             Assert.Contains("Window: -0.042,-0.0297 - 420.042,297.0297", first);
+            for (int i = 0; i < 3; i++)
+            {
+                string plot = File.ReadAllText(Path.Combine(dir, Plots()[i]));
+                Assert.Contains("Media: ISO_full_bleed_A3_(297.00_x_420.00_MM)", plot);
+                // Each file holds its own frame's text and no other.
+                Assert.Equal(new[] { "S" + (i + 1) }, new[] { "S1", "S2", "S3" }.Where(s => plot.Contains("\"" + s + "\"")).ToArray());
+            }
             Assert.False(Dialog.Visible);
+        }
+
+        [Fact]
+        public void BlockAttributeTokensNameThePlotsAfterTheInsertInsideEachFrame()
+        {
+            // Block TK holds only the attribute NO; it is inserted inside the first two frames.
+            string block = "  0\nBLOCK\n  8\n0\n  2\nTK\n 70\n2\n 10\n0\n 20\n0\n 30\n0\n"
+                + "  0\nATTDEF\n  8\n0\n 10\n0\n 20\n0\n 30\n0\n 40\n3\n  1\n\n  3\nNo\n  2\nNO\n 70\n0\n  0\nENDBLK\n  8\n0\n";
+            string inserts = string.Concat(new[] { 0, 500 }.Select(x => "  0\nINSERT\n  8\n0\n 66\n1\n  2\nTK\n 10\n" + (x + 300) + "\n 20\n10\n 30\n0\n"
+                + "  0\nATTRIB\n  8\n0\n 10\n" + (x + 300) + "\n 20\n10\n 30\n0\n 40\n3\n  1\nA" + x + "\n  2\nNO\n 70\n0\n  0\nSEQEND\n  8\n0\n"));
+            Open(Drawing("frames.dxf", ThreeFrames, block, inserts + FrameTexts));
+            Host.Invoke(() => Get<TextBox>("PrintOutNameBox").Text = "{tk:No/}-{SheetSet}");
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(new[] { "-frames_003.pdf", "A0-frames_001.pdf", "A500-frames_002.pdf" },
+                Directory.GetFiles(dir, "*.pdf").Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal).ToArray());
+        }
+
+        [Fact]
+        public void SortedByTitleBlockAttributesFramesThatAreNoInsertsArePlotted()
+        {
+            // Sort way 8 reads the title-block attributes of inserted frames; polyline frames
+            // have none and keep empty texts.
+            Open(Drawing("frames.dxf", ThreeFrames, "", FrameTexts));
+            Host.Invoke(() => Get<ComboBox>("SortCombo").SelectedIndex = 8);
+            AppState.PrintSettings.TkSetWay = 1;
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(3, Plots().Length);
+        }
+
+        [Fact]
+        public void WithoutFramesTheDrawnAreasArePlotted()
+        {
+            // TkNoTk: the boxes of what is drawn, merged where they touch, stand for frames; here
+            // the areas are only spanned by a diagonal line.
+            string lines = string.Concat(ThreeFrames.Select(r => string.Format(CultureInfo.InvariantCulture,
+                "  0\nLINE\n  8\n0\n 10\n{0}\n 20\n0\n 30\n0\n 11\n{1}\n 21\n297\n 31\n0\n", r[0], r[0] + r[2])));
+            Open(Drawing("frames.dxf", new double[0][], "", lines + FrameTexts));
+            Host.Invoke(() => Get<CheckBox>("NoTkCheck").Checked = true);
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(3, Directory.GetFiles(dir, "frames_*.pdf").Length);
         }
 
         [Fact]
@@ -295,20 +351,30 @@ namespace MelroNix.Tests
             private int prompts;
             public ShiftAtPrompts(int press, int release) { this.press = press; this.release = release; }
 
+            /// <summary>Shift was pressed and not yet released.</summary>
+            public bool Held { get; private set; }
+
             public override void Write(string value)
             {
                 base.Write(value);
                 if (!value.Contains("图框")) return;
                 prompts++;
-                if (prompts != press && prompts != release) return;
+                if (prompts == press || prompts == release) Shift(prompts == press);
+            }
+
+            /// <summary>Presses or releases Shift on the X display, then (on the host's UI thread) waits until the program sees it so.</summary>
+            public void Shift(bool down)
+            {
                 IntPtr display = XOpenDisplay(IntPtr.Zero);
-                XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)0xffe1), prompts == press, UIntPtr.Zero);
+                XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)0xffe1), down, UIntPtr.Zero);
                 XFlush(display);
-                for (int i = 0; i < 40 && ((Control.ModifierKeys & Keys.Shift) != 0) != (prompts == press); i++)
+                Held = down;
+                for (int i = 0; i < 40 && ((Control.ModifierKeys & Keys.Shift) != 0) != down; i++)
                 {
                     Thread.Sleep(25);
                     Application.DoEvents();
                 }
+                Assert.True(((Control.ModifierKeys & Keys.Shift) != 0) == down, "Shift not " + (down ? "down" : "up") + " after 1 s");
             }
         }
 
@@ -316,8 +382,14 @@ namespace MelroNix.Tests
         public void AShiftPickTakesAPickedFrameBackOut()
         {
             Open(Drawing("plan.dxf", ThreeFrames));
+            // X sends the keys to the window under the pointer, and the dialog hides while frames are picked: AutoCAD's
+            // window (its stand-in) is shown over the whole screen, as the user's is under the pointer.
+            Autodesk.AutoCAD.Windows.Window acad = Autodesk.AutoCAD.ApplicationServices.Application.MainWindow;
+            var before = Host.Invoke(() => Tuple.Create(acad.Visible, acad.Location, acad.Size));
+            Host.Invoke(() => { acad.Location = System.Drawing.Point.Empty; acad.Size = Screen.PrimaryScreen.Bounds.Size; acad.Visible = true; });
             TextWriter console = CommandLine.Out;
-            CommandLine.Out = new ShiftAtPrompts(3, 4);
+            var shift = new ShiftAtPrompts(3, 4);
+            CommandLine.Out = shift;
             try
             {
                 // The first and third frame, the first again with Shift held, then Enter.
@@ -327,6 +399,9 @@ namespace MelroNix.Tests
             finally
             {
                 CommandLine.Out = console;
+                // Not left pressed for the later tests when this one failed before the fourth prompt.
+                if (shift.Held) Host.Invoke(() => shift.Shift(false));
+                Host.Invoke(() => { acad.Visible = before.Item1; acad.Location = before.Item2; acad.Size = before.Item3; });
             }
 
             Assert.Single(Plots());
@@ -468,6 +543,20 @@ namespace MelroNix.Tests
         /// <summary>Drawings the batch list takes: their names end in the drawing extension, a hidden string.</summary>
         private string ListedDrawing(string name, params double[][] rects) => Drawing(name + Hidden(3288), rects);
 
+        /// <summary>Writes the list file and has the dialog load it into its emptied batch list, then shows the list (after
+        /// loading: shown empty, the plot buttons are disabled).</summary>
+        private void LoadList(IEnumerable<string> lines)
+        {
+            string listFile = Path.Combine(dir, "list.txt");
+            File.WriteAllLines(listFile, lines);
+            Host.Invoke(() =>
+            {
+                Get<ListView>("LayoutListView").Items.Clear();
+                Call(Dialog, "LoadFileList", listFile);
+                Click(Get<Label>("ToggleLabel"));
+            });
+        }
+
         private static string[] Rows() => Host.Invoke(() => Get<ListView>("LayoutListView").Items.Cast<ListViewItem>().Select(i => Path.GetFileName(i.SubItems[1].Text)).ToArray());
 
         private static void Select(params int[] rows) => Host.Invoke(() =>
@@ -481,17 +570,10 @@ namespace MelroNix.Tests
         [Fact]
         public void BatchListIsEditedAndKeptWithTheDialog()
         {
-            string[] names = new[] { "c10", "a2", "b1" }.Select(n => n + Hidden(3288)).ToArray();
-            string listFile = Path.Combine(dir, "list.txt");
-            foreach (string n in names) ListedDrawing(n.Substring(0, n.Length - Hidden(3288).Length), ThreeFrames[0]);
-            File.WriteAllLines(listFile, names.Select(n => Path.Combine(dir, n)).Concat(new[] { "", Path.Combine(dir, "gone" + Hidden(3288)) }));
+            string[] paths = new[] { "c10", "a2", "b1" }.Select(n => ListedDrawing(n, ThreeFrames[0])).ToArray();
+            string[] names = paths.Select(Path.GetFileName).ToArray();
             Open(null);
-            Host.Invoke(() =>
-            {
-                Get<ListView>("LayoutListView").Items.Clear();
-                Click(Get<Label>("ToggleLabel"));
-                Call(Dialog, "LoadFileList", listFile);
-            });
+            LoadList(paths.Concat(new[] { "", Path.Combine(dir, "gone" + Hidden(3288)) }));
             Assert.Equal(names, Rows());
 
             Select(2);
@@ -541,14 +623,8 @@ namespace MelroNix.Tests
         {
             string first = ListedDrawing("d1", ThreeFrames[0], ThreeFrames[1]);
             string second = ListedDrawing("d2", ThreeFrames[2]);
-            File.WriteAllLines(Path.Combine(dir, "list.txt"), new[] { first, second });
             Open(null);
-            Host.Invoke(() =>
-            {
-                Get<ListView>("LayoutListView").Items.Clear();
-                Call(Dialog, "LoadFileList", Path.Combine(dir, "list.txt"));
-                Click(Get<Label>("ToggleLabel"));
-            });
+            LoadList(new[] { first, second });
 
             List<string> messages = Run(() => Get<Button>("PreviewButton").PerformClick(), untilMessage: true);
 
@@ -565,13 +641,10 @@ namespace MelroNix.Tests
             // Title-block frames numbered by their attribute NO, which the frame settings name as the first sort key.
             string first = Drawing("d1" + Hidden(3288), new double[0][], TitleBlock, Insert(0, "S3") + Insert(500, "S1"));
             string second = Drawing("d2" + Hidden(3288), new double[0][], TitleBlock, Insert(1000, "S2"));
-            File.WriteAllLines(Path.Combine(dir, "list.txt"), new[] { first, second });
             Open(null);
+            LoadList(new[] { first, second });
             Host.Invoke(() =>
             {
-                Get<ListView>("LayoutListView").Items.Clear();
-                Call(Dialog, "LoadFileList", Path.Combine(dir, "list.txt"));
-                Click(Get<Label>("ToggleLabel"));
                 Get<ComboBox>("SortCombo").SelectedIndex = 8;
                 Get<CheckBox>("ExtraCheck").Checked = true;
                 Get<CheckBox>("PolylineCheck").Checked = false;

@@ -18,9 +18,15 @@ using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 namespace MelroNix.Tests
 {
     /// <summary>The drawing-tab toolbar as Main makes it at NETLOAD, driven through its own items in the host.</summary>
-    public class ToolBarTests
+    public class ToolBarTests : IClassFixture<ToolBarTests.Folder>
     {
         private static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "toolbar-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        /// <summary>Deletes Dir after the class's last test.</summary>
+        public sealed class Folder : IDisposable
+        {
+            public void Dispose() => Directory.Delete(Dir, true);
+        }
 
         private static AcadToolBar Bar => (AcadToolBar)typeof(Main).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         private static T Field<T>(string name) => (T)typeof(AcadToolBar).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Bar);
@@ -156,9 +162,7 @@ namespace MelroNix.Tests
         public void TabMenuSavesAndClosesTheDrawings()
         {
             string a = Drawing("ma", Line("0", 0, 0, 10, 0)), b = Drawing("mb"), c = Drawing("mc");
-            string opened = Path.Combine(Dir, "opened.log");
-            Environment.SetEnvironmentVariable("MELRONIX_OPENED", opened);
-            Environment.SetEnvironmentVariable("PATH", Opener + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            string opened = UseOpener("opened.log");
             Start(a, b);
             Host.Invoke(() => Application.SetSystemVariable("LTSCALE", 3.0));
             MenuClick(1, "saveDocumentMenuItem");
@@ -261,9 +265,7 @@ namespace MelroNix.Tests
         [Fact]
         public void LinksAndHelpUseTheOpenerAndTheOleSetting()
         {
-            string opened = Path.Combine(Dir, "help.log");
-            Environment.SetEnvironmentVariable("MELRONIX_OPENED", opened);
-            Environment.SetEnvironmentVariable("PATH", Opener + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            string opened = UseOpener("help.log");
             Start(Drawing("ha"));
             Click("techSupportMenuItem");
             Recorded(opened, 1);
@@ -282,8 +284,23 @@ namespace MelroNix.Tests
         /// <summary>The lines the opener stand-in wrote (it runs in its own process), once there are as many as expected.</summary>
         private static string[] Recorded(string log, int count)
         {
-            for (int i = 0; i < 100 && (!File.Exists(log) || File.ReadAllLines(log).Length < count); i++) System.Threading.Thread.Sleep(50);
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!File.Exists(log) || File.ReadAllLines(log).Length < count)
+            {
+                Assert.True(DateTime.Now < end, "fewer than " + count + " lines in " + log);
+                System.Threading.Thread.Sleep(50);
+            }
             return File.ReadAllLines(log);
+        }
+
+        /// <summary>Puts the opener stand-in first on PATH (once) and has it record into the given log of Dir; returns the log's path.</summary>
+        private static string UseOpener(string log)
+        {
+            string opened = Path.Combine(Dir, log);
+            Environment.SetEnvironmentVariable("MELRONIX_OPENED", opened);
+            string path = Environment.GetEnvironmentVariable("PATH");
+            if (!path.StartsWith(Opener + Path.PathSeparator, StringComparison.Ordinal)) Environment.SetEnvironmentVariable("PATH", Opener + Path.PathSeparator + path);
+            return opened;
         }
 
         /// <summary>The opener stand-in (stubs/opener) of this source tree.</summary>
