@@ -334,9 +334,9 @@ namespace MelroNix
 					AppState.PrintSettings.PrintRangeExcludeName = printSet.PrintRangeExcludeName;
 					AppState.PrintSettings.PrintRangeNum1 = printSet.PrintRangeNum1;
 					AppState.PrintSettings.PrintRangeNum2 = printSet.PrintRangeNum2;
-					AppState.PrintSettings.ReplaceFont = AppState.ConfigFile.ReadBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(224), false);
-					AppState.PrintSettings.ReplaceFontName = AppState.ConfigFile.ReadString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(250), "");
-					AppState.PrintSettings.ReplaceBigFontName = AppState.ConfigFile.ReadString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(284), "");
+					AppState.PrintSettings.ReplaceFont = AppState.ConfigFile.ReadBool("Options", "ReplaceFont", false);
+					AppState.PrintSettings.ReplaceFontName = AppState.ConfigFile.ReadString("Options", "ReplaceFontName", "");
+					AppState.PrintSettings.ReplaceBigFontName = AppState.ConfigFile.ReadString("Options", "ReplaceBigFontName", "");
 					AppState.PrintSettings.PrinterName = printSet.PrinterName;
 					AppState.PrintSettings.PrintToFile = printSet.PrintToFile;
 					AppState.PrintSettings.SinglePage = printSet.SinglePage;
@@ -345,14 +345,14 @@ namespace MelroNix
 					AppState.PrintSettings.PaperName = printSet.PaperName;
 					AppState.PrintSettings.PaperNameLst = printSet.PaperNameLst;
 					AppState.PrintSettings.PaperIdentifyWay = printSet.PaperIdentifyWay;
-					// The cleaning marker (string 168) is stripped from names read from the config file.
-					AppState.PrintSettings.PrintOutName = AppState.ConfigFile.ReadString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(590), "/Set-A4").Replace(StringTable.StringTable.GetString(168), "").Trim();
+					// "/" characters are stripped from names read from the config file.
+					AppState.PrintSettings.PrintOutName = AppState.ConfigFile.ReadString("Options", "PrintOutName", "/Set-A4").Replace("/", "").Trim();
 					AppState.PrintSettings.AutoLayer = printSet.AutoLayer;
 					AppState.PrintSettings.AutoLayerName = printSet.AutoLayerName;
-					AppState.PrintSettings.TkLayer = AppState.ConfigFile.ReadBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(698), false);
-					AppState.PrintSettings.TkLayerName = AppState.ConfigFile.ReadString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(716), "SetPage").Replace(StringTable.StringTable.GetString(168), "").Trim();
-					AppState.PrintSettings.IgnoreSmallRec = AppState.ConfigFile.ReadBool(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(756), false);
-					AppState.PrintSettings.IgnoreSmallRecValue = AppState.ConfigFile.ReadInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(788), 10);
+					AppState.PrintSettings.TkLayer = AppState.ConfigFile.ReadBool("Options", "TkLayer", false);
+					AppState.PrintSettings.TkLayerName = AppState.ConfigFile.ReadString("Options", "TkLayerName", "SetPage").Replace("/", "").Trim();
+					AppState.PrintSettings.IgnoreSmallRec = AppState.ConfigFile.ReadBool("Options", "IgnoreSmallRec", false);
+					AppState.PrintSettings.IgnoreSmallRecValue = AppState.ConfigFile.ReadInteger("Options", "IgnoreSmallRecValue", 10);
 					AppState.PrintSettings.TkBlock = printSet.TkBlock;
 					AppState.PrintSettings.BlockSubNum = printSet.BlockSubNum;
 					AppState.PrintSettings.TkName = printSet.TkName;
@@ -375,16 +375,16 @@ namespace MelroNix
 					AppState.PrintSettings.TkSelfBlock = new TSetBlock[6];
 					for (int i = 0; i < 6; i++)
 					{
-						AppState.PrintSettings.TkSetPoint[i].MinPoint = new Point2d(AppState.ConfigFile.ReadDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1366), 0.0), AppState.ConfigFile.ReadDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1378), 0.0));
-						AppState.PrintSettings.TkSetPoint[i].MaxPoint = new Point2d(AppState.ConfigFile.ReadDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1390), 0.0), AppState.ConfigFile.ReadDouble(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1342) + i + StringTable.StringTable.GetString(1402), 0.0));
-						AppState.PrintSettings.TkSetName[i].Name = AppState.ConfigFile.ReadString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1414) + i, "").Replace(StringTable.StringTable.GetString(168), "").Trim();
-						AppState.PrintSettings.TkSelfBlock[i].Name = AppState.ConfigFile.ReadString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1444) + i, "").Replace(StringTable.StringTable.GetString(168), "").Trim();
-						AppState.PrintSettings.TkSelfBlock[i].Value = AppState.ConfigFile.ReadString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1484) + i, "").Replace(StringTable.StringTable.GetString(168), "").Trim();
+						AppState.PrintSettings.TkSetPoint[i].MinPoint = new Point2d(AppState.ConfigFile.ReadDouble("Options", "TkSetPoint" + i + "MinX", 0.0), AppState.ConfigFile.ReadDouble("Options", "TkSetPoint" + i + "MinY", 0.0));
+						AppState.PrintSettings.TkSetPoint[i].MaxPoint = new Point2d(AppState.ConfigFile.ReadDouble("Options", "TkSetPoint" + i + "MaxX", 0.0), AppState.ConfigFile.ReadDouble("Options", "TkSetPoint" + i + "MaxY", 0.0));
+						AppState.PrintSettings.TkSetName[i].Name = AppState.ConfigFile.ReadString("Options", "TkAttrName" + i, "").Replace("/", "").Trim();
+						AppState.PrintSettings.TkSelfBlock[i].Name = AppState.ConfigFile.ReadString("Options", "TkSelfBlockName" + i, "").Replace("/", "").Trim();
+						AppState.PrintSettings.TkSelfBlock[i].Value = AppState.ConfigFile.ReadString("Options", "TkSelfBlockValue" + i, "").Replace("/", "").Trim();
 					}
 					AppState.PrintSettings.TkPageMargin = new int[4];
 					for (int i = 0; i < 4; i++)
 					{
-						AppState.PrintSettings.TkPageMargin[i] = AppState.ConfigFile.ReadInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1526) + i, 0);
+						AppState.PrintSettings.TkPageMargin[i] = AppState.ConfigFile.ReadInteger("Options", "TkPageMargin" + i, 0);
 					}
 					AppState.PrintSettings.TkPageMargin = new int[4];
 					AppState.PrintSettings.TkPageMargin[0] = printSet.TkPageMargin[0];
