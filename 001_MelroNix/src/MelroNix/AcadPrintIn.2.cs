@@ -37,22 +37,22 @@ namespace MelroNix
         private void PaperNameCombo_Validated(object sender, EventArgs e)
         {
             // Only text not already in the list is added, so repeated names do not pile up.
-            if (!this.PaperSizeCombo.Items.Contains(this.PaperSizeCombo.Text.Trim().Replace(StringTable.StringTable.GetString(168), "")))
+            if (!this.PaperSizeCombo.Items.Contains(this.PaperSizeCombo.Text.Trim().Replace("->", "")))
             {
                 // Trims from the end down to 10 entries before adding, so after the add the list
                 // holds at most 11.
                 while (this.PaperSizeCombo.Items.Count > 10)
                     this.PaperSizeCombo.Items.RemoveAt(this.PaperSizeCombo.Items.Count - 1);
-                this.PaperSizeCombo.Items.Add(this.PaperSizeCombo.Text.Trim().Replace(StringTable.StringTable.GetString(168), ""));
+                this.PaperSizeCombo.Items.Add(this.PaperSizeCombo.Text.Trim().Replace("->", ""));
             }
-            AppState.PrintSettings.PaperName = this.PaperSizeCombo.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.PrintSettings.PaperName = this.PaperSizeCombo.Text.Trim().Replace("->", "");
             AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(446), AppState.PrintSettings.PaperName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SavePaperName(object sender, EventArgs e)
         {
-            AppState.PrintSettings.PaperName = this.PaperSizeCombo.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.PrintSettings.PaperName = this.PaperSizeCombo.Text.Trim().Replace("->", "");
             AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(446), AppState.PrintSettings.PaperName);
         }
 
@@ -126,7 +126,7 @@ namespace MelroNix
             }
             stringList.Reverse();
             this.PaperNameListBox.Lines = stringList.ToArray();
-            AppState.PrintSettings.PaperNameLst = this.PaperNameListBox.Text.Replace(StringTable.StringTable.GetString(168), "");
+            AppState.PrintSettings.PaperNameLst = this.PaperNameListBox.Text.Replace("->", "");
             // The settings entry is a single string, so line breaks are replaced by
             // AppState.DefaultFontName before writing.
             AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(476), AppState.PrintSettings.PaperNameLst.Replace(Environment.NewLine, AppState.DefaultFontName));
@@ -170,7 +170,7 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CacheDevMode(object sender, EventArgs e)
         {
-            string pPointer = this.PrinterCombo.Text.Replace(StringTable.StringTable.GetString(168), "").Trim();
+            string pPointer = this.PrinterCombo.Text.Replace("->", "").Trim();
             IntPtr phPrinter;
             IntPtr phPrinter2 = IntPtr.Zero;
             // If the printer cannot be opened, nothing is cached and the earlier entry for this
@@ -237,9 +237,9 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OutputNameBox_Leave(object sender, EventArgs e)
         {
-            // Any cleaning marker (string 168) is removed before the pattern is saved, and the same is done for the other
+            // Any "->" is removed before the pattern is saved, and the same is done for the other
             // text settings.
-            AppState.PrintSettings.PrintOutName = this.PrintOutNameBox.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.PrintSettings.PrintOutName = this.PrintOutNameBox.Text.Trim().Replace("->", "");
             AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(590), AppState.PrintSettings.PrintOutName);
         }
 
@@ -349,7 +349,7 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AutoLayerNameBox_Leave(object sender, EventArgs e)
         {
-            AppState.PrintSettings.AutoLayerName = this.AutoLayerNameBox.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.PrintSettings.AutoLayerName = this.AutoLayerNameBox.Text.Trim().Replace("->", "");
             AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(652), AppState.PrintSettings.AutoLayerName);
         }
 
@@ -365,7 +365,7 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TkLayerNameBox_Leave(object sender, EventArgs e)
         {
-            AppState.PrintSettings.TkLayerName = this.TkLayerNameBox.Text.Trim().Replace(StringTable.StringTable.GetString(168), "");
+            AppState.PrintSettings.TkLayerName = this.TkLayerNameBox.Text.Trim().Replace("->", "");
             AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(716), AppState.PrintSettings.TkLayerName);
         }
 
@@ -383,7 +383,7 @@ namespace MelroNix
         {
             int ignoreValue;
             // Text that does not parse as an integer leaves the stored value unchanged.
-            if (!int.TryParse(this.IgnoreSmallRecBox.Text.Trim().Replace(StringTable.StringTable.GetString(168), ""), out ignoreValue))
+            if (!int.TryParse(this.IgnoreSmallRecBox.Text.Trim().Replace("->", ""), out ignoreValue))
                 return;
             AppState.PrintSettings.IgnoreSmallRecValue = ignoreValue;
             AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(788), AppState.PrintSettings.IgnoreSmallRecValue);
