@@ -97,9 +97,9 @@ namespace MelroNix
 		public static void PrintOutLink()
 		{
 			PromptResult result = Application.DocumentManager.MdiActiveDocument.Editor.GetString("\nController window handle: ");
-			if (result.Status == PromptStatus.OK)
+			if (result.Status == PromptStatus.OK && long.TryParse(result.StringResult, out long handle))
 			{
-				AppState.AcadWindowHandle = (nint)long.Parse(result.StringResult);
+				AppState.AcadWindowHandle = (nint)handle;
 			}
 		}
 
