@@ -1,9 +1,11 @@
 // Stand-in for the batch controller, the outside program that drives the plug-in's hidden AcadPrintOut window
 // (WM_COPYDATA 120001-121009) and reads its replies. It runs inside the host with a window of its own: it finds the
 // receiver by its title, hands over its own handle with the plug-in's PRINTOUTLINK command, sends through user32 (the
-// Windows stand-in) and prints every reply it receives. The payload structs are the plug-in's own, looked up by name.
+// Windows stand-in) and prints every reply it receives. The payload structs are the plug-in's own, looked up by name, and
+// so is the settings file class it writes the job's options with.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -82,6 +84,23 @@ namespace BatchController
         public static void Media()
         {
             Send(120002, Ask("Device name: "));
+        }
+
+        /// <summary>Before a job: writes the settings TPrintSetOld does not carry, typed as Name=Value pairs split by ';', into section
+        /// "Options" of the plug-in's settings file (MelroNix.ini in the plug-in's folder), where the job start reads them.</summary>
+        [CommandMethod("BATCHOPTIONS")]
+        public static void Options()
+        {
+            Type iniType = PluginType("IniFiles");
+            object ini = Activator.CreateInstance(iniType, Path.Combine(Path.GetDirectoryName(iniType.Assembly.Location), "MelroNix.ini"));
+            foreach (string pair in Ask("Job options (Name=Value;...): ").Split(';'))
+            {
+                string[] parts = pair.Split(new[] { '=' }, 2);
+                if (parts.Length == 2)
+                {
+                    iniType.GetMethod("WriteString").Invoke(ini, new object[] { "Options", parts[0].Trim(), parts[1].Trim() });
+                }
+            }
         }
 
         /// <summary>121001: start a job; the settings are typed as Name=Value pairs of TPrintSetOld, split by ';'.</summary>

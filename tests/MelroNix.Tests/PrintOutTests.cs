@@ -30,10 +30,9 @@ namespace MelroNix.Tests
                 Host.NetLoad(typeof(Main).Assembly.Location);
             }
             Host.NetLoad(typeof(BatchController.ControllerWindow).Assembly.Location);
-            // The settings file keys a job start reads: the frame block's attribute that sorts frames, and the plot file name.
-            AppState.ConfigFile.WriteString(StringTables.Get(174), StringTables.Get(1414) + 0, "NO");
-            AppState.ConfigFile.WriteString(StringTables.Get(174), StringTables.Get(590), "{SheetSet}_{SheetCode1}");
             Host.Execute("QNEW");
+            // The options a job start reads: the frame block's attribute that sorts frames, and the plot file name.
+            Host.Execute("BATCHOPTIONS TkAttrName0=NO;PrintOutName={SheetSet}_{SheetCode1}");
             Host.Execute("BATCHLINK");
         }
 
