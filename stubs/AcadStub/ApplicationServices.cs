@@ -198,7 +198,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             documents.Add(doc);
             DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(doc));
-            MdiActiveDocument = doc;
+            // Once created, the drawing is activated, raising DocumentActivated even when a DocumentCreated handler made it active.
+            if (active == doc) DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(doc)); else MdiActiveDocument = doc;
             return doc;
         }
 

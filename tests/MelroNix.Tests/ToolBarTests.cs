@@ -32,6 +32,8 @@ namespace MelroNix.Tests
         private static T Field<T>(string name) => (T)typeof(AcadToolBar).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Bar);
         private static ToolStripItemCollection Tabs => Field<ToolStrip>("documentToolStrip").Items;
         private static Document Active => Application.DocumentManager.MdiActiveDocument;
+        /// <summary>For each tab, whether it has the highlight colour.</summary>
+        private static bool[] Lit => Tabs.Cast<ToolStripItem>().Select(i => i.BackColor == Color.FromArgb(194, 224, 255)).ToArray();
 
         /// <summary>Clicks an item of the bar, then runs what it sent to the command line.</summary>
         private static void Click(string item, params string[] answers)
@@ -96,12 +98,11 @@ namespace MelroNix.Tests
             string a = Drawing("ta"), b = Drawing("tb"), c = Drawing("tc");
             Start(a, b, c);
             Assert.Equal(new[] { "ta", "tb", "tc" }, Tabs.Cast<ToolStripItem>().Select(i => i.Text));
-            Assert.Equal(Color.FromArgb(194, 224, 255), Tabs[2].BackColor);
+            Assert.Equal(new[] { false, false, true }, Lit);
 
             Host.Invoke(() => Tabs[0].PerformClick());
             Assert.Equal(Doc(a), Active);
-            Assert.Equal(Color.FromArgb(194, 224, 255), Tabs[0].BackColor);
-            Assert.Equal(Color.FromArgb(98, 160, 190), Tabs[2].BackColor);
+            Assert.Equal(new[] { true, false, false }, Lit);
 
             Host.Execute("SAVEAS \"" + Path.Combine(Dir, "ta-renamed.dxf") + "\"");
             Assert.Equal("ta-renamed", Tabs[0].Text);
