@@ -106,6 +106,9 @@ namespace MelroNix.Tests
 
             Host.Execute("SAVEAS \"" + Path.Combine(Dir, "ta-renamed.dxf") + "\"");
             Assert.Equal("ta-renamed", Tabs[0].Text);
+            string moved = Path.Combine(Directory.CreateDirectory(Path.Combine(Dir, "moved")).FullName, "ta-renamed.dxf");
+            Host.Execute("SAVEAS \"" + moved + "\"");
+            Assert.Equal(moved, Tabs[0].ToolTipText);
             Host.Invoke(() => Doc(b).CloseAndDiscard());
             Assert.Equal(new[] { "ta-renamed", "tc" }, Tabs.Cast<ToolStripItem>().Select(i => i.Text));
 

@@ -520,11 +520,10 @@ namespace MelroNix
                 Database db = (Database)sender;
                 Document doc = docs.GetDocument(db);
 
-                // Returns without touching the tab when the saved file's name equals the DWGNAME
-                // system variable, which still holds the drawing's name during the event. Otherwise
-                // the tab text and tooltip are refreshed from db.Filename, so a save under a new name
-                // relabels the tab.
-                if (Path.GetFileName(db.Filename) == (string)Application.GetSystemVariable("DWGNAME"))
+                // Returns without touching the tab when the saved database's Filename equals the
+                // DWGNAME system variable. Otherwise the tab text and tooltip are refreshed from
+                // db.Filename, so a save under a new name relabels the tab.
+                if (db.Filename == (string)Application.GetSystemVariable("DWGNAME"))
                 {
                     return;
                 }
