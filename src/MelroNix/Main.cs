@@ -46,6 +46,13 @@ namespace MelroNix
 			// Reading Handle creates the receiver's window, which the controller finds by its title.
 			printOut = new AcadPrintOut();
 			IntPtr printOutHandle = printOut.Handle;
+			// The OLE dialog choice the toolbar's item saved is set again; the toolbar then checks the item.
+			if (AppState.LanguageFile.ReadBool("Cmd", "Using_OLE_dialog", false))
+			{
+				object[] args = { true };
+				AcadTextTools.AcadBridge.CallBelrevelData("acedSetUsingOleDlg", args.Length, ref args);
+				AppState.IsRunning = true;
+			}
 			if (toolBar == null || toolBar.IsDisposed || !toolBar.Visible)
 			{
 				ShowAcadToolBar();

@@ -277,12 +277,19 @@ namespace MelroNix.Tests
             Assert.Equal(new[] { "IEXPLORE.EXE -nofullscreen http://www.zwsoft.cn/zh/support/techsupport/techsupport_1.aspx", "Wps.exe " }, Recorded(opened, 2));
 
             bool was = AppState.IsRunning;
-            Click("oleDialogMenuItem");
-            Assert.Equal(!was, NativeBridge.UsingOleDialog);
-            Assert.Equal(!was, AppState.LanguageFile.ReadBool("Cmd", "Using_OLE_dialog", was));
-            Click("oleDialogMenuItem");
-            Assert.Equal(was, NativeBridge.UsingOleDialog);
-            Assert.Equal(was, AppState.IsRunning);
+            foreach (bool on in new[] { !was, was })
+            {
+                Click("oleDialogMenuItem");
+                Assert.Equal(on, NativeBridge.UsingOleDialog);
+                Assert.Equal(on, AppState.LanguageFile.ReadBool("Cmd", "Using_OLE_dialog", !on));
+                // A restart: the setting and the flag start off, and NETLOAD makes a new bar.
+                AppState.IsRunning = NativeBridge.UsingOleDialog = false;
+                Host.Invoke(() => Bar.Dispose());
+                Host.NetLoad(typeof(Main).Assembly.Location);
+                Assert.Equal(on, NativeBridge.UsingOleDialog);
+                Assert.Equal(on, AppState.IsRunning);
+                Assert.Equal(on, Field<ToolStripMenuItem>("oleDialogMenuItem").Checked);
+            }
         }
 
         /// <summary>The lines the opener stand-in wrote (it runs in its own process), once there are as many as expected.</summary>
