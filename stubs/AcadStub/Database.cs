@@ -278,6 +278,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal void OpenedForWrite(DBObject o)
         {
             if (!opened.ContainsKey(o) && !added.Contains(o)) opened[o] = o.Snapshot();
+            o.database.Modified = true;
         }
 
         public DBObject GetObject(ObjectId id, OpenMode mode) => GetObject(id, mode, false, false);
@@ -292,7 +293,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 if (!forceOpenOnLockedLayer && o is Entity e && e.OnLockedLayer) throw new Runtime.Exception(ErrorStatus.OnLockedLayer);
                 OpenedForWrite(o);
-                o.database.Modified = true;
             }
             return o;
         }

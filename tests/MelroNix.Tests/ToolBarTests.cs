@@ -248,6 +248,7 @@ namespace MelroNix.Tests
             Start(a, b);
             Click("moveMenuItem", "5,0", "", "0,0", "@0,5");
             Assert.Equal(new Point3d(0, 5, 0), ((Line)Entities(Doc(b)).Single()).StartPoint);
+            Assert.Equal((short)1, Application.GetSystemVariable("DBMOD"));
             Click("moveAllMenuItem", "5,0", "", "0,0", "@0,10", "5,5", "", "0,0", "@0,10");
             Assert.Equal(new Point3d(0, 10, 0), ((Line)Entities(Doc(a)).OfType<Line>().Single()).StartPoint);
             Assert.Equal(new Point3d(0, 15, 0), ((Line)Entities(Doc(b)).Single()).StartPoint);
