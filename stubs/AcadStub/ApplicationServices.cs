@@ -54,7 +54,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
             {
                 case "DWGNAME": return doc == null ? "" : Path.GetFileName(doc.Name);
                 case "DWGPREFIX": return doc == null ? "" : (Path.GetDirectoryName(Path.GetFullPath(doc.Name)) ?? "") + Path.DirectorySeparatorChar;
-                case "BACKUP":
                 case "DWGTITLED": return (short)(db != null && File.Exists(db.Filename) ? 1 : 0);
                 case "DBMOD": return (short)(db != null && db.Modified ? 1 : 0);
                 case "CTAB": return db == null ? "Model" : LayoutManager.Current.CurrentLayout;
