@@ -43,8 +43,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static bool IsQuiescent => CommandDepth == 0;
         internal static int CommandDepth;
 
-        /// <summary>Raised by Quit; the host then ends its loop.</summary>
+        /// <summary>Raised by Quit once every drawing is closed; the host then ends its loop.</summary>
         public static event EventHandler QuitWillStart;
+
+        /// <summary>Set by the host: its CLOSE, asking whether to save a changed drawing; false when the answer cancels.</summary>
+        internal static Func<Document, bool> Close;
 
         public static object GetSystemVariable(string name)
         {
@@ -111,11 +114,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if (owner == null) formToShow.Show(); else formToShow.Show(owner);
         }
 
-        /// <summary>Closes every document without saving and tells the host to end.</summary>
+        /// <summary>Closes every document as CLOSE does and tells the host to end; a cancelled question stops the quit.</summary>
         public static void Quit()
         {
+            foreach (Document d in DocumentManager.Cast<Document>().ToList()) if (!Close(d)) return;
             QuitWillStart?.Invoke(null, EventArgs.Empty);
-            DocumentManager.CloseAll();
         }
     }
 

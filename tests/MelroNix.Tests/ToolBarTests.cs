@@ -209,8 +209,12 @@ namespace MelroNix.Tests
             MenuClick(-1, "discardAllMenuItem");
             Assert.Empty(Tabs);
             Start(renamed);
-            MenuClick(-1, "exitMenuItem");
+            Host.Invoke(() => Application.SetSystemVariable("LTSCALE", 8.0));
+            CommandLine.Type("5,0", "");
+            Host.Execute("ERASE");
+            MenuClick(-1, "exitMenuItem", "Yes");
             Assert.True(Host.QuitRequested);
+            Assert.Equal("8", LtScale(renamed));
             Host.Reset();
         }
 
