@@ -43,8 +43,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static bool IsQuiescent => CommandDepth == 0;
         internal static int CommandDepth;
 
-        /// <summary>Raised by Quit; the host then ends its loop.</summary>
+        /// <summary>Raised by Quit once every drawing is closed; the host then ends its loop.</summary>
         public static event EventHandler QuitWillStart;
+
+        /// <summary>Set by the host: its CLOSE, asking whether to save a changed drawing; false when the answer cancels.</summary>
+        internal static Func<Document, bool> Close;
 
         public static object GetSystemVariable(string name)
         {
@@ -54,7 +57,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
             {
                 case "DWGNAME": return doc == null ? "" : Path.GetFileName(doc.Name);
                 case "DWGPREFIX": return doc == null ? "" : (Path.GetDirectoryName(Path.GetFullPath(doc.Name)) ?? "") + Path.DirectorySeparatorChar;
-                case "BACKUP":
                 case "DWGTITLED": return (short)(db != null && File.Exists(db.Filename) ? 1 : 0);
                 case "DBMOD": return (short)(db != null && db.Modified ? 1 : 0);
                 case "CTAB": return db == null ? "Model" : LayoutManager.Current.CurrentLayout;
@@ -112,11 +114,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if (owner == null) formToShow.Show(); else formToShow.Show(owner);
         }
 
-        /// <summary>Closes every document without saving and tells the host to end.</summary>
+        /// <summary>Closes every document as CLOSE does and tells the host to end; a cancelled question stops the quit.</summary>
         public static void Quit()
         {
+            foreach (Document d in DocumentManager.Cast<Document>().ToList()) if (!Close(d)) return;
             QuitWillStart?.Invoke(null, EventArgs.Empty);
-            DocumentManager.CloseAll();
         }
     }
 
@@ -198,7 +200,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             documents.Add(doc);
             DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(doc));
-            MdiActiveDocument = doc;
+            // Once created, the drawing is activated, raising DocumentActivated even when a DocumentCreated handler made it active.
+            if (active == doc) DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(doc)); else MdiActiveDocument = doc;
             return doc;
         }
 

@@ -32,6 +32,8 @@ namespace MelroNix.Tests
         private static T Field<T>(string name) => (T)typeof(AcadToolBar).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Bar);
         private static ToolStripItemCollection Tabs => Field<ToolStrip>("documentToolStrip").Items;
         private static Document Active => Application.DocumentManager.MdiActiveDocument;
+        /// <summary>For each tab, whether it has the highlight colour.</summary>
+        private static bool[] Lit => Tabs.Cast<ToolStripItem>().Select(i => i.BackColor == Color.FromArgb(194, 224, 255)).ToArray();
 
         /// <summary>Clicks an item of the bar, then runs what it sent to the command line.</summary>
         private static void Click(string item, params string[] answers)
@@ -96,15 +98,17 @@ namespace MelroNix.Tests
             string a = Drawing("ta"), b = Drawing("tb"), c = Drawing("tc");
             Start(a, b, c);
             Assert.Equal(new[] { "ta", "tb", "tc" }, Tabs.Cast<ToolStripItem>().Select(i => i.Text));
-            Assert.Equal(Color.FromArgb(194, 224, 255), Tabs[2].BackColor);
+            Assert.Equal(new[] { false, false, true }, Lit);
 
             Host.Invoke(() => Tabs[0].PerformClick());
             Assert.Equal(Doc(a), Active);
-            Assert.Equal(Color.FromArgb(194, 224, 255), Tabs[0].BackColor);
-            Assert.Equal(Color.FromArgb(98, 160, 190), Tabs[2].BackColor);
+            Assert.Equal(new[] { true, false, false }, Lit);
 
             Host.Execute("SAVEAS \"" + Path.Combine(Dir, "ta-renamed.dxf") + "\"");
             Assert.Equal("ta-renamed", Tabs[0].Text);
+            string moved = Path.Combine(Directory.CreateDirectory(Path.Combine(Dir, "moved")).FullName, "ta-renamed.dxf");
+            Host.Execute("SAVEAS \"" + moved + "\"");
+            Assert.Equal(moved, Tabs[0].ToolTipText);
             Host.Invoke(() => Doc(b).CloseAndDiscard());
             Assert.Equal(new[] { "ta-renamed", "tc" }, Tabs.Cast<ToolStripItem>().Select(i => i.Text));
 
@@ -205,8 +209,12 @@ namespace MelroNix.Tests
             MenuClick(-1, "discardAllMenuItem");
             Assert.Empty(Tabs);
             Start(renamed);
-            MenuClick(-1, "exitMenuItem");
+            Host.Invoke(() => Application.SetSystemVariable("LTSCALE", 8.0));
+            CommandLine.Type("5,0", "");
+            Host.Execute("ERASE");
+            MenuClick(-1, "exitMenuItem", "Yes");
             Assert.True(Host.QuitRequested);
+            Assert.Equal("8", LtScale(renamed));
             Host.Reset();
         }
 
@@ -244,6 +252,7 @@ namespace MelroNix.Tests
             Start(a, b);
             Click("moveMenuItem", "5,0", "", "0,0", "@0,5");
             Assert.Equal(new Point3d(0, 5, 0), ((Line)Entities(Doc(b)).Single()).StartPoint);
+            Assert.Equal((short)1, Application.GetSystemVariable("DBMOD"));
             Click("moveAllMenuItem", "5,0", "", "0,0", "@0,10", "5,5", "", "0,0", "@0,10");
             Assert.Equal(new Point3d(0, 10, 0), ((Line)Entities(Doc(a)).OfType<Line>().Single()).StartPoint);
             Assert.Equal(new Point3d(0, 15, 0), ((Line)Entities(Doc(b)).Single()).StartPoint);
@@ -273,12 +282,19 @@ namespace MelroNix.Tests
             Assert.Equal(new[] { "IEXPLORE.EXE -nofullscreen http://www.zwsoft.cn/zh/support/techsupport/techsupport_1.aspx", "Wps.exe " }, Recorded(opened, 2));
 
             bool was = AppState.IsRunning;
-            Click("oleDialogMenuItem");
-            Assert.Equal(!was, NativeBridge.UsingOleDialog);
-            Assert.Equal(!was, AppState.LanguageFile.ReadBool("Cmd", "Using_OLE_dialog", was));
-            Click("oleDialogMenuItem");
-            Assert.Equal(was, NativeBridge.UsingOleDialog);
-            Assert.Equal(was, AppState.IsRunning);
+            foreach (bool on in new[] { !was, was })
+            {
+                Click("oleDialogMenuItem");
+                Assert.Equal(on, NativeBridge.UsingOleDialog);
+                Assert.Equal(on, AppState.LanguageFile.ReadBool("Cmd", "Using_OLE_dialog", !on));
+                // A restart: the setting and the flag start off, and NETLOAD makes a new bar.
+                AppState.IsRunning = NativeBridge.UsingOleDialog = false;
+                Host.Invoke(() => Bar.Dispose());
+                Host.NetLoad(typeof(Main).Assembly.Location);
+                Assert.Equal(on, NativeBridge.UsingOleDialog);
+                Assert.Equal(on, AppState.IsRunning);
+                Assert.Equal(on, Field<ToolStripMenuItem>("oleDialogMenuItem").Checked);
+            }
         }
 
         /// <summary>The lines the opener stand-in wrote (it runs in its own process), once there are as many as expected.</summary>
