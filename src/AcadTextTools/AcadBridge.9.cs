@@ -22,13 +22,17 @@ namespace AcadTextTools
 		/// the number of pages plotted. Consecutive pages share one plot document while paper and
 		/// direction stay the same, or each page gets its own with SinglePage. Stops between pages
 		/// once AppState.IsPaperLandscape is set (the progress dialog's Cancel or the controller).
+		/// A sorted job plots the first sheet of PendingTextItems a call and gives its sheet count
+		/// in jobSheets, so its pages are numbered over the job (file suffix, {SheetCodings}, progress).
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static int PlotSortedSheets(Document document, List<TkStruct> sheets)
+		public static int PlotSortedSheets(Document document, List<TkStruct> sheets, int jobSheets = 0)
 		{
 			Editor editor = document.Editor;
 			Database database = document.Database;
 			int total = sheets.Count * AppState.PrintSettings.PrintCopies;
+			int jobPages = jobSheets > 0 ? jobSheets * AppState.PrintSettings.PrintCopies : total;
+			int pagesBefore = jobSheets > 0 ? (jobSheets - AppState.PendingTextItems.Count) * AppState.PrintSettings.PrintCopies : 0;
 			SaveSystemVariables();
 			Matrix3d savedUcs = editor.CurrentUserCoordinateSystem;
 			// 8 progress steps per page, as the dialog counts drawings by MaxNum / 8.
@@ -53,7 +57,7 @@ namespace AcadTextTools
 				folder = Path.GetDirectoryName(document.Name) + Path.DirectorySeparatorChar;
 			}
 			// File names get "_001", "_002" and so on only when more than one document is made.
-			bool needMultiFile = AppState.PrintSettings.SinglePage ? total > 1 : false;
+			bool needMultiFile = AppState.PrintSettings.SinglePage ? jobPages > 1 : jobPages > total;
 			for (int k = 1; k < sheets.Count; k++)
 			{
 				if (IsNewPlotDocument(sheets[k - 1], sheets[k]))
@@ -63,7 +67,7 @@ namespace AcadTextTools
 			}
 			PlotEngine engine = null;
 			bool newDocument = true;
-			int fileNumber = 1;
+			int fileNumber = pagesBefore + 1;
 			int pageCount = 0;
 			using (Transaction transaction = database.TransactionManager.StartTransaction())
 			{
@@ -176,12 +180,12 @@ namespace AcadTextTools
 						infoValidator.MediaMatchingPolicy = MatchingPolicy.MatchEnabled;
 						infoValidator.Validate(plotInfo);
 						pageCount++;
-						AcadPrintInPrintProgress.PirntProgressStr = pageCount + "/" + total;
+						AcadPrintInPrintProgress.PirntProgressStr = (pagesBefore + pageCount) + "/" + jobPages;
 						AppState.PrinterName = AcadPrintInPrintProgress.PirntProgressStr;
 						WindowMessaging.NativeMethods.SendMessage(AcadPrintInPrintProgress.PrintProgressHandle, 2025, 0, 0);
 						if (newDocument)
 						{
-							string fileName = PlotFileName(transaction, layout, drawingName, sheet, pageCount);
+							string fileName = PlotFileName(transaction, layout, drawingName, sheet, pagesBefore + pageCount);
 							if (needMultiFile)
 							{
 								fileName += "_" + fileNumber.ToString("000");

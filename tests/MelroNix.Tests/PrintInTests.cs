@@ -660,7 +660,7 @@ namespace MelroNix.Tests
             List<string> messages = Run(() => Get<Button>("PlotButton").PerformClick(), untilMessage: true);
 
             Assert.Equal(new[] { Hidden(4216) + "3" + Hidden(2332) }, messages);
-            Assert.Equal(new[] { "S1.pdf", "S2.pdf", "S3.pdf" }, Autodesk.AutoCAD.PlottingServices.PlotEngine.WrittenFiles.Skip(written).Select(Path.GetFileName));
+            Assert.Equal(new[] { "S1_001.pdf", "S2_002.pdf", "S3_003.pdf" }, Autodesk.AutoCAD.PlottingServices.PlotEngine.WrittenFiles.Skip(written).Select(Path.GetFileName));
         }
 
         [Fact]

@@ -154,7 +154,7 @@ namespace MelroNix.Tests
             Assert.Equal(new[] { "130105 正在打印圖檔1/4張圖…", "140101 ", "140101 ", "130105 正在打印圖檔2/4張圖…", "140101 ", "140101 ",
                 "130105 正在打印圖檔3/4張圖…", "140101 ", "140101 ", "130105 正在打印圖檔4/4張圖…", "140101 ", "140101 ",
                 "130101 4", "130102 PaperWidth=297 PaperHeight=420" }, WaitFor("130102 PaperWidth=297 PaperHeight=420").Skip(2).ToArray());
-            Assert.Equal(new[] { "a_S1.pdf", "b_S2.pdf", "a_S3.pdf", "b_S4.pdf" },
+            Assert.Equal(new[] { "a_S1_001.pdf", "b_S2_002.pdf", "a_S3_003.pdf", "b_S4_004.pdf" },
                 new DirectoryInfo(folder).GetFiles("*.pdf").OrderBy(f => f.LastWriteTimeUtc).Select(f => f.Name).ToArray());
             // The next job counts its own sheets only.
             StartJob(";AllAcadSort=true");

@@ -394,7 +394,7 @@ namespace MelroNix
                 BelrevelAcadSettings.AppState.PrintSettings.PaperName = tkStruct.LocalPaper;
                 List<TkStruct> list = new List<TkStruct>();
                 list.Add(tkStruct);
-                num += AcadTextTools.AcadBridge.PlotSortedSheets(document, list);
+                num += AcadTextTools.AcadBridge.PlotSortedSheets(document, list, BelrevelAcadSettings.AppState.CopyCount);
                 BelrevelAcadSettings.AppState.PendingTextItems.RemoveAt(0);
                 // Close the document when the queue is empty, when the stop flag is set, or when
                 // the next item belongs to a different file (paths compared ignoring case). If

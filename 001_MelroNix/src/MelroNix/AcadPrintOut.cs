@@ -530,7 +530,7 @@ namespace MelroNix
 				AppState.PrintSettings.PaperName = tkStruct.LocalPaper;
 				List<TkStruct> list = new List<TkStruct>();
 				list.Add(tkStruct);
-				num += AcadBridge.PlotSortedSheets(document, list);
+				num += AcadBridge.PlotSortedSheets(document, list, AppState.RetryCount);
 				AppState.PendingTextItems.RemoveAt(0);
 				AcadBridge.SendCopyDataString((IntPtr)140101, "");
 			}
