@@ -185,7 +185,7 @@ namespace AcadTextTools
 						WindowMessaging.NativeMethods.SendMessage(AcadPrintInPrintProgress.PrintProgressHandle, 2025, 0, 0);
 						if (newDocument)
 						{
-							string fileName = PlotFileName(transaction, layout, drawingName, sheet, pagesBefore + pageCount);
+							string fileName = PlotFileName(document, transaction, layout, drawingName, sheet, pagesBefore + pageCount);
 							if (needMultiFile)
 							{
 								fileName += "_" + fileNumber.ToString("000");
@@ -261,10 +261,12 @@ namespace AcadTextTools
 		/// The output name: PrintOutName with {SheetSet} as the drawing name, {SheetCodings} as the
 		/// page number, {SheetCode1} to {SheetCode4} as the sheet's first four title-block texts and
 		/// {Block:Attribute/} as that attribute of the block inserted inside the frame (empty when
-		/// there is none); the drawing name when PrintOutName is empty.
+		/// there is none), {Text:way:index/} as the text the frame settings' mode way (0 text in a
+		/// region, 1 attribute of the frame block, 2 attribute of a block inside the frame) reads
+		/// with their row index; the drawing name when PrintOutName is empty.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static string PlotFileName(Transaction transaction, Layout layout, string drawingName, TkStruct sheet, int pageNumber)
+		private static string PlotFileName(Document document, Transaction transaction, Layout layout, string drawingName, TkStruct sheet, int pageNumber)
 		{
 			string name = AppState.PrintSettings.PrintOutName ?? "";
 			name = name.Replace("{SheetSet}", drawingName).Replace("{SheetCodings}", pageNumber.ToString("000"));
@@ -272,6 +274,13 @@ namespace AcadTextTools
 			{
 				string text = sheet.TkSetStr != null && sheet.TkSetStr.Length > code ? sheet.TkSetStr[code] : "";
 				name = name.Replace("{SheetCode" + (code + 1) + "}", text);
+			}
+			foreach (System.Text.RegularExpressions.Match token in System.Text.RegularExpressions.Regex.Matches(name, @"\{Text:([0-2]):([0-5])/\}"))
+			{
+				int way = int.Parse(token.Groups[1].Value), index = int.Parse(token.Groups[2].Value);
+				BlockReference frame = way != 1 || sheet.EntId.IsNull ? null : transaction.GetObject(sheet.EntId, OpenMode.ForRead) as BlockReference;
+				string text = way == 0 ? ExtractRegionText(document, sheet, sheet.TabOrder == 0, index) : way == 2 ? FindBlockAttribute(document, transaction, sheet, sheet.TabOrder == 0, AppState.PrintSettings.TkSelfBlock[index].Name, AppState.PrintSettings.TkSelfBlock[index].Value) : frame == null ? "" : GetAttributeValue(transaction, frame, index);
+				name = name.Replace(token.Value, text);
 			}
 			foreach (System.Text.RegularExpressions.Match token in System.Text.RegularExpressions.Regex.Matches(name, @"\{([^{}:]+):([^{}:/]+)/\}"))
 			{

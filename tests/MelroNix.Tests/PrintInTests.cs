@@ -461,6 +461,25 @@ namespace MelroNix.Tests
         }
 
         [Fact]
+        public void TextPositionTokenNamesThePlotsAfterEachFramesText()
+        {
+            // Way 1 reads the frame block's attribute that row 3 of the frame settings names.
+            Open(Drawing("plan.dxf", new double[0][], TitleBlock, Insert(0, "S1") + Insert(500, "S2") + Insert(1000, "S3")));
+            Host.Invoke(() =>
+            {
+                Get<CheckBox>("PolylineCheck").Checked = false;
+                Get<CheckBox>("BlockCheck").Checked = true;
+                Get<TextBox>("NameBox").Text = "TK";
+                Get<TextBox>("PrintOutNameBox").Text = "T-{Text:1:3/}";
+            });
+            AppState.PrintSettings.TkSetName[3].Name = "NO";
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(new[] { "T-S1_001.pdf", "T-S2_002.pdf", "T-S3_003.pdf" }, Plots());
+        }
+
+        [Fact]
         public void BlockAttributeDialogStaysOpenWhenANameIsMissing()
         {
             Open(Drawing("plan.dxf", ThreeFrames));
