@@ -22,13 +22,17 @@ namespace AcadTextTools
 		/// the number of pages plotted. Consecutive pages share one plot document while paper and
 		/// direction stay the same, or each page gets its own with SinglePage. Stops between pages
 		/// once AppState.IsPaperLandscape is set (the progress dialog's Cancel or the controller).
+		/// A sorted job plots the first sheet of PendingTextItems a call and gives its sheet count
+		/// in jobSheets, so its pages are numbered over the job (file suffix, {SheetCodings}, progress).
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static int PlotSortedSheets(Document document, List<TkStruct> sheets)
+		public static int PlotSortedSheets(Document document, List<TkStruct> sheets, int jobSheets = 0)
 		{
 			Editor editor = document.Editor;
 			Database database = document.Database;
 			int total = sheets.Count * AppState.PrintSettings.PrintCopies;
+			int jobPages = jobSheets > 0 ? jobSheets * AppState.PrintSettings.PrintCopies : total;
+			int pagesBefore = jobSheets > 0 ? (jobSheets - AppState.PendingTextItems.Count) * AppState.PrintSettings.PrintCopies : 0;
 			SaveSystemVariables();
 			Matrix3d savedUcs = editor.CurrentUserCoordinateSystem;
 			// 8 progress steps per page, as the dialog counts drawings by MaxNum / 8.
@@ -53,7 +57,7 @@ namespace AcadTextTools
 				folder = Path.GetDirectoryName(document.Name) + Path.DirectorySeparatorChar;
 			}
 			// File names get "_001", "_002" and so on only when more than one document is made.
-			bool needMultiFile = AppState.PrintSettings.SinglePage ? total > 1 : false;
+			bool needMultiFile = AppState.PrintSettings.SinglePage ? jobPages > 1 : jobPages > total;
 			for (int k = 1; k < sheets.Count; k++)
 			{
 				if (IsNewPlotDocument(sheets[k - 1], sheets[k]))
@@ -63,7 +67,7 @@ namespace AcadTextTools
 			}
 			PlotEngine engine = null;
 			bool newDocument = true;
-			int fileNumber = 1;
+			int fileNumber = pagesBefore + 1;
 			int pageCount = 0;
 			using (Transaction transaction = database.TransactionManager.StartTransaction())
 			{
@@ -176,12 +180,12 @@ namespace AcadTextTools
 						infoValidator.MediaMatchingPolicy = MatchingPolicy.MatchEnabled;
 						infoValidator.Validate(plotInfo);
 						pageCount++;
-						AcadPrintInPrintProgress.PirntProgressStr = pageCount + "/" + total;
+						AcadPrintInPrintProgress.PirntProgressStr = (pagesBefore + pageCount) + "/" + jobPages;
 						AppState.PrinterName = AcadPrintInPrintProgress.PirntProgressStr;
 						WindowMessaging.NativeMethods.SendMessage(AcadPrintInPrintProgress.PrintProgressHandle, 2025, 0, 0);
 						if (newDocument)
 						{
-							string fileName = PlotFileName(transaction, layout, drawingName, sheet, pageCount);
+							string fileName = PlotFileName(document, transaction, layout, drawingName, sheet, pagesBefore + pageCount);
 							if (needMultiFile)
 							{
 								fileName += "_" + fileNumber.ToString("000");
@@ -257,10 +261,12 @@ namespace AcadTextTools
 		/// The output name: PrintOutName with {SheetSet} as the drawing name, {SheetCodings} as the
 		/// page number, {SheetCode1} to {SheetCode4} as the sheet's first four title-block texts and
 		/// {Block:Attribute/} as that attribute of the block inserted inside the frame (empty when
-		/// there is none); the drawing name when PrintOutName is empty.
+		/// there is none), {Text:way:index/} as the text the frame settings' mode way (0 text in a
+		/// region, 1 attribute of the frame block, 2 attribute of a block inside the frame) reads
+		/// with their row index; the drawing name when PrintOutName is empty.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static string PlotFileName(Transaction transaction, Layout layout, string drawingName, TkStruct sheet, int pageNumber)
+		private static string PlotFileName(Document document, Transaction transaction, Layout layout, string drawingName, TkStruct sheet, int pageNumber)
 		{
 			string name = AppState.PrintSettings.PrintOutName ?? "";
 			name = name.Replace("{SheetSet}", drawingName).Replace("{SheetCodings}", pageNumber.ToString("000"));
@@ -268,6 +274,13 @@ namespace AcadTextTools
 			{
 				string text = sheet.TkSetStr != null && sheet.TkSetStr.Length > code ? sheet.TkSetStr[code] : "";
 				name = name.Replace("{SheetCode" + (code + 1) + "}", text);
+			}
+			foreach (System.Text.RegularExpressions.Match token in System.Text.RegularExpressions.Regex.Matches(name, @"\{Text:([0-2]):([0-5])/\}"))
+			{
+				int way = int.Parse(token.Groups[1].Value), index = int.Parse(token.Groups[2].Value);
+				BlockReference frame = way != 1 || sheet.EntId.IsNull ? null : transaction.GetObject(sheet.EntId, OpenMode.ForRead) as BlockReference;
+				string text = way == 0 ? ExtractRegionText(document, sheet, sheet.TabOrder == 0, index) : way == 2 ? FindBlockAttribute(document, transaction, sheet, sheet.TabOrder == 0, AppState.PrintSettings.TkSelfBlock[index].Name, AppState.PrintSettings.TkSelfBlock[index].Value) : frame == null ? "" : GetAttributeValue(transaction, frame, index);
+				name = name.Replace(token.Value, text);
 			}
 			foreach (System.Text.RegularExpressions.Match token in System.Text.RegularExpressions.Regex.Matches(name, @"\{([^{}:]+):([^{}:/]+)/\}"))
 			{

@@ -461,6 +461,25 @@ namespace MelroNix.Tests
         }
 
         [Fact]
+        public void TextPositionTokenNamesThePlotsAfterEachFramesText()
+        {
+            // Way 1 reads the frame block's attribute that row 3 of the frame settings names.
+            Open(Drawing("plan.dxf", new double[0][], TitleBlock, Insert(0, "S1") + Insert(500, "S2") + Insert(1000, "S3")));
+            Host.Invoke(() =>
+            {
+                Get<CheckBox>("PolylineCheck").Checked = false;
+                Get<CheckBox>("BlockCheck").Checked = true;
+                Get<TextBox>("NameBox").Text = "TK";
+                Get<TextBox>("PrintOutNameBox").Text = "T-{Text:1:3/}";
+            });
+            AppState.PrintSettings.TkSetName[3].Name = "NO";
+
+            Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
+
+            Assert.Equal(new[] { "T-S1_001.pdf", "T-S2_002.pdf", "T-S3_003.pdf" }, Plots());
+        }
+
+        [Fact]
         public void BlockAttributeDialogStaysOpenWhenANameIsMissing()
         {
             Open(Drawing("plan.dxf", ThreeFrames));
@@ -660,7 +679,7 @@ namespace MelroNix.Tests
             List<string> messages = Run(() => Get<Button>("PlotButton").PerformClick(), untilMessage: true);
 
             Assert.Equal(new[] { Hidden(4216) + "3" + Hidden(2332) }, messages);
-            Assert.Equal(new[] { "S1.pdf", "S2.pdf", "S3.pdf" }, Autodesk.AutoCAD.PlottingServices.PlotEngine.WrittenFiles.Skip(written).Select(Path.GetFileName));
+            Assert.Equal(new[] { "S1_001.pdf", "S2_002.pdf", "S3_003.pdf" }, Autodesk.AutoCAD.PlottingServices.PlotEngine.WrittenFiles.Skip(written).Select(Path.GetFileName));
         }
 
         [Fact]
