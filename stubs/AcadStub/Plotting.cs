@@ -355,10 +355,15 @@ namespace Autodesk.AutoCAD.PlottingServices
                 .AppendLine("Centered: " + s.PlotCentered)
                 .AppendLine("Style table: " + (s.PlotPlotStyles ? s.CurrentStyleSheet : ""));
             var space = (BlockTableRecord)layout.BlockTableRecordId.GetObject(OpenMode.ForRead);
+            // The window is in display coordinates of the current view, which may be twisted: world to display.
+            ViewTableRecord v = ApplicationServices.Application.DocumentManager.GetDocument(layout.Database)?.Editor.GetCurrentView() ?? new ViewTableRecord();
+            Matrix3d toView = (Matrix3d.Rotation(-v.ViewTwist, v.ViewDirection, v.Target) * Matrix3d.Displacement(v.Target - Point3d.Origin) * Matrix3d.PlaneToWorld(v.ViewDirection)).Inverse();
             foreach (ObjectId id in space)
             {
                 if (!(id.GetObject(OpenMode.ForRead) is Entity e) || !(e.Bounds is Extents3d b)) continue;
-                if (s.PlotType == PlotType.Window && (b.MaxPoint.X < w.MinPoint.X || b.MinPoint.X > w.MaxPoint.X || b.MaxPoint.Y < w.MinPoint.Y || b.MinPoint.Y > w.MaxPoint.Y)) continue;
+                var d = new Extents3d(b.MinPoint.TransformBy(toView), b.MinPoint.TransformBy(toView));
+                foreach (Point3d p in e.Outline().SelectMany(part => part)) d.AddPoint(p.TransformBy(toView));
+                if (s.PlotType == PlotType.Window && (d.MaxPoint.X < w.MinPoint.X || d.MinPoint.X > w.MaxPoint.X || d.MaxPoint.Y < w.MinPoint.Y || d.MinPoint.Y > w.MaxPoint.Y)) continue;
                 if (e.LayerRecord is LayerTableRecord l && (l.IsOff || l.IsFrozen || !l.IsPlottable)) continue;
                 text.AppendLine(string.Format(c, "  {0} layer={1} {2},{3} - {4},{5}{6}", e.DxfName, e.Layer, b.MinPoint.X, b.MinPoint.Y, b.MaxPoint.X, b.MaxPoint.Y,
                     e is DBText t ? " \"" + t.TextString + "\"" : e is MText m ? " \"" + m.Text + "\"" : e is BlockReference r ? " " + r.Name : ""));

@@ -222,20 +222,21 @@ namespace MelroNix.Tests
         [Fact]
         public void AllFramesButtonPlotsEachFrameOnItsOwnSheet()
         {
-            Open(Drawing("plan.dxf", ThreeFrames, "", FrameTexts));
+            // A fourth frame stands upright: the view is turned for it.
+            Open(Drawing("plan.dxf", ThreeFrames.Concat(new[] { new[] { 1500d, 0, 297, 420 } }).ToArray(), "", FrameTexts + "  0\nTEXT\n  8\n0\n 10\n1600\n 20\n200\n 30\n0\n 40\n10\n  1\nS4\n"));
 
             Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
 
-            Assert.Equal(new[] { "plan_001.pdf", "plan_002.pdf", "plan_003.pdf" }, Plots());
+            Assert.Equal(new[] { "plan_001.pdf", "plan_002.pdf", "plan_003.pdf", "plan_004.pdf" }, Plots());
             string first = File.ReadAllText(Path.Combine(dir, "plan_001.pdf"));
             Assert.Contains("Device: DWG To PDF.pc3", first);
             Assert.Contains("Window: -0.042,-0.0297 - 420.042,297.0297", first);
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 4; i++)
             {
                 string plot = File.ReadAllText(Path.Combine(dir, Plots()[i]));
                 Assert.Contains("Media: ISO_full_bleed_A3_(297.00_x_420.00_MM)", plot);
                 // Each file holds its own frame's text and no other.
-                Assert.Equal(new[] { "S" + (i + 1) }, new[] { "S1", "S2", "S3" }.Where(s => plot.Contains("\"" + s + "\"")).ToArray());
+                Assert.Equal(new[] { "S" + (i + 1) }, new[] { "S1", "S2", "S3", "S4" }.Where(s => plot.Contains("\"" + s + "\"")).ToArray());
             }
             Assert.False(Dialog.Visible);
         }
