@@ -221,10 +221,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             SaveComplete?.Invoke(this, new DatabaseIOEventArgs(Filename));
         }
 
-        public void SaveAs(string fileName, bool bBakAndRename, DwgVersion version, object security) => SaveAs(fileName, version);
-
-        public void Save() => SaveAs(Filename, DwgVersion.Current);
-
         protected override bool KeepAlive => true;
     }
 
@@ -351,11 +347,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public void Remove(string key) => entries.RemoveAll(e => e.Key.Equals(key, StringComparison.OrdinalIgnoreCase));
-        internal void Rename(string oldKey, string newKey)
-        {
-            int i = entries.FindIndex(e => e.Key.Equals(oldKey, StringComparison.OrdinalIgnoreCase));
-            if (i >= 0) entries[i] = new DBDictionaryEntry(newKey, entries[i].Value);
-        }
         public IEnumerator GetEnumerator() => entries.ToList().GetEnumerator();
     }
 

@@ -73,12 +73,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => "(" + TypeCode + "," + Value + ")";
     }
 
-    public enum DxfCode
-    {
-        Operator = -4, Start = 0, Text = 1, BlockName = 2, AttributeTag = 2, Handle = 5, LinetypeName = 6, TextStyleName = 7,
-        LayerName = 8, XCoordinate = 10, Int16 = 70, Int32 = 90, Color = 62, ViewportVisibility = 67, Subclass = 100,
-        LineWeight = 370, LayoutName = 410
-    }
+    public enum DxfCode { LayoutName = 410 }
 
     public abstract class Entity : DBObject
     {
