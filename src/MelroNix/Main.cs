@@ -60,12 +60,12 @@ namespace MelroNix
 		}
 
 		/// <summary>
-		/// Shows the batch-plot dialog; it stays open beside the drawing (modeless).
+		/// Shows the batch-plot dialog; it stays open beside the drawing (modeless), owned by the AutoCAD window.
 		/// </summary>
 		[CommandMethod("AcadPrintIn")]
 		public static void ShowAcadPrintIn()
 		{
-			PrintInForm.Show();
+			Application.ShowModelessDialog(PrintInForm);
 		}
 
 		/// <summary>
@@ -88,7 +88,8 @@ namespace MelroNix
 			}
 			else
 			{
-				toolBar.Show();
+				// Owned by the AutoCAD window, so it stays above it when that window is raised.
+				Application.ShowModelessDialog(toolBar);
 			}
 		}
 

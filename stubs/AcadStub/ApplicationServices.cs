@@ -111,7 +111,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public static void ShowModelessDialog(IWin32Window owner, Form formToShow, bool persist)
         {
-            if (owner == null) formToShow.Show(); else formToShow.Show(owner);
+            // An AutoCAD window owns the dialog through its form (WinForms keeps owners only for controls), and it shows above its owner.
+            if (owner == null) formToShow.Show(); else formToShow.Show((owner as Windows.Window)?.Form ?? owner);
+            formToShow.BringToFront();
         }
 
         /// <summary>Closes every document as CLOSE does and tells the host to end; a cancelled question stops the quit.</summary>

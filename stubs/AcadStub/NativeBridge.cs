@@ -148,7 +148,11 @@ namespace AcadStub.Native
                     if ((pos[4] & 1) == 0) window.Size = new Size(pos[2], pos[3]);
                     if ((pos[4] & 4) == 0)
                     {
-                        if ((int)(long)b == 0) window.BringToFront();
+                        if ((int)(long)b == 0)
+                        {
+                            window.BringToFront();
+                            RaiseOwned(window);
+                        }
                         else if ((int)(long)b == 1) window.SendToBack();
                         else if (window is Form form) form.TopMost = (int)(long)b == -1;
                     }
@@ -158,6 +162,7 @@ namespace AcadStub.Native
                 case Op.Focus:
                     IntPtr previous = Form.ActiveForm?.ActiveControl?.Handle ?? IntPtr.Zero;
                     window.Focus();
+                    RaiseOwned(window);
                     return previous;
                 case Op.Long:
                     // GWL_STYLE -16 and GWL_EXSTYLE -20 are the styles the control creates its window with.
@@ -177,6 +182,12 @@ namespace AcadStub.Native
                     return AddGdiObject(new DeviceContext { Window = window });
             }
             return IntPtr.Zero;
+        }
+
+        /// <summary>Windows keeps owned windows above their owner when the owner is raised or focused.</summary>
+        private static void RaiseOwned(Control window)
+        {
+            if (window is Form owner) foreach (Form owned in owner.OwnedForms) owned.BringToFront();
         }
 
         private static IntPtr Draw(Op op, DeviceContext dc, IntPtr b, IntPtr c, IntPtr d)
