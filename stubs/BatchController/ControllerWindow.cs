@@ -10,8 +10,8 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
+using AcadStub;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace BatchController
@@ -138,9 +138,13 @@ namespace BatchController
             Send(121009, null);
         }
 
+        /// <summary>Reads the answer from the host's command line itself: the controller is a program of its own and needs no open drawing.</summary>
         private static string Ask(string prompt)
         {
-            return Application.DocumentManager.MdiActiveDocument.Editor.GetString(new PromptStringOptions(prompt) { AllowSpaces = true }).StringResult;
+            CommandLine.Out.Write(prompt);
+            string answer = CommandLine.Read(true) ?? "";
+            CommandLine.Out.WriteLine(answer);
+            return answer.Trim();
         }
 
         /// <summary>Sends one WM_COPYDATA with this window's handle in wParam; a string goes as NUL-terminated UTF-16.</summary>
