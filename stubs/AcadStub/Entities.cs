@@ -124,16 +124,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Extents3d GeometricExtents => Bounds ?? throw new Runtime.Exception(ErrorStatus.InvalidInput, "Null extents");
 
-        public Extents3d? Bounds
+        public Extents3d? Bounds => BoundsIn(null);
+
+        /// <summary>The outline's extents, after a transform when one is given (the plot engine's display coordinates).</summary>
+        internal Extents3d? BoundsIn(Matrix3d? transform)
         {
-            get
-            {
-                Extents3d? e = null;
-                foreach (Point3d[] part in Outline())
-                    foreach (Point3d p in part)
-                        if (e == null) e = new Extents3d(p, p); else { Extents3d x = e.Value; x.AddPoint(p); e = x; }
-                return e;
-            }
+            Extents3d? e = null;
+            foreach (Point3d[] part in Outline())
+                foreach (Point3d q in part)
+                {
+                    Point3d p = transform == null ? q : q.TransformBy(transform.Value);
+                    if (e == null) e = new Extents3d(p, p); else { Extents3d x = e.Value; x.AddPoint(p); e = x; }
+                }
+            return e;
         }
 
         public virtual void Explode(DBObjectCollection entitySet) => throw new Runtime.Exception(ErrorStatus.NotApplicable, "Cannot explode " + DxfName);

@@ -361,9 +361,7 @@ namespace Autodesk.AutoCAD.PlottingServices
             foreach (ObjectId id in space)
             {
                 if (!(id.GetObject(OpenMode.ForRead) is Entity e) || !(e.Bounds is Extents3d b)) continue;
-                Point3d[] shown = e.Outline().SelectMany(part => part).Select(p => p.TransformBy(toView)).ToArray();
-                var d = new Extents3d(shown[0], shown[0]);
-                foreach (Point3d p in shown) d.AddPoint(p);
+                Extents3d d = e.BoundsIn(toView).Value;
                 if (s.PlotType == PlotType.Window && (d.MaxPoint.X < w.MinPoint.X || d.MinPoint.X > w.MaxPoint.X || d.MaxPoint.Y < w.MinPoint.Y || d.MinPoint.Y > w.MaxPoint.Y)) continue;
                 if (e.LayerRecord is LayerTableRecord l && (l.IsOff || l.IsFrozen || !l.IsPlottable)) continue;
                 text.AppendLine(string.Format(c, "  {0} layer={1} {2},{3} - {4},{5}{6}", e.DxfName, e.Layer, b.MinPoint.X, b.MinPoint.Y, b.MaxPoint.X, b.MaxPoint.Y,
