@@ -4,6 +4,7 @@
 // Windows stand-in) and prints every reply it receives. The payload structs are the plug-in's own, looked up by name, and
 // so is the settings file class it writes the job's options with.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -93,13 +94,9 @@ namespace BatchController
         {
             Type iniType = PluginType("IniFiles");
             object ini = Activator.CreateInstance(iniType, Path.Combine(Path.GetDirectoryName(iniType.Assembly.Location), "MelroNix.ini"));
-            foreach (string pair in Ask("Job options (Name=Value;...): ").Split(';'))
+            foreach (string[] parts in Pairs(Ask("Job options (Name=Value;...): ")))
             {
-                string[] parts = pair.Split(new[] { '=' }, 2);
-                if (parts.Length == 2)
-                {
-                    iniType.GetMethod("WriteString").Invoke(ini, new object[] { "Options", parts[0].Trim(), parts[1].Trim() });
-                }
+                iniType.GetMethod("WriteString").Invoke(ini, new object[] { "Options", parts[0], parts[1] });
             }
         }
 
@@ -185,16 +182,25 @@ namespace BatchController
                     field.SetValue(value, Array.CreateInstance(field.FieldType.GetElementType(), marshal.SizeConst));
                 }
             }
+            foreach (string[] parts in Pairs(settings))
+            {
+                FieldInfo field = type.GetField(parts[0]);
+                field.SetValue(value, Convert.ChangeType(parts[1], field.FieldType, CultureInfo.InvariantCulture));
+            }
+            return value;
+        }
+
+        /// <summary>The Name=Value pairs of a typed line, split by ';', each trimmed; a part without '=' is skipped.</summary>
+        private static IEnumerable<string[]> Pairs(string settings)
+        {
             foreach (string pair in settings.Split(';'))
             {
                 string[] parts = pair.Split(new[] { '=' }, 2);
                 if (parts.Length == 2)
                 {
-                    FieldInfo field = type.GetField(parts[0].Trim());
-                    field.SetValue(value, Convert.ChangeType(parts[1].Trim(), field.FieldType, CultureInfo.InvariantCulture));
+                    yield return new[] { parts[0].Trim(), parts[1].Trim() };
                 }
             }
-            return value;
         }
 
         private static string Describe(object value)
