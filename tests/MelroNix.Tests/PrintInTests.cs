@@ -279,12 +279,14 @@ namespace MelroNix.Tests
             // the areas are only spanned by a diagonal line.
             string lines = string.Concat(ThreeFrames.Select(r => string.Format(CultureInfo.InvariantCulture,
                 "  0\nLINE\n  8\n0\n 10\n{0}\n 20\n0\n 30\n0\n 11\n{1}\n 21\n297\n 31\n0\n", r[0], r[0] + r[2])));
-            Open(Drawing("frames.dxf", new double[0][], "", lines + FrameTexts));
+            // The last area drawn lies on the layout Layout1; the areas before it, on another tab, are kept too.
+            string paperLine = "  0\nLINE\n 67\n1\n410\nLayout1\n  8\n0\n 10\n10\n 20\n10\n 30\n0\n 11\n430\n 21\n307\n 31\n0\n";
+            Open(Drawing("frames.dxf", new double[0][], "", lines + FrameTexts + paperLine));
             Host.Invoke(() => Get<CheckBox>("NoTkCheck").Checked = true);
 
             Assert.Empty(Run(() => Get<Button>("PreviewButton").PerformClick()));
 
-            Assert.Equal(3, Directory.GetFiles(dir, "frames_*.pdf").Length);
+            Assert.Equal(4, Directory.GetFiles(dir, "frames_*.pdf").Length);
         }
 
         [Fact]

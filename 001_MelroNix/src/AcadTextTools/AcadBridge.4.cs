@@ -264,7 +264,7 @@ internal partial class AcadBridge
                     }
                     for (int l = k + 1; l <= rects.Count - 1; l++)
                     {
-                        if (rects[k].TabOrder == rects[l].TabOrder)
+                        if (rects[k].TabOrder == rects[l].TabOrder || l == rects.Count - 1)
                         {
                             double overlapMinX = Math.Max(rects[k].MinPoint.X, rects[l].MinPoint.X);
                             double overlapMaxX = Math.Min(rects[k].MaxPoint.X, rects[l].MaxPoint.X);
@@ -272,7 +272,7 @@ internal partial class AcadBridge
                             double overlapMaxY = Math.Min(rects[k].MaxPoint.Y, rects[l].MaxPoint.Y);
                             // The <= on both axes means boxes that only share an edge or a corner
                             // also merge.
-                            if (overlapMinX <= overlapMaxX && overlapMinY <= overlapMaxY)
+                            if (rects[k].TabOrder == rects[l].TabOrder && overlapMinX <= overlapMaxX && overlapMinY <= overlapMaxY)
                             {
                                 TTkAcadRect merged = rects[k];
                                 merged.MinPoint = new Point2d(Math.Min(rects[k].MinPoint.X, rects[l].MinPoint.X), Math.Min(rects[k].MinPoint.Y, rects[l].MinPoint.Y));
