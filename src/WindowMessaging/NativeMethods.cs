@@ -72,7 +72,7 @@ namespace WindowMessaging
 		public static extern bool ClosePrinter(IntPtr hPrinter);
 
 		[DllImport("winspool.drv", CharSet = CharSet.Unicode, EntryPoint = "DocumentPropertiesW")]
-		public static extern int DocumentProperties(IntPtr hWnd, IntPtr hPrinter, string pDeviceName, out IntPtr pDevModeOutput, ref IntPtr pDevModeInput, int fMode);
+		public static extern int DocumentProperties(IntPtr hWnd, IntPtr hPrinter, string pDeviceName, IntPtr pDevModeOutput, IntPtr pDevModeInput, int fMode);
 
 		[DllImport("winspool.drv", CharSet = CharSet.Unicode, EntryPoint = "DeleteFormW")]
 		public static extern bool DeleteForm(IntPtr hPrinter, string pFormName);

@@ -179,11 +179,16 @@ namespace MelroNix
                 return;
             IntPtr devModeIn = IntPtr.Zero;
             // A first call with mode 0 only reports the DEVMODE buffer size in bytes. The second
-            // call, with mode 4 (DM_IN_PROMPT), shows the driver's properties dialog owned by this
-            // form.
-            int devModeSize = WindowMessaging.NativeMethods.DocumentProperties(IntPtr.Zero, phPrinter, pPointer, out phPrinter2, ref phPrinter2, 0);
+            // call, with mode 6 (DM_IN_PROMPT | DM_OUT_BUFFER), shows the driver's properties
+            // dialog owned by this form and writes the result into the allocated buffer.
+            int devModeSize = WindowMessaging.NativeMethods.DocumentProperties(IntPtr.Zero, phPrinter, pPointer, phPrinter2, phPrinter2, 0);
             IntPtr devModeOut = Marshal.AllocHGlobal(devModeSize);
-            WindowMessaging.NativeMethods.DocumentProperties(this.Handle, phPrinter, pPointer, out devModeOut, ref devModeIn, 4);
+            if (WindowMessaging.NativeMethods.DocumentProperties(this.Handle, phPrinter, pPointer, devModeOut, devModeIn, 6) != 1)
+            {
+                Marshal.FreeHGlobal(devModeOut);
+                WindowMessaging.NativeMethods.ClosePrinter(phPrinter);
+                return;
+            }
             if (this.PrinterDevModes.PrinterLst.Count == 0)
             {
                 this.PrinterDevModes.PrinterLst = new List<string>();
@@ -209,6 +214,7 @@ namespace MelroNix
                 Marshal.PtrToStructure(devModeOut, tprinterDevMod.DevModData);
                 this.PrinterDevModes.DevModLst[printerIndex] = tprinterDevMod;
             }
+            Marshal.FreeHGlobal(devModeOut);
             WindowMessaging.NativeMethods.ClosePrinter(phPrinter);
         }
 
