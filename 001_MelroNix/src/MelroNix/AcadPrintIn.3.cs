@@ -118,8 +118,14 @@ namespace MelroNix
 		{
 			// Convert.ToSingle throws on empty or non-numeric text before anything is assigned, so
 			// the stored scale stays as it was.
-			AppState.PrintSettings.PrintScaleModify = Convert.ToSingle(ScaleBox.Text.TrimEnd(new char[1]));
-			AppState.ConfigFile.WriteFloat(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1096), AppState.PrintSettings.PrintScaleModify);
+			try
+			{
+				AppState.PrintSettings.PrintScaleModify = Convert.ToSingle(ScaleBox.Text.TrimEnd(new char[1]));
+				AppState.ConfigFile.WriteFloat(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1096), AppState.PrintSettings.PrintScaleModify);
+			}
+			catch
+			{
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
