@@ -327,6 +327,13 @@ namespace MelroNix.Tests
 
             Assert.Equal(2, Plots().Length);
             Assert.Contains("Window: 999.958,", File.ReadAllText(Path.Combine(dir, Plots()[1])));
+
+            // Esc after a pick drops the picks: the dialog comes back with its message and nothing is plotted.
+            foreach (string plot in Plots()) File.Delete(Path.Combine(dir, plot));
+            Host.Execute("AcadPrintIn");
+            CommandLine.Type("0,100", "*Cancel*");
+            Assert.Single(Run(() => Get<Button>("PrintButton").PerformClick()));
+            Assert.Empty(Plots());
         }
 
         [Fact]

@@ -67,6 +67,8 @@ namespace MelroNix
             var db = doc.Database;
             var ed = doc.Editor;
             var hgk = new List<DB.Entity>();
+            var hgkIds = new List<ObjectId>();
+            var cancelled = false;
             var cout = 0;
             List<TkStruct> tkLitem;
 
@@ -85,7 +87,7 @@ namespace MelroNix
 
                     // Any status other than OK ends picking, whether Enter, Escape or an empty
                     // pick. Escape is told apart after the loop.
-                    if (per.Status != PromptStatus.OK) break;  //回车，完成选择!
+                    if (per.Status != PromptStatus.OK) { cancelled = per.Status == PromptStatus.Cancel; break; }  //回车，完成选择!
                     // Once ten frames are chosen, each further pick is accepted only if two bytes
                     // copied from the block at AppState.DrawingWindowHandle pass the two tests
                     // below. Otherwise the message is written and the pick is not counted.
@@ -345,9 +347,9 @@ namespace MelroNix
                     cout += 1;
                 }
 
-                // Virtual key 0x1B is Escape. If it is still held when picking ends, every pick is
+                // If picking ended with Escape (a cancelled prompt), every pick is
                 // dropped. The empty list then leads to the "no frame" message below.
-                if (((int)NativeMethods.GetAsyncKeyState(0x1B) & 0x8000) != 0)
+                if (cancelled)
                 {
                     foreach (DBObject d in hgk)
                     {
@@ -358,27 +360,29 @@ namespace MelroNix
                     }
                     hgk.Clear();
                 }
+                foreach (var h in hgk) hgkIds.Add(h.ObjectId);
                 t.Dispose();
             }
 
-            // Highlights are cleared for every kept frame before measuring starts, whether or not
-            // picking was cancelled.
-            ed.WriteMessage(Res.A20161204_11);
-            foreach (DBObject d in hgk)
-            {
-                ObjectId[] idArray = { d.ObjectId };
-                var subentId = new SubentityId();
-                var path = new FullSubentityPath(idArray, subentId);
-                ((Entity)d).Unhighlight(path, true);
-            }
-
-
-
-            tkLitem = new List<TkStruct>();
-
-
             using (var t = db.TransactionManager.StartTransaction())
             {
+                // Highlights are cleared for every kept frame before measuring starts, whether or not
+                // picking was cancelled.
+                for (var i = 0; i < hgkIds.Count; i++) hgk[i] = (Entity)t.GetObject(hgkIds[i], OpenMode.ForRead);
+                ed.WriteMessage(Res.A20161204_11);
+                foreach (DBObject d in hgk)
+                {
+                    ObjectId[] idArray = { d.ObjectId };
+                    var subentId = new SubentityId();
+                    var path = new FullSubentityPath(idArray, subentId);
+                    ((Entity)d).Unhighlight(path, true);
+                }
+
+
+
+                tkLitem = new List<TkStruct>();
+
+
                 // Every entry was validated during picking. This pass therefore casts the exploded
                 // segments to Line without checking them again.
                 for (var i = 0; i <= hgk.Count - 1; i++)
@@ -1127,10 +1131,14 @@ namespace MelroNix
 
                         btr = (BlockTableRecord)t.GetObject(br.BlockId, OpenMode.ForRead);
                         var objLayout = (Layout)t.GetObject(btr.LayoutId, OpenMode.ForRead);
-                        // On a layout tab a block frame with any rotation beyond 0.01 rad from 0
-                        // is left out of the list without a message. This is stricter than the
-                        // pick check, which also accepted right angles.
-                        if (objLayout.TabOrder > 0 && crottaion > 0.01 && crottaion < Math.PI * 2 - 0.01) continue;
+                        // On a layout tab a block frame more than 0.01 rad from a multiple of 90°
+                        // is left out of the list without a message, the same rule as the pick
+                        // check.
+                        if (objLayout.TabOrder > 0
+                            && (crottaion > 0.01 && crottaion < Math.PI * 0.5D - 0.01D
+                            || crottaion > Math.PI * 0.5D + 0.01D && crottaion < Math.PI - 0.01D
+                            || crottaion > Math.PI + 0.01D && crottaion < Math.PI * 1.5D - 0.01D
+                            || crottaion > Math.PI * 1.5D + 0.01D && crottaion < Math.PI * 2 - 0.01D)) continue;
                         var tkS = new TkStruct
                         {
                             PP1 = np1,
