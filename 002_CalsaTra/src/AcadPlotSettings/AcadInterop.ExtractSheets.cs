@@ -265,7 +265,7 @@ namespace AcadPlotSettings
 										if (blockRecord.XrefStatus == XrefStatus.Resolved || blockRecord.XrefStatus == XrefStatus.NotAnXref)
 										{
 											string fileName = Path.GetFileNameWithoutExtension(blockRecord.PathName);
-											string[] titleNames = SessionState.PrintSettings.TkName.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+											string[] titleNames = SessionState.PrintSettings.TkName.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 											// The loop runs one index past the last configured
 											// name. That extra pass is the TkNoName case, which
 											// instead checks the block or file name against a
