@@ -43,13 +43,13 @@ namespace AcadTextTools
             }
             return IntPtr.Zero;
         }
-        [DllImport("acad.exe", EntryPoint = "?acedGetCurrentView@@YA?AW4ErrorStatus@Acad@@AAVAcDbViewTableRecord@@@Z")]
+        [DllImport("acad.exe", EntryPoint = "?acedGetCurrentView@@YA?AW4ErrorStatus@Acad@@AAVAcDbViewTableRecord@@@Z", CallingConvention = CallingConvention.Cdecl)]
         extern private static int AcedGetCurrentView(IntPtr i, IntPtr o);
-        [DllImport("acad.exe", EntryPoint = "?acedSetCurrentView@@YA?AW4ErrorStatus@Acad@@PAVAcDbViewTableRecord@@PAVAcDbViewport@@@Z")]
+        [DllImport("acad.exe", EntryPoint = "?acedSetCurrentView@@YA?AW4ErrorStatus@Acad@@PAVAcDbViewTableRecord@@PAVAcDbViewport@@@Z", CallingConvention = CallingConvention.Cdecl)]
         extern private static int AcedSetCurrentView(IntPtr i, IntPtr o);
         [DllImport("acad.exe", EntryPoint = "?acedGetAcadDwgView@@YAPAVCView@@XZ")]
         extern private static IntPtr AcedGetAcadDwgView();
-        [DllImport("acad.exe", EntryPoint = "?acedGetAcadDwgView@@YAPAVCView@@XZ")]
+        [DllImport("acad.exe", EntryPoint = "?acedGetAcadDwgView@@YAPEAVCView@@XZ")]
         extern private static IntPtr AcedGetAcadDwgViewAlt();
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static int ReadBelrevelInt(IntPtr i, int o)

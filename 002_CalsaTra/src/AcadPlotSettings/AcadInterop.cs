@@ -64,13 +64,13 @@ namespace AcadPlotSettings
         private extern static int AcdbSetDbmod20X64(nint database, int value);
         [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedGetAcadDwgView@@YAPAVCView@@XZ")]
         private extern static nint AcedGetAcadDwgView();
-        [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedGetAcadDwgView@@YAPAVCView@@XZ")]
+        [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedGetAcadDwgView@@YAPEAVCView@@XZ")]
         private extern static nint AcedGetAcadDwgView64();
-        [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedGetCurrentView@@YA?AW4ErrorStatus@Acad@@AAVAcDbViewTableRecord@@@Z")]
+        [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedGetCurrentView@@YA?AW4ErrorStatus@Acad@@AAVAcDbViewTableRecord@@@Z", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
         private extern static int AcedGetCurrentView(nint viewRecord, nint viewport);
-        [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedSetCurrentView@@YA?AW4ErrorStatus@Acad@@PAVAcDbViewTableRecord@@PAVAcDbViewport@@@Z")]
+        [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedSetCurrentView@@YA?AW4ErrorStatus@Acad@@PAVAcDbViewTableRecord@@PAVAcDbViewport@@@Z", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
         private extern static int AcedSetCurrentView(nint viewRecord, nint viewport);
-        [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedPostCommand@@YAHPBD@Z", CharSet = System.Runtime.InteropServices.CharSet.Ansi)]
+        [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedPostCommand@@YAHPBD@Z", CharSet = System.Runtime.InteropServices.CharSet.Ansi, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
         private extern static int AcedPostCommand(System.Text.StringBuilder command);
         [System.Runtime.InteropServices.DllImport("acad.exe", EntryPoint = "?acedPostCommand@@YAHPEBD@Z", CharSet = System.Runtime.InteropServices.CharSet.Ansi)]
         private extern static int AcedPostCommand64(System.Text.StringBuilder command);
