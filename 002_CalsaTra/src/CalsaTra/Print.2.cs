@@ -563,6 +563,10 @@ namespace CalsaTra
 					{
 						// Outside A4 mode there is only slot 0. Every frame gets that paper
 						// whatever its size.
+						if (list3.Count == 0)
+						{
+							continue;
+						}
 						tkStruct.PaperWidth = list3[0];
 						tkStruct.PaperLength = list2[0];
 						// The ISO branch stores length 0, so the length comes from the frame's own
@@ -880,7 +884,7 @@ namespace CalsaTra
 						}
 						// A negative paperindex means no paper was matched. This also covers
 						// unresolved references, which never get measured.
-						if (paperindex < 0)
+						if (paperindex < 0 || paperindex >= list3.Count)
 						{
 							continue;
 						}
