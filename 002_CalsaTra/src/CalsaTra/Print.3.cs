@@ -146,6 +146,11 @@ public partial class Print : Form
 				}
 			}
 		}
+		if (list3.Count == 0)
+		{
+			this.Show();
+			return;
+		}
 		Document mdiActiveDocument = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
 		Editor editor = mdiActiveDocument.Editor;
 		PromptPointResult point = editor.GetPoint(ResourceStrings.StringTable.Get(9046));
@@ -252,7 +257,7 @@ public partial class Print : Form
 		}
 		else
 		{
-			// In fixed mode this reads slot 0. It assumes the media search above added an entry.
+			// In fixed mode this reads slot 0. The check before the area pick ensures the media search above added an entry.
 			val2.PaperWidth = list3[0];
 			val2.PaperLength = list2[0];
 			if (val2.PaperLength == 0)
