@@ -1,4 +1,4 @@
-// The structs shared by both parts stand once, in CalsaTra (07-12.cs and beside it); the
+// The structs shared by both parts stand once, in CalsaTra (PlotStructs.cs and beside it); the
 // MelroNix files name them without that namespace.
 global using TkStruct = CalsaTra.TkStruct;
 global using TkStrSim = CalsaTra.TkStrSim;

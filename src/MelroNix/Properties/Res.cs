@@ -4,7 +4,7 @@ using System.Resources;
 namespace MelroNix.Properties
 {
 	/// <summary>
-	/// The messages of the pick-frames print (AcadPrintIn.6.cs), read from Res.resx. They are the
+	/// The messages of the pick-frames print (AcadPrintIn.PickFrames.cs), read from Res.resx. They are the
 	/// program's own hidden texts: the resource file holds a placeholder per key, not the text.
 	/// </summary>
 	internal class Res
