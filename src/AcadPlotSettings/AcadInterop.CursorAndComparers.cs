@@ -37,11 +37,11 @@ namespace AcadPlotSettings
             // are repeated for the extents reads further down.
             if ((SessionState.PageCount <= 172))
             {
-                acDBText.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(8428)).SetValue(acDBText, acEnt.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(8428)).GetValue(acEnt, null), null);
+                acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(8428)).SetValue(acDBText, acEnt.GetType().GetProperty(ResourceStrings.StringTable.Get(8428)).GetValue(acEnt, null), null);
             }
             else
             {
-                acDBText.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(8450)).SetValue(acDBText, acEnt.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(8450)).GetValue(acEnt, null), null);
+                acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(8450)).SetValue(acDBText, acEnt.GetType().GetProperty(ResourceStrings.StringTable.Get(8450)).GetValue(acEnt, null), null);
             }
 
             acDBText.LineWeight = acEnt.LineWeight;
@@ -57,17 +57,17 @@ namespace AcadPlotSettings
             Extents3d ext = new Extents3d();
             if ((SessionState.PageCount <= 162))
             {
-                ext = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(7818)).GetValue(acDBText, null);
+                ext = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7818)).GetValue(acDBText, null);
             }
             else if ((SessionState.PageCount <= 172))
             {
-                ext = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(7844)).GetValue(acDBText, null);
+                ext = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7844)).GetValue(acDBText, null);
             }
             else
             {
                 // On this branch the property value is cast to a nullable box and .Value is read,
                 // so an object with no extents throws here.
-                ext = ((Nullable<Extents3d>)acDBText.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(7880)).GetValue(acDBText, null)).Value;
+                ext = ((Nullable<Extents3d>)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7880)).GetValue(acDBText, null)).Value;
             }
 
 
@@ -84,15 +84,15 @@ namespace AcadPlotSettings
                 Extents3d rangeorg = new Extents3d();
                 if ((SessionState.PageCount <= 162))
                 {
-                    rangeorg = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(7818)).GetValue(acDBText, null);
+                    rangeorg = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7818)).GetValue(acDBText, null);
                 }
                 else if ((SessionState.PageCount <= 172))
                 {
-                    rangeorg = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(7844)).GetValue(acDBText, null);
+                    rangeorg = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7844)).GetValue(acDBText, null);
                 }
                 else
                 {
-                    rangeorg = ((Nullable<Extents3d>)acDBText.GetType().GetProperty(ResourceStrings.StringTable.RRvtz30caB(7880)).GetValue(acDBText, null)).Value;
+                    rangeorg = ((Nullable<Extents3d>)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7880)).GetValue(acDBText, null)).Value;
                 }
 
 
@@ -143,7 +143,7 @@ namespace AcadPlotSettings
         {
             // The font is created once and kept for the life of the loop; each pass only selects
             // it into a new device context.
-            int hFont = WindowMessaging.NativeMethods.CreateFont(10, 10, 0, 0, 8, 0, 0, 0, 1, 4, 32, 2, 0, new StringBuilder(ResourceStrings.StringTable.RRvtz30caB(8476)));
+            int hFont = WindowMessaging.NativeMethods.CreateFont(10, 10, 0, 0, 8, 0, 0, 0, 1, 4, 32, 2, 0, new StringBuilder(ResourceStrings.StringTable.Get(8476)));
             
             // This loop never returns, so it must run on a thread of its own and not on the
             // drawing program's main thread.

@@ -176,7 +176,7 @@ namespace AcadPlotSettings
             {
                 // GetMethod returns null when the name is not found on the editor type, and the
                 // Invoke on the next line then throws.
-                System.Reflection.MethodInfo MethodInfomethod = (editor.GetType().GetMethod((ResourceStrings.StringTable.RRvtz30caB((7080)))));
+                System.Reflection.MethodInfo MethodInfomethod = (editor.GetType().GetMethod((ResourceStrings.StringTable.Get((7080)))));
                 view = (Autodesk.AutoCAD.DatabaseServices.ViewTableRecord)(MethodInfomethod.Invoke(editor, null));
             }
             return view;
@@ -192,7 +192,7 @@ namespace AcadPlotSettings
             }
             else
             {
-                System.Reflection.MethodInfo MethodInfomethod = (editor.GetType().GetMethod((ResourceStrings.StringTable.RRvtz30caB((7112)))));
+                System.Reflection.MethodInfo MethodInfomethod = (editor.GetType().GetMethod((ResourceStrings.StringTable.Get((7112)))));
                 MethodInfomethod.Invoke(editor, new object[] { view });
             }
         }
@@ -241,7 +241,7 @@ namespace AcadPlotSettings
         {
             // The suffix is appended before the size is measured, so it is counted in cbData and
             // sent with the text.
-            message = (message + ResourceStrings.StringTable.RRvtz30caB(7144));
+            message = (message + ResourceStrings.StringTable.Get(7144));
             CalsaTra.COPYDATASTRUCTW  COPYDATASTRUCTW = new CalsaTra.COPYDATASTRUCTW();
             COPYDATASTRUCTW.dwData = data;
             // cbData is the UTF-16 byte length, two bytes per char with no terminator counted. A
@@ -258,54 +258,54 @@ namespace AcadPlotSettings
         public static void LoadPlotSettings()
         {
             var ini = CadSession.SessionState.IniStore;
-            string section = ResourceStrings.StringTable.RRvtz30caB(4954);
-            string marker = ResourceStrings.StringTable.RRvtz30caB(7144);
+            string section = ResourceStrings.StringTable.Get(4954);
+            string marker = ResourceStrings.StringTable.Get(7144);
 
             // The copy count defaults to 1 when the key is absent. Every other integer setting in
             // this group defaults to 0.
-            CadSession.SessionState.PrintJob.PrintCopies = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(7150), 1);
-            CadSession.SessionState.PrintSettings.PrintToFile = ini.ReadBool(section, ResourceStrings.StringTable.RRvtz30caB(7176), false);
-            CadSession.SessionState.PrintJob.PrinterName = ini.ReadString(section, ResourceStrings.StringTable.RRvtz30caB(7202), "");
-            CadSession.SessionState.PrintJob.PrinterColor = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(7228), 0);
-            CadSession.SessionState.PrintJob.PrinterDuplex = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(7256), 0);
+            CadSession.SessionState.PrintJob.PrintCopies = ini.ReadInteger(section, ResourceStrings.StringTable.Get(7150), 1);
+            CadSession.SessionState.PrintSettings.PrintToFile = ini.ReadBool(section, ResourceStrings.StringTable.Get(7176), false);
+            CadSession.SessionState.PrintJob.PrinterName = ini.ReadString(section, ResourceStrings.StringTable.Get(7202), "");
+            CadSession.SessionState.PrintJob.PrinterColor = ini.ReadInteger(section, ResourceStrings.StringTable.Get(7228), 0);
+            CadSession.SessionState.PrintJob.PrinterDuplex = ini.ReadInteger(section, ResourceStrings.StringTable.Get(7256), 0);
             // The marker string is stripped from the stored paper name. When the key is absent,
             // the built-in default is used before stripping.
-            CadSession.SessionState.PrintJob.PaperName = ini.ReadString(section, ResourceStrings.StringTable.RRvtz30caB(7286), ResourceStrings.StringTable.RRvtz30caB(7308)).Replace(marker, "");
+            CadSession.SessionState.PrintJob.PaperName = ini.ReadString(section, ResourceStrings.StringTable.Get(7286), ResourceStrings.StringTable.Get(7308)).Replace(marker, "");
 
             // Here the marker is replaced by another literal rather than removed, unlike the other
             // string settings.
-            CadSession.SessionState.PrintSettings.PlotStyle = ini.ReadString(section, ResourceStrings.StringTable.RRvtz30caB(7316), "").Replace(marker, ResourceStrings.StringTable.RRvtz30caB(7338));
-            CadSession.SessionState.PrintSettings.DefaultPlotStyle = ini.ReadBool(section, ResourceStrings.StringTable.RRvtz30caB(7358), false);
-            CadSession.SessionState.PrintSettings.PrintScaleWay = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(7394), 0);
+            CadSession.SessionState.PrintSettings.PlotStyle = ini.ReadString(section, ResourceStrings.StringTable.Get(7316), "").Replace(marker, ResourceStrings.StringTable.Get(7338));
+            CadSession.SessionState.PrintSettings.DefaultPlotStyle = ini.ReadBool(section, ResourceStrings.StringTable.Get(7358), false);
+            CadSession.SessionState.PrintSettings.PrintScaleWay = ini.ReadInteger(section, ResourceStrings.StringTable.Get(7394), 0);
             // Convert.ToSingle parses with the current culture. A stored value that is not a
             // number throws FormatException and stops loading every setting after this one.
-            CadSession.SessionState.PrintSettings.PrintScaleModify = System.Convert.ToSingle(ini.ReadString(section, ResourceStrings.StringTable.RRvtz30caB(7424), ResourceStrings.StringTable.RRvtz30caB(7460)).Replace(marker, ""));
-            CadSession.SessionState.PrintSettings.PrintSortWay = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(7466), 0);
+            CadSession.SessionState.PrintSettings.PrintScaleModify = System.Convert.ToSingle(ini.ReadString(section, ResourceStrings.StringTable.Get(7424), ResourceStrings.StringTable.Get(7460)).Replace(marker, ""));
+            CadSession.SessionState.PrintSettings.PrintSortWay = ini.ReadInteger(section, ResourceStrings.StringTable.Get(7466), 0);
 
             // Block detection of the title block is on by default, and the polyline, line and
             // unnamed modes are off.
-            CadSession.SessionState.PrintSettings.TkBlock = ini.ReadBool(section, ResourceStrings.StringTable.RRvtz30caB(7494), true);
-            CadSession.SessionState.PrintSettings.TkPLine = ini.ReadBool(section, ResourceStrings.StringTable.RRvtz30caB(7512), false);
-            CadSession.SessionState.PrintSettings.TkLine = ini.ReadBool(section, ResourceStrings.StringTable.RRvtz30caB(7530), false);
-            CadSession.SessionState.PrintSettings.TkNoName = ini.ReadBool(section, ResourceStrings.StringTable.RRvtz30caB(7546), false);
+            CadSession.SessionState.PrintSettings.TkBlock = ini.ReadBool(section, ResourceStrings.StringTable.Get(7494), true);
+            CadSession.SessionState.PrintSettings.TkPLine = ini.ReadBool(section, ResourceStrings.StringTable.Get(7512), false);
+            CadSession.SessionState.PrintSettings.TkLine = ini.ReadBool(section, ResourceStrings.StringTable.Get(7530), false);
+            CadSession.SessionState.PrintSettings.TkNoName = ini.ReadBool(section, ResourceStrings.StringTable.Get(7546), false);
             // The stored name list is one INI line. A separator sequence in it is turned into
             // Environment.NewLine, so each name ends up on its own line.
-            CadSession.SessionState.PrintSettings.TkName = ini.ReadString(section, ResourceStrings.StringTable.RRvtz30caB(7566), ResourceStrings.StringTable.RRvtz30caB(7582))
+            CadSession.SessionState.PrintSettings.TkName = ini.ReadString(section, ResourceStrings.StringTable.Get(7566), ResourceStrings.StringTable.Get(7582))
                 .Replace(marker, "")
-                .Replace(ResourceStrings.StringTable.RRvtz30caB(7606), System.Environment.NewLine);
-            CadSession.SessionState.PrintSettings.TkIdentifyWay = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(7622), 0);
+                .Replace(ResourceStrings.StringTable.Get(7606), System.Environment.NewLine);
+            CadSession.SessionState.PrintSettings.TkIdentifyWay = ini.ReadInteger(section, ResourceStrings.StringTable.Get(7622), 0);
 
             // When no save path is stored, the default comes from session state.
-            CadSession.SessionState.PrintSettings.SavePath = ini.ReadString(section, ResourceStrings.StringTable.RRvtz30caB(7652), CadSession.SessionState.Kmem0jIgjd);
+            CadSession.SessionState.PrintSettings.SavePath = ini.ReadString(section, ResourceStrings.StringTable.Get(7652), CadSession.SessionState.Kmem0jIgjd);
             // Trailing backslashes are trimmed before the fixed suffix is appended, so a stored
             // path ending in a backslash does not give a doubled separator.
-            CadSession.SessionState.PrintSettings.SavePath = CadSession.SessionState.PrintSettings.SavePath.TrimEnd(new char[] { '\\' }) + ResourceStrings.StringTable.RRvtz30caB(7680);
+            CadSession.SessionState.PrintSettings.SavePath = CadSession.SessionState.PrintSettings.SavePath.TrimEnd(new char[] { '\\' }) + ResourceStrings.StringTable.Get(7680);
 
-            CadSession.SessionState.PrintSettings.TkSetWay = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(4976), 0);
-            CadSession.SessionState.PrintSettings.TkSetReference = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(4996), 0);
+            CadSession.SessionState.PrintSettings.TkSetWay = ini.ReadInteger(section, ResourceStrings.StringTable.Get(4976), 0);
+            CadSession.SessionState.PrintSettings.TkSetReference = ini.ReadInteger(section, ResourceStrings.StringTable.Get(4996), 0);
             // The default sheet is 420 by 297, length by width.
-            CadSession.SessionState.PrintSettings.TkSetPaperLenght = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(5028), 420);
-            CadSession.SessionState.PrintSettings.TkSetPaperWidth = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(5064), 297);
+            CadSession.SessionState.PrintSettings.TkSetPaperLenght = ini.ReadInteger(section, ResourceStrings.StringTable.Get(5028), 420);
+            CadSession.SessionState.PrintSettings.TkSetPaperWidth = ini.ReadInteger(section, ResourceStrings.StringTable.Get(5064), 297);
 
             // All three arrays are recreated with exactly four slots, and the loop below fills
             // every slot. Code that reads them can rely on indices 0 to 3.
@@ -317,17 +317,17 @@ namespace AcadPlotSettings
                 // The key is the base name followed by the slot index, e.g. index 2 gives base +
                 // "2". The four coordinate suffixes are then appended to it. A missing coordinate
                 // reads as 0.
-                string pointKey = ResourceStrings.StringTable.RRvtz30caB(5098) + index;
+                string pointKey = ResourceStrings.StringTable.Get(5098) + index;
                 CadSession.SessionState.PrintSettings.TkSetPoint[index].MinPoint = new Autodesk.AutoCAD.Geometry.Point2d(
-                    ini.ReadDouble(section, pointKey + ResourceStrings.StringTable.RRvtz30caB(5122), 0d),
-                    ini.ReadDouble(section, pointKey + ResourceStrings.StringTable.RRvtz30caB(5134), 0d));
+                    ini.ReadDouble(section, pointKey + ResourceStrings.StringTable.Get(5122), 0d),
+                    ini.ReadDouble(section, pointKey + ResourceStrings.StringTable.Get(5134), 0d));
                 CadSession.SessionState.PrintSettings.TkSetPoint[index].MaxPoint = new Autodesk.AutoCAD.Geometry.Point2d(
-                    ini.ReadDouble(section, pointKey + ResourceStrings.StringTable.RRvtz30caB(5146), 0d),
-                    ini.ReadDouble(section, pointKey + ResourceStrings.StringTable.RRvtz30caB(5158), 0d));
+                    ini.ReadDouble(section, pointKey + ResourceStrings.StringTable.Get(5146), 0d),
+                    ini.ReadDouble(section, pointKey + ResourceStrings.StringTable.Get(5158), 0d));
                 // The name key and the margin key append the index directly, with no coordinate
                 // suffix. Missing entries give an empty name and a margin of 0.
-                CadSession.SessionState.PrintSettings.TkSetName[index].Name = ini.ReadString(section, ResourceStrings.StringTable.RRvtz30caB(5170) + index, "");
-                CadSession.SessionState.PrintSettings.TkPageMargin[index] = ini.ReadInteger(section, ResourceStrings.StringTable.RRvtz30caB(7686) + index, 0);
+                CadSession.SessionState.PrintSettings.TkSetName[index].Name = ini.ReadString(section, ResourceStrings.StringTable.Get(5170) + index, "");
+                CadSession.SessionState.PrintSettings.TkPageMargin[index] = ini.ReadInteger(section, ResourceStrings.StringTable.Get(7686) + index, 0);
             }
         }
     }

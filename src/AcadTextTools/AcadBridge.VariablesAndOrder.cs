@@ -20,21 +20,21 @@ namespace AcadTextTools
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void SaveSystemVariables()
 		{
-			AcadBridge.SavedSysVarOne = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2008));
-			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2008), 0);
-			AcadBridge.SavedSysVarTwo = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2040));
-			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2040), 0);
+			AcadBridge.SavedSysVarOne = Application.GetSystemVariable(StringTable.StringTable.Get(2008));
+			Application.SetSystemVariable(StringTable.StringTable.Get(2008), 0);
+			AcadBridge.SavedSysVarTwo = Application.GetSystemVariable(StringTable.StringTable.Get(2040));
+			Application.SetSystemVariable(StringTable.StringTable.Get(2040), 0);
 			if (BelrevelAcadSettings.AppState.PageIndex == 171)
 			{
-				AcadBridge.SavedSysVarThree = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2072));
-				AcadBridge.SavedSysVarFour = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2098));
-				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2072), 0);
-				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2098), 0);
+				AcadBridge.SavedSysVarThree = Application.GetSystemVariable(StringTable.StringTable.Get(2072));
+				AcadBridge.SavedSysVarFour = Application.GetSystemVariable(StringTable.StringTable.Get(2098));
+				Application.SetSystemVariable(StringTable.StringTable.Get(2072), 0);
+				Application.SetSystemVariable(StringTable.StringTable.Get(2098), 0);
 			}
 			if (BelrevelAcadSettings.AppState.PageIndex >= 172)
 			{
-				AcadBridge.SavedSysVarFive = Application.GetSystemVariable(StringTable.StringTable.IGto26ptJ1(2120));
-				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2120), 0);
+				AcadBridge.SavedSysVarFive = Application.GetSystemVariable(StringTable.StringTable.Get(2120));
+				Application.SetSystemVariable(StringTable.StringTable.Get(2120), 0);
 			}
 		}
 
@@ -42,16 +42,16 @@ namespace AcadTextTools
 		internal static void RestoreSystemVariables()
 		{
 			// Writes back exactly the values saved for the same PageIndex branches.
-			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2008), AcadBridge.SavedSysVarOne);
-			Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2040), AcadBridge.SavedSysVarTwo);
+			Application.SetSystemVariable(StringTable.StringTable.Get(2008), AcadBridge.SavedSysVarOne);
+			Application.SetSystemVariable(StringTable.StringTable.Get(2040), AcadBridge.SavedSysVarTwo);
 			if (BelrevelAcadSettings.AppState.PageIndex == 171)
 			{
-				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2072), AcadBridge.SavedSysVarThree);
-				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2098), AcadBridge.SavedSysVarFour);
+				Application.SetSystemVariable(StringTable.StringTable.Get(2072), AcadBridge.SavedSysVarThree);
+				Application.SetSystemVariable(StringTable.StringTable.Get(2098), AcadBridge.SavedSysVarFour);
 			}
 			if (BelrevelAcadSettings.AppState.PageIndex >= 172)
 			{
-				Application.SetSystemVariable(StringTable.StringTable.IGto26ptJ1(2120), AcadBridge.SavedSysVarFive);
+				Application.SetSystemVariable(StringTable.StringTable.Get(2120), AcadBridge.SavedSysVarFive);
 			}
 		}
 
@@ -192,14 +192,14 @@ namespace AcadTextTools
 			// on PageIndex.
 			if (BelrevelAcadSettings.AppState.PageIndex <= 172)
 			{
-				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(2606));
-				i.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(2606));
+				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.Get(2606));
+				i.GetType().GetProperty(StringTable.StringTable.Get(2606));
 				property.SetValue(dbtext, property.GetValue(i, null), null);
 			}
 			else
 			{
-				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(2628));
-				i.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(2628));
+				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.Get(2628));
+				i.GetType().GetProperty(StringTable.StringTable.Get(2628));
 				property.SetValue(dbtext, property.GetValue(i, null), null);
 			}
 			dbtext.LineWeight = i.LineWeight;
@@ -214,15 +214,15 @@ namespace AcadTextTools
 			Extents3d extents3d = default(Extents3d);
 			if (BelrevelAcadSettings.AppState.PageIndex <= 162)
 			{
-				extents3d = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1730)).GetValue(dbtext, null);
+				extents3d = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1730)).GetValue(dbtext, null);
 			}
 			else if (BelrevelAcadSettings.AppState.PageIndex <= 172)
 			{
-				extents3d = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1756)).GetValue(dbtext, null);
+				extents3d = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1756)).GetValue(dbtext, null);
 			}
 			else
 			{
-				extents3d = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1792)).GetValue(dbtext, null)).Value;
+				extents3d = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1792)).GetValue(dbtext, null)).Value;
 			}
 			Point3d point3d = extents3d.MinPoint;
 			Point3d point3d2 = extents3d.MaxPoint;
@@ -235,15 +235,15 @@ namespace AcadTextTools
 				Extents3d extents3d2;
 				if (BelrevelAcadSettings.AppState.PageIndex <= 162)
 				{
-					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1730)).GetValue(dbtext, null);
+					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1730)).GetValue(dbtext, null);
 				}
 				else if (BelrevelAcadSettings.AppState.PageIndex <= 172)
 				{
-					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1756)).GetValue(dbtext, null);
+					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1756)).GetValue(dbtext, null);
 				}
 				else
 				{
-					extents3d2 = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.IGto26ptJ1(1792)).GetValue(dbtext, null)).Value;
+					extents3d2 = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1792)).GetValue(dbtext, null)).Value;
 				}
 				double num = extents3d2.MaxPoint.X - extents3d2.MinPoint.X - (extents3d.MaxPoint.X - extents3d.MinPoint.X);
 				point3d = new Point3d(num + extents3d.MinPoint.X, extents3d.MinPoint.Y, 0.0);

@@ -4,7 +4,7 @@ namespace MelroNix
 {
 	/// <summary>
 	/// The hidden string table of the MelroNix part, reached as StringTable.Get/GetString and
-	/// StringTable.StringTable.Get/GetString/IGto26ptJ1; all five forms read the same ids. The
+	/// StringTable.StringTable.Get/GetString; all four forms read the same ids. The
 	/// hidden texts are not held here: each id gives its own stable token, never empty, so a key
 	/// written and read through one id agrees.
 	/// </summary>
@@ -28,11 +28,6 @@ namespace MelroNix
 			}
 
 			public static string GetString(int offset)
-			{
-				return StringTables.Get(offset);
-			}
-
-			public static string IGto26ptJ1(int offset)
 			{
 				return StringTables.Get(offset);
 			}

@@ -11,11 +11,6 @@ namespace ResourceStrings
 			return "$r" + offset.ToString() + "$";
 		}
 
-		public static string RRvtz30caB(int offset)
-		{
-			return Get(offset);
-		}
-
 		public static string GetString(int offset)
 		{
 			return Get(offset);
