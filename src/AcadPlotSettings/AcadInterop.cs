@@ -296,7 +296,7 @@ namespace AcadPlotSettings
             CadSession.SessionState.PrintSettings.TkIdentifyWay = ini.ReadInteger(section, ResourceStrings.StringTable.Get(7622), 0);
 
             // When no save path is stored, the default comes from session state.
-            CadSession.SessionState.PrintSettings.SavePath = ini.ReadString(section, ResourceStrings.StringTable.Get(7652), CadSession.SessionState.Kmem0jIgjd);
+            CadSession.SessionState.PrintSettings.SavePath = ini.ReadString(section, ResourceStrings.StringTable.Get(7652), CadSession.SessionState.DefaultSavePath);
             // Trailing backslashes are trimmed before the fixed suffix is appended, so a stored
             // path ending in a backslash does not give a doubled separator.
             CadSession.SessionState.PrintSettings.SavePath = CadSession.SessionState.PrintSettings.SavePath.TrimEnd(new char[] { '\\' }) + ResourceStrings.StringTable.Get(7680);

@@ -180,8 +180,8 @@ namespace AcadTextTools
 						infoValidator.MediaMatchingPolicy = MatchingPolicy.MatchEnabled;
 						infoValidator.Validate(plotInfo);
 						pageCount++;
-						AcadPrintInPrintProgress.PirntProgressStr = (pagesBefore + pageCount) + "/" + jobPages;
-						AppState.PrinterName = AcadPrintInPrintProgress.PirntProgressStr;
+						AcadPrintInPrintProgress.PrintProgressText = (pagesBefore + pageCount) + "/" + jobPages;
+						AppState.PrinterName = AcadPrintInPrintProgress.PrintProgressText;
 						WindowMessaging.NativeMethods.SendMessage(AcadPrintInPrintProgress.PrintProgressHandle, 2025, 0, 0);
 						if (newDocument)
 						{

@@ -76,7 +76,7 @@ namespace CadSession
         /// The default save path: the program's settings folder, which AcadBridge.LoadPlotSettings
         /// also uses when no save path is stored.
         /// </summary>
-        public static string Kmem0jIgjd { get { return BelrevelAcadSettings.AppState.LayerName; } }
+        public static string DefaultSavePath { get { return BelrevelAcadSettings.AppState.LayerName; } }
 
         /// <summary>
         /// Frames found across all files of a controller batch, the total of the n/total progress.

@@ -17,7 +17,7 @@ public class AcadPrintInPrintProgress : Form
 {
     public static IntPtr PrintProgressHandle = IntPtr.Zero;
 
-    public static string PirntProgressStr = "";
+    public static string PrintProgressText = "";
 
     private IContainer components;
 
@@ -100,8 +100,8 @@ public class AcadPrintInPrintProgress : Form
                 case 2025:
                     if (Label_PrintProgress != null && !Label_PrintProgress.IsDisposed)
                     {
-                        // The sender must set PirntProgressStr before sending 2025.
-                        Label_PrintProgress.Text = PirntProgressStr;
+                        // The sender must set PrintProgressText before sending 2025.
+                        Label_PrintProgress.Text = PrintProgressText;
                         BringToFront();
                     }
                     break;
