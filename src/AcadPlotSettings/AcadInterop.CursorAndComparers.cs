@@ -33,9 +33,9 @@ namespace AcadPlotSettings
             // characters.
             acDBText.TextString = acEnt.TextString.Trim();
 
-            // Which property is copied and read depends on SessionState.PageCount; the same limits
+            // Which property is copied and read depends on SessionState.AcadRelease; the same limits
             // are repeated for the extents reads further down.
-            if ((SessionState.PageCount <= 172))
+            if ((SessionState.AcadRelease <= 172))
             {
                 acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(8428)).SetValue(acDBText, acEnt.GetType().GetProperty(ResourceStrings.StringTable.Get(8428)).GetValue(acEnt, null), null);
             }
@@ -55,11 +55,11 @@ namespace AcadPlotSettings
             acDBText.Oblique = acEnt.Oblique;
 
             Extents3d ext = new Extents3d();
-            if ((SessionState.PageCount <= 162))
+            if ((SessionState.AcadRelease <= 162))
             {
                 ext = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7818)).GetValue(acDBText, null);
             }
-            else if ((SessionState.PageCount <= 172))
+            else if ((SessionState.AcadRelease <= 172))
             {
                 ext = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7844)).GetValue(acDBText, null);
             }
@@ -82,11 +82,11 @@ namespace AcadPlotSettings
                 acDBText.TextString = acEnt.TextString.TrimEnd();
 
                 Extents3d rangeorg = new Extents3d();
-                if ((SessionState.PageCount <= 162))
+                if ((SessionState.AcadRelease <= 162))
                 {
                     rangeorg = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7818)).GetValue(acDBText, null);
                 }
-                else if ((SessionState.PageCount <= 172))
+                else if ((SessionState.AcadRelease <= 172))
                 {
                     rangeorg = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7844)).GetValue(acDBText, null);
                 }

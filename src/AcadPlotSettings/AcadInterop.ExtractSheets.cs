@@ -358,15 +358,15 @@ namespace AcadPlotSettings
 																								try
 																								{
 																									// The extents property is read by reflection, and
-																									// its name is chosen by the PageCount band. The last
+																									// its name is chosen by the AcadRelease band. The last
 																									// band reads it as a nullable value. An entity that
 																									// throws is skipped and does not widen the box.
-																									if (SessionState.PageCount <= 162)
+																									if (SessionState.AcadRelease <= 162)
 																									{
 																										PropertyInfo extentsProperty = inner.GetType().GetProperty(ResourceStrings.StringTable.Get(7818));
 																										extents = (Extents3d)extentsProperty.GetValue(inner, null);
 																									}
-																									else if (SessionState.PageCount <= 172)
+																									else if (SessionState.AcadRelease <= 172)
 																									{
 																										PropertyInfo extentsProperty = inner.GetType().GetProperty(ResourceStrings.StringTable.Get(7844));
 																										extents = (Extents3d)extentsProperty.GetValue(inner, null);
@@ -435,12 +435,12 @@ namespace AcadPlotSettings
 																			var extents = new Extents3d();
 																			try
 																			{
-																				if (SessionState.PageCount <= 162)
+																				if (SessionState.AcadRelease <= 162)
 																				{
 																					PropertyInfo extentsProperty = child.GetType().GetProperty(ResourceStrings.StringTable.Get(7818));
 																					extents = (Extents3d)extentsProperty.GetValue(child, null);
 																				}
-																				else if (SessionState.PageCount <= 172)
+																				else if (SessionState.AcadRelease <= 172)
 																				{
 																					PropertyInfo extentsProperty = child.GetType().GetProperty(ResourceStrings.StringTable.Get(7844));
 																					extents = (Extents3d)extentsProperty.GetValue(child, null);
@@ -1007,10 +1007,10 @@ namespace AcadPlotSettings
 							if (lineTabOrders[second] == lineTabOrders[first])
 							{
 								var intersections = new Point3dCollection();
-								if (SessionState.PageCount <= 180)
+								if (SessionState.AcadRelease <= 180)
 								{
 									// The intersection method is found by reflection, and its last
-									// two parameter types depend on the PageCount band.
+									// two parameter types depend on the AcadRelease band.
 									var intersectMethod = lines[first].GetType().GetMethod(ResourceStrings.StringTable.Get(7958), new Type[] { typeof(Entity), typeof(Intersect), intersections.GetType(), typeof(int), typeof(int) });
 									intersectMethod.Invoke(lines[first], new object[] { lines[second], Intersect.OnBothOperands, intersections, 0, 0 });
 								}

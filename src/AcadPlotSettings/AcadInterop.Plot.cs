@@ -43,7 +43,7 @@ namespace AcadPlotSettings
             pPrinterDoc.Dispose();
             if (PrinterLandscape)
             {
-                cmdArgs = new object[] { true, SessionState.PageCount };
+                cmdArgs = new object[] { true, SessionState.AcadRelease };
                 CallBelrevelData(new StringBuilder("(command \"_Orientation\" \"Landscape\" \"{0}\")"), ref cmdArgs, cmdArgs.Length);
             }
             Document doc = AcadApp.DocumentManager.MdiActiveDocument;
@@ -101,7 +101,7 @@ namespace AcadPlotSettings
             {
                 if (SessionState.ShowGrid)
                     SendCopyData((IntPtr)0x1DD00, "停止打印");
-                if (SessionState.IsLoaded)
+                if (SessionState.StopRequested)
                 {
                     // If a document is still open when stopping, it is ended and the engine
                     // disposed before leaving, so the plot engine is not left mid-job.
@@ -121,7 +121,7 @@ namespace AcadPlotSettings
                 {
                     if (SessionState.ShowGrid)
                         SendCopyData((IntPtr)0x1DD00, "停止打印");
-                    if (SessionState.IsLoaded)
+                    if (SessionState.StopRequested)
                     {
                         if (!firtdoc)
                         {
@@ -165,7 +165,7 @@ namespace AcadPlotSettings
                             SessionState.PrintJob.PrinterName, //Printer
                             SelTkLst[i].PaperWidth, //width
                             SelTkLst[i].PaperLength, //height
-                            SessionState.PageCount
+                            SessionState.AcadRelease
                             };
                         CallBelrevelData(new StringBuilder("(command \"_.PAGESETUP\" \"{0}\" \"{1}\" \"m\" \"{2}\" 1 \"\" \"62\" {3})"), ref cmdArgs, cmdArgs.Length);
                         pagesetlen = SelTkLst[i].PaperLength;
@@ -386,7 +386,7 @@ namespace AcadPlotSettings
             // Undoes the orientation command sent before plotting, using false in place of true.
             if (PrinterLandscape)
             {
-                cmdArgs = new object[] { false, SessionState.PageCount };
+                cmdArgs = new object[] { false, SessionState.AcadRelease };
                 CallBelrevelData(new StringBuilder("(command \"_Orientation\" \"Landscape\" \"{0}\")"), ref cmdArgs, cmdArgs.Length);
             }
             cmdArgs = new object[] { false };

@@ -38,10 +38,10 @@ namespace AcadPlotSettings
             }
 
             // With the grid shown and AllAcadSort set, the sorted list is only stored in
-            // TokenRecords and not plotted, and the count is returned instead of the plot result.
+            // SortedSheets and not plotted, and the count is returned instead of the plot result.
             if (ShowGrid && PrintJob.AllAcadSort)
             {
-                TokenRecords = TkSetList;
+                SortedSheets = TkSetList;
                 return TkSetList.Count;
             }
 
@@ -272,10 +272,10 @@ namespace AcadPlotSettings
             PlaceholderA = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable(GetString(8030));
             Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable(GetString(8030), 0);
 
-            // These PageCount branches must match those in RestoreSystemVariables. PageCount has
+            // These AcadRelease branches must match those in RestoreSystemVariables. AcadRelease has
             // to be unchanged between save and restore, or saved values are skipped or
             // placeholders left unset are written back.
-            if (PageCount == 171)
+            if (AcadRelease == 171)
             {
                 PlaceholderB = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable(GetString(8062));
                 PlaceholderC = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable(GetString(8088));
@@ -283,7 +283,7 @@ namespace AcadPlotSettings
                 Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable(GetString(8088), 0);
             }
 
-            if (PageCount >= 172)
+            if (AcadRelease >= 172)
             {
                 PlaceholderD = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable(GetString(8110));
                 Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable(GetString(8110), 0);
@@ -297,13 +297,13 @@ namespace AcadPlotSettings
             // SaveSystemVariables.
             Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable(GetString(8030), PlaceholderA);
 
-            if (PageCount == 171)
+            if (AcadRelease == 171)
             {
                 Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable(GetString(8062), PlaceholderB);
                 Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable(GetString(8088), PlaceholderC);
             }
 
-            if (PageCount >= 172)
+            if (AcadRelease >= 172)
             {
                 Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable(GetString(8110), PlaceholderD);
             }

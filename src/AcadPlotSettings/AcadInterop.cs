@@ -105,10 +105,10 @@ namespace AcadPlotSettings
         {
             if (System.IntPtr.Size == 4)
             {
-                // PageCount divided by ten gives the host's major release, e.g. 182 / 10 = 18,
+                // AcadRelease divided by ten gives the host's major release, e.g. 182 / 10 = 18,
                 // which picks the acdb18 entry point. A value outside 160 to 209 matches no case
                 // and falls through to return 0 without calling into the host.
-                int majorVersion = (CadSession.SessionState.PageCount / 10);
+                int majorVersion = (CadSession.SessionState.AcadRelease / 10);
                 switch (majorVersion)
                 {
                     case 16:
@@ -129,7 +129,7 @@ namespace AcadPlotSettings
             {
                 // This is the same release switch as the 32-bit branch but bound to the PEAV entry
                 // points. A new release has to be added to both switches.
-                switch ((CadSession.SessionState.PageCount / 10))
+                switch ((CadSession.SessionState.AcadRelease / 10))
                 {
                     case 16:
                         return AcdbSetDbmod16X64(database.UnmanagedObject, value);
@@ -168,7 +168,7 @@ namespace AcadPlotSettings
             // Up to 162 the view is filled in place through the native export, with a null
             // viewport. Later releases fetch it through a managed Editor method found by name with
             // reflection. That path returns a new record and replaces the empty one created above.
-            if (CadSession.SessionState.PageCount <= 162)
+            if (CadSession.SessionState.AcadRelease <= 162)
             {
                 AcedGetCurrentView(view.UnmanagedObject, System.IntPtr.Zero);
             }
@@ -186,7 +186,7 @@ namespace AcadPlotSettings
         {
             // This uses the same 162 cutoff as GetCurrentView, so that reading and restoring a
             // view go through the same mechanism.
-            if (CadSession.SessionState.PageCount <= 162)
+            if (CadSession.SessionState.AcadRelease <= 162)
             {
                 AcedSetCurrentView(view.UnmanagedObject, System.IntPtr.Zero);
             }
@@ -205,12 +205,12 @@ namespace AcadPlotSettings
             {
                 // There are three native entry points by release. Up to 162 it is the narrow ANSI
                 // acad.exe export, up to 182 the wide-string acad.exe export, and above that the
-                // export in accore.dll. For example, PageCount 175 uses AcedPostCommandW.
-                if (CadSession.SessionState.PageCount <= 162)
+                // export in accore.dll. For example, AcadRelease 175 uses AcedPostCommandW.
+                if (CadSession.SessionState.AcadRelease <= 162)
                 {
                     return AcedPostCommand(new System.Text.StringBuilder(command));
                 }
-                else if (CadSession.SessionState.PageCount <= 182)
+                else if (CadSession.SessionState.AcadRelease <= 182)
                 {
                     return AcedPostCommandW(new System.Text.StringBuilder(command));
                 }
@@ -221,11 +221,11 @@ namespace AcadPlotSettings
             }
             else if (System.IntPtr.Size == 8)
             {
-                if (CadSession.SessionState.PageCount <= 162)
+                if (CadSession.SessionState.AcadRelease <= 162)
                 {
                     return AcedPostCommand64(new System.Text.StringBuilder(command));
                 }
-                else if (CadSession.SessionState.PageCount <= 182)
+                else if (CadSession.SessionState.AcadRelease <= 182)
                 {
                     return AcedPostCommandW64(new System.Text.StringBuilder(command));
                 }
@@ -252,12 +252,12 @@ namespace AcadPlotSettings
             COPYDATASTRUCTW.lpData = System.Runtime.InteropServices.Marshal.StringToBSTR(message);
             // SendMessage is synchronous, so the receiving window reads lpData before this call
             // returns.
-            WindowMessaging.NativeMethods.SendMessage(CadSession.SessionState.WindowHandle, WM_COPYDATA, System.IntPtr.Zero, ref COPYDATASTRUCTW);
+            WindowMessaging.NativeMethods.SendMessage(CadSession.SessionState.ControllerWindowHandle, WM_COPYDATA, System.IntPtr.Zero, ref COPYDATASTRUCTW);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void LoadPlotSettings()
         {
-            var ini = CadSession.SessionState.IniStore;
+            var ini = CadSession.SessionState.SettingsFile;
             string section = ResourceStrings.StringTable.Get(4954);
             string marker = ResourceStrings.StringTable.Get(7144);
 

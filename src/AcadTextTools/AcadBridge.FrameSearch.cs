@@ -167,7 +167,7 @@ internal partial class AcadBridge
                             // extents cannot be computed, throws and is skipped by the catch.
                             try
                             {
-                                if (AppState.PageIndex <= 162)
+                                if (AppState.AcadRelease <= 162)
                                 {
                                     extents =
                                         ((entity.GetType().GetProperty("GeometricExtents")
@@ -176,7 +176,7 @@ internal partial class AcadBridge
                                 }
                                 else
                                 {
-                                    if (AppState.PageIndex <= 172)
+                                    if (AppState.AcadRelease <= 172)
                                     {
                                         extents =
                                             ((entity.GetType().GetProperty("GeometricExtents")
@@ -199,10 +199,10 @@ internal partial class AcadBridge
 
                             Point2d minPoint = ((Point3d)extents.MinPoint).Convert2d(new Plane());
                             Point2d maxPoint = ((Point3d)extents.MaxPoint).Convert2d(new Plane());
-                            // With PageIndex at most 162, text keeps the maximum of its extents
+                            // With AcadRelease at most 162, text keeps the maximum of its extents
                             // but starts its box at the insertion point: Position for DBText,
                             // Location for MText.
-                            if (AppState.PageIndex <= 162)
+                            if (AppState.AcadRelease <= 162)
                             {
                                 if (entity is DBText)
                                 {
@@ -1495,11 +1495,11 @@ internal partial class AcadBridge
                 }
                 SelectionSet plineSelection = null;
                 List<ObjectId> plineIds = new List<ObjectId>();
-                // With PageIndex at most 162, one selection runs per variant and the ids are
-                // collected. A higher PageIndex runs a single selection with a nested OR filter
+                // With AcadRelease at most 162, one selection runs per variant and the ids are
+                // collected. A higher AcadRelease runs a single selection with a nested OR filter
                 // covering the same variants. In both forms the layer test applies to every
                 // variant.
-                if (AppState.PageIndex <= 162)
+                if (AppState.AcadRelease <= 162)
                 {
                     // Four fixed items come first, so extraFilter starts at index 4. Group code
                     // 100 is the subclass marker, 90 the vertex count, 70 the flags and 8 the
@@ -1793,7 +1793,7 @@ internal partial class AcadBridge
                     // With the combined filter, the ids come straight from its selection.
                     // Otherwise plineIds already holds the ids gathered above. A null selection
                     // leaves the list empty.
-                    if (AppState.PageIndex > 162)
+                    if (AppState.AcadRelease > 162)
                     {
                         if (plineSelection != null)
                         {
@@ -2269,11 +2269,11 @@ internal partial class AcadBridge
                             {
                                 Point3dCollection intersections = new Point3dCollection();
                                 // IntersectWith is found by reflection with a trailing pair of int
-                                // or nint parameters, chosen by PageIndex. GetMethod returns null
+                                // or nint parameters, chosen by AcadRelease. GetMethod returns null
                                 // when the loaded assembly has no overload with the listed types,
-                                // and the Invoke then throws. PageIndex must therefore select the
+                                // and the Invoke then throws. AcadRelease must therefore select the
                                 // signature that exists.
-                                if (AppState.PageIndex <= 180)
+                                if (AppState.AcadRelease <= 180)
                                 {
                                     entries[first].Line.GetType().GetMethod("IntersectWith",
                                         [

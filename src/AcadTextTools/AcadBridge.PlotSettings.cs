@@ -36,10 +36,10 @@ namespace AcadTextTools
 			AppState.PrintSettings.PrintCopies = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(400), 1);
 			AppState.PrintSettings.PaperWay = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(426), 1);
 			AppState.PrintSettings.PaperName = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(446), StringTable.Get(468)).Replace(StringTable.Get(168), "").Trim();
-			// The stored list uses AppState.DefaultFontName as its entry separator; each
+			// The stored list uses AppState.ListSeparator as its entry separator; each
 			// occurrence becomes a line break, including any inside an entry. The default is built
 			// with the same separator so it splits the same way.
-			AppState.PrintSettings.PaperNameLst = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(476), StringTable.Get(504) + AppState.DefaultFontName + StringTable.Get(514) + AppState.DefaultFontName + StringTable.Get(524) + AppState.DefaultFontName + StringTable.Get(534) + AppState.DefaultFontName + StringTable.Get(544)).Replace(StringTable.Get(168), "").Trim().Replace(AppState.DefaultFontName, Environment.NewLine);
+			AppState.PrintSettings.PaperNameLst = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(476), StringTable.Get(504) + AppState.ListSeparator + StringTable.Get(514) + AppState.ListSeparator + StringTable.Get(524) + AppState.ListSeparator + StringTable.Get(534) + AppState.ListSeparator + StringTable.Get(544)).Replace(StringTable.Get(168), "").Trim().Replace(AppState.ListSeparator, Environment.NewLine);
 			AppState.PrintSettings.PaperIdentifyWay = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(554), 1);
 			AppState.PrintSettings.PrintOutName = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(590), StringTable.Get(618)).Replace(StringTable.Get(168), "").Trim();
 			AppState.PrintSettings.AutoLayer = AppState.ConfigFile.ReadBool(StringTable.Get(174), StringTable.Get(630), defaultValue: false);
@@ -52,7 +52,7 @@ namespace AcadTextTools
 			AppState.PrintSettings.BlockSubNum = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(848), 1);
 			// Same separator scheme as the paper name list: seven default entries become seven
 			// lines.
-			AppState.PrintSettings.TkName = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(874), StringTable.Get(890) + AppState.DefaultFontName + StringTable.Get(898) + AppState.DefaultFontName + StringTable.Get(906) + AppState.DefaultFontName + StringTable.Get(914) + AppState.DefaultFontName + StringTable.Get(922) + AppState.DefaultFontName + StringTable.Get(468) + AppState.DefaultFontName + StringTable.Get(930)).Replace(StringTable.Get(168), "").Trim().Replace(AppState.DefaultFontName, Environment.NewLine);
+			AppState.PrintSettings.TkName = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(874), StringTable.Get(890) + AppState.ListSeparator + StringTable.Get(898) + AppState.ListSeparator + StringTable.Get(906) + AppState.ListSeparator + StringTable.Get(914) + AppState.ListSeparator + StringTable.Get(922) + AppState.ListSeparator + StringTable.Get(468) + AppState.ListSeparator + StringTable.Get(930)).Replace(StringTable.Get(168), "").Trim().Replace(AppState.ListSeparator, Environment.NewLine);
 			AppState.PrintSettings.TkPLine = AppState.ConfigFile.ReadBool(StringTable.Get(174), StringTable.Get(938), defaultValue: true);
 			AppState.PrintSettings.TkLine = AppState.ConfigFile.ReadBool(StringTable.Get(174), StringTable.Get(956), defaultValue: false);
 			AppState.PrintSettings.TkNoTk = AppState.ConfigFile.ReadBool(StringTable.Get(174), StringTable.Get(972), defaultValue: false);
@@ -64,7 +64,7 @@ namespace AcadTextTools
 			AppState.PrintSettings.SavePathWay = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(1160), 0);
 			// Trailing backslashes are trimmed before the suffix is added, so a path saved with or
 			// without them ends the same way. An empty stored value keeps only the suffix.
-			AppState.PrintSettings.SavePath = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(1186), AppState.LayerName).Replace(StringTable.Get(168), "").Trim().TrimEnd('\\') + StringTable.Get(1214);
+			AppState.PrintSettings.SavePath = AppState.ConfigFile.ReadString(StringTable.Get(174), StringTable.Get(1186), AppState.PluginFolder).Replace(StringTable.Get(168), "").Trim().TrimEnd('\\') + StringTable.Get(1214);
 			AppState.PrintSettings.TkSetWay = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(1220), 0);
 			AppState.PrintSettings.TkSetReference = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(1240), 0);
 			AppState.PrintSettings.TkSetPaperLenght = AppState.ConfigFile.ReadInteger(StringTable.Get(174), StringTable.Get(1272), 420);

@@ -73,7 +73,7 @@ namespace AcadTextTools {
                 }
             }
             // When AllAcadSort is set, the input order is kept and sorting is left to whoever
-            // reads AppState.TextItems.
+            // reads AppState.SortedSheets.
             if (!AppState.PrintSettings.AllAcadSort) { result.Sort(new PlotTargetComparer()); }
             return result;
         }
@@ -100,7 +100,7 @@ namespace AcadTextTools {
                 // In this mode nothing is plotted. The count returned is the number of sheets
                 // collected, not the number plotted.
                 if (AppState.PrintSettings.AllAcadSort) {
-                    AppState.TextItems = arrangedSheets;
+                    AppState.SortedSheets = arrangedSheets;
                     return arrangedSheets.Count;
                 }
                 Int32 printedCount = PlotSortedSheets(document, arrangedSheets);
@@ -239,7 +239,7 @@ namespace AcadTextTools {
                     WindowMessaging.NativeMethods.SetBkMode(deviceContext, 1);
                     System.Drawing.Point cursorPoint = System.Windows.Forms.Cursor.Position;
                     WindowMessaging.NativeMethods.ScreenToClient(windowHandle, ref cursorPoint);
-                    WindowMessaging.NativeMethods.TextOut(deviceContext, cursorPoint.X, cursorPoint.Y, new System.Text.StringBuilder(AppState.PrinterName), AppState.PrinterName.Length * 2);
+                    WindowMessaging.NativeMethods.TextOut(deviceContext, cursorPoint.X, cursorPoint.Y, new System.Text.StringBuilder(AppState.CursorText), AppState.CursorText.Length * 2);
                 }
                 System.Threading.Thread.Sleep(500);
             }

@@ -22,7 +22,7 @@ namespace AcadTextTools
 		/// the number of pages plotted. Consecutive pages share one plot document while paper and
 		/// direction stay the same, or each page gets its own with SinglePage. Stops between pages
 		/// once AppState.IsPaperLandscape is set (the progress dialog's Cancel or the controller).
-		/// A sorted job plots the first sheet of PendingTextItems a call and gives its sheet count
+		/// A sorted job plots the first sheet of PendingSheets a call and gives its sheet count
 		/// in jobSheets, so its pages are numbered over the job (file suffix, {SheetCodings}, progress).
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -32,14 +32,14 @@ namespace AcadTextTools
 			Database database = document.Database;
 			int total = sheets.Count * AppState.PrintSettings.PrintCopies;
 			int jobPages = jobSheets > 0 ? jobSheets * AppState.PrintSettings.PrintCopies : total;
-			int pagesBefore = jobSheets > 0 ? (jobSheets - AppState.PendingTextItems.Count) * AppState.PrintSettings.PrintCopies : 0;
+			int pagesBefore = jobSheets > 0 ? (jobSheets - AppState.PendingSheets.Count) * AppState.PrintSettings.PrintCopies : 0;
 			SaveSystemVariables();
 			Matrix3d savedUcs = editor.CurrentUserCoordinateSystem;
 			// 8 progress steps per page, as the dialog counts drawings by MaxNum / 8.
 			ActivePrintProgress = new AcadPrintInPrintProgress(total * 8);
 			Application.ShowModelessDialog(ActivePrintProgress);
 			WindowMessaging.NativeMethods.SendMessage(AcadPrintInPrintProgress.PrintProgressHandle, 2024, 0, 0);
-			// The cursor text loop runs for the rest of the session and draws AppState.PrinterName
+			// The cursor text loop runs for the rest of the session and draws AppState.CursorText
 			// while IsColorMode is set.
 			if (CursorTextThread == null)
 			{
@@ -181,7 +181,7 @@ namespace AcadTextTools
 						infoValidator.Validate(plotInfo);
 						pageCount++;
 						AcadPrintInPrintProgress.PrintProgressText = (pagesBefore + pageCount) + "/" + jobPages;
-						AppState.PrinterName = AcadPrintInPrintProgress.PrintProgressText;
+						AppState.CursorText = AcadPrintInPrintProgress.PrintProgressText;
 						WindowMessaging.NativeMethods.SendMessage(AcadPrintInPrintProgress.PrintProgressHandle, 2025, 0, 0);
 						if (newDocument)
 						{

@@ -14,7 +14,7 @@ namespace AcadTextTools
 	{
 		/// <summary>
 		/// Each value is read before it is set to 0, so RestoreSystemVariables gets back the user's
-		/// own setting. Call the two methods as a pair, with PageIndex unchanged between them,
+		/// own setting. Call the two methods as a pair, with AcadRelease unchanged between them,
 		/// because both branch on it in the same way.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -24,14 +24,14 @@ namespace AcadTextTools
 			Application.SetSystemVariable(StringTable.StringTable.Get(2008), 0);
 			AcadBridge.SavedSysVarTwo = Application.GetSystemVariable(StringTable.StringTable.Get(2040));
 			Application.SetSystemVariable(StringTable.StringTable.Get(2040), 0);
-			if (BelrevelAcadSettings.AppState.PageIndex == 171)
+			if (BelrevelAcadSettings.AppState.AcadRelease == 171)
 			{
 				AcadBridge.SavedSysVarThree = Application.GetSystemVariable(StringTable.StringTable.Get(2072));
 				AcadBridge.SavedSysVarFour = Application.GetSystemVariable(StringTable.StringTable.Get(2098));
 				Application.SetSystemVariable(StringTable.StringTable.Get(2072), 0);
 				Application.SetSystemVariable(StringTable.StringTable.Get(2098), 0);
 			}
-			if (BelrevelAcadSettings.AppState.PageIndex >= 172)
+			if (BelrevelAcadSettings.AppState.AcadRelease >= 172)
 			{
 				AcadBridge.SavedSysVarFive = Application.GetSystemVariable(StringTable.StringTable.Get(2120));
 				Application.SetSystemVariable(StringTable.StringTable.Get(2120), 0);
@@ -41,15 +41,15 @@ namespace AcadTextTools
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void RestoreSystemVariables()
 		{
-			// Writes back exactly the values saved for the same PageIndex branches.
+			// Writes back exactly the values saved for the same AcadRelease branches.
 			Application.SetSystemVariable(StringTable.StringTable.Get(2008), AcadBridge.SavedSysVarOne);
 			Application.SetSystemVariable(StringTable.StringTable.Get(2040), AcadBridge.SavedSysVarTwo);
-			if (BelrevelAcadSettings.AppState.PageIndex == 171)
+			if (BelrevelAcadSettings.AppState.AcadRelease == 171)
 			{
 				Application.SetSystemVariable(StringTable.StringTable.Get(2072), AcadBridge.SavedSysVarThree);
 				Application.SetSystemVariable(StringTable.StringTable.Get(2098), AcadBridge.SavedSysVarFour);
 			}
-			if (BelrevelAcadSettings.AppState.PageIndex >= 172)
+			if (BelrevelAcadSettings.AppState.AcadRelease >= 172)
 			{
 				Application.SetSystemVariable(StringTable.StringTable.Get(2120), AcadBridge.SavedSysVarFive);
 			}
@@ -189,8 +189,8 @@ namespace AcadTextTools
 			dbtext.Position = Point3d.Origin;
 			dbtext.TextString = i.TextString.Trim();
 			// The property copied through reflection, and the extents property read below, depend
-			// on PageIndex.
-			if (BelrevelAcadSettings.AppState.PageIndex <= 172)
+			// on AcadRelease.
+			if (BelrevelAcadSettings.AppState.AcadRelease <= 172)
 			{
 				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.Get(2606));
 				i.GetType().GetProperty(StringTable.StringTable.Get(2606));
@@ -212,11 +212,11 @@ namespace AcadTextTools
 			dbtext.IsMirroredInY = i.IsMirroredInY;
 			dbtext.Oblique = i.Oblique;
 			Extents3d extents3d = default(Extents3d);
-			if (BelrevelAcadSettings.AppState.PageIndex <= 162)
+			if (BelrevelAcadSettings.AppState.AcadRelease <= 162)
 			{
 				extents3d = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1730)).GetValue(dbtext, null);
 			}
-			else if (BelrevelAcadSettings.AppState.PageIndex <= 172)
+			else if (BelrevelAcadSettings.AppState.AcadRelease <= 172)
 			{
 				extents3d = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1756)).GetValue(dbtext, null);
 			}
@@ -233,11 +233,11 @@ namespace AcadTextTools
 			{
 				dbtext.TextString = i.TextString.TrimEnd(new char[0]);
 				Extents3d extents3d2;
-				if (BelrevelAcadSettings.AppState.PageIndex <= 162)
+				if (BelrevelAcadSettings.AppState.AcadRelease <= 162)
 				{
 					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1730)).GetValue(dbtext, null);
 				}
-				else if (BelrevelAcadSettings.AppState.PageIndex <= 172)
+				else if (BelrevelAcadSettings.AppState.AcadRelease <= 172)
 				{
 					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1756)).GetValue(dbtext, null);
 				}

@@ -64,7 +64,7 @@ namespace AcadTextTools
             ViewTableRecord o = new ViewTableRecord();
             // At or below 162 the acad.exe export fills the new record in place. Above 162 the
             // Editor method is found by reflection and its returned record replaces the new one.
-            if (AppState.PageIndex <= 162)
+            if (AppState.AcadRelease <= 162)
             {
                 // The returned status is ignored, so on failure the default record is used.
                 AcedGetCurrentView(o.UnmanagedObject, IntPtr.Zero);
@@ -78,7 +78,7 @@ namespace AcadTextTools
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void SetCurrentView(Editor i, ViewTableRecord o)
         {
-            if (AppState.PageIndex <= 162)
+            if (AppState.AcadRelease <= 162)
             {
                 AcedSetCurrentView(o.UnmanagedObject, IntPtr.Zero);
             }
@@ -133,14 +133,14 @@ namespace AcadTextTools
             o += ("6xE2A9154F7FB22FD6AAF4491");
             COPYDATASTRUCTW s = new COPYDATASTRUCTW();
             // The caller's value travels in dwData. The receiving window is always
-            // AppState.AcadWindowHandle.
+            // AppState.ControllerWindowHandle.
             s.dwData = i;
             // This counts UTF-16 bytes with no terminator, so 30 characters give 60 bytes.
             s.cbData = System.Text.Encoding.Unicode.GetBytes(o).Length;
             s.lpData = System.Runtime.InteropServices.Marshal.StringToBSTR(o);
             // 0x4A is WM_COPYDATA. SendMessage returns only after the receiver has handled it, so
             // lpData must stay valid until then.
-            WindowMessaging.NativeMethods.SendMessage(AppState.AcadWindowHandle, 0x4a, IntPtr.Zero, ref s);
+            WindowMessaging.NativeMethods.SendMessage(AppState.ControllerWindowHandle, 0x4a, IntPtr.Zero, ref s);
         }
 
     }

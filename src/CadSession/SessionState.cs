@@ -32,23 +32,23 @@ namespace CadSession
 
         public static string CurrentPath;
 
-        public static int PageCount;
+        public static int AcadRelease;
 
-        public static IniFiles IniStore;
+        public static IniFiles SettingsFile;
 
         public static int SelectedIndex = 0;
 
-        public static IntPtr WindowHandle;
+        public static IntPtr ControllerWindowHandle;
 
         public static IntPtr DeviceHandle;
 
         /// <summary>
-        /// TokenRecords and PendingTokens start empty, never null, so callers can enumerate them
+        /// SortedSheets and PendingSheets start empty, never null, so callers can enumerate them
         /// without a null check.
         /// </summary>
-        public static List<TkStruct> TokenRecords = new List<TkStruct>();
+        public static List<TkStruct> SortedSheets = new List<TkStruct>();
 
-        public static List<TkStruct> PendingTokens = new List<TkStruct>();
+        public static List<TkStruct> PendingSheets = new List<TkStruct>();
 
         public static List<BlockAttr> BlockAttributes = new List<BlockAttr>();
 
@@ -58,7 +58,7 @@ namespace CadSession
 
         public static bool IsPrinting = false;
 
-        public static bool IsLoaded = false;
+        public static bool StopRequested = false;
 
         public static bool IsBusy = false;
 
@@ -76,7 +76,7 @@ namespace CadSession
         /// The default save path: the program's settings folder, which AcadBridge.LoadPlotSettings
         /// also uses when no save path is stored.
         /// </summary>
-        public static string DefaultSavePath { get { return BelrevelAcadSettings.AppState.LayerName; } }
+        public static string DefaultSavePath { get { return BelrevelAcadSettings.AppState.PluginFolder; } }
 
         /// <summary>
         /// Frames found across all files of a controller batch, the total of the n/total progress.

@@ -21,7 +21,7 @@ namespace CalsaTra
 			// measured again rather than read from an old entry.
 			SessionState.ReferenceAttributes.Clear();
 			SessionState.BlockAttributes.Clear();
-			SessionState.IsLoaded = false;
+			SessionState.StopRequested = false;
 			base.Hide();
 			List<string> list = new List<string>();
 			List<int> list2 = new List<int>();
@@ -663,14 +663,14 @@ namespace CalsaTra
 																		Extents3d extents3d = default(Extents3d);
 																		try
 																		{
-																			// The PageCount range decides which property
+																			// The AcadRelease range decides which property
 																			// supplies the extents. Failures are swallowed, so
 																			// an entity without extents just adds nothing.
-																			if (SessionState.PageCount <= 162)
+																			if (SessionState.AcadRelease <= 162)
 																			{
 																				extents3d = (Extents3d)dbobject2.GetType().GetProperty("GeometricExtents").GetValue(dbobject2, null);
 																			}
-																			else if (SessionState.PageCount <= 172)
+																			else if (SessionState.AcadRelease <= 172)
 																			{
 																				extents3d = (Extents3d)dbobject2.GetType().GetProperty("Bounds").GetValue(dbobject2, null);
 																			}
@@ -737,11 +737,11 @@ namespace CalsaTra
 													Extents3d extents3d2 = default(Extents3d);
 													try
 													{
-														if (SessionState.PageCount <= 162)
+														if (SessionState.AcadRelease <= 162)
 														{
 															extents3d2 = (Extents3d)dbobject.GetType().GetProperty("GeometricExtents").GetValue(dbobject, null);
 														}
-														else if (SessionState.PageCount <= 172)
+														else if (SessionState.AcadRelease <= 172)
 														{
 															extents3d2 = (Extents3d)dbobject.GetType().GetProperty("Bounds").GetValue(dbobject, null);
 														}

@@ -14,7 +14,7 @@ public partial class Print : Form
 {
 	private void SelectPlotAreaAndPaper(object i, EventArgs o)
 	{
-		CadSession.SessionState.IsLoaded = false;
+		CadSession.SessionState.StopRequested = false;
 		this.Hide();
 		List<string> list = new List<string>();
 		List<int> list2 = new List<int>();

@@ -36,7 +36,7 @@ namespace CalsaTra
                 scaleLabel.Enabled = false;
                 scaleBox.Enabled = false;
             }
-            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7394), SessionState.PrintSettings.PrintScaleWay);
+            SessionState.SettingsFile.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7394), SessionState.PrintSettings.PrintScaleWay);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -50,7 +50,7 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.PrintScaleModify = scale;
-            SessionState.IniStore.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7424), SessionState.PrintSettings.PrintScaleModify.ToString());
+            SessionState.SettingsFile.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7424), SessionState.PrintSettings.PrintScaleModify.ToString());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -66,7 +66,7 @@ namespace CalsaTra
             {
                 customSortButton.Enabled = false;
             }
-            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7466), SessionState.PrintSettings.PrintSortWay);
+            SessionState.SettingsFile.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7466), SessionState.PrintSettings.PrintSortWay);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -88,7 +88,7 @@ namespace CalsaTra
             passwordLabel.Enabled = blockCheck.Checked;
             noNameCheck.Enabled = blockCheck.Checked;
             nameBox.Enabled = blockCheck.Checked;
-            SessionState.IniStore.WriteBool(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7494), SessionState.PrintSettings.TkBlock);
+            SessionState.SettingsFile.WriteBool(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7494), SessionState.PrintSettings.TkBlock);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void NoNameCheckChanged(object sender, EventArgs e)
@@ -120,28 +120,28 @@ namespace CalsaTra
             SessionState.PrintSettings.TkName = nameBox.Text.Replace("\0", "");
             // The INI value is a single line, so each line break becomes the separator that
             // LoadPlotSettings turns back into line breaks.
-            SessionState.IniStore.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7566), SessionState.PrintSettings.TkName.Replace(System.Environment.NewLine, ResourceStrings.StringTable.Get(7606)));
+            SessionState.SettingsFile.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7566), SessionState.PrintSettings.TkName.Replace(System.Environment.NewLine, ResourceStrings.StringTable.Get(7606)));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PolylineCheckChanged(object sender, EventArgs e)
         {
             SessionState.PrintSettings.TkPLine = polylineCheck.Checked;
-            SessionState.IniStore.WriteBool(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7512), SessionState.PrintSettings.TkPLine);
+            SessionState.SettingsFile.WriteBool(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7512), SessionState.PrintSettings.TkPLine);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LineCheckChanged(object sender, EventArgs e)
         {
             SessionState.PrintSettings.TkLine = lineCheck.Checked;
-            SessionState.IniStore.WriteBool(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7530), SessionState.PrintSettings.TkLine);
+            SessionState.SettingsFile.WriteBool(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7530), SessionState.PrintSettings.TkLine);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void IdentifyWayChanged(object sender, EventArgs e)
         {
             SessionState.PrintSettings.TkIdentifyWay = identifyWayBox.SelectedIndex;
-            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7622), SessionState.PrintSettings.TkIdentifyWay);
+            SessionState.SettingsFile.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7622), SessionState.PrintSettings.TkIdentifyWay);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -154,7 +154,7 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.TkPageMargin[0] = margin;
-            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7686) + 0, SessionState.PrintSettings.TkPageMargin[0]);
+            SessionState.SettingsFile.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7686) + 0, SessionState.PrintSettings.TkPageMargin[0]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -166,7 +166,7 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.TkPageMargin[1] = margin;
-            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7686) + 1, SessionState.PrintSettings.TkPageMargin[1]);
+            SessionState.SettingsFile.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7686) + 1, SessionState.PrintSettings.TkPageMargin[1]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -178,7 +178,7 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.TkPageMargin[2] = margin;
-            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7686) + 2, SessionState.PrintSettings.TkPageMargin[2]);
+            SessionState.SettingsFile.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7686) + 2, SessionState.PrintSettings.TkPageMargin[2]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -190,7 +190,7 @@ namespace CalsaTra
                 return;
             }
             SessionState.PrintSettings.TkPageMargin[3] = margin;
-            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7686) + 3, SessionState.PrintSettings.TkPageMargin[3]);
+            SessionState.SettingsFile.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7686) + 3, SessionState.PrintSettings.TkPageMargin[3]);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -200,7 +200,7 @@ namespace CalsaTra
             // Exactly one trailing backslash is always kept, whatever the user typed. "C:\out\\"
             // and "C:\out" both become "C:\out\". An empty box becomes "\".
             SessionState.PrintSettings.SavePath = SessionState.PrintSettings.SavePath.TrimEnd('\\') + "\\";
-            SessionState.IniStore.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7652), SessionState.PrintSettings.SavePath);
+            SessionState.SettingsFile.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7652), SessionState.PrintSettings.SavePath);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -262,7 +262,7 @@ namespace CalsaTra
             // results from an earlier run never mix with the new sheets.
             SessionState.ReferenceAttributes.Clear();
             SessionState.BlockAttributes.Clear();
-            SessionState.IsLoaded = false;
+            SessionState.StopRequested = false;
             List<TkStruct> tkList = new List<TkStruct>();
             // Filtering on the layout name limits the extraction to the current layout. The window
             // points are unused here because the flag passed is true.
@@ -284,7 +284,7 @@ namespace CalsaTra
         {
             SessionState.ReferenceAttributes.Clear();
             SessionState.BlockAttributes.Clear();
-            SessionState.IsLoaded = false;
+            SessionState.StopRequested = false;
             List<TkStruct> tkList = new List<TkStruct>();
             // An empty filter means no layout restriction, so sheets are gathered from every
             // layout.
@@ -304,7 +304,7 @@ namespace CalsaTra
         {
             SessionState.ReferenceAttributes.Clear();
             SessionState.BlockAttributes.Clear();
-            SessionState.IsLoaded = false;
+            SessionState.StopRequested = false;
             // The form is hidden before picking so the user can reach the drawing. Every early
             // return shows it again before reporting.
             Hide();
@@ -388,7 +388,7 @@ namespace CalsaTra
         private void DeviceChanged(object sender, EventArgs e)
         {
             SessionState.PrintJob.PrinterName = deviceBox.Text;
-            SessionState.IniStore.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7202), SessionState.PrintJob.PrinterName);
+            SessionState.SettingsFile.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7202), SessionState.PrintJob.PrinterName);
             // The media list follows the plotter; its local names are what PaperName holds.
             paperBox.Items.Clear();
             Autodesk.AutoCAD.PlottingServices.PlotConfig plotConfig = Autodesk.AutoCAD.PlottingServices.PlotConfigManager.SetCurrentConfig(SessionState.PrintJob.PrinterName);
@@ -403,21 +403,21 @@ namespace CalsaTra
         private void PaperChanged(object sender, EventArgs e)
         {
             SessionState.PrintJob.PaperName = paperBox.Text;
-            SessionState.IniStore.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7286), SessionState.PrintJob.PaperName);
+            SessionState.SettingsFile.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7286), SessionState.PrintJob.PaperName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PlotStyleChanged(object sender, EventArgs e)
         {
             SessionState.PrintSettings.PlotStyle = plotStyleBox.Text;
-            SessionState.IniStore.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7316), SessionState.PrintSettings.PlotStyle);
+            SessionState.SettingsFile.WriteString(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7316), SessionState.PrintSettings.PlotStyle);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CountChanged(object sender, EventArgs e)
         {
             SessionState.PrintJob.PrintCopies = (int)countBox.Value;
-            SessionState.IniStore.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7150), SessionState.PrintJob.PrintCopies);
+            SessionState.SettingsFile.WriteInteger(ResourceStrings.StringTable.Get(4954), ResourceStrings.StringTable.Get(7150), SessionState.PrintJob.PrintCopies);
         }
 
         /// <summary>

@@ -117,22 +117,22 @@ namespace CalsaTra
 				if (lw.Count > 0)
 				{
 					lg = AcadInterop.SortSelection(lw);
-					// With AllAcadSort, frames are moved into PendingTokens tagged with this file's
-					// printer settings so all files can be sorted together later; TokenRecords is
+					// With AllAcadSort, frames are moved into PendingSheets tagged with this file's
+					// printer settings so all files can be sorted together later; SortedSheets is
 					// emptied for the next file.
 					if (SessionState.PrintJob.AllAcadSort)
 					{
-						for (int i = 0; i <= SessionState.TokenRecords.Count - 1; i++)
+						for (int i = 0; i <= SessionState.SortedSheets.Count - 1; i++)
 						{
-							TkStruct item = SessionState.TokenRecords[i];
+							TkStruct item = SessionState.SortedSheets[i];
 							item.FileName = SessionState.PrintJob.FileName;
 							item.PrinterName = SessionState.PrintJob.PrinterName;
 							item.PrinterColor = SessionState.PrintJob.PrinterColor;
 							item.PrinterDuplex = SessionState.PrintJob.PrinterDuplex;
 							item.PaperName = SessionState.PrintJob.PaperName;
-							SessionState.PendingTokens.Add(item);
+							SessionState.PendingSheets.Add(item);
 						}
-						SessionState.TokenRecords.Clear();
+						SessionState.SortedSheets.Clear();
 					}
 				}
 				HostApplicationServices.WorkingDatabase = doc.Database;
@@ -166,23 +166,23 @@ namespace CalsaTra
 		}
 
 		/// <summary>
-		/// Plots queued frames in sorted order, always taking the head of PendingTokens. A stop flag set
+		/// Plots queued frames in sorted order, always taking the head of PendingSheets. A stop flag set
 		/// by command 122012 ends the loop after reporting the stop.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Belrevel_OutSortPrint()
 		{
-			SessionState.PendingTokens.Sort(new AcadInterop.FinalSortComparer());
-			while (SessionState.PendingTokens.Count > 0)
+			SessionState.PendingSheets.Sort(new AcadInterop.FinalSortComparer());
+			while (SessionState.PendingSheets.Count > 0)
 			{
 				AcadInterop.SendCopyData((IntPtr)122112, "Belrevel_SortPrint");
-				if (SessionState.IsLoaded)
+				if (SessionState.StopRequested)
 				{
 					AcadInterop.SendCopyData((IntPtr)123112, "Belrevel_StopPrint");
 					break;
 				}
 
-				TkStruct stk = SessionState.PendingTokens[0];
+				TkStruct stk = SessionState.PendingSheets[0];
 				Document doc = null;
 				if (Application.DocumentManager.Count > 0)
 				{
@@ -203,7 +203,7 @@ namespace CalsaTra
 						{
 							// A frame whose file cannot be opened is dropped and plotting
 							// continues with the next one.
-							SessionState.PendingTokens.RemoveAt(0);
+							SessionState.PendingSheets.RemoveAt(0);
 							continue;
 						}
 					}
@@ -220,12 +220,12 @@ namespace CalsaTra
 					}
 					catch
 					{
-						SessionState.PendingTokens.RemoveAt(0);
+						SessionState.PendingSheets.RemoveAt(0);
 						continue;
 					}
 				}
 				// Progress example: Copies 10 with 8 frames left gives "3/10".
-				AcadInterop.SendCopyData((IntPtr)200001, "Belrevel_PrintI  " + (SessionState.Copies - SessionState.PendingTokens.Count + 1) + "/" + SessionState.Copies + ";");
+				AcadInterop.SendCopyData((IntPtr)200001, "Belrevel_PrintI  " + (SessionState.Copies - SessionState.PendingSheets.Count + 1) + "/" + SessionState.Copies + ";");
 				SessionState.PrintJob.PrinterName = stk.PrinterName;
 				SessionState.PrintJob.PrinterColor = stk.PrinterColor;
 				SessionState.PrintJob.PrinterDuplex = stk.PrinterDuplex;
@@ -237,12 +237,12 @@ namespace CalsaTra
 				{
 					stk
 				}, false);
-				SessionState.PendingTokens.RemoveAt(0);
-				if (SessionState.PendingTokens.Count > 0)
+				SessionState.PendingSheets.RemoveAt(0);
+				if (SessionState.PendingSheets.Count > 0)
 				{
 					// The drawing is closed only when the next frame belongs to another file, so
 					// frames of one file share one open document.
-					if (SessionState.PendingTokens[0].FileName.ToLower() != doc.Name.ToLower())
+					if (SessionState.PendingSheets[0].FileName.ToLower() != doc.Name.ToLower())
 					{
 						HostApplicationServices.WorkingDatabase = doc.Database;
 						try
@@ -288,7 +288,7 @@ namespace CalsaTra
 		{
 			// Only WM_COPYDATA (74) whose wParam is the controller's window handle is handled
 			// here; every other message goes to the base handler.
-			if (MyMsg.WParam == SessionState.WindowHandle && MyMsg.Msg == 74)
+			if (MyMsg.WParam == SessionState.ControllerWindowHandle && MyMsg.Msg == 74)
 			{
 				COPYDATASTRUCTW cds = default(COPYDATASTRUCTW);
 				cds = (COPYDATASTRUCTW)MyMsg.GetLParam(cds.GetType());
@@ -299,11 +299,11 @@ namespace CalsaTra
 				// Resets the whole session before a new batch, including the copy counter used for
 				// progress, then stores the print settings.
 				case 100002:
-					SessionState.PendingTokens.Clear();
-					SessionState.TokenRecords.Clear();
+					SessionState.PendingSheets.Clear();
+					SessionState.SortedSheets.Clear();
 					SessionState.List_FileErr.Clear();
 					SessionState.PaperSizeList.Clear();
-					SessionState.IsLoaded = false;
+					SessionState.StopRequested = false;
 					SessionState.Copies = 0;
 					SessionState.PrintSettings = (TPrintSet)Marshal.PtrToStructure(cds.lpData, typeof(TPrintSet));
 					break;
@@ -314,7 +314,7 @@ namespace CalsaTra
 					this.TkTimer.Enabled = true;
 					break;
 				case 122012:
-					SessionState.IsLoaded = true;
+					SessionState.StopRequested = true;
 					break;
 				case 123012:
 					this.OutTkTimer.Enabled = true;

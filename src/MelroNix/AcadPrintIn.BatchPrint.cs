@@ -174,10 +174,10 @@ namespace MelroNix
         private void PrintFileList()
         {
             this.Hide();
-            this.SaveListToFile(BelrevelAcadSettings.AppState.LayerName + StringTable.StringTable.GetString(2940));
+            this.SaveListToFile(BelrevelAcadSettings.AppState.PluginFolder + StringTable.StringTable.GetString(2940));
             this.ResetFileListText();
-            BelrevelAcadSettings.AppState.PendingTextItems.Clear();
-            BelrevelAcadSettings.AppState.TextItems.Clear();
+            BelrevelAcadSettings.AppState.PendingSheets.Clear();
+            BelrevelAcadSettings.AppState.SortedSheets.Clear();
             BelrevelAcadSettings.AppState.ReferenceAttributes.Clear();
             BelrevelAcadSettings.AppState.IsPaperLandscape = false;
             // The printer configuration and paper list are read once for the whole batch. A
@@ -279,24 +279,24 @@ namespace MelroNix
                                 {
                                     int num2 = AcadTextTools.AcadBridge.PrintSheets(document, list);
                                     num += num2;
-                                    // In sort mode, this file's TextItems are moved into
-                                    // PendingTextItems, tagged with the file and the current
+                                    // In sort mode, this file's SortedSheets are moved into
+                                    // PendingSheets, tagged with the file and the current
                                     // PaperName. They are then cleared so the next file starts
                                     // empty.
                                     bool flag9 = BelrevelAcadSettings.AppState.PrintSettings.AllAcadSort;
                                     if (flag9)
                                     {
                                         int num3 = 0;
-                                        int count2 = BelrevelAcadSettings.AppState.TextItems.Count;
+                                        int count2 = BelrevelAcadSettings.AppState.SortedSheets.Count;
                                         while (num3 <= count2 - 1)
                                         {
-                                            TkStruct item = BelrevelAcadSettings.AppState.TextItems[num3];
+                                            TkStruct item = BelrevelAcadSettings.AppState.SortedSheets[num3];
                                             item.FileName = BelrevelAcadSettings.AppState.PrintData.FileName;
                                             item.LocalPaper = BelrevelAcadSettings.AppState.PrintSettings.PaperName;
-                                            BelrevelAcadSettings.AppState.PendingTextItems.Add(item);
+                                            BelrevelAcadSettings.AppState.PendingSheets.Add(item);
                                             num3++;
                                         }
-                                        BelrevelAcadSettings.AppState.TextItems.Clear();
+                                        BelrevelAcadSettings.AppState.SortedSheets.Clear();
                                         this.LayoutListView.Items[i].SubItems[0].Text = StringTable.StringTable.GetString(4164) + num2.ToString() + StringTable.StringTable.GetString(2332);
                                     }
                                     else
@@ -344,8 +344,8 @@ namespace MelroNix
             {
                 // The sort groups sheets across all files. In this mode the total shown comes from
                 // the sorted run, and the per-file counts added above are replaced.
-                BelrevelAcadSettings.AppState.PendingTextItems.Sort(new AcadTextTools.AcadBridge.PlotTargetComparer());
-                BelrevelAcadSettings.AppState.CopyCount = BelrevelAcadSettings.AppState.PendingTextItems.Count;
+                BelrevelAcadSettings.AppState.PendingSheets.Sort(new AcadTextTools.AcadBridge.PlotTargetComparer());
+                BelrevelAcadSettings.AppState.CopyCount = BelrevelAcadSettings.AppState.PendingSheets.Count;
                 num = AcadPrintIn.Belrevel_MulFileSortPrint();
             }
             this.IsInitialized = false;
@@ -358,7 +358,7 @@ namespace MelroNix
             Document document = null;
             DocumentLock documentLock = null;
             int num = 0;
-            while (BelrevelAcadSettings.AppState.PendingTextItems.Count > 0)
+            while (BelrevelAcadSettings.AppState.PendingSheets.Count > 0)
             {
                 bool isPaperLandscape = BelrevelAcadSettings.AppState.IsPaperLandscape;
                 if (isPaperLandscape)
@@ -366,7 +366,7 @@ namespace MelroNix
                     break;
                 }
                 // Items are always taken from the front, so the order set by the sort is kept.
-                TkStruct tkStruct = BelrevelAcadSettings.AppState.PendingTextItems[0];
+                TkStruct tkStruct = BelrevelAcadSettings.AppState.PendingSheets[0];
                 bool flag = document == null;
                 if (flag)
                 {
@@ -378,7 +378,7 @@ namespace MelroNix
                     }
                     catch
                     {
-                        BelrevelAcadSettings.AppState.PendingTextItems.RemoveAt(0);
+                        BelrevelAcadSettings.AppState.PendingSheets.RemoveAt(0);
                         continue;
                     }
                     documentLock = document.LockDocument();
@@ -395,11 +395,11 @@ namespace MelroNix
                 List<TkStruct> list = new List<TkStruct>();
                 list.Add(tkStruct);
                 num += AcadTextTools.AcadBridge.PlotSortedSheets(document, list, BelrevelAcadSettings.AppState.CopyCount);
-                BelrevelAcadSettings.AppState.PendingTextItems.RemoveAt(0);
+                BelrevelAcadSettings.AppState.PendingSheets.RemoveAt(0);
                 // Close the document when the queue is empty, when the stop flag is set, or when
                 // the next item belongs to a different file (paths compared ignoring case). If
                 // items of one file are not adjacent, that file is opened again.
-                bool flag3 = BelrevelAcadSettings.AppState.PendingTextItems.Count == 0 || BelrevelAcadSettings.AppState.IsPaperLandscape || BelrevelAcadSettings.AppState.PendingTextItems[0].FileName.ToLower() != document.Name.ToLower();
+                bool flag3 = BelrevelAcadSettings.AppState.PendingSheets.Count == 0 || BelrevelAcadSettings.AppState.IsPaperLandscape || BelrevelAcadSettings.AppState.PendingSheets[0].FileName.ToLower() != document.Name.ToLower();
                 if (flag3)
                 {
                     bool flag4 = !document.IsActive;

@@ -595,12 +595,12 @@ namespace MelroNix
 
         private void PrintAll(object sender, EventArgs e)
         {
-            // While IsPrinting is set, the list is only saved, under LayerName plus a fixed
+            // While IsPrinting is set, the list is only saved, under PluginFolder plus a fixed
             // suffix, with PrintRange set to 1. WaitForAcadIdle then runs on a separate thread and
             // nothing is printed here.
             if (AppState.IsPrinting)
             {
-                this.SaveListToFile(AppState.LayerName + SeteStringEncoder.DecodeMy(@"5E45393034E69314;346E775F"));
+                this.SaveListToFile(AppState.PluginFolder + SeteStringEncoder.DecodeMy(@"5E45393034E69314;346E775F"));
                 AppState.PrintSettings.PrintRange = 1;
                 new Thread(this.WaitForAcadIdle).Start();
                 return;

@@ -23,7 +23,7 @@ namespace MelroNix
 			// a new thread, so none of the checks below run in that case.
 			if (AppState.IsPrinting)
 			{
-				this.SaveListToFile(AppState.LayerName + StringTable.GetString(2940));
+				this.SaveListToFile(AppState.PluginFolder + StringTable.GetString(2940));
 				// Range 2 marks model space here; the paper space handler sets 3.
 				AppState.PrintSettings.PrintRange = 2;
 				new Thread(new ThreadStart(this.WaitForAcadIdle)).Start();
@@ -76,7 +76,7 @@ namespace MelroNix
 		{
 			if (AppState.IsPrinting)
 			{
-				this.SaveListToFile(AppState.LayerName + StringTable.GetString(2940));
+				this.SaveListToFile(AppState.PluginFolder + StringTable.GetString(2940));
 				AppState.PrintSettings.PrintRange = 3;
 				new Thread(new ThreadStart(this.WaitForAcadIdle)).Start();
 				return;

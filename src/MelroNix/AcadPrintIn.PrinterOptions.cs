@@ -128,8 +128,8 @@ namespace MelroNix
             this.PaperNameListBox.Lines = stringList.ToArray();
             AppState.PrintSettings.PaperNameLst = this.PaperNameListBox.Text.Replace("->", "");
             // The settings entry is a single string, so line breaks are replaced by
-            // AppState.DefaultFontName before writing.
-            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(476), AppState.PrintSettings.PaperNameLst.Replace(Environment.NewLine, AppState.DefaultFontName));
+            // AppState.ListSeparator before writing.
+            AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(476), AppState.PrintSettings.PaperNameLst.Replace(Environment.NewLine, AppState.ListSeparator));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

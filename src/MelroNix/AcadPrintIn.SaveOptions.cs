@@ -40,9 +40,9 @@ namespace MelroNix
 			list.Reverse();
 			NameBox.Lines = list.ToArray();
 			AppState.PrintSettings.TkName = NameBox.Text.Replace(StringTable.StringTable.GetString(168), "");
-			// Line breaks are replaced with AppState.DefaultFontName only in the written value;
+			// Line breaks are replaced with AppState.ListSeparator only in the written value;
 			// TkName in memory keeps them.
-			AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(874), AppState.PrintSettings.TkName.Replace(Environment.NewLine, AppState.DefaultFontName));
+			AppState.ConfigFile.WriteString(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(874), AppState.PrintSettings.TkName.Replace(Environment.NewLine, AppState.ListSeparator));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -153,7 +153,7 @@ namespace MelroNix
       this.SecondColumnWidth = this.LayoutListView.Columns[1].Width;
       base.Width = this.CollapsedWidth;
       // Uses the same file name that the hide handlers save to; both places must stay in step.
-      this.LoadFileList(AppState.LayerName + "PrnPaperInfo.xml");
+      this.LoadFileList(AppState.PluginFolder + "PrnPaperInfo.xml");
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -191,7 +191,7 @@ namespace MelroNix
     {
       RECT rect;
       rect = default(RECT);
-      WindowMessaging.NativeMethods.GetWindowRect(AppState.PreviousWindowHandle, ref rect);
+      WindowMessaging.NativeMethods.GetWindowRect(AppState.MainWindowHandle, ref rect);
       // Centres the form over the window rectangle. For a window spanning x 100..1700 and a form
       // 600 wide, Left = 100 + (1600 - 600) / 2 = 600. A form larger than the window gets a
       // negative offset and overhangs both sides.
@@ -266,14 +266,14 @@ namespace MelroNix
     {
       // The form is hidden before the list is written. Both hide handlers write the same file.
       this.Hide();
-      this.SaveListToFile(AppState.LayerName + "PrnPaperInfo.xml");
+      this.SaveListToFile(AppState.PluginFolder + "PrnPaperInfo.xml");
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void CloseAndOpenFolder(object sender, EventArgs e)
     {
       this.Hide();
-      this.SaveListToFile(AppState.LayerName + "PrnPaperInfo.xml");
+      this.SaveListToFile(AppState.PluginFolder + "PrnPaperInfo.xml");
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -86,14 +86,14 @@ public class AcadPrintInPrintProgress : Form
                     if (this != null && !IsDisposed)
                     {
 
-                        WindowMessaging.NativeMethods.MoveWindow(PrintProgressHandle, AppState.PreviousWindowHandle);
+                        WindowMessaging.NativeMethods.MoveWindow(PrintProgressHandle, AppState.MainWindowHandle);
                         int num = Panel_PrintProgressBar.Height - Panel_PrintProgressBar.Padding.Top - Panel_PrintProgressBar.Padding.Bottom;
                         // With the designer panel height of 108 minus padding 10+10, the inner
                         // height is 88, so the label gets 20 and the button strip gets 36.
                         Label_PrintProgress.Height = (int)((double)num * 0.235294118);
                         Panel_ToMiddle.Height = (int)((double)num * 0.411764706);
                         RECT lpRect = default(RECT);
-                        WindowMessaging.NativeMethods.GetWindowRect(AppState.PreviousWindowHandle, ref lpRect);
+                        WindowMessaging.NativeMethods.GetWindowRect(AppState.MainWindowHandle, ref lpRect);
                         Location = new Point((lpRect.Right - lpRect.Left - Width) / 2, (lpRect.Bottom - lpRect.Top - Height) / 2);
                     }
                     break;

@@ -65,7 +65,7 @@ namespace MelroNix
 					copyData.cbData = Marshal.SizeOf(AppState.PrintPageSize);
 					copyData.lpData = Marshal.AllocHGlobal(copyData.cbData);
 					Marshal.StructureToPtr(AppState.PrintPageSize, copyData.lpData, fDeleteOld: true);
-					NativeMethods.SendCopyData(AppState.AcadWindowHandle, 74, IntPtr.Zero, ref copyData);
+					NativeMethods.SendCopyData(AppState.ControllerWindowHandle, 74, IntPtr.Zero, ref copyData);
 				}
 			}
 			else
@@ -147,14 +147,14 @@ namespace MelroNix
 					{
 						// In sort mode the sheets are tagged with their file and paper and moved
 						// to the pending queue. They are printed after message 121004.
-						for (int i = 0; i <= AppState.TextItems.Count - 1; i++)
+						for (int i = 0; i <= AppState.SortedSheets.Count - 1; i++)
 						{
-							TkStruct item = AppState.TextItems[i];
+							TkStruct item = AppState.SortedSheets[i];
 							item.FileName = AppState.PrintData.FileName;
 							item.LocalPaper = AppState.PrintSettings.PaperName;
-							AppState.PendingTextItems.Add(item);
+							AppState.PendingSheets.Add(item);
 						}
-						AppState.TextItems.Clear();
+						AppState.SortedSheets.Clear();
 					}
 				}
 				// Re-activate the drawing, because printing may have switched the active document
@@ -193,7 +193,7 @@ namespace MelroNix
 		private void SortPrintTimer_Tick(object sender, EventArgs e)
 		{
 			sortPrintTimer.Enabled = false;
-			if (AppState.PendingTextItems.Count > 0)
+			if (AppState.PendingSheets.Count > 0)
 			{
 				printedCount += Belrevel_OutSortPrint();
 				escapeAttempts = 0;
@@ -209,7 +209,7 @@ namespace MelroNix
 					copyData.cbData = Marshal.SizeOf(AppState.PrintPageSize);
 					copyData.lpData = Marshal.AllocHGlobal(copyData.cbData);
 					Marshal.StructureToPtr(AppState.PrintPageSize, copyData.lpData, fDeleteOld: true);
-					NativeMethods.SendCopyData(AppState.AcadWindowHandle, 74, IntPtr.Zero, ref copyData);
+					NativeMethods.SendCopyData(AppState.ControllerWindowHandle, 74, IntPtr.Zero, ref copyData);
 				}
 			}
 		}
@@ -256,14 +256,14 @@ namespace MelroNix
 		}
 
 		/// <summary>
-		/// Only WM_COPYDATA (74) whose wParam equals AcadWindowHandle is handled here. All other
+		/// Only WM_COPYDATA (74) whose wParam equals ControllerWindowHandle is handled here. All other
 		/// messages fall through to the default handling.
 		/// </summary>
 		protected override void DefWndProc(ref Message MyMsg)
 		{
 			// The dwData value selects the command. 1200xx are queries, and 1210xx drive a print
 			// job.
-			if (MyMsg.WParam == AppState.AcadWindowHandle && MyMsg.Msg == 74)
+			if (MyMsg.WParam == AppState.ControllerWindowHandle && MyMsg.Msg == 74)
 			{
 				COPYDATASTRUCTW copyData = default(COPYDATASTRUCTW);
 				copyData = (COPYDATASTRUCTW)MyMsg.GetLParam(copyData.GetType());
@@ -321,8 +321,8 @@ namespace MelroNix
 				case 121001:
 				{
 					// Start of a job: all queues and counters from the previous job are cleared.
-					AppState.PendingTextItems.Clear();
-					AppState.TextItems.Clear();
+					AppState.PendingSheets.Clear();
+					AppState.SortedSheets.Clear();
 					AppState.ReferenceAttributes.Clear();
 					AppState.IsPaperLandscape = false;
 					AppState.RetryCount = 0;
@@ -418,7 +418,7 @@ namespace MelroNix
 				{
 					// Sort mode: the sheets queued from all files are ordered once here, then
 					// printed one per timer tick.
-					AppState.PendingTextItems.Sort(new AcadBridge.PlotTargetComparer());
+					AppState.PendingSheets.Sort(new AcadBridge.PlotTargetComparer());
 					escapeAttempts = 0;
 					new Thread(WaitForIdleThenPrintNext).Start();
 					break;
@@ -466,7 +466,7 @@ namespace MelroNix
 		/// </summary>
 		public static int Belrevel_OutSortPrint()
 		{
-			TkStruct tkStruct = AppState.PendingTextItems[0];
+			TkStruct tkStruct = AppState.PendingSheets[0];
 			Document document = null;
 			if (Application.DocumentManager.Count > 0)
 			{
@@ -481,7 +481,7 @@ namespace MelroNix
 					}
 					catch
 					{
-						AppState.PendingTextItems.RemoveAt(0);
+						AppState.PendingSheets.RemoveAt(0);
 						return 0;
 					}
 					// This lock is kept in a static field across timer ticks. It is released only
@@ -502,7 +502,7 @@ namespace MelroNix
 				}
 				catch
 				{
-					AppState.PendingTextItems.RemoveAt(0);
+					AppState.PendingSheets.RemoveAt(0);
 					return 0;
 				}
 				sortDocumentLock = document.LockDocument();
@@ -514,14 +514,14 @@ namespace MelroNix
 			}
 			// Progress position is total minus remaining plus one. With RetryCount 10 and 10
 			// pending, the text shows 1/10.
-			AcadBridge.SendCopyDataString((IntPtr)130105, "正在打印圖檔" + (AppState.RetryCount - AppState.PendingTextItems.Count + 1).ToString() + "/" + AppState.RetryCount.ToString() + "張圖…");
+			AcadBridge.SendCopyDataString((IntPtr)130105, "正在打印圖檔" + (AppState.RetryCount - AppState.PendingSheets.Count + 1).ToString() + "/" + AppState.RetryCount.ToString() + "張圖…");
 			AcadBridge.SendCopyDataString((IntPtr)140101, "");
 			// Once 121003 has set this flag, nothing more is printed: the queue is dropped and the
 			// drawing is closed below, so the next tick sends the total.
 			int num = 0;
 			if (AppState.IsPaperLandscape)
 			{
-				AppState.PendingTextItems.Clear();
+				AppState.PendingSheets.Clear();
 			}
 			else
 			{
@@ -531,12 +531,12 @@ namespace MelroNix
 				List<TkStruct> list = new List<TkStruct>();
 				list.Add(tkStruct);
 				num += AcadBridge.PlotSortedSheets(document, list, AppState.RetryCount);
-				AppState.PendingTextItems.RemoveAt(0);
+				AppState.PendingSheets.RemoveAt(0);
 				AcadBridge.SendCopyDataString((IntPtr)140101, "");
 			}
 			// The drawing is closed when no items remain, when the flag is set, or when the next
 			// item belongs to another file.
-			if (AppState.PendingTextItems.Count == 0 || AppState.IsPaperLandscape || AppState.PendingTextItems[0].FileName.ToLower() != document.Name.ToLower())
+			if (AppState.PendingSheets.Count == 0 || AppState.IsPaperLandscape || AppState.PendingSheets[0].FileName.ToLower() != document.Name.ToLower())
 			{
 				if (!document.IsActive)
 				{

@@ -181,8 +181,8 @@ namespace MelroNix
             // every control, not just this form.
             Control.CheckForIllegalCrossThreadCalls = true;
      
-            // Background colour depends only on whether PageIndex is at or above 172.
-            if(AppState.PageIndex >= 172)
+            // Background colour depends only on whether AcadRelease is at or above 172.
+            if(AppState.AcadRelease >= 172)
             {
                 this.BackColor = Color.FromArgb(0x68,0x68,0x68);
             }
@@ -200,21 +200,21 @@ namespace MelroNix
             documentToolStrip.BackColor = Color.FromArgb(98,160,190);
             documentToolStrip.ForeColor = Color.FromArgb(0,32,96);
 
-            // ShowBorders must be set before AttachDocuments. Adding tabs can resize the
-            // flow-layout strip, and the Resize handler reads ShowBorders to choose the form
+            // IsDocked must be set before AttachDocuments. Adding tabs can resize the
+            // flow-layout strip, and the Resize handler reads IsDocked to choose the form
             // height. The setting defaults to expanded when the key is absent.
-            AppState.ShowBorders = AppState.ConfigFile.ReadBool("Acad", "Dock", true);
+            AppState.IsDocked = AppState.ConfigFile.ReadBool("Acad", "Dock", true);
             AttachDocuments();
             
             RECT rect = new RECT();
             
             // GetWindowRect fills screen coordinates, so the bar takes the full outer width of
             // that window.
-            NativeMethods.GetWindowRect(AppState.PreviousWindowHandle, ref rect);
+            NativeMethods.GetWindowRect(AppState.MainWindowHandle, ref rect);
             
             Width = rect.Right - rect.Left;
 
-            if(AppState.ShowBorders)
+            if(AppState.IsDocked)
             {
                 Height = mainToolStrip.Height + documentToolStrip.Height;
                 collapseButton.Text = "△";
@@ -227,11 +227,11 @@ namespace MelroNix
                 collapseButton.ToolTipText = "展开栏目";
             }
 
-            // The OLE dialog item is hidden for PageIndex values from 200 to 229. Otherwise it is
-            // checked when IsRunning is set.
-            if (AppState.PageIndex < 200 || AppState.PageIndex >= 230)
+            // The OLE dialog item is hidden for AcadRelease values from 200 to 229. Otherwise it is
+            // checked when UsingOleDialog is set.
+            if (AppState.AcadRelease < 200 || AppState.AcadRelease >= 230)
             {
-                if (AppState.IsRunning)
+                if (AppState.UsingOleDialog)
                 {
                     oleDialogMenuItem.Checked = true;
                 }
@@ -573,7 +573,7 @@ namespace MelroNix
                 /// </summary>
                 private void DocumentToolStrip_Resize(object sender, EventArgs e)
         {
-            if (AppState.ShowBorders)
+            if (AppState.IsDocked)
             {
                 if (this.Height != mainToolStrip.Height + documentToolStrip.Height)
                 {
@@ -582,7 +582,7 @@ namespace MelroNix
                     // and only forces its frame to be recalculated for the new bar height.
                     // SWP_NOZORDER is not set, so the 0 insert-after handle (HWND_TOP) also raises
                     // that window.
-                    NativeMethods.SetWindowPos(AppState.PreviousWindowHandle, 0, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_FRAMECHANGED);
+                    NativeMethods.SetWindowPos(AppState.MainWindowHandle, 0, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_FRAMECHANGED);
                 }
             }
             else
@@ -607,9 +607,9 @@ namespace MelroNix
                 // The choice is written to config so the next start restores it through the
                 // constructor.
                 AppState.ConfigFile.WriteBool("Acad", "Dock", false);
-                AppState.ShowBorders = false;
+                AppState.IsDocked = false;
 
-                NativeMethods.SetWindowPos(AppState.PreviousWindowHandle, 0, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_FRAMECHANGED);
+                NativeMethods.SetWindowPos(AppState.MainWindowHandle, 0, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_FRAMECHANGED);
             }
             else
             {
@@ -618,8 +618,8 @@ namespace MelroNix
                 collapseButton.ToolTipText = "收起栏目";
 
                 AppState.ConfigFile.WriteBool("Acad", "Dock", true);
-                AppState.ShowBorders = true;
-                NativeMethods.SetWindowPos(AppState.PreviousWindowHandle, 0, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_FRAMECHANGED);
+                AppState.IsDocked = true;
+                NativeMethods.SetWindowPos(AppState.MainWindowHandle, 0, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_FRAMECHANGED);
             }
 
         }
@@ -1220,7 +1220,7 @@ namespace MelroNix
             {
                 // The prompt shows the stored linetype scale, defaulting to 1, and offers keyword
                 // "S" to change it before picking a point.
-                PromptPointOptions ppo = new PromptPointOptions("\r\n第一个角点(线型比例" + AppState.LanguageFile.ReadDouble("Cmd", "pltscale", 1) + "):", "S");
+                PromptPointOptions ppo = new PromptPointOptions("\r\n第一个角点(线型比例" + AppState.CommandConfigFile.ReadDouble("Cmd", "pltscale", 1) + "):", "S");
 
                 ppo.UseBasePoint = false;
                 // Pressing Enter at the point prompt returns None. That leaves the loop and takes
@@ -1233,7 +1233,7 @@ namespace MelroNix
                     break;
                 }
 
-                PromptDoubleOptions pdo = new PromptDoubleOptions("\r\n线型比例(" + AppState.LanguageFile.ReadDouble("Cmd", "pltscale", 1) + "):");
+                PromptDoubleOptions pdo = new PromptDoubleOptions("\r\n线型比例(" + AppState.CommandConfigFile.ReadDouble("Cmd", "pltscale", 1) + "):");
 
 
                 pdo.AllowNone = true;
@@ -1258,7 +1258,7 @@ namespace MelroNix
 
                 // The value is stored under "Cmd"/"pltscale", which is the same key the point
                 // prompt and LinetypeScaleMenuItem_Click read.
-                AppState.LanguageFile.WriteDouble("Cmd", "pltscale", pdr.Value);
+                AppState.CommandConfigFile.WriteDouble("Cmd", "pltscale", pdr.Value);
             }
 
             if (ppr.Status == PromptStatus.OK)
@@ -1327,7 +1327,7 @@ namespace MelroNix
             }
             else if (pdr.Status == PromptStatus.OK)
             {
-                AppState.LanguageFile.WriteDouble("Cmd", "pltscale", pdr.Value);
+                AppState.CommandConfigFile.WriteDouble("Cmd", "pltscale", pdr.Value);
             }
             else
             {
@@ -1361,35 +1361,35 @@ namespace MelroNix
                 private void OleDialogMenuItem_Click(object sender, EventArgs e)
         {
             // CheckOnClick has already flipped Checked when Click fires, so Checked is the state
-            // the user just chose. IsRunning guards against calling the native setting again when
+            // the user just chose. UsingOleDialog guards against calling the native setting again when
             // it is already in that state.
             if(oleDialogMenuItem.Checked)
             {
-                if(AppState.IsRunning == false)
+                if(AppState.UsingOleDialog == false)
                 {
                     object[] args = { true };
 
                     Convert.ToBoolean(Marshal.ReadByte(AcadBridge.CallBelrevelData("acedSetUsingOleDlg", args.Length, ref args)));
                     
                     // The choice is persisted under "Cmd"/"Using_OLE_dialog" together with the
-                    // in-memory IsRunning flag.
-                    AppState.LanguageFile.WriteBool("Cmd","Using_OLE_dialog",true);
+                    // in-memory UsingOleDialog flag.
+                    AppState.CommandConfigFile.WriteBool("Cmd","Using_OLE_dialog",true);
 
-                    AppState.IsRunning = true;
+                    AppState.UsingOleDialog = true;
                 }
                 
             }
             else
             {
-                if(AppState.IsRunning )
+                if(AppState.UsingOleDialog )
                 {
                     object[] args = { false };
 
                     Convert.ToBoolean(Marshal.ReadByte(AcadBridge.CallBelrevelData("acedSetUsingOleDlg", args.Length, ref args)));
 
-                    AppState.LanguageFile.WriteBool("Cmd", "Using_OLE_dialog", false);
+                    AppState.CommandConfigFile.WriteBool("Cmd", "Using_OLE_dialog", false);
 
-                    AppState.IsRunning = false;
+                    AppState.UsingOleDialog = false;
 
                     
                 }

@@ -34,11 +34,11 @@ namespace MelroNix
 		public void Initialize()
 		{
 			// The settings folder is the plug-in's own folder; it also takes the saved file list.
-			AppState.LayerName = Path.GetDirectoryName(typeof(Main).Assembly.Location) + Path.DirectorySeparatorChar;
-			AppState.ConfigFile = new IniFiles(AppState.LayerName + "MelroNix.ini");
-			AppState.LanguageFile = new IniFiles(AppState.LayerName + "MelroNixCmd.ini");
-			AppState.PageIndex = Application.Version.Major * 10 + Application.Version.Minor;
-			AppState.PreviousWindowHandle = Application.MainWindow.Handle;
+			AppState.PluginFolder = Path.GetDirectoryName(typeof(Main).Assembly.Location) + Path.DirectorySeparatorChar;
+			AppState.ConfigFile = new IniFiles(AppState.PluginFolder + "MelroNix.ini");
+			AppState.CommandConfigFile = new IniFiles(AppState.PluginFolder + "MelroNixCmd.ini");
+			AppState.AcadRelease = Application.Version.Major * 10 + Application.Version.Minor;
+			AppState.MainWindowHandle = Application.MainWindow.Handle;
 			// The registration block the frame count check reads: it holds no registration.
 			AppState.DrawingWindowHandle = Marshal.AllocHGlobal(52);
 			Marshal.Copy(new byte[52], 0, AppState.DrawingWindowHandle, 52);
@@ -47,11 +47,11 @@ namespace MelroNix
 			printOut = new AcadPrintOut();
 			IntPtr printOutHandle = printOut.Handle;
 			// The OLE dialog choice the toolbar's item saved is set again; the toolbar then checks the item.
-			if (AppState.LanguageFile.ReadBool("Cmd", "Using_OLE_dialog", false))
+			if (AppState.CommandConfigFile.ReadBool("Cmd", "Using_OLE_dialog", false))
 			{
 				object[] args = { true };
 				AcadTextTools.AcadBridge.CallBelrevelData("acedSetUsingOleDlg", args.Length, ref args);
-				AppState.IsRunning = true;
+				AppState.UsingOleDialog = true;
 			}
 			if (toolBar == null || toolBar.IsDisposed || !toolBar.Visible)
 			{
@@ -78,7 +78,7 @@ namespace MelroNix
 			{
 				toolBar = new AcadToolBar();
 				RECT rect = new RECT();
-				NativeMethods.GetWindowRect(AppState.PreviousWindowHandle, ref rect);
+				NativeMethods.GetWindowRect(AppState.MainWindowHandle, ref rect);
 				toolBar.Location = new System.Drawing.Point(rect.Left, rect.Top);
 			}
 
@@ -107,7 +107,7 @@ namespace MelroNix
 			PromptResult result = Application.DocumentManager.MdiActiveDocument.Editor.GetString("\nController window handle: ");
 			if (result.Status == PromptStatus.OK && long.TryParse(result.StringResult, out long handle))
 			{
-				AppState.AcadWindowHandle = (nint)handle;
+				AppState.ControllerWindowHandle = (nint)handle;
 			}
 		}
 

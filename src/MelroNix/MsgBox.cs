@@ -328,7 +328,7 @@ namespace BelrevelAcadSettings
 	{
 		public static int SelectedIndex = -1;
 
-		public static int PageIndex;
+		public static int AcadRelease;
 
 		public static int ScaleFactor;
 
@@ -338,27 +338,27 @@ namespace BelrevelAcadSettings
 
 		public static string DrawingPath = "";
 
-		public static string LayerName;
+		public static string PluginFolder;
 
 		public static IniFiles ConfigFile;
 
-		public static IniFiles LanguageFile;
+		public static IniFiles CommandConfigFile;
 
-		public static nint AcadWindowHandle;
+		public static nint ControllerWindowHandle;
 
-		public static nint PreviousWindowHandle;
+		public static nint MainWindowHandle;
 
-		public static bool IsRunning = false;
+		public static bool UsingOleDialog = false;
 
-		public static string DefaultFontName = StringTable.Get(27344);
+		public static string ListSeparator = StringTable.Get(27344);
 
 		public static bool IsPrinting;
 
 		public static int RetryCount = 0;
 
-		public static List<TkStruct> TextItems = new List<TkStruct>();
+		public static List<TkStruct> SortedSheets = new List<TkStruct>();
 
-		public static List<TkStruct> PendingTextItems = new List<TkStruct>();
+		public static List<TkStruct> PendingSheets = new List<TkStruct>();
 
 		public static List<BlockAttr> BlockAttributes = new List<BlockAttr>();
 
@@ -366,13 +366,13 @@ namespace BelrevelAcadSettings
 
 		public static bool IsPreviewEnabled = false;
 
-		public static bool ShowBorders;
+		public static bool IsDocked;
 
 		public static bool IsPaperLandscape = false;
 
 		public static bool IsColorMode = false;
 
-		public static string PrinterName = "";
+		public static string CursorText = "";
 
 		public static TPrintSet PrintSettings;
 

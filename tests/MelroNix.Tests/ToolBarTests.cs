@@ -281,18 +281,18 @@ namespace MelroNix.Tests
             Click("trainingMenuItem");
             Assert.Equal(new[] { "IEXPLORE.EXE -nofullscreen http://www.zwsoft.cn/zh/support/techsupport/techsupport_1.aspx", "Wps.exe " }, Recorded(opened, 2));
 
-            bool was = AppState.IsRunning;
+            bool was = AppState.UsingOleDialog;
             foreach (bool on in new[] { !was, was })
             {
                 Click("oleDialogMenuItem");
                 Assert.Equal(on, NativeBridge.UsingOleDialog);
-                Assert.Equal(on, AppState.LanguageFile.ReadBool("Cmd", "Using_OLE_dialog", !on));
+                Assert.Equal(on, AppState.CommandConfigFile.ReadBool("Cmd", "Using_OLE_dialog", !on));
                 // A restart: the setting and the flag start off, and NETLOAD makes a new bar.
-                AppState.IsRunning = NativeBridge.UsingOleDialog = false;
+                AppState.UsingOleDialog = NativeBridge.UsingOleDialog = false;
                 Host.Invoke(() => Bar.Dispose());
                 Host.NetLoad(typeof(Main).Assembly.Location);
                 Assert.Equal(on, NativeBridge.UsingOleDialog);
-                Assert.Equal(on, AppState.IsRunning);
+                Assert.Equal(on, AppState.UsingOleDialog);
                 Assert.Equal(on, Field<ToolStripMenuItem>("oleDialogMenuItem").Checked);
             }
         }

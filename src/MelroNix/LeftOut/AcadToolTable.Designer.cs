@@ -84,19 +84,19 @@ namespace MelroNix
         public AcadToolTable()
         {
             InitializeComponent();
-            this.textBox21.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox2", "2300");
-            this.textBox22.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox3", "2300");
-            this.textBox23.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox4", "2300");
-            this.textBox24.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox5", "2300");
-            this.textBox25.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox6", "2300");
-            this.textBox26.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox7", "150");
-            this.textBox27.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox8", "80");
-            this.textBox28.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox9", "80");
-            this.textBox29.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox10", "80");
-            this.textBox30.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox11", "80");
-            this.textBox31.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox16", "70");
-            this.textBox32.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "textBox12", "16");
-            if (AppState.LanguageFile.ReadInteger(MyUserProfile.s_FormSection, "radioButton1", 1) == 1)
+            this.textBox21.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox2", "2300");
+            this.textBox22.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox3", "2300");
+            this.textBox23.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox4", "2300");
+            this.textBox24.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox5", "2300");
+            this.textBox25.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox6", "2300");
+            this.textBox26.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox7", "150");
+            this.textBox27.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox8", "80");
+            this.textBox28.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox9", "80");
+            this.textBox29.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox10", "80");
+            this.textBox30.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox11", "80");
+            this.textBox31.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox16", "70");
+            this.textBox32.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "textBox12", "16");
+            if (AppState.CommandConfigFile.ReadInteger(MyUserProfile.s_FormSection, "radioButton1", 1) == 1)
             {
                 this.radioButton3.Checked = true;
             }
@@ -104,50 +104,50 @@ namespace MelroNix
             {
                 this.radioButton4.Checked = true;
             }
-            this.comboBox7.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "comboBox1", "复合型");
-            this.comboBox8.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "comboBox2", "根据文字自适应");
-            this.comboBox13.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "comboBox3", "T符号_120高警示_个数");
-            this.comboBox14.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "comboBox4", "T符号_120高警示_个数");
-            this.comboBox15.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "comboBox5", "T符号_120高警示_个数");
-            this.comboBox16.Text = AppState.LanguageFile.ReadString(MyUserProfile.s_FormSection, "comboBox6", "T符号_120高警示_个数");
-            this.checkBox1.Checked = AppState.LanguageFile.ReadBool(MyUserProfile.s_FormSection, "ttradioButtonCBS", true);
-            this.checkBox2.Checked = AppState.LanguageFile.ReadBool(MyUserProfile.s_FormSection, "ttradioButtonGBS", true);
-            this.panel26.BackColor = Color.FromArgb(AppState.LanguageFile.ReadInteger(MyUserProfile.s_FormSection, "panel26color", Color.Black.ToArgb()));
-            this.panel31.BackColor = Color.FromArgb(AppState.LanguageFile.ReadInteger(MyUserProfile.s_FormSection, "panel31color", Color.Black.ToArgb()));
+            this.comboBox7.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "comboBox1", "复合型");
+            this.comboBox8.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "comboBox2", "根据文字自适应");
+            this.comboBox13.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "comboBox3", "T符号_120高警示_个数");
+            this.comboBox14.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "comboBox4", "T符号_120高警示_个数");
+            this.comboBox15.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "comboBox5", "T符号_120高警示_个数");
+            this.comboBox16.Text = AppState.CommandConfigFile.ReadString(MyUserProfile.s_FormSection, "comboBox6", "T符号_120高警示_个数");
+            this.checkBox1.Checked = AppState.CommandConfigFile.ReadBool(MyUserProfile.s_FormSection, "ttradioButtonCBS", true);
+            this.checkBox2.Checked = AppState.CommandConfigFile.ReadBool(MyUserProfile.s_FormSection, "ttradioButtonGBS", true);
+            this.panel26.BackColor = Color.FromArgb(AppState.CommandConfigFile.ReadInteger(MyUserProfile.s_FormSection, "panel26color", Color.Black.ToArgb()));
+            this.panel31.BackColor = Color.FromArgb(AppState.CommandConfigFile.ReadInteger(MyUserProfile.s_FormSection, "panel31color", Color.Black.ToArgb()));
         }
 
         private void AcadToolTable_FormClosing(Object sender, FormClosingEventArgs e)
         {
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox2", this.textBox21.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox3", this.textBox22.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox4", this.textBox23.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox5", this.textBox24.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox6", this.textBox25.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox7", this.textBox26.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox8", this.textBox27.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox9", this.textBox28.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox10", this.textBox29.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox11", this.textBox30.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox16", this.textBox31.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "textBox12", this.textBox32.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox2", this.textBox21.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox3", this.textBox22.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox4", this.textBox23.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox5", this.textBox24.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox6", this.textBox25.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox7", this.textBox26.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox8", this.textBox27.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox9", this.textBox28.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox10", this.textBox29.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox11", this.textBox30.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox16", this.textBox31.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "textBox12", this.textBox32.Text);
             if (this.radioButton3.Checked == true)
             {
-                AppState.LanguageFile.WriteInteger(MyUserProfile.s_FormSection, "radioButton1", 1);
+                AppState.CommandConfigFile.WriteInteger(MyUserProfile.s_FormSection, "radioButton1", 1);
             }
             else
             {
-                AppState.LanguageFile.WriteInteger(MyUserProfile.s_FormSection, "radioButton1", 2);
+                AppState.CommandConfigFile.WriteInteger(MyUserProfile.s_FormSection, "radioButton1", 2);
             }
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "comboBox1", this.comboBox7.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "comboBox2", this.comboBox8.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "comboBox3", this.comboBox13.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "comboBox4", this.comboBox14.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "comboBox5", this.comboBox15.Text);
-            AppState.LanguageFile.WriteString(MyUserProfile.s_FormSection, "comboBox6", this.comboBox16.Text);
-            AppState.LanguageFile.WriteBool(MyUserProfile.s_FormSection, "ttradioButtonCBS", this.checkBox1.Checked);
-            AppState.LanguageFile.WriteBool(MyUserProfile.s_FormSection, "ttradioButtonGBS", this.checkBox2.Checked);
-            AppState.LanguageFile.WriteInteger(MyUserProfile.s_FormSection, "panel26color", panel26.BackColor.ToArgb());
-            AppState.LanguageFile.WriteInteger(MyUserProfile.s_FormSection, "panel31color", panel31.BackColor.ToArgb());
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "comboBox1", this.comboBox7.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "comboBox2", this.comboBox8.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "comboBox3", this.comboBox13.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "comboBox4", this.comboBox14.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "comboBox5", this.comboBox15.Text);
+            AppState.CommandConfigFile.WriteString(MyUserProfile.s_FormSection, "comboBox6", this.comboBox16.Text);
+            AppState.CommandConfigFile.WriteBool(MyUserProfile.s_FormSection, "ttradioButtonCBS", this.checkBox1.Checked);
+            AppState.CommandConfigFile.WriteBool(MyUserProfile.s_FormSection, "ttradioButtonGBS", this.checkBox2.Checked);
+            AppState.CommandConfigFile.WriteInteger(MyUserProfile.s_FormSection, "panel26color", panel26.BackColor.ToArgb());
+            AppState.CommandConfigFile.WriteInteger(MyUserProfile.s_FormSection, "panel31color", panel31.BackColor.ToArgb());
         }
         /// <summary>
         /// panel26彩
