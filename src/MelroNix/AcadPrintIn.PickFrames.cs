@@ -66,11 +66,11 @@ namespace MelroNix
             var doc = Ap.DocumentManager.MdiActiveDocument;
             var db = doc.Database;
             var ed = doc.Editor;
-            var hgk = new List<DB.Entity>();
-            var hgkIds = new List<ObjectId>();
+            var pickedFrames = new List<DB.Entity>();
+            var pickedFrameIds = new List<ObjectId>();
             var cancelled = false;
-            var cout = 0;
-            List<TkStruct> tkLitem;
+            var pickedCount = 0;
+            List<TkStruct> sheets;
 
             using (var t = db.TransactionManager.StartTransaction())
             {
@@ -78,9 +78,9 @@ namespace MelroNix
 
                 while (true)
                 {
-                    // cout counts the frames currently chosen. It goes up on each accepted pick
+                    // pickedCount counts the frames currently chosen. It goes up on each accepted pick
                     // and down on each removal.
-                    var peo = new PromptEntityOptions("\n选择第" + cout + "个图框，或【回车】确认：");
+                    var peo = new PromptEntityOptions("\n选择第" + pickedCount + "个图框，或【回车】确认：");
                     // Frames often sit on locked layers, so picks on them are accepted.
                     peo.AllowObjectOnLockedLayer = true;
                     var per = ed.GetEntity(peo);
@@ -93,12 +93,12 @@ namespace MelroNix
                     // below. Otherwise the message is written and the pick is not counted.
                     var a1 = new byte[52];
                     System.Runtime.InteropServices.Marshal.Copy(AppState.DrawingWindowHandle, a1, 0, 52);
-                    if ((a1[1] < 16 || a1[1] >= 64) && cout >= 10)
+                    if ((a1[1] < 16 || a1[1] >= 64) && pickedCount >= 10)
                     {
                         ed.WriteMessage(Res.A20161204_10);
                         continue;
                     }
-                    if (a1[34] != (a1[1] * 44 % 212) && cout >= 10)
+                    if (a1[34] != (a1[1] * 44 % 212) && pickedCount >= 10)
                     {
                         ed.WriteMessage(Res.A20161204_10);
                         continue;
@@ -108,7 +108,7 @@ namespace MelroNix
 
                     // Picking a frame that is already chosen never adds it twice. It is either
                     // removed or reported as already chosen.
-                    if (hgk.Contains(ent))
+                    if (pickedFrames.Contains(ent))
                     {
                         // Virtual key 0x10 is Shift. A Shift-pick on a chosen frame deselects it
                         // and clears its highlight.
@@ -122,10 +122,10 @@ namespace MelroNix
                             var path = new FullSubentityPath(idArray, subentId);
                             ent.Unhighlight(path, true);
 
-                            hgk.Remove(ent);
+                            pickedFrames.Remove(ent);
                             ed.WriteMessage(Res.A20161204_5);
                             ent = null;
-                            cout -= 1;
+                            pickedCount -= 1;
                         }
                         else
                         {
@@ -339,28 +339,28 @@ namespace MelroNix
                     }
                     // The frame is highlighted for as long as it stays chosen, so the user can see
                     // what has been picked.
-                    ObjectId[] idArrayt = { ent.ObjectId };
-                    var subentIdt = new SubentityId();
-                    var patht = new FullSubentityPath(idArrayt, subentIdt);
-                    ent.Highlight(patht, true);
-                    hgk.Add(ent);
-                    cout += 1;
+                    ObjectId[] highlightIds = { ent.ObjectId };
+                    var wholeEntity = new SubentityId();
+                    var highlightPath = new FullSubentityPath(highlightIds, wholeEntity);
+                    ent.Highlight(highlightPath, true);
+                    pickedFrames.Add(ent);
+                    pickedCount += 1;
                 }
 
                 // If picking ended with Escape (a cancelled prompt), every pick is
                 // dropped. The empty list then leads to the "no frame" message below.
                 if (cancelled)
                 {
-                    foreach (DBObject d in hgk)
+                    foreach (DBObject d in pickedFrames)
                     {
                         ObjectId[] idArray = { d.ObjectId };
                         var subentId = new SubentityId();
                         var path = new FullSubentityPath(idArray, subentId);
                         ((Entity)d).Unhighlight(path, true);
                     }
-                    hgk.Clear();
+                    pickedFrames.Clear();
                 }
-                foreach (var h in hgk) hgkIds.Add(h.ObjectId);
+                foreach (var h in pickedFrames) pickedFrameIds.Add(h.ObjectId);
                 t.Dispose();
             }
 
@@ -368,9 +368,9 @@ namespace MelroNix
             {
                 // Highlights are cleared for every kept frame before measuring starts, whether or not
                 // picking was cancelled.
-                for (var i = 0; i < hgkIds.Count; i++) hgk[i] = (Entity)t.GetObject(hgkIds[i], OpenMode.ForRead);
+                for (var i = 0; i < pickedFrameIds.Count; i++) pickedFrames[i] = (Entity)t.GetObject(pickedFrameIds[i], OpenMode.ForRead);
                 ed.WriteMessage(Res.A20161204_11);
-                foreach (DBObject d in hgk)
+                foreach (DBObject d in pickedFrames)
                 {
                     ObjectId[] idArray = { d.ObjectId };
                     var subentId = new SubentityId();
@@ -380,19 +380,19 @@ namespace MelroNix
 
 
 
-                tkLitem = new List<TkStruct>();
+                sheets = new List<TkStruct>();
 
 
                 // Every entry was validated during picking. This pass therefore casts the exploded
                 // segments to Line without checking them again.
-                for (var i = 0; i <= hgk.Count - 1; i++)
+                for (var i = 0; i <= pickedFrames.Count - 1; i++)
                 {
-                    var f = hgk[i];
-                    if (f is Polyline || f is Polyline2d || f is Polyline3d)
+                    var frame = pickedFrames[i];
+                    if (frame is Polyline || frame is Polyline2d || frame is Polyline3d)
                     {
                         var q1 = new Geom.Point2dCollection();
                         var dBObjectCollection = new DBObjectCollection();
-                        f.Explode(dBObjectCollection);
+                        frame.Explode(dBObjectCollection);
 
                         var rBln = true;
                         var q4 = new Geom.Point2d();
@@ -713,20 +713,20 @@ namespace MelroNix
 
 
                         //===========初始化结构==========
-                        var btr = (BlockTableRecord)t.GetObject(f.BlockId,
+                        var btr = (BlockTableRecord)t.GetObject(frame.BlockId,
                             OpenMode.ForRead);
                         var objLayout = (Layout)t.GetObject(btr.LayoutId, OpenMode.ForRead);
                         // The tab order and layout name are kept with the frame so printing can
                         // find the space it lives in.
                         tkS.TabOrder = objLayout.TabOrder;
                         tkS.TkLayout = objLayout.LayoutName;
-                        tkLitem.Add(tkS);
+                        sheets.Add(tkS);
 
                     }
 
-                    if (f is BlockReference)
+                    if (frame is BlockReference)
                     {
-                        var br = (BlockReference)f;
+                        var br = (BlockReference)frame;
 
                         var minPoint = new Geom.Point2d();
                         var maxPoint = new Geom.Point2d();
@@ -1162,7 +1162,7 @@ namespace MelroNix
                         if (tkS.PaperLength == 0) tkS.PaperLength = (int)Math.Round(tkS.Length / tkS.Width * tkS.PaperWidth);
                         tkS.LocalPaper = p.LocalPaperLst[paperindex];
                         tkS.TkLayout = objLayout.LayoutName;
-                        tkLitem.Add(tkS);
+                        sheets.Add(tkS);
                     }
 
 
@@ -1171,7 +1171,7 @@ namespace MelroNix
             }
             // Either every pick was cancelled or skipped, or none was made. The form comes back
             // with a message.
-            if (tkLitem.Count == 0)
+            if (sheets.Count == 0)
             {
                 Show();
                 MsgBox.BelrevelMsgBox(
@@ -1191,7 +1191,7 @@ namespace MelroNix
             // PrintSheets works on the active document, so that document is locked for the call
             // and unlocked right after.
             Autodesk.AutoCAD.ApplicationServices.DocumentLock locker = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.LockDocument();
-            AcadBridge.PrintSheets(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, tkLitem);
+            AcadBridge.PrintSheets(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, sheets);
             locker.Dispose();
         }
     }
