@@ -153,7 +153,7 @@ namespace MelroNix
 
                     if (ent is Polyline || ent is Polyline2d || ent is Polyline3d)
                     {
-                        var Point2dCollection1 = new Geom.Point2dCollection();
+                        var corners = new Geom.Point2dCollection();
                         var dBObjectCollection = new DBObjectCollection();
                         // A polyline frame must explode into exactly four segments.
                         ent.Explode(dBObjectCollection);
@@ -163,11 +163,11 @@ namespace MelroNix
                             ent = null;
                             continue; //重新选择
                         }
-                        var rBln = true;
+                        var allLines = true;
                         var firstLine = true;
 
-                        Geom.Point2d v3 = new Geom.Point2d();
-                        Geom.Point2d v4 = new Geom.Point2d();
+                        Geom.Point2d boxMax = new Geom.Point2d();
+                        Geom.Point2d boxMin = new Geom.Point2d();
 
                         // Only three segments are read. Three consecutive edges of a four-sided
                         // outline already touch all four corners, and their bounding box is the
@@ -177,7 +177,7 @@ namespace MelroNix
                             // Any arc segment makes the outline unusable as a frame.
                             if (!(dBObjectCollection[i] is Line))
                             {
-                                rBln = false;
+                                allLines = false;
                                 break;
                             }
 
@@ -192,32 +192,32 @@ namespace MelroNix
                             if (firstLine)
                             {
                                 firstLine = false;
-                                v4 = new Geom.Point2d(d1, d3);
-                                v3 = new Geom.Point2d(d2, d4);
+                                boxMin = new Geom.Point2d(d1, d3);
+                                boxMax = new Geom.Point2d(d2, d4);
                             }
 
                             else
                             {
-                                v4 = new Geom.Point2d(Math.Min(v4.X, d1), Math.Min(v4.Y, d3));
-                                v3 = new Geom.Point2d(Math.Max(v3.X, d2), Math.Max(v3.Y, d4));
+                                boxMin = new Geom.Point2d(Math.Min(boxMin.X, d1), Math.Min(boxMin.Y, d3));
+                                boxMax = new Geom.Point2d(Math.Max(boxMax.X, d2), Math.Max(boxMax.Y, d4));
                             }
 
 
                             bool bi = false;
                             bool bj = false;
-                            for (var j = 0; j <= Point2dCollection1.Count - 1; j++)
+                            for (var j = 0; j <= corners.Count - 1; j++)
                             {
                                 // Endpoints closer than 0.001 are merged. Shared corners of
                                 // consecutive edges are therefore stored once, and a closed
                                 // outline yields exactly four points.
-                                if (v1.GetDistanceTo(Point2dCollection1[j]) < 0.001) bi = true;
-                                if (v2.GetDistanceTo(Point2dCollection1[j]) < 0.001) bj = true;
+                                if (v1.GetDistanceTo(corners[j]) < 0.001) bi = true;
+                                if (v2.GetDistanceTo(corners[j]) < 0.001) bj = true;
                                 if (bi & bj) break;
                             }
-                            if (!bi) Point2dCollection1.Add(v1);
-                            if (!bj) Point2dCollection1.Add(v2);
+                            if (!bi) corners.Add(v1);
+                            if (!bj) corners.Add(v2);
                         }
-                        if (!rBln)
+                        if (!allLines)
                         {
                             ed.WriteMessage(Res.A20161204_7);
                             ent = null;
@@ -225,7 +225,7 @@ namespace MelroNix
                         }
                         // Anything other than four distinct corners means the outline does not
                         // close, or it has a gap wider than the merge tolerance.
-                        if (Point2dCollection1.Count != 4)
+                        if (corners.Count != 4)
                         {
                             ed.WriteMessage(Res.A20161204_7);
                             ent = null;
@@ -234,40 +234,40 @@ namespace MelroNix
 
 
                         //把点顺序排好 方便计算长矩形宽高
-                        var v5 = (v4.Add(v3.GetAsVector())) / 2.0;
+                        var centre = (boxMin.Add(boxMax.GetAsVector())) / 2.0;
 
 
-                        // v5 is the box centre. Corners are insertion-sorted by the angle of the
+                        // centre is the box middle. Corners are insertion-sorted by the angle of the
                         // vector from each corner to the centre, which puts them in order around
                         // the shape. For a 420×297 box at the origin the centre is (210,148.5),
                         // and the order comes out as (0,0), (420,0), (420,297), (0,297).
                         var tkLPt = new Geom.Point2dCollection();
-                        tkLPt.Add(Point2dCollection1[0]);
-                        for (var j = 1; j <= Point2dCollection1.Count - 1; j++)
+                        tkLPt.Add(corners[0]);
+                        for (var j = 1; j <= corners.Count - 1; j++)
                         {
-                            var pptb = Point2dCollection1[j];
-                            var aAngle = pptb.GetVectorTo(v5).Angle;
+                            var pptb = corners[j];
+                            var aAngle = pptb.GetVectorTo(centre).Angle;
                             for (var k = 0; k <= tkLPt.Count - 1; k++)
                             {
                                 var pptc = tkLPt[k];
-                                double ab = pptc.GetVectorTo(v5).Angle;
+                                double ab = pptc.GetVectorTo(centre).Angle;
                                 if (aAngle < ab)
                                 {
-                                    tkLPt.Insert(k, Point2dCollection1[j]);
+                                    tkLPt.Insert(k, corners[j]);
                                     break;
                                 }
                                 if (k == tkLPt.Count - 1)
                                 {
-                                    tkLPt.Add(Point2dCollection1[j]);
+                                    tkLPt.Add(corners[j]);
                                     break;
                                 }
                             }
                         }
-                        Point2dCollection1 = tkLPt;
-                        Geom.Vector2d v6 = Point2dCollection1[1] - Point2dCollection1[0];
-                        Geom.Vector2d v7 = Point2dCollection1[2] - Point2dCollection1[1];
-                        Geom.Vector2d v8 = Point2dCollection1[3] - Point2dCollection1[2];
-                        Geom.Vector2d v9 = Point2dCollection1[0] - Point2dCollection1[3];
+                        corners = tkLPt;
+                        Geom.Vector2d v6 = corners[1] - corners[0];
+                        Geom.Vector2d v7 = corners[2] - corners[1];
+                        Geom.Vector2d v8 = corners[3] - corners[2];
+                        Geom.Vector2d v9 = corners[0] - corners[3];
                         // With the corners in order, all four consecutive edges must be
                         // perpendicular. A rotated rectangle passes; a rhombus or trapezoid does
                         // not.
@@ -298,14 +298,14 @@ namespace MelroNix
 
 
                         // The layout that owns the frame decides whether rotation is allowed.
-                        var bTR_obj_R = (BlockTableRecord)t.GetObject(ent.BlockId, OpenMode.ForRead);
-                        var objLayout_R = (Layout)t.GetObject(bTR_obj_R.LayoutId, OpenMode.ForRead);
+                        var ownerSpace = (BlockTableRecord)t.GetObject(ent.BlockId, OpenMode.ForRead);
+                        var ownerLayout = (Layout)t.GetObject(ownerSpace.LayoutId, OpenMode.ForRead);
                         Geom.Vector2d v10 = new Geom.Vector2d(1, 0);
                         Geom.Vector2d v11 = new Geom.Vector2d(0, 1);
 
                         // On a layout tab, where TabOrder is above 0, a polyline frame must have
                         // axis-parallel edges. Only model space accepts a rotated rectangle.
-                        if (objLayout_R.TabOrder > 0
+                        if (ownerLayout.TabOrder > 0
                             && !v6.IsPerpendicularTo(v10)
                             && !v6.IsPerpendicularTo(v11))
                         {
@@ -390,13 +390,13 @@ namespace MelroNix
                     var frame = pickedFrames[i];
                     if (frame is Polyline || frame is Polyline2d || frame is Polyline3d)
                     {
-                        var q1 = new Geom.Point2dCollection();
+                        var corners = new Geom.Point2dCollection();
                         var dBObjectCollection = new DBObjectCollection();
                         frame.Explode(dBObjectCollection);
 
-                        var rBln = true;
-                        var q4 = new Geom.Point2d();
-                        var q5 = new Geom.Point2d();
+                        var firstLine = true;
+                        var boxMax = new Geom.Point2d();
+                        var boxMin = new Geom.Point2d();
 
                         // The corners are recomputed the same way as in the check above, three
                         // edges with merging at 0.001, so the four points match the ones that
@@ -410,64 +410,64 @@ namespace MelroNix
                             double d2 = Math.Max(v1.X, v2.X);
                             double d3 = Math.Min(v1.Y, v2.Y);
                             double d4 = Math.Max(v1.Y, v2.Y);
-                            if (rBln)
+                            if (firstLine)
                             {
-                                rBln = false;
-                                q5 = new Geom.Point2d(d1, d3);
-                                q4 = new Geom.Point2d(d2, d4);
+                                firstLine = false;
+                                boxMin = new Geom.Point2d(d1, d3);
+                                boxMax = new Geom.Point2d(d2, d4);
                             }
                             else
                             {
-                                q5 = new Geom.Point2d(Math.Min(q5.X, d1), Math.Min(q5.Y, d3));
-                                q4 = new Geom.Point2d(Math.Max(q4.X, d2), Math.Max(q4.Y, d4));
+                                boxMin = new Geom.Point2d(Math.Min(boxMin.X, d1), Math.Min(boxMin.Y, d3));
+                                boxMax = new Geom.Point2d(Math.Max(boxMax.X, d2), Math.Max(boxMax.Y, d4));
                             }
 
 
                             var bi = false;
                             var bj = false;
-                            for (var k = 0; k <= q1.Count - 1; k++)
+                            for (var k = 0; k <= corners.Count - 1; k++)
                             {
-                                if (v1.GetDistanceTo(q1[k]) < 0.001) bi = true;
-                                if (v2.GetDistanceTo(q1[k]) < 0.001) bj = true;
+                                if (v1.GetDistanceTo(corners[k]) < 0.001) bi = true;
+                                if (v2.GetDistanceTo(corners[k]) < 0.001) bj = true;
                                 if (bi & bj) break;
                             }
-                            if (!bi) q1.Add(v1);
-                            if (!bj) q1.Add(v2);
+                            if (!bi) corners.Add(v1);
+                            if (!bj) corners.Add(v2);
                         }
 
 
                         //把点顺序排好 方便计算长矩形宽高
-                        var v5 = (q5.Add(q4.GetAsVector())) / 2.0;
+                        var centre = (boxMin.Add(boxMax.GetAsVector())) / 2.0;
                         var tkLPt = new Geom.Point2dCollection();
-                        tkLPt.Add(q1[0]);
-                        for (var j = 1; j <= q1.Count - 1; j++)
+                        tkLPt.Add(corners[0]);
+                        for (var j = 1; j <= corners.Count - 1; j++)
                         {
-                            var pptb = q1[j];
-                            var aAngle = pptb.GetVectorTo(v5).Angle;
+                            var pptb = corners[j];
+                            var aAngle = pptb.GetVectorTo(centre).Angle;
                             for (var k = 0; k <= tkLPt.Count - 1; k++)
                             {
                                 var pptc = tkLPt[k];
-                                double ab = pptc.GetVectorTo(v5).Angle;
+                                double ab = pptc.GetVectorTo(centre).Angle;
                                 if (aAngle < ab)
                                 {
-                                    tkLPt.Insert(k, q1[j]);
+                                    tkLPt.Insert(k, corners[j]);
                                     break;
                                 }
                                 if (k == tkLPt.Count - 1)
                                 {
-                                    tkLPt.Add(q1[j]);
+                                    tkLPt.Add(corners[j]);
                                     break;
                                 }
                             }
                         }
-                        q1 = tkLPt;
+                        corners = tkLPt;
                         // The swaps below change only where the walk around the rectangle starts
                         // and which way it runs. Side lengths are kept, and afterwards x1→x2 is
                         // never shorter than x2→x3.
-                        var x1 = q1[0];
-                        var x2 = q1[1];
-                        var x3 = q1[2];
-                        var x4 = q1[3];
+                        var x1 = corners[0];
+                        var x2 = corners[1];
+                        var x3 = corners[2];
+                        var x4 = corners[3];
                         //避过垂线(x1y+ + x2xy- )
                         Geom.Vector2d a1 = x2 - x1;
                         Geom.Vector2d a2 = x3 - x2;
@@ -548,8 +548,8 @@ namespace MelroNix
                         // These sides come from the axis-parallel box of the outline. For a
                         // rotated frame they are the box sides, which are longer than the frame's
                         // own sides.
-                        var tkmin = Math.Min(q4.X - q5.X, q4.Y - q5.Y);
-                        var tkmax = Math.Max(q4.X - q5.X, q4.Y - q5.Y);
+                        var tkmin = Math.Min(boxMax.X - boxMin.X, boxMax.Y - boxMin.Y);
+                        var tkmax = Math.Max(boxMax.X - boxMin.X, boxMax.Y - boxMin.Y);
                         // 转角距 转角距差异率 匹配
                         if (AppState.PrintSettings.PaperWay == 1)
                         {
@@ -577,11 +577,11 @@ namespace MelroNix
                                     // The long-to-short ratio must lie within ±2% of the paper's
                                     // Height/Width. A 420×297 frame has a ratio of 1.4141, which
                                     // accepts papers from 1.386 to 1.442.
-                                    double atAngle = tkmax / tkmin;
-                                    double atan = (double)p.PaperSizeLst[j].Height
+                                    double frameRatio = tkmax / tkmin;
+                                    double paperRatio = (double)p.PaperSizeLst[j].Height
                                         / p.PaperSizeLst[j].Width;
-                                    if (atAngle >= atan * 0.98
-                                        && atAngle <= atan * 1.02)
+                                    if (frameRatio >= paperRatio * 0.98
+                                        && frameRatio <= paperRatio * 1.02)
                                     {
                                         tkMatch = j;
                                         break;
@@ -974,11 +974,11 @@ namespace MelroNix
                                             paperindex = j;
                                             break;
                                         }
-                                        double atAngle = tkmax / tkmin;
-                                        double atan = (double)p.PaperSizeLst[j].Height
+                                        double frameRatio = tkmax / tkmin;
+                                        double paperRatio = (double)p.PaperSizeLst[j].Height
                                             / p.PaperSizeLst[j].Width;
-                                        if (atAngle >= atan * 0.98
-                                            && atAngle <= atan * 1.02)
+                                        if (frameRatio >= paperRatio * 0.98
+                                            && frameRatio <= paperRatio * 1.02)
                                         {
                                             paperindex = j;
                                             break;
