@@ -736,13 +736,13 @@ namespace MelroNix
 
                         // Cache lookups use the xref file name, lowercased and without extension,
                         // or else the lowercased block name.
-                        var blockname = System.IO.Path.GetFileNameWithoutExtension(btr.PathName).ToLower();
-                        var blockname1 = btr.Name.ToLower();
+                        var xrefFileName = System.IO.Path.GetFileNameWithoutExtension(btr.PathName).ToLower();
+                        var blockName = btr.Name.ToLower();
                         var paperindex = -1;
 
                         //对原图来源进行信息匹配
                         var attr1 = AppState.ReferenceAttributes.Find(a =>
-                            a.FileName == blockname
+                            a.FileName == xrefFileName
                             && a.IsTk
                             && !a.IsChecked);
                         // Find returns a default entry when nothing matches. A null name therefore
@@ -755,7 +755,7 @@ namespace MelroNix
                         }
                         else
                         {
-                            var attr2 = AppState.BlockAttributes.Find(a => a.BlockName == blockname1
+                            var attr2 = AppState.BlockAttributes.Find(a => a.BlockName == blockName
                                      && a.IsTk
                                      && !a.IsChecked);
                             if (attr2.BlockName != null)
@@ -770,14 +770,14 @@ namespace MelroNix
                         // geometry.
                         if (paperindex == -1)
                         {
-                            var mindexlayer = new LayerTableRecord();
+                            var layerRecord = new LayerTableRecord();
                             var bIsOff = false; //图层开关状态
                             var layerid = br.LayerId;
                             // An insert without a valid layer is skipped entirely. It is neither
                             // measured nor added to the frame list.
                             if (layerid.IsValid == false) continue;
-                            mindexlayer = (LayerTableRecord)t.GetObject(br.LayerId, OpenMode.ForRead);
-                            bIsOff = mindexlayer.IsOff;
+                            layerRecord = (LayerTableRecord)t.GetObject(br.LayerId, OpenMode.ForRead);
+                            bIsOff = layerRecord.IsOff;
                             //================区域匹配====================
                             bool blockfirst = true;
                             foreach (ObjectId brobjid in btr)
@@ -793,12 +793,12 @@ namespace MelroNix
                                     bool iscolor0 = false;
                                     layerid = ((Entity)dbobj).LayerId;
                                     if (layerid.IsValid == false) continue;
-                                    mindexlayer = (LayerTableRecord)t.GetObject(((Entity)dbobj).LayerId, OpenMode.ForRead);
+                                    layerRecord = (LayerTableRecord)t.GetObject(((Entity)dbobj).LayerId, OpenMode.ForRead);
                                     // Nested inserts on frozen layers add nothing. An off layer is
                                     // only noted here and passed down to their contents.
-                                    if (mindexlayer.IsFrozen) continue;
-                                    bRefIsOff = mindexlayer.IsOff;
-                                    if (mindexlayer.Name == StringTable.StringTable.Get(1824)) iscolor0 = true;
+                                    if (layerRecord.IsFrozen) continue;
+                                    bRefIsOff = layerRecord.IsOff;
+                                    if (layerRecord.Name == StringTable.StringTable.Get(1824)) iscolor0 = true;
                                     var blockref = (BlockReference)dbobj;
                                     var blockrotation = blockref.Rotation;
                                     // Nested inserts turned off a right angle are skipped, so the
@@ -810,13 +810,13 @@ namespace MelroNix
                                     {
                                         continue;
                                     }
-                                    var btrfrom = (BlockTableRecord)t.GetObject(blockref.BlockTableRecord,
+                                    var nestedDefinition = (BlockTableRecord)t.GetObject(blockref.BlockTableRecord,
                                         OpenMode.ForRead);
                                     // Only resolved xrefs and plain blocks are entered. Unloaded
                                     // or missing definitions would contribute no geometry.
-                                    if (btrfrom.XrefStatus != XrefStatus.Resolved
-                                        && btrfrom.XrefStatus != XrefStatus.NotAnXref) continue;
-                                    foreach (ObjectId objid in btrfrom)
+                                    if (nestedDefinition.XrefStatus != XrefStatus.Resolved
+                                        && nestedDefinition.XrefStatus != XrefStatus.NotAnXref) continue;
+                                    foreach (ObjectId objid in nestedDefinition)
                                     {
                                         var ent = t.GetObject(objid, OpenMode.ForRead);
                                         if (ent is Polyline
@@ -828,13 +828,13 @@ namespace MelroNix
                                         {
                                             layerid = ((Entity)ent).LayerId;
                                             if (layerid.IsValid == false) continue;
-                                            mindexlayer = (LayerTableRecord)t.GetObject((layerid), OpenMode.ForRead);
+                                            layerRecord = (LayerTableRecord)t.GetObject((layerid), OpenMode.ForRead);
                                             // Content on the layer named by string 1824 follows
                                             // the visibility of the insert that carries it. That
                                             // is the outer insert when the nested insert is itself
                                             // on that layer, and the nested insert otherwise.
                                             // Other layers use their own off and frozen state.
-                                            if (mindexlayer.Name == StringTable.StringTable.Get(1824))
+                                            if (layerRecord.Name == StringTable.StringTable.Get(1824))
                                             {
                                                 if (iscolor0)
                                                 {
@@ -842,23 +842,23 @@ namespace MelroNix
                                                 }
                                                 else if (bRefIsOff) continue;
                                             }
-                                            else if (mindexlayer.IsOff || mindexlayer.IsFrozen) continue;
-                                            var psentityc = new DBObjectCollection();
+                                            else if (layerRecord.IsOff || layerRecord.IsFrozen) continue;
+                                            var segments = new DBObjectCollection();
                                             // Non-line outlines are exploded, and only the
                                             // resulting straight segments count towards the
                                             // extents.
                                             if (!(ent is Autodesk.AutoCAD.DatabaseServices.Line))
                                             {
-                                                ((Entity)ent).Explode(psentityc);
+                                                ((Entity)ent).Explode(segments);
                                             }
-                                            else { psentityc.Add(ent); }
+                                            else { segments.Add(ent); }
 
 
-                                            for (var m = 0; m <= psentityc.Count - 1; m++)
+                                            for (var m = 0; m <= segments.Count - 1; m++)
                                             {
-                                                if (psentityc[m] is Autodesk.AutoCAD.DatabaseServices.Line)
+                                                if (segments[m] is Autodesk.AutoCAD.DatabaseServices.Line)
                                                 {
-                                                    var lentity = (Autodesk.AutoCAD.DatabaseServices.Line)psentityc[m];
+                                                    var lentity = (Autodesk.AutoCAD.DatabaseServices.Line)segments[m];
                                                     var sp1 = lentity.StartPoint.Convert2d(new Geom.Plane());
                                                     var sp2 = lentity.EndPoint.Convert2d(new Geom.Plane());
                                                     // Nested points are moved into the outer
@@ -867,8 +867,8 @@ namespace MelroNix
                                                     // rotating about it. A point (10,5) with origin
                                                     // (0,0), position (100,200), scale 2 and rotation 0
                                                     // becomes (120,210).
-                                                    var scp1 = new Geom.Point2d(sp1.X - btrfrom.Origin.X, sp1.Y - btrfrom.Origin.Y);
-                                                    var scp2 = new Geom.Point2d(sp2.X - btrfrom.Origin.X, sp2.Y - btrfrom.Origin.Y);
+                                                    var scp1 = new Geom.Point2d(sp1.X - nestedDefinition.Origin.X, sp1.Y - nestedDefinition.Origin.Y);
+                                                    var scp2 = new Geom.Point2d(sp2.X - nestedDefinition.Origin.X, sp2.Y - nestedDefinition.Origin.Y);
                                                     var refPos = blockref.Position.Convert2d(new Geom.Plane());
                                                     var rp1 = (new Geom.Point2d(refPos.X + scp1.X * blockref.ScaleFactors.X, refPos.Y + scp1.Y * blockref.ScaleFactors.Y)).RotateBy(blockrotation, refPos);
                                                     var rp2 = (new Geom.Point2d(refPos.X + scp2.X * blockref.ScaleFactors.X, refPos.Y + scp2.Y * blockref.ScaleFactors.Y)).RotateBy(blockrotation, refPos);
@@ -911,19 +911,19 @@ namespace MelroNix
                                     {
                                         layerid = ((Entity)dbobj).LayerId;
                                         if (layerid.IsValid == false) continue;
-                                        mindexlayer = (LayerTableRecord)t.GetObject(((Entity)dbobj).LayerId, OpenMode.ForRead);
-                                        if (mindexlayer.IsOff || mindexlayer.IsFrozen) continue;
+                                        layerRecord = (LayerTableRecord)t.GetObject(((Entity)dbobj).LayerId, OpenMode.ForRead);
+                                        if (layerRecord.IsOff || layerRecord.IsFrozen) continue;
                                     }
-                                    var psentityc = new DBObjectCollection();
+                                    var segments = new DBObjectCollection();
                                     if (!(dbobj is Autodesk.AutoCAD.DatabaseServices.Line))
-                                        ((Entity)dbobj).Explode(psentityc);
-                                    else { psentityc.Add(dbobj); }
+                                        ((Entity)dbobj).Explode(segments);
+                                    else { segments.Add(dbobj); }
 
-                                    for (int m = 0; m <= psentityc.Count - 1; m++)
+                                    for (int m = 0; m <= segments.Count - 1; m++)
                                     {
-                                        if (psentityc[m] is Autodesk.AutoCAD.DatabaseServices.Line)
+                                        if (segments[m] is Autodesk.AutoCAD.DatabaseServices.Line)
                                         {
-                                            var lentity = (Autodesk.AutoCAD.DatabaseServices.Line)psentityc[m];
+                                            var lentity = (Autodesk.AutoCAD.DatabaseServices.Line)segments[m];
                                             var sp1 = lentity.StartPoint.Convert2d(new Geom.Plane());
                                             var sp2 = lentity.EndPoint.Convert2d(new Geom.Plane());
                                             double x1 = Math.Min(sp1.X, sp2.X);
@@ -1090,7 +1090,7 @@ namespace MelroNix
                                 //新建库
                                 var oneAttr = new RefAttr
                                 {
-                                    FileName = blockname,
+                                    FileName = xrefFileName,
                                     MinPt = minPoint,
                                     MaxPt = maxPoint,
                                     IsTk = true,
@@ -1103,7 +1103,7 @@ namespace MelroNix
                                 //新建库
                                 var oneAttr = new BlockAttr
                                 {
-                                    BlockName = blockname1,
+                                    BlockName = blockName,
                                     MinPt = minPoint,
                                     MaxPt = maxPoint,
                                     IsTk = true,
@@ -1120,12 +1120,12 @@ namespace MelroNix
                         // (1420,297) and (1000,297).
                         minPoint = new Geom.Point2d(minPoint.X - btr.Origin.X, minPoint.Y - btr.Origin.Y);
                         maxPoint = new Geom.Point2d(maxPoint.X - btr.Origin.X, maxPoint.Y - btr.Origin.Y);
-                        var crottaion = br.Rotation;
-                        var cp = br.Position.Convert2d(new Geom.Plane());
-                        var np1 = (new Geom.Point2d(cp.X + minPoint.X * br.ScaleFactors.X, cp.Y + minPoint.Y * br.ScaleFactors.Y)).RotateBy(crottaion, cp);
-                        var np2 = (new Geom.Point2d(cp.X + maxPoint.X * br.ScaleFactors.X, cp.Y + minPoint.Y * br.ScaleFactors.Y)).RotateBy(crottaion, cp);
-                        var np3 = (new Geom.Point2d(cp.X + maxPoint.X * br.ScaleFactors.X, cp.Y + maxPoint.Y * br.ScaleFactors.Y)).RotateBy(crottaion, cp);
-                        var np4 = (new Geom.Point2d(cp.X + minPoint.X * br.ScaleFactors.X, cp.Y + maxPoint.Y * br.ScaleFactors.Y)).RotateBy(crottaion, cp);
+                        var frameRotation = br.Rotation;
+                        var insertPoint = br.Position.Convert2d(new Geom.Plane());
+                        var corner1 = (new Geom.Point2d(insertPoint.X + minPoint.X * br.ScaleFactors.X, insertPoint.Y + minPoint.Y * br.ScaleFactors.Y)).RotateBy(frameRotation, insertPoint);
+                        var corner2 = (new Geom.Point2d(insertPoint.X + maxPoint.X * br.ScaleFactors.X, insertPoint.Y + minPoint.Y * br.ScaleFactors.Y)).RotateBy(frameRotation, insertPoint);
+                        var corner3 = (new Geom.Point2d(insertPoint.X + maxPoint.X * br.ScaleFactors.X, insertPoint.Y + maxPoint.Y * br.ScaleFactors.Y)).RotateBy(frameRotation, insertPoint);
+                        var corner4 = (new Geom.Point2d(insertPoint.X + minPoint.X * br.ScaleFactors.X, insertPoint.Y + maxPoint.Y * br.ScaleFactors.Y)).RotateBy(frameRotation, insertPoint);
 
                         //===========初始化结构==========
 
@@ -1135,30 +1135,30 @@ namespace MelroNix
                         // is left out of the list without a message, the same rule as the pick
                         // check.
                         if (objLayout.TabOrder > 0
-                            && (crottaion > 0.01 && crottaion < Math.PI * 0.5D - 0.01D
-                            || crottaion > Math.PI * 0.5D + 0.01D && crottaion < Math.PI - 0.01D
-                            || crottaion > Math.PI + 0.01D && crottaion < Math.PI * 1.5D - 0.01D
-                            || crottaion > Math.PI * 1.5D + 0.01D && crottaion < Math.PI * 2 - 0.01D)) continue;
+                            && (frameRotation > 0.01 && frameRotation < Math.PI * 0.5D - 0.01D
+                            || frameRotation > Math.PI * 0.5D + 0.01D && frameRotation < Math.PI - 0.01D
+                            || frameRotation > Math.PI + 0.01D && frameRotation < Math.PI * 1.5D - 0.01D
+                            || frameRotation > Math.PI * 1.5D + 0.01D && frameRotation < Math.PI * 2 - 0.01D)) continue;
                         var tkS = new TkStruct
                         {
-                            PP1 = np1,
-                            PP2 = np2,
-                            PP3 = np3,
-                            PP4 = np4,
-                            Length = np1.GetDistanceTo(np2),
-                            Width = np2.GetDistanceTo(np3),
-                            MaxX = Math.Max(Math.Max(np1.X, np2.X), Math.Max(np3.X, np4.X)),
-                            MaxY = Math.Max(Math.Max(np1.Y, np2.Y), Math.Max(np3.Y, np4.Y)),
-                            MinX = Math.Min(Math.Min(np1.X, np2.X), Math.Min(np3.X, np4.X)),
-                            MinY = Math.Min(Math.Min(np1.Y, np2.Y), Math.Min(np3.Y, np4.Y))
+                            PP1 = corner1,
+                            PP2 = corner2,
+                            PP3 = corner3,
+                            PP4 = corner4,
+                            Length = corner1.GetDistanceTo(corner2),
+                            Width = corner2.GetDistanceTo(corner3),
+                            MaxX = Math.Max(Math.Max(corner1.X, corner2.X), Math.Max(corner3.X, corner4.X)),
+                            MaxY = Math.Max(Math.Max(corner1.Y, corner2.Y), Math.Max(corner3.Y, corner4.Y)),
+                            MinX = Math.Min(Math.Min(corner1.X, corner2.X), Math.Min(corner3.X, corner4.X)),
+                            MinY = Math.Min(Math.Min(corner1.Y, corner2.Y), Math.Min(corner3.Y, corner4.Y))
                         };
 
 
                         tkS.TabOrder = objLayout.TabOrder;
                         tkS.PaperWidth = p.PaperSizeLst[paperindex].Width;
                         tkS.PaperLength = p.PaperSizeLst[paperindex].Height;
-                        // Same one-dimension rule as for polylines. Length here runs from np1 to
-                        // np2, along the block's X extent.
+                        // Same one-dimension rule as for polylines. Length here runs from corner1 to
+                        // corner2, along the block's X extent.
                         if (tkS.PaperLength == 0) tkS.PaperLength = (int)Math.Round(tkS.Length / tkS.Width * tkS.PaperWidth);
                         tkS.LocalPaper = p.LocalPaperLst[paperindex];
                         tkS.TkLayout = objLayout.LayoutName;
