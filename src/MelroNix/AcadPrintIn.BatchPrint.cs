@@ -18,16 +18,14 @@ namespace MelroNix
             // sorted print loop ends as soon as IsPaperLandscape is true.
             BelrevelAcadSettings.AppState.PrintSettings.AllAcadSort = false;
             BelrevelAcadSettings.AppState.IsPaperLandscape = false;
-            bool flag = !AcadTextTools.AcadBridge.TryApplyPrinterConfig();
-            if (flag)
+            if (!AcadTextTools.AcadBridge.TryApplyPrinterConfig())
             {
                 MsgBox.BelrevelMsgBox(this.Handle, StringTable.StringTable.GetString(3600), StringTable.StringTable.GetString(3784), true, StringTable.StringTable.GetString(3638), false, StringTable.StringTable.GetString(3646), "", false);
             }
             else
             {
                 TPaperData tpaperData = AcadTextTools.AcadBridge.GetAvailablePaperSizes();
-                bool flag2 = tpaperData.Count == 0;
-                if (flag2)
+                if (tpaperData.Count == 0)
                 {
                     MsgBox.BelrevelMsgBox(this.Handle, StringTable.StringTable.GetString(3600), StringTable.StringTable.GetString(3654), true, StringTable.StringTable.GetString(3638), false, StringTable.StringTable.GetString(3646), "", false);
                 }
@@ -38,8 +36,7 @@ namespace MelroNix
                     base.Hide();
                     Editor editor = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor;
                     PromptPointResult promptPointResult = editor.GetPoint(StringTable.StringTable.GetString(4014));
-                    bool flag3 = promptPointResult.Status != PromptStatus.OK;
-                    if (flag3)
+                    if (promptPointResult.Status != PromptStatus.OK)
                     {
                         base.Show();
                         MsgBox.BelrevelMsgBox(this.Handle, StringTable.StringTable.GetString(3600), StringTable.StringTable.GetString(4040), true, StringTable.StringTable.GetString(3638), false, StringTable.StringTable.GetString(3646), "", false);
@@ -48,8 +45,7 @@ namespace MelroNix
                     {
                         Point3d value = promptPointResult.Value;
                         promptPointResult = editor.GetCorner(StringTable.StringTable.GetString(4064), value);
-                        bool flag4 = promptPointResult.Status != PromptStatus.OK;
-                        if (flag4)
+                        if (promptPointResult.Status != PromptStatus.OK)
                         {
                             base.Show();
                             MsgBox.BelrevelMsgBox(this.Handle, StringTable.StringTable.GetString(3600), StringTable.StringTable.GetString(4040), true, StringTable.StringTable.GetString(3638), false, StringTable.StringTable.GetString(3646), "", false);
@@ -71,23 +67,21 @@ namespace MelroNix
                             // Index 0 is the fallback. The first paper is used when PaperWay is
                             // not 2 or when no paper matches.
                             int num = 0;
-                            bool flag5 = BelrevelAcadSettings.AppState.PrintSettings.PaperWay == 2;
-                            if (flag5)
+                            if (BelrevelAcadSettings.AppState.PrintSettings.PaperWay == 2)
                             {
                                 for (int j = 0; j <= tpaperData.Count - 1; j++)
                                 {
                                     // For paper names in this list only the width ratio must
                                     // match. For every other paper, width and height must both
                                     // match at the same power of ten.
-                                    bool flag6 = new List<string>
+                                    if (new List<string>
                                     {
                                         StringTable.StringTable.GetString(1646),
                                         StringTable.StringTable.GetString(1684),
                                         StringTable.StringTable.GetString(1694),
                                         StringTable.StringTable.GetString(1704),
                                         StringTable.StringTable.GetString(1714)
-                                    }.IndexOf(tpaperData.LocalPaperLst[j]) >= 0;
-                                    if (flag6)
+                                    }.IndexOf(tpaperData.LocalPaperLst[j]) >= 0)
                                     {
                                         double num2 = item.Width / tpaperData.PaperSizeLst[j].Width;
                                         // Accept the match only if the picked width is a power of
@@ -95,8 +89,7 @@ namespace MelroNix
                                         // tolerance grows with the ratio, so it stays about 1e-4
                                         // of it. For example, 4200 / 420 gives 10.0, which passes
                                         // within 0.001.
-                                        bool flag7 = Math.Abs(num2 - 0.001) < 1E-07 || Math.Abs(num2 - 0.01) < 1E-06 || Math.Abs(num2 - 0.1) < 1E-05 || Math.Abs(num2 - 1.0) < 0.0001 || Math.Abs(num2 - 10.0) < 0.001 || Math.Abs(num2 - 100.0) < 0.01;
-                                        if (flag7)
+                                        if (Math.Abs(num2 - 0.001) < 1E-07 || Math.Abs(num2 - 0.01) < 1E-06 || Math.Abs(num2 - 0.1) < 1E-05 || Math.Abs(num2 - 1.0) < 0.0001 || Math.Abs(num2 - 10.0) < 0.001 || Math.Abs(num2 - 100.0) < 0.01)
                                         {
                                             num = j;
                                             break;
@@ -106,8 +99,7 @@ namespace MelroNix
                                     {
                                         double num2 = item.Width / tpaperData.PaperSizeLst[j].Width;
                                         double num3 = item.Length / tpaperData.PaperSizeLst[j].Height;
-                                        bool flag8 = (Math.Abs(num2 - 0.001) < 1E-07 && Math.Abs(num3 - 0.001) < 1E-07) || (Math.Abs(num2 - 0.01) < 1E-06 && Math.Abs(num3 - 0.01) < 1E-06) || (Math.Abs(num2 - 0.1) < 1E-05 && Math.Abs(num3 - 0.1) < 1E-05) || (Math.Abs(num2 - 1.0) < 0.0001 && Math.Abs(num3 - 1.0) < 0.0001) || (Math.Abs(num2 - 10.0) < 0.001 && Math.Abs(num3 - 10.0) < 0.001) || (Math.Abs(num2 - 100.0) < 0.01 && Math.Abs(num3 - 100.0) < 0.01);
-                                        if (flag8)
+                                        if ((Math.Abs(num2 - 0.001) < 1E-07 && Math.Abs(num3 - 0.001) < 1E-07) || (Math.Abs(num2 - 0.01) < 1E-06 && Math.Abs(num3 - 0.01) < 1E-06) || (Math.Abs(num2 - 0.1) < 1E-05 && Math.Abs(num3 - 0.1) < 1E-05) || (Math.Abs(num2 - 1.0) < 0.0001 && Math.Abs(num3 - 1.0) < 0.0001) || (Math.Abs(num2 - 10.0) < 0.001 && Math.Abs(num3 - 10.0) < 0.001) || (Math.Abs(num2 - 100.0) < 0.01 && Math.Abs(num3 - 100.0) < 0.01))
                                         {
                                             num = j;
                                             break;
@@ -120,8 +112,7 @@ namespace MelroNix
                             // If a paper reports zero height, derive it from the picked region's
                             // aspect ratio. For example, Length 420, Width 297 and PaperWidth 297
                             // give 420.
-                            bool flag9 = item.PaperLength == 0;
-                            if (flag9)
+                            if (item.PaperLength == 0)
                             {
                                 item.PaperLength = (int)Math.Round((double)item.Length / (double)item.Width * (double)item.PaperWidth);
                             }
@@ -152,8 +143,7 @@ namespace MelroNix
                 WindowMessaging.NativeMethods.PostMessage(Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle, 257, 27, 0);
                 Thread.Sleep(200);
                 // After about 41 tries (roughly 10 s in total) the batch starts anyway.
-                bool flag = AcadPrintIn.escapeAttempts > 40;
-                if (flag)
+                if (AcadPrintIn.escapeAttempts > 40)
                 {
                     break;
                 }
@@ -182,7 +172,7 @@ namespace MelroNix
             BelrevelAcadSettings.AppState.IsPaperLandscape = false;
             // The printer configuration and paper list are read once for the whole batch. A
             // failure marks every existing file's row instead of stopping the loop.
-            bool flag = AcadTextTools.AcadBridge.TryApplyPrinterConfig();
+            bool printerReady = AcadTextTools.AcadBridge.TryApplyPrinterConfig();
             TPaperData tpaperData = AcadTextTools.AcadBridge.GetAvailablePaperSizes();
             int num = 0;
             int count = this.LayoutListView.Items.Count;
@@ -192,22 +182,19 @@ namespace MelroNix
             {
                 BelrevelAcadSettings.AppState.BlockAttributes.Clear();
                 BelrevelAcadSettings.AppState.PrintData.FileName = this.LayoutListView.Items[i].SubItems[1].Text;
-                bool flag2 = !File.Exists(BelrevelAcadSettings.AppState.PrintData.FileName);
-                if (flag2)
+                if (!File.Exists(BelrevelAcadSettings.AppState.PrintData.FileName))
                 {
                     this.LayoutListView.Items[i].SubItems[0].Text = StringTable.StringTable.GetString(4086);
                 }
                 else
                 {
-                    bool flag3 = !flag;
-                    if (flag3)
+                    if (!printerReady)
                     {
                         this.LayoutListView.Items[i].SubItems[0].Text = StringTable.StringTable.GetString(4100);
                     }
                     else
                     {
-                        bool flag4 = tpaperData.Count == 0;
-                        if (flag4)
+                        if (tpaperData.Count == 0)
                         {
                             this.LayoutListView.Items[i].SubItems[0].Text = StringTable.StringTable.GetString(4116);
                         }
@@ -230,8 +217,7 @@ namespace MelroNix
                                 // Lock, activate and set the working database so that the collect
                                 // and print calls act on this drawing.
                                 DocumentLock documentLock = document.LockDocument();
-                                bool flag5 = !document.IsActive;
-                                if (flag5)
+                                if (!document.IsActive)
                                 {
                                     Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = document;
                                 }
@@ -240,8 +226,7 @@ namespace MelroNix
                                 // Group code 67 is the DXF paper-space flag. PrintRange 2 keeps
                                 // model-space entities only, 3 keeps paper-space entities only,
                                 // and any other value applies no filter.
-                                bool flag6 = BelrevelAcadSettings.AppState.PrintSettings.PrintRange == 2;
-                                if (flag6)
+                                if (BelrevelAcadSettings.AppState.PrintSettings.PrintRange == 2)
                                 {
                                     array = new TypedValue[]
                                     {
@@ -250,8 +235,7 @@ namespace MelroNix
                                 }
                                 else
                                 {
-                                    bool flag7 = BelrevelAcadSettings.AppState.PrintSettings.PrintRange == 3;
-                                    if (flag7)
+                                    if (BelrevelAcadSettings.AppState.PrintSettings.PrintRange == 3)
                                     {
                                         array = new TypedValue[]
                                         {
@@ -264,8 +248,7 @@ namespace MelroNix
                                     }
                                 }
                                 List<TkStruct> list = new List<TkStruct>();
-                                bool allAcadSort = BelrevelAcadSettings.AppState.PrintSettings.AllAcadSort;
-                                if (allAcadSort)
+                                if (BelrevelAcadSettings.AppState.PrintSettings.AllAcadSort)
                                 {
                                     this.LayoutListView.Items[i].SubItems[0].Text = StringTable.StringTable.GetString(4140);
                                 }
@@ -274,8 +257,7 @@ namespace MelroNix
                                     this.LayoutListView.Items[i].SubItems[0].Text = StringTable.StringTable.GetString(4152);
                                 }
                                 list = AcadTextTools.AcadBridge.CollectRegions(document, tpaperData, true, default(Point3d), default(Point3d), array);
-                                bool flag8 = list.Count > 0;
-                                if (flag8)
+                                if (list.Count > 0)
                                 {
                                     int num2 = AcadTextTools.AcadBridge.PrintSheets(document, list);
                                     num += num2;
@@ -283,8 +265,7 @@ namespace MelroNix
                                     // PendingSheets, tagged with the file and the current
                                     // PaperName. They are then cleared so the next file starts
                                     // empty.
-                                    bool flag9 = BelrevelAcadSettings.AppState.PrintSettings.AllAcadSort;
-                                    if (flag9)
+                                    if (BelrevelAcadSettings.AppState.PrintSettings.AllAcadSort)
                                     {
                                         int num3 = 0;
                                         int count2 = BelrevelAcadSettings.AppState.SortedSheets.Count;
@@ -310,8 +291,7 @@ namespace MelroNix
                                 }
                                 // Make this document active and working again before unlocking, in
                                 // case printing changed either.
-                                bool flag10 = !document.IsActive;
-                                if (flag10)
+                                if (!document.IsActive)
                                 {
                                     Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = document;
                                 }
@@ -339,8 +319,7 @@ namespace MelroNix
                     }
                 }
             }
-            bool allAcadSort2 = BelrevelAcadSettings.AppState.PrintSettings.AllAcadSort;
-            if (allAcadSort2)
+            if (BelrevelAcadSettings.AppState.PrintSettings.AllAcadSort)
             {
                 // The sort groups sheets across all files. In this mode the total shown comes from
                 // the sorted run, and the per-file counts added above are replaced.
@@ -360,15 +339,13 @@ namespace MelroNix
             int num = 0;
             while (BelrevelAcadSettings.AppState.PendingSheets.Count > 0)
             {
-                bool isPaperLandscape = BelrevelAcadSettings.AppState.IsPaperLandscape;
-                if (isPaperLandscape)
+                if (BelrevelAcadSettings.AppState.IsPaperLandscape)
                 {
                     break;
                 }
                 // Items are always taken from the front, so the order set by the sort is kept.
                 TkStruct tkStruct = BelrevelAcadSettings.AppState.PendingSheets[0];
-                bool flag = document == null;
-                if (flag)
+                if (document == null)
                 {
                     try
                     {
@@ -382,8 +359,7 @@ namespace MelroNix
                         continue;
                     }
                     documentLock = document.LockDocument();
-                    bool flag2 = !document.IsActive;
-                    if (flag2)
+                    if (!document.IsActive)
                     {
                         Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = document;
                     }
@@ -399,11 +375,9 @@ namespace MelroNix
                 // Close the document when the queue is empty, when the stop flag is set, or when
                 // the next item belongs to a different file (paths compared ignoring case). If
                 // items of one file are not adjacent, that file is opened again.
-                bool flag3 = BelrevelAcadSettings.AppState.PendingSheets.Count == 0 || BelrevelAcadSettings.AppState.IsPaperLandscape || BelrevelAcadSettings.AppState.PendingSheets[0].FileName.ToLower() != document.Name.ToLower();
-                if (flag3)
+                if (BelrevelAcadSettings.AppState.PendingSheets.Count == 0 || BelrevelAcadSettings.AppState.IsPaperLandscape || BelrevelAcadSettings.AppState.PendingSheets[0].FileName.ToLower() != document.Name.ToLower())
                 {
-                    bool flag4 = !document.IsActive;
-                    if (flag4)
+                    if (!document.IsActive)
                     {
                         Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument = document;
                     }
@@ -427,8 +401,7 @@ namespace MelroNix
 
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && this.Components != null;
-            if (flag)
+            if (disposing && this.Components != null)
             {
                 this.Components.Dispose();
             }
