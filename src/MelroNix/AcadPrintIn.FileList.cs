@@ -23,7 +23,7 @@ namespace MelroNix
         /// everything found beneath them. Example: a folder with a.dwg and sub\b.dwg yields
         /// sub\b.dwg, then a.dwg.
         /// </summary>
-        private void getallfiles(string path, ref List<string> dwglist)
+        private void CollectDrawingFiles(string path, ref List<string> drawings)
         {
             List<string> subFolders = new List<string>(Directory.GetDirectories(path));
             if (subFolders.Count > 0)
@@ -31,7 +31,7 @@ namespace MelroNix
                 subFolders.Sort(new NaturalStringComparer());
                 for (int j = 0; j < subFolders.Count; j++)
                 {
-                    getallfiles(subFolders[j], ref dwglist);
+                    CollectDrawingFiles(subFolders[j], ref drawings);
                 }
             }
 
@@ -57,7 +57,7 @@ namespace MelroNix
                 // Natural sorting orders "2" before "10", so numbered sheets keep their numeric
                 // order.
                 dwgs.Sort(new NaturalStringComparer());
-                dwglist.AddRange(dwgs);
+                drawings.AddRange(dwgs);
             }
         }
 
@@ -113,7 +113,7 @@ namespace MelroNix
                     dirList.Sort(new NaturalStringComparer());
                     for (int j = 0; j <= dirList.Count - 1; j++)
                     {
-                        getallfiles(dirList[j], ref dragDropFileList1);
+                        CollectDrawingFiles(dirList[j], ref dragDropFileList1);
                     }
                 }
                 if (dwgFileList.Count > 0)
@@ -566,7 +566,7 @@ namespace MelroNix
                 MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"C3091241543;2500;30213117C2D0;30*43427321E033;27-3B39382E0F1B30;54480F5:3443483C060<283835573B0D4A7=515C523E533F545547*2E723G322%233B1C5F43,1F1335235H0H08;AE4728*1F20257D0E3=2C300F326C425427252D2I3K2K25157;607*71:0450173B3<1718;A15706816111F212B*10:96;7A77355D7A55750<2/"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
-            List<TkStruct> allSetedData = new List<TkStruct>();
+            List<TkStruct> sheets = new List<TkStruct>();
             string curLayoutStr = LayoutManager.Current.CurrentLayout;
             string CurrentLayoutTypeValues = "";
             // The filter value is built character by character, with a fixed prefix before each
@@ -578,8 +578,8 @@ namespace MelroNix
             // DXF group code 410 is the layout name, so only regions on the current layout are
             // collected.
             TypedValue[] filterlist = new TypedValue[] { new TypedValue(410, CurrentLayoutTypeValues) };
-            allSetedData = AcadBridge.CollectRegions(Application.DocumentManager.MdiActiveDocument, paperData, true, default(Point3d), default(Point3d), filterlist);
-            if (allSetedData.Count == 0)
+            sheets = AcadBridge.CollectRegions(Application.DocumentManager.MdiActiveDocument, paperData, true, default(Point3d), default(Point3d), filterlist);
+            if (sheets.Count == 0)
             {
                 MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"4036293E:2D661F664614I0454788<E642068;A7D1077%401A114221G1B613%5K211920!4646454F713;255;4A580158:D37462A635028271;2453:60T90D"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
@@ -589,7 +589,7 @@ namespace MelroNix
             // PrintSheets, since a modeless dialog must lock the document before acting on it.
             this.Hide();
             DocumentLock acLckDoc = Application.DocumentManager.MdiActiveDocument.LockDocument();
-            AcadBridge.PrintSheets(Application.DocumentManager.MdiActiveDocument, allSetedData);
+            AcadBridge.PrintSheets(Application.DocumentManager.MdiActiveDocument, sheets);
             acLckDoc.Dispose();
         }
 
@@ -620,19 +620,19 @@ namespace MelroNix
                 MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"C3091241543;2500;30213117C2D0;30*43427321E033;27-3B39382E0F1B30;54480F5:3443483C060<283835573B0D4A7=515C523E533F545547*2E723G322%233B1C5F43,1F1335235H0H08;AE4728*1F20257D0E3=2C300F326C425427252D2I3K2K25157;607*71:0450173B3<1718;A15706816111F212B*10:96;7A77355D7A55750<2/"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
-            List<TkStruct> allSetedData = new List<TkStruct>();
+            List<TkStruct> sheets = new List<TkStruct>();
             // An empty filter collects regions from every layout, unlike PrintSelected, which is
             // limited to the current one.
             TypedValue[] filterlist = new TypedValue[] { };
-            allSetedData = AcadBridge.CollectRegions(Application.DocumentManager.MdiActiveDocument, paperData, true, default(Point3d), default(Point3d), filterlist);
-            if (allSetedData.Count == 0)
+            sheets = AcadBridge.CollectRegions(Application.DocumentManager.MdiActiveDocument, paperData, true, default(Point3d), default(Point3d), filterlist);
+            if (sheets.Count == 0)
             {
                 MsgBox.BelrevelMsgBox(this.Handle, SeteStringEncoder.DecodeMy(@"H951645E283C6952576477176E202G4734465D29184F61193D3F4F35274927482533605E514A412834*41224"), SeteStringEncoder.DecodeMy(@"4036293E:2D661F664614I0454788<E642068;A7D1077%401A114221G1B613%5K211920!4646454F713;255;4A580158:D37462A635028271;2453:60T90D"), true, SeteStringEncoder.DecodeMy(@"54<963F5274942"), false, SeteStringEncoder.DecodeMy(@"I6E5F385272:00"), "", false);
                 return;
             }
             this.Hide();
             DocumentLock acLckDoc = Application.DocumentManager.MdiActiveDocument.LockDocument();
-            AcadBridge.PrintSheets(Application.DocumentManager.MdiActiveDocument, allSetedData);
+            AcadBridge.PrintSheets(Application.DocumentManager.MdiActiveDocument, sheets);
             acLckDoc.Dispose();
         }
     }
