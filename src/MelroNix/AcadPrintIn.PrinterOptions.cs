@@ -252,12 +252,12 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TrackCaretPosition(object sender, EventArgs e)
         {
-            // SpareCounter is the place where the menu items insert their tokens. It is the caret
+            // NameInsertPosition is where the menu items insert their tokens. It is the caret
             // position while BrowseOutputButton has focus, and otherwise the end of the text.
             if (this.BrowseOutputButton.Focused)
-                this.SpareCounter = this.PrintOutNameBox.SelectionStart;
+                this.NameInsertPosition = this.PrintOutNameBox.SelectionStart;
             else
-                this.SpareCounter = this.PrintOutNameBox.Text.Length;
+                this.NameInsertPosition = this.PrintOutNameBox.Text.Length;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -269,43 +269,43 @@ namespace MelroNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMenuItemOne(object sender, EventArgs e)
         {
-            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, "\u0001");
+            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, "\u0001");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMenuItemTwo(object sender, EventArgs e)
         {
-            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, "{SheetSet}");
+            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, "{SheetSet}");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMenuItemThree(object sender, EventArgs e)
         {
-            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, "{SheetCodings}");
+            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, "{SheetCodings}");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMenuItemFour(object sender, EventArgs e)
         {
-            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, "{SheetCode1}");
+            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, "{SheetCode1}");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMenuItemFive(object sender, EventArgs e)
         {
-            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, "{SheetCode2}");
+            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, "{SheetCode2}");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMenuItemSix(object sender, EventArgs e)
         {
-            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, "{SheetCode3}");
+            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, "{SheetCode3}");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InsertMenuItemSeven(object sender, EventArgs e)
         {
-            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, "{SheetCode4}");
+            this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, "{SheetCode4}");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -318,9 +318,9 @@ namespace MelroNix
             if ((printInBlockAttr.AcadBlockName != "") && (printInBlockAttr.AcadAttrName != ""))
             {
                 string str = "{" + printInBlockAttr.AcadBlockName + ":" + printInBlockAttr.AcadAttrName + "/}";
-                this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, str);
+                this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, str);
                 // Moves the caret just past the inserted token.
-                this.PrintOutNameBox.SelectionStart = this.SpareCounter + str.Length;
+                this.PrintOutNameBox.SelectionStart = this.NameInsertPosition + str.Length;
             }
             printInBlockAttr.Dispose();
         }
@@ -335,8 +335,8 @@ namespace MelroNix
             if ((acadPrintInTkText.AcadTkTextWay != "0") && (acadPrintInTkText.AcadTkTextIndex != "0"))
             {
                 string str = "{Text:" + acadPrintInTkText.AcadTkTextWay + ":" + acadPrintInTkText.AcadTkTextIndex + "/}";
-                this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.SpareCounter, str);
-                this.PrintOutNameBox.SelectionStart = this.SpareCounter + str.Length;
+                this.PrintOutNameBox.Text = this.PrintOutNameBox.Text.Insert(this.NameInsertPosition, str);
+                this.PrintOutNameBox.SelectionStart = this.NameInsertPosition + str.Length;
             }
             acadPrintInTkText.Dispose();
         }

@@ -344,7 +344,7 @@ namespace MelroNix
 
     private System.Version AssemblyVersion;
 
-    private int SpareCounter;
+    private int NameInsertPosition;
 
     private bool IsInitialized;
 
