@@ -12,7 +12,7 @@ namespace MelroNix
 {
     public partial class AcadPrintIn : Form
     {
-        private void ClearListButton_Click(object i, EventArgs o)
+        private void ClearListButton_Click(object sender, EventArgs e)
         {
             // The window print uses neither the cross-file sort nor a leftover stop flag. The
             // sorted print loop ends as soon as IsPaperLandscape is true.
@@ -153,7 +153,7 @@ namespace MelroNix
             base.BeginInvoke(new Action(this.EnableRefreshTimer));
         }
 
-        private void OnStartupTimerTick(object i, EventArgs o)
+        private void OnStartupTimerTick(object sender, EventArgs e)
         {
             // Disable the timer first so the tick runs the batch only once and cannot re-enter
             // while files are printing.

@@ -17,7 +17,7 @@ namespace MelroNix
 	public partial class AcadPrintIn : Form
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnPrintModelSpaceClick(object i, EventArgs o)
+		private void OnPrintModelSpaceClick(object sender, EventArgs e)
 		{
 			// While a run is active the handler only saves the list, sets range 2 and hands off to
 			// a new thread, so none of the checks below run in that case.
@@ -72,7 +72,7 @@ namespace MelroNix
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnPrintPaperSpaceClick(object i, EventArgs o)
+		private void OnPrintPaperSpaceClick(object sender, EventArgs e)
 		{
 			if (AppState.IsPrinting)
 			{
@@ -115,7 +115,7 @@ namespace MelroNix
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnPrintWindowClick(object i, EventArgs o)
+		private void OnPrintWindowClick(object sender, EventArgs e)
 		{
 			AppState.PrintSettings.AllAcadSort = false;
 			AppState.ReferenceAttributes.Clear();
