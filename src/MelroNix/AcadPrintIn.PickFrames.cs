@@ -241,29 +241,29 @@ namespace MelroNix
                         // vector from each corner to the centre, which puts them in order around
                         // the shape. For a 420×297 box at the origin the centre is (210,148.5),
                         // and the order comes out as (0,0), (420,0), (420,297), (0,297).
-                        var tkLPt = new Geom.Point2dCollection();
-                        tkLPt.Add(corners[0]);
+                        var sortedCorners = new Geom.Point2dCollection();
+                        sortedCorners.Add(corners[0]);
                         for (var j = 1; j <= corners.Count - 1; j++)
                         {
                             var pptb = corners[j];
                             var aAngle = pptb.GetVectorTo(centre).Angle;
-                            for (var k = 0; k <= tkLPt.Count - 1; k++)
+                            for (var k = 0; k <= sortedCorners.Count - 1; k++)
                             {
-                                var pptc = tkLPt[k];
+                                var pptc = sortedCorners[k];
                                 double ab = pptc.GetVectorTo(centre).Angle;
                                 if (aAngle < ab)
                                 {
-                                    tkLPt.Insert(k, corners[j]);
+                                    sortedCorners.Insert(k, corners[j]);
                                     break;
                                 }
-                                if (k == tkLPt.Count - 1)
+                                if (k == sortedCorners.Count - 1)
                                 {
-                                    tkLPt.Add(corners[j]);
+                                    sortedCorners.Add(corners[j]);
                                     break;
                                 }
                             }
                         }
-                        corners = tkLPt;
+                        corners = sortedCorners;
                         Geom.Vector2d v6 = corners[1] - corners[0];
                         Geom.Vector2d v7 = corners[2] - corners[1];
                         Geom.Vector2d v8 = corners[3] - corners[2];
@@ -438,29 +438,29 @@ namespace MelroNix
 
                         //把点顺序排好 方便计算长矩形宽高
                         var centre = (boxMin.Add(boxMax.GetAsVector())) / 2.0;
-                        var tkLPt = new Geom.Point2dCollection();
-                        tkLPt.Add(corners[0]);
+                        var sortedCorners = new Geom.Point2dCollection();
+                        sortedCorners.Add(corners[0]);
                         for (var j = 1; j <= corners.Count - 1; j++)
                         {
                             var pptb = corners[j];
                             var aAngle = pptb.GetVectorTo(centre).Angle;
-                            for (var k = 0; k <= tkLPt.Count - 1; k++)
+                            for (var k = 0; k <= sortedCorners.Count - 1; k++)
                             {
-                                var pptc = tkLPt[k];
+                                var pptc = sortedCorners[k];
                                 double ab = pptc.GetVectorTo(centre).Angle;
                                 if (aAngle < ab)
                                 {
-                                    tkLPt.Insert(k, corners[j]);
+                                    sortedCorners.Insert(k, corners[j]);
                                     break;
                                 }
-                                if (k == tkLPt.Count - 1)
+                                if (k == sortedCorners.Count - 1)
                                 {
-                                    tkLPt.Add(corners[j]);
+                                    sortedCorners.Add(corners[j]);
                                     break;
                                 }
                             }
                         }
-                        corners = tkLPt;
+                        corners = sortedCorners;
                         // The swaps below change only where the walk around the rectangle starts
                         // and which way it runs. Side lengths are kept, and afterwards x1→x2 is
                         // never shorter than x2→x3.
