@@ -66,11 +66,11 @@ namespace MelroNix
             var doc = Ap.DocumentManager.MdiActiveDocument;
             var db = doc.Database;
             var ed = doc.Editor;
-            var hgk = new List<DB.Entity>();
-            var hgkIds = new List<ObjectId>();
+            var pickedFrames = new List<DB.Entity>();
+            var pickedFrameIds = new List<ObjectId>();
             var cancelled = false;
-            var cout = 0;
-            List<TkStruct> tkLitem;
+            var pickedCount = 0;
+            List<TkStruct> sheets;
 
             using (var t = db.TransactionManager.StartTransaction())
             {
@@ -78,9 +78,9 @@ namespace MelroNix
 
                 while (true)
                 {
-                    // cout counts the frames currently chosen. It goes up on each accepted pick
+                    // pickedCount counts the frames currently chosen. It goes up on each accepted pick
                     // and down on each removal.
-                    var peo = new PromptEntityOptions("\n选择第" + cout + "个图框，或【回车】确认：");
+                    var peo = new PromptEntityOptions("\n选择第" + pickedCount + "个图框，或【回车】确认：");
                     // Frames often sit on locked layers, so picks on them are accepted.
                     peo.AllowObjectOnLockedLayer = true;
                     var per = ed.GetEntity(peo);
@@ -93,12 +93,12 @@ namespace MelroNix
                     // below. Otherwise the message is written and the pick is not counted.
                     var a1 = new byte[52];
                     System.Runtime.InteropServices.Marshal.Copy(AppState.DrawingWindowHandle, a1, 0, 52);
-                    if ((a1[1] < 16 || a1[1] >= 64) && cout >= 10)
+                    if ((a1[1] < 16 || a1[1] >= 64) && pickedCount >= 10)
                     {
                         ed.WriteMessage(Res.A20161204_10);
                         continue;
                     }
-                    if (a1[34] != (a1[1] * 44 % 212) && cout >= 10)
+                    if (a1[34] != (a1[1] * 44 % 212) && pickedCount >= 10)
                     {
                         ed.WriteMessage(Res.A20161204_10);
                         continue;
@@ -108,7 +108,7 @@ namespace MelroNix
 
                     // Picking a frame that is already chosen never adds it twice. It is either
                     // removed or reported as already chosen.
-                    if (hgk.Contains(ent))
+                    if (pickedFrames.Contains(ent))
                     {
                         // Virtual key 0x10 is Shift. A Shift-pick on a chosen frame deselects it
                         // and clears its highlight.
@@ -122,10 +122,10 @@ namespace MelroNix
                             var path = new FullSubentityPath(idArray, subentId);
                             ent.Unhighlight(path, true);
 
-                            hgk.Remove(ent);
+                            pickedFrames.Remove(ent);
                             ed.WriteMessage(Res.A20161204_5);
                             ent = null;
-                            cout -= 1;
+                            pickedCount -= 1;
                         }
                         else
                         {
@@ -153,7 +153,7 @@ namespace MelroNix
 
                     if (ent is Polyline || ent is Polyline2d || ent is Polyline3d)
                     {
-                        var Point2dCollection1 = new Geom.Point2dCollection();
+                        var corners = new Geom.Point2dCollection();
                         var dBObjectCollection = new DBObjectCollection();
                         // A polyline frame must explode into exactly four segments.
                         ent.Explode(dBObjectCollection);
@@ -163,11 +163,11 @@ namespace MelroNix
                             ent = null;
                             continue; //重新选择
                         }
-                        var rBln = true;
+                        var allLines = true;
                         var firstLine = true;
 
-                        Geom.Point2d v3 = new Geom.Point2d();
-                        Geom.Point2d v4 = new Geom.Point2d();
+                        Geom.Point2d boxMax = new Geom.Point2d();
+                        Geom.Point2d boxMin = new Geom.Point2d();
 
                         // Only three segments are read. Three consecutive edges of a four-sided
                         // outline already touch all four corners, and their bounding box is the
@@ -177,7 +177,7 @@ namespace MelroNix
                             // Any arc segment makes the outline unusable as a frame.
                             if (!(dBObjectCollection[i] is Line))
                             {
-                                rBln = false;
+                                allLines = false;
                                 break;
                             }
 
@@ -192,32 +192,32 @@ namespace MelroNix
                             if (firstLine)
                             {
                                 firstLine = false;
-                                v4 = new Geom.Point2d(d1, d3);
-                                v3 = new Geom.Point2d(d2, d4);
+                                boxMin = new Geom.Point2d(d1, d3);
+                                boxMax = new Geom.Point2d(d2, d4);
                             }
 
                             else
                             {
-                                v4 = new Geom.Point2d(Math.Min(v4.X, d1), Math.Min(v4.Y, d3));
-                                v3 = new Geom.Point2d(Math.Max(v3.X, d2), Math.Max(v3.Y, d4));
+                                boxMin = new Geom.Point2d(Math.Min(boxMin.X, d1), Math.Min(boxMin.Y, d3));
+                                boxMax = new Geom.Point2d(Math.Max(boxMax.X, d2), Math.Max(boxMax.Y, d4));
                             }
 
 
                             bool bi = false;
                             bool bj = false;
-                            for (var j = 0; j <= Point2dCollection1.Count - 1; j++)
+                            for (var j = 0; j <= corners.Count - 1; j++)
                             {
                                 // Endpoints closer than 0.001 are merged. Shared corners of
                                 // consecutive edges are therefore stored once, and a closed
                                 // outline yields exactly four points.
-                                if (v1.GetDistanceTo(Point2dCollection1[j]) < 0.001) bi = true;
-                                if (v2.GetDistanceTo(Point2dCollection1[j]) < 0.001) bj = true;
+                                if (v1.GetDistanceTo(corners[j]) < 0.001) bi = true;
+                                if (v2.GetDistanceTo(corners[j]) < 0.001) bj = true;
                                 if (bi & bj) break;
                             }
-                            if (!bi) Point2dCollection1.Add(v1);
-                            if (!bj) Point2dCollection1.Add(v2);
+                            if (!bi) corners.Add(v1);
+                            if (!bj) corners.Add(v2);
                         }
-                        if (!rBln)
+                        if (!allLines)
                         {
                             ed.WriteMessage(Res.A20161204_7);
                             ent = null;
@@ -225,7 +225,7 @@ namespace MelroNix
                         }
                         // Anything other than four distinct corners means the outline does not
                         // close, or it has a gap wider than the merge tolerance.
-                        if (Point2dCollection1.Count != 4)
+                        if (corners.Count != 4)
                         {
                             ed.WriteMessage(Res.A20161204_7);
                             ent = null;
@@ -234,40 +234,40 @@ namespace MelroNix
 
 
                         //把点顺序排好 方便计算长矩形宽高
-                        var v5 = (v4.Add(v3.GetAsVector())) / 2.0;
+                        var centre = (boxMin.Add(boxMax.GetAsVector())) / 2.0;
 
 
-                        // v5 is the box centre. Corners are insertion-sorted by the angle of the
+                        // centre is the box middle. Corners are insertion-sorted by the angle of the
                         // vector from each corner to the centre, which puts them in order around
                         // the shape. For a 420×297 box at the origin the centre is (210,148.5),
                         // and the order comes out as (0,0), (420,0), (420,297), (0,297).
-                        var tkLPt = new Geom.Point2dCollection();
-                        tkLPt.Add(Point2dCollection1[0]);
-                        for (var j = 1; j <= Point2dCollection1.Count - 1; j++)
+                        var sortedCorners = new Geom.Point2dCollection();
+                        sortedCorners.Add(corners[0]);
+                        for (var j = 1; j <= corners.Count - 1; j++)
                         {
-                            var pptb = Point2dCollection1[j];
-                            var aAngle = pptb.GetVectorTo(v5).Angle;
-                            for (var k = 0; k <= tkLPt.Count - 1; k++)
+                            var pptb = corners[j];
+                            var aAngle = pptb.GetVectorTo(centre).Angle;
+                            for (var k = 0; k <= sortedCorners.Count - 1; k++)
                             {
-                                var pptc = tkLPt[k];
-                                double ab = pptc.GetVectorTo(v5).Angle;
+                                var pptc = sortedCorners[k];
+                                double ab = pptc.GetVectorTo(centre).Angle;
                                 if (aAngle < ab)
                                 {
-                                    tkLPt.Insert(k, Point2dCollection1[j]);
+                                    sortedCorners.Insert(k, corners[j]);
                                     break;
                                 }
-                                if (k == tkLPt.Count - 1)
+                                if (k == sortedCorners.Count - 1)
                                 {
-                                    tkLPt.Add(Point2dCollection1[j]);
+                                    sortedCorners.Add(corners[j]);
                                     break;
                                 }
                             }
                         }
-                        Point2dCollection1 = tkLPt;
-                        Geom.Vector2d v6 = Point2dCollection1[1] - Point2dCollection1[0];
-                        Geom.Vector2d v7 = Point2dCollection1[2] - Point2dCollection1[1];
-                        Geom.Vector2d v8 = Point2dCollection1[3] - Point2dCollection1[2];
-                        Geom.Vector2d v9 = Point2dCollection1[0] - Point2dCollection1[3];
+                        corners = sortedCorners;
+                        Geom.Vector2d v6 = corners[1] - corners[0];
+                        Geom.Vector2d v7 = corners[2] - corners[1];
+                        Geom.Vector2d v8 = corners[3] - corners[2];
+                        Geom.Vector2d v9 = corners[0] - corners[3];
                         // With the corners in order, all four consecutive edges must be
                         // perpendicular. A rotated rectangle passes; a rhombus or trapezoid does
                         // not.
@@ -298,14 +298,14 @@ namespace MelroNix
 
 
                         // The layout that owns the frame decides whether rotation is allowed.
-                        var bTR_obj_R = (BlockTableRecord)t.GetObject(ent.BlockId, OpenMode.ForRead);
-                        var objLayout_R = (Layout)t.GetObject(bTR_obj_R.LayoutId, OpenMode.ForRead);
+                        var ownerSpace = (BlockTableRecord)t.GetObject(ent.BlockId, OpenMode.ForRead);
+                        var ownerLayout = (Layout)t.GetObject(ownerSpace.LayoutId, OpenMode.ForRead);
                         Geom.Vector2d v10 = new Geom.Vector2d(1, 0);
                         Geom.Vector2d v11 = new Geom.Vector2d(0, 1);
 
                         // On a layout tab, where TabOrder is above 0, a polyline frame must have
                         // axis-parallel edges. Only model space accepts a rotated rectangle.
-                        if (objLayout_R.TabOrder > 0
+                        if (ownerLayout.TabOrder > 0
                             && !v6.IsPerpendicularTo(v10)
                             && !v6.IsPerpendicularTo(v11))
                         {
@@ -339,28 +339,28 @@ namespace MelroNix
                     }
                     // The frame is highlighted for as long as it stays chosen, so the user can see
                     // what has been picked.
-                    ObjectId[] idArrayt = { ent.ObjectId };
-                    var subentIdt = new SubentityId();
-                    var patht = new FullSubentityPath(idArrayt, subentIdt);
-                    ent.Highlight(patht, true);
-                    hgk.Add(ent);
-                    cout += 1;
+                    ObjectId[] highlightIds = { ent.ObjectId };
+                    var wholeEntity = new SubentityId();
+                    var highlightPath = new FullSubentityPath(highlightIds, wholeEntity);
+                    ent.Highlight(highlightPath, true);
+                    pickedFrames.Add(ent);
+                    pickedCount += 1;
                 }
 
                 // If picking ended with Escape (a cancelled prompt), every pick is
                 // dropped. The empty list then leads to the "no frame" message below.
                 if (cancelled)
                 {
-                    foreach (DBObject d in hgk)
+                    foreach (DBObject d in pickedFrames)
                     {
                         ObjectId[] idArray = { d.ObjectId };
                         var subentId = new SubentityId();
                         var path = new FullSubentityPath(idArray, subentId);
                         ((Entity)d).Unhighlight(path, true);
                     }
-                    hgk.Clear();
+                    pickedFrames.Clear();
                 }
-                foreach (var h in hgk) hgkIds.Add(h.ObjectId);
+                foreach (var h in pickedFrames) pickedFrameIds.Add(h.ObjectId);
                 t.Dispose();
             }
 
@@ -368,9 +368,9 @@ namespace MelroNix
             {
                 // Highlights are cleared for every kept frame before measuring starts, whether or not
                 // picking was cancelled.
-                for (var i = 0; i < hgkIds.Count; i++) hgk[i] = (Entity)t.GetObject(hgkIds[i], OpenMode.ForRead);
+                for (var i = 0; i < pickedFrameIds.Count; i++) pickedFrames[i] = (Entity)t.GetObject(pickedFrameIds[i], OpenMode.ForRead);
                 ed.WriteMessage(Res.A20161204_11);
-                foreach (DBObject d in hgk)
+                foreach (DBObject d in pickedFrames)
                 {
                     ObjectId[] idArray = { d.ObjectId };
                     var subentId = new SubentityId();
@@ -380,23 +380,23 @@ namespace MelroNix
 
 
 
-                tkLitem = new List<TkStruct>();
+                sheets = new List<TkStruct>();
 
 
                 // Every entry was validated during picking. This pass therefore casts the exploded
                 // segments to Line without checking them again.
-                for (var i = 0; i <= hgk.Count - 1; i++)
+                for (var i = 0; i <= pickedFrames.Count - 1; i++)
                 {
-                    var f = hgk[i];
-                    if (f is Polyline || f is Polyline2d || f is Polyline3d)
+                    var frame = pickedFrames[i];
+                    if (frame is Polyline || frame is Polyline2d || frame is Polyline3d)
                     {
-                        var q1 = new Geom.Point2dCollection();
+                        var corners = new Geom.Point2dCollection();
                         var dBObjectCollection = new DBObjectCollection();
-                        f.Explode(dBObjectCollection);
+                        frame.Explode(dBObjectCollection);
 
-                        var rBln = true;
-                        var q4 = new Geom.Point2d();
-                        var q5 = new Geom.Point2d();
+                        var firstLine = true;
+                        var boxMax = new Geom.Point2d();
+                        var boxMin = new Geom.Point2d();
 
                         // The corners are recomputed the same way as in the check above, three
                         // edges with merging at 0.001, so the four points match the ones that
@@ -410,64 +410,64 @@ namespace MelroNix
                             double d2 = Math.Max(v1.X, v2.X);
                             double d3 = Math.Min(v1.Y, v2.Y);
                             double d4 = Math.Max(v1.Y, v2.Y);
-                            if (rBln)
+                            if (firstLine)
                             {
-                                rBln = false;
-                                q5 = new Geom.Point2d(d1, d3);
-                                q4 = new Geom.Point2d(d2, d4);
+                                firstLine = false;
+                                boxMin = new Geom.Point2d(d1, d3);
+                                boxMax = new Geom.Point2d(d2, d4);
                             }
                             else
                             {
-                                q5 = new Geom.Point2d(Math.Min(q5.X, d1), Math.Min(q5.Y, d3));
-                                q4 = new Geom.Point2d(Math.Max(q4.X, d2), Math.Max(q4.Y, d4));
+                                boxMin = new Geom.Point2d(Math.Min(boxMin.X, d1), Math.Min(boxMin.Y, d3));
+                                boxMax = new Geom.Point2d(Math.Max(boxMax.X, d2), Math.Max(boxMax.Y, d4));
                             }
 
 
                             var bi = false;
                             var bj = false;
-                            for (var k = 0; k <= q1.Count - 1; k++)
+                            for (var k = 0; k <= corners.Count - 1; k++)
                             {
-                                if (v1.GetDistanceTo(q1[k]) < 0.001) bi = true;
-                                if (v2.GetDistanceTo(q1[k]) < 0.001) bj = true;
+                                if (v1.GetDistanceTo(corners[k]) < 0.001) bi = true;
+                                if (v2.GetDistanceTo(corners[k]) < 0.001) bj = true;
                                 if (bi & bj) break;
                             }
-                            if (!bi) q1.Add(v1);
-                            if (!bj) q1.Add(v2);
+                            if (!bi) corners.Add(v1);
+                            if (!bj) corners.Add(v2);
                         }
 
 
                         //把点顺序排好 方便计算长矩形宽高
-                        var v5 = (q5.Add(q4.GetAsVector())) / 2.0;
-                        var tkLPt = new Geom.Point2dCollection();
-                        tkLPt.Add(q1[0]);
-                        for (var j = 1; j <= q1.Count - 1; j++)
+                        var centre = (boxMin.Add(boxMax.GetAsVector())) / 2.0;
+                        var sortedCorners = new Geom.Point2dCollection();
+                        sortedCorners.Add(corners[0]);
+                        for (var j = 1; j <= corners.Count - 1; j++)
                         {
-                            var pptb = q1[j];
-                            var aAngle = pptb.GetVectorTo(v5).Angle;
-                            for (var k = 0; k <= tkLPt.Count - 1; k++)
+                            var pptb = corners[j];
+                            var aAngle = pptb.GetVectorTo(centre).Angle;
+                            for (var k = 0; k <= sortedCorners.Count - 1; k++)
                             {
-                                var pptc = tkLPt[k];
-                                double ab = pptc.GetVectorTo(v5).Angle;
+                                var pptc = sortedCorners[k];
+                                double ab = pptc.GetVectorTo(centre).Angle;
                                 if (aAngle < ab)
                                 {
-                                    tkLPt.Insert(k, q1[j]);
+                                    sortedCorners.Insert(k, corners[j]);
                                     break;
                                 }
-                                if (k == tkLPt.Count - 1)
+                                if (k == sortedCorners.Count - 1)
                                 {
-                                    tkLPt.Add(q1[j]);
+                                    sortedCorners.Add(corners[j]);
                                     break;
                                 }
                             }
                         }
-                        q1 = tkLPt;
+                        corners = sortedCorners;
                         // The swaps below change only where the walk around the rectangle starts
                         // and which way it runs. Side lengths are kept, and afterwards x1→x2 is
                         // never shorter than x2→x3.
-                        var x1 = q1[0];
-                        var x2 = q1[1];
-                        var x3 = q1[2];
-                        var x4 = q1[3];
+                        var x1 = corners[0];
+                        var x2 = corners[1];
+                        var x3 = corners[2];
+                        var x4 = corners[3];
                         //避过垂线(x1y+ + x2xy- )
                         Geom.Vector2d a1 = x2 - x1;
                         Geom.Vector2d a2 = x3 - x2;
@@ -548,8 +548,8 @@ namespace MelroNix
                         // These sides come from the axis-parallel box of the outline. For a
                         // rotated frame they are the box sides, which are longer than the frame's
                         // own sides.
-                        var tkmin = Math.Min(q4.X - q5.X, q4.Y - q5.Y);
-                        var tkmax = Math.Max(q4.X - q5.X, q4.Y - q5.Y);
+                        var tkmin = Math.Min(boxMax.X - boxMin.X, boxMax.Y - boxMin.Y);
+                        var tkmax = Math.Max(boxMax.X - boxMin.X, boxMax.Y - boxMin.Y);
                         // 转角距 转角距差异率 匹配
                         if (AppState.PrintSettings.PaperWay == 1)
                         {
@@ -577,11 +577,11 @@ namespace MelroNix
                                     // The long-to-short ratio must lie within ±2% of the paper's
                                     // Height/Width. A 420×297 frame has a ratio of 1.4141, which
                                     // accepts papers from 1.386 to 1.442.
-                                    double atAngle = tkmax / tkmin;
-                                    double atan = (double)p.PaperSizeLst[j].Height
+                                    double frameRatio = tkmax / tkmin;
+                                    double paperRatio = (double)p.PaperSizeLst[j].Height
                                         / p.PaperSizeLst[j].Width;
-                                    if (atAngle >= atan * 0.98
-                                        && atAngle <= atan * 1.02)
+                                    if (frameRatio >= paperRatio * 0.98
+                                        && frameRatio <= paperRatio * 1.02)
                                     {
                                         tkMatch = j;
                                         break;
@@ -713,20 +713,20 @@ namespace MelroNix
 
 
                         //===========初始化结构==========
-                        var btr = (BlockTableRecord)t.GetObject(f.BlockId,
+                        var btr = (BlockTableRecord)t.GetObject(frame.BlockId,
                             OpenMode.ForRead);
                         var objLayout = (Layout)t.GetObject(btr.LayoutId, OpenMode.ForRead);
                         // The tab order and layout name are kept with the frame so printing can
                         // find the space it lives in.
                         tkS.TabOrder = objLayout.TabOrder;
                         tkS.TkLayout = objLayout.LayoutName;
-                        tkLitem.Add(tkS);
+                        sheets.Add(tkS);
 
                     }
 
-                    if (f is BlockReference)
+                    if (frame is BlockReference)
                     {
-                        var br = (BlockReference)f;
+                        var br = (BlockReference)frame;
 
                         var minPoint = new Geom.Point2d();
                         var maxPoint = new Geom.Point2d();
@@ -736,13 +736,13 @@ namespace MelroNix
 
                         // Cache lookups use the xref file name, lowercased and without extension,
                         // or else the lowercased block name.
-                        var blockname = System.IO.Path.GetFileNameWithoutExtension(btr.PathName).ToLower();
-                        var blockname1 = btr.Name.ToLower();
+                        var xrefFileName = System.IO.Path.GetFileNameWithoutExtension(btr.PathName).ToLower();
+                        var blockName = btr.Name.ToLower();
                         var paperindex = -1;
 
                         //对原图来源进行信息匹配
                         var attr1 = AppState.ReferenceAttributes.Find(a =>
-                            a.FileName == blockname
+                            a.FileName == xrefFileName
                             && a.IsTk
                             && !a.IsChecked);
                         // Find returns a default entry when nothing matches. A null name therefore
@@ -755,7 +755,7 @@ namespace MelroNix
                         }
                         else
                         {
-                            var attr2 = AppState.BlockAttributes.Find(a => a.BlockName == blockname1
+                            var attr2 = AppState.BlockAttributes.Find(a => a.BlockName == blockName
                                      && a.IsTk
                                      && !a.IsChecked);
                             if (attr2.BlockName != null)
@@ -770,14 +770,14 @@ namespace MelroNix
                         // geometry.
                         if (paperindex == -1)
                         {
-                            var mindexlayer = new LayerTableRecord();
+                            var layerRecord = new LayerTableRecord();
                             var bIsOff = false; //图层开关状态
                             var layerid = br.LayerId;
                             // An insert without a valid layer is skipped entirely. It is neither
                             // measured nor added to the frame list.
                             if (layerid.IsValid == false) continue;
-                            mindexlayer = (LayerTableRecord)t.GetObject(br.LayerId, OpenMode.ForRead);
-                            bIsOff = mindexlayer.IsOff;
+                            layerRecord = (LayerTableRecord)t.GetObject(br.LayerId, OpenMode.ForRead);
+                            bIsOff = layerRecord.IsOff;
                             //================区域匹配====================
                             bool blockfirst = true;
                             foreach (ObjectId brobjid in btr)
@@ -793,12 +793,12 @@ namespace MelroNix
                                     bool iscolor0 = false;
                                     layerid = ((Entity)dbobj).LayerId;
                                     if (layerid.IsValid == false) continue;
-                                    mindexlayer = (LayerTableRecord)t.GetObject(((Entity)dbobj).LayerId, OpenMode.ForRead);
+                                    layerRecord = (LayerTableRecord)t.GetObject(((Entity)dbobj).LayerId, OpenMode.ForRead);
                                     // Nested inserts on frozen layers add nothing. An off layer is
                                     // only noted here and passed down to their contents.
-                                    if (mindexlayer.IsFrozen) continue;
-                                    bRefIsOff = mindexlayer.IsOff;
-                                    if (mindexlayer.Name == StringTable.StringTable.Get(1824)) iscolor0 = true;
+                                    if (layerRecord.IsFrozen) continue;
+                                    bRefIsOff = layerRecord.IsOff;
+                                    if (layerRecord.Name == StringTable.StringTable.Get(1824)) iscolor0 = true;
                                     var blockref = (BlockReference)dbobj;
                                     var blockrotation = blockref.Rotation;
                                     // Nested inserts turned off a right angle are skipped, so the
@@ -810,13 +810,13 @@ namespace MelroNix
                                     {
                                         continue;
                                     }
-                                    var btrfrom = (BlockTableRecord)t.GetObject(blockref.BlockTableRecord,
+                                    var nestedDefinition = (BlockTableRecord)t.GetObject(blockref.BlockTableRecord,
                                         OpenMode.ForRead);
                                     // Only resolved xrefs and plain blocks are entered. Unloaded
                                     // or missing definitions would contribute no geometry.
-                                    if (btrfrom.XrefStatus != XrefStatus.Resolved
-                                        && btrfrom.XrefStatus != XrefStatus.NotAnXref) continue;
-                                    foreach (ObjectId objid in btrfrom)
+                                    if (nestedDefinition.XrefStatus != XrefStatus.Resolved
+                                        && nestedDefinition.XrefStatus != XrefStatus.NotAnXref) continue;
+                                    foreach (ObjectId objid in nestedDefinition)
                                     {
                                         var ent = t.GetObject(objid, OpenMode.ForRead);
                                         if (ent is Polyline
@@ -828,13 +828,13 @@ namespace MelroNix
                                         {
                                             layerid = ((Entity)ent).LayerId;
                                             if (layerid.IsValid == false) continue;
-                                            mindexlayer = (LayerTableRecord)t.GetObject((layerid), OpenMode.ForRead);
+                                            layerRecord = (LayerTableRecord)t.GetObject((layerid), OpenMode.ForRead);
                                             // Content on the layer named by string 1824 follows
                                             // the visibility of the insert that carries it. That
                                             // is the outer insert when the nested insert is itself
                                             // on that layer, and the nested insert otherwise.
                                             // Other layers use their own off and frozen state.
-                                            if (mindexlayer.Name == StringTable.StringTable.Get(1824))
+                                            if (layerRecord.Name == StringTable.StringTable.Get(1824))
                                             {
                                                 if (iscolor0)
                                                 {
@@ -842,23 +842,23 @@ namespace MelroNix
                                                 }
                                                 else if (bRefIsOff) continue;
                                             }
-                                            else if (mindexlayer.IsOff || mindexlayer.IsFrozen) continue;
-                                            var psentityc = new DBObjectCollection();
+                                            else if (layerRecord.IsOff || layerRecord.IsFrozen) continue;
+                                            var segments = new DBObjectCollection();
                                             // Non-line outlines are exploded, and only the
                                             // resulting straight segments count towards the
                                             // extents.
                                             if (!(ent is Autodesk.AutoCAD.DatabaseServices.Line))
                                             {
-                                                ((Entity)ent).Explode(psentityc);
+                                                ((Entity)ent).Explode(segments);
                                             }
-                                            else { psentityc.Add(ent); }
+                                            else { segments.Add(ent); }
 
 
-                                            for (var m = 0; m <= psentityc.Count - 1; m++)
+                                            for (var m = 0; m <= segments.Count - 1; m++)
                                             {
-                                                if (psentityc[m] is Autodesk.AutoCAD.DatabaseServices.Line)
+                                                if (segments[m] is Autodesk.AutoCAD.DatabaseServices.Line)
                                                 {
-                                                    var lentity = (Autodesk.AutoCAD.DatabaseServices.Line)psentityc[m];
+                                                    var lentity = (Autodesk.AutoCAD.DatabaseServices.Line)segments[m];
                                                     var sp1 = lentity.StartPoint.Convert2d(new Geom.Plane());
                                                     var sp2 = lentity.EndPoint.Convert2d(new Geom.Plane());
                                                     // Nested points are moved into the outer
@@ -867,8 +867,8 @@ namespace MelroNix
                                                     // rotating about it. A point (10,5) with origin
                                                     // (0,0), position (100,200), scale 2 and rotation 0
                                                     // becomes (120,210).
-                                                    var scp1 = new Geom.Point2d(sp1.X - btrfrom.Origin.X, sp1.Y - btrfrom.Origin.Y);
-                                                    var scp2 = new Geom.Point2d(sp2.X - btrfrom.Origin.X, sp2.Y - btrfrom.Origin.Y);
+                                                    var scp1 = new Geom.Point2d(sp1.X - nestedDefinition.Origin.X, sp1.Y - nestedDefinition.Origin.Y);
+                                                    var scp2 = new Geom.Point2d(sp2.X - nestedDefinition.Origin.X, sp2.Y - nestedDefinition.Origin.Y);
                                                     var refPos = blockref.Position.Convert2d(new Geom.Plane());
                                                     var rp1 = (new Geom.Point2d(refPos.X + scp1.X * blockref.ScaleFactors.X, refPos.Y + scp1.Y * blockref.ScaleFactors.Y)).RotateBy(blockrotation, refPos);
                                                     var rp2 = (new Geom.Point2d(refPos.X + scp2.X * blockref.ScaleFactors.X, refPos.Y + scp2.Y * blockref.ScaleFactors.Y)).RotateBy(blockrotation, refPos);
@@ -911,19 +911,19 @@ namespace MelroNix
                                     {
                                         layerid = ((Entity)dbobj).LayerId;
                                         if (layerid.IsValid == false) continue;
-                                        mindexlayer = (LayerTableRecord)t.GetObject(((Entity)dbobj).LayerId, OpenMode.ForRead);
-                                        if (mindexlayer.IsOff || mindexlayer.IsFrozen) continue;
+                                        layerRecord = (LayerTableRecord)t.GetObject(((Entity)dbobj).LayerId, OpenMode.ForRead);
+                                        if (layerRecord.IsOff || layerRecord.IsFrozen) continue;
                                     }
-                                    var psentityc = new DBObjectCollection();
+                                    var segments = new DBObjectCollection();
                                     if (!(dbobj is Autodesk.AutoCAD.DatabaseServices.Line))
-                                        ((Entity)dbobj).Explode(psentityc);
-                                    else { psentityc.Add(dbobj); }
+                                        ((Entity)dbobj).Explode(segments);
+                                    else { segments.Add(dbobj); }
 
-                                    for (int m = 0; m <= psentityc.Count - 1; m++)
+                                    for (int m = 0; m <= segments.Count - 1; m++)
                                     {
-                                        if (psentityc[m] is Autodesk.AutoCAD.DatabaseServices.Line)
+                                        if (segments[m] is Autodesk.AutoCAD.DatabaseServices.Line)
                                         {
-                                            var lentity = (Autodesk.AutoCAD.DatabaseServices.Line)psentityc[m];
+                                            var lentity = (Autodesk.AutoCAD.DatabaseServices.Line)segments[m];
                                             var sp1 = lentity.StartPoint.Convert2d(new Geom.Plane());
                                             var sp2 = lentity.EndPoint.Convert2d(new Geom.Plane());
                                             double x1 = Math.Min(sp1.X, sp2.X);
@@ -974,11 +974,11 @@ namespace MelroNix
                                             paperindex = j;
                                             break;
                                         }
-                                        double atAngle = tkmax / tkmin;
-                                        double atan = (double)p.PaperSizeLst[j].Height
+                                        double frameRatio = tkmax / tkmin;
+                                        double paperRatio = (double)p.PaperSizeLst[j].Height
                                             / p.PaperSizeLst[j].Width;
-                                        if (atAngle >= atan * 0.98
-                                            && atAngle <= atan * 1.02)
+                                        if (frameRatio >= paperRatio * 0.98
+                                            && frameRatio <= paperRatio * 1.02)
                                         {
                                             paperindex = j;
                                             break;
@@ -1090,7 +1090,7 @@ namespace MelroNix
                                 //新建库
                                 var oneAttr = new RefAttr
                                 {
-                                    FileName = blockname,
+                                    FileName = xrefFileName,
                                     MinPt = minPoint,
                                     MaxPt = maxPoint,
                                     IsTk = true,
@@ -1103,7 +1103,7 @@ namespace MelroNix
                                 //新建库
                                 var oneAttr = new BlockAttr
                                 {
-                                    BlockName = blockname1,
+                                    BlockName = blockName,
                                     MinPt = minPoint,
                                     MaxPt = maxPoint,
                                     IsTk = true,
@@ -1120,12 +1120,12 @@ namespace MelroNix
                         // (1420,297) and (1000,297).
                         minPoint = new Geom.Point2d(minPoint.X - btr.Origin.X, minPoint.Y - btr.Origin.Y);
                         maxPoint = new Geom.Point2d(maxPoint.X - btr.Origin.X, maxPoint.Y - btr.Origin.Y);
-                        var crottaion = br.Rotation;
-                        var cp = br.Position.Convert2d(new Geom.Plane());
-                        var np1 = (new Geom.Point2d(cp.X + minPoint.X * br.ScaleFactors.X, cp.Y + minPoint.Y * br.ScaleFactors.Y)).RotateBy(crottaion, cp);
-                        var np2 = (new Geom.Point2d(cp.X + maxPoint.X * br.ScaleFactors.X, cp.Y + minPoint.Y * br.ScaleFactors.Y)).RotateBy(crottaion, cp);
-                        var np3 = (new Geom.Point2d(cp.X + maxPoint.X * br.ScaleFactors.X, cp.Y + maxPoint.Y * br.ScaleFactors.Y)).RotateBy(crottaion, cp);
-                        var np4 = (new Geom.Point2d(cp.X + minPoint.X * br.ScaleFactors.X, cp.Y + maxPoint.Y * br.ScaleFactors.Y)).RotateBy(crottaion, cp);
+                        var frameRotation = br.Rotation;
+                        var insertPoint = br.Position.Convert2d(new Geom.Plane());
+                        var corner1 = (new Geom.Point2d(insertPoint.X + minPoint.X * br.ScaleFactors.X, insertPoint.Y + minPoint.Y * br.ScaleFactors.Y)).RotateBy(frameRotation, insertPoint);
+                        var corner2 = (new Geom.Point2d(insertPoint.X + maxPoint.X * br.ScaleFactors.X, insertPoint.Y + minPoint.Y * br.ScaleFactors.Y)).RotateBy(frameRotation, insertPoint);
+                        var corner3 = (new Geom.Point2d(insertPoint.X + maxPoint.X * br.ScaleFactors.X, insertPoint.Y + maxPoint.Y * br.ScaleFactors.Y)).RotateBy(frameRotation, insertPoint);
+                        var corner4 = (new Geom.Point2d(insertPoint.X + minPoint.X * br.ScaleFactors.X, insertPoint.Y + maxPoint.Y * br.ScaleFactors.Y)).RotateBy(frameRotation, insertPoint);
 
                         //===========初始化结构==========
 
@@ -1135,34 +1135,34 @@ namespace MelroNix
                         // is left out of the list without a message, the same rule as the pick
                         // check.
                         if (objLayout.TabOrder > 0
-                            && (crottaion > 0.01 && crottaion < Math.PI * 0.5D - 0.01D
-                            || crottaion > Math.PI * 0.5D + 0.01D && crottaion < Math.PI - 0.01D
-                            || crottaion > Math.PI + 0.01D && crottaion < Math.PI * 1.5D - 0.01D
-                            || crottaion > Math.PI * 1.5D + 0.01D && crottaion < Math.PI * 2 - 0.01D)) continue;
+                            && (frameRotation > 0.01 && frameRotation < Math.PI * 0.5D - 0.01D
+                            || frameRotation > Math.PI * 0.5D + 0.01D && frameRotation < Math.PI - 0.01D
+                            || frameRotation > Math.PI + 0.01D && frameRotation < Math.PI * 1.5D - 0.01D
+                            || frameRotation > Math.PI * 1.5D + 0.01D && frameRotation < Math.PI * 2 - 0.01D)) continue;
                         var tkS = new TkStruct
                         {
-                            PP1 = np1,
-                            PP2 = np2,
-                            PP3 = np3,
-                            PP4 = np4,
-                            Length = np1.GetDistanceTo(np2),
-                            Width = np2.GetDistanceTo(np3),
-                            MaxX = Math.Max(Math.Max(np1.X, np2.X), Math.Max(np3.X, np4.X)),
-                            MaxY = Math.Max(Math.Max(np1.Y, np2.Y), Math.Max(np3.Y, np4.Y)),
-                            MinX = Math.Min(Math.Min(np1.X, np2.X), Math.Min(np3.X, np4.X)),
-                            MinY = Math.Min(Math.Min(np1.Y, np2.Y), Math.Min(np3.Y, np4.Y))
+                            PP1 = corner1,
+                            PP2 = corner2,
+                            PP3 = corner3,
+                            PP4 = corner4,
+                            Length = corner1.GetDistanceTo(corner2),
+                            Width = corner2.GetDistanceTo(corner3),
+                            MaxX = Math.Max(Math.Max(corner1.X, corner2.X), Math.Max(corner3.X, corner4.X)),
+                            MaxY = Math.Max(Math.Max(corner1.Y, corner2.Y), Math.Max(corner3.Y, corner4.Y)),
+                            MinX = Math.Min(Math.Min(corner1.X, corner2.X), Math.Min(corner3.X, corner4.X)),
+                            MinY = Math.Min(Math.Min(corner1.Y, corner2.Y), Math.Min(corner3.Y, corner4.Y))
                         };
 
 
                         tkS.TabOrder = objLayout.TabOrder;
                         tkS.PaperWidth = p.PaperSizeLst[paperindex].Width;
                         tkS.PaperLength = p.PaperSizeLst[paperindex].Height;
-                        // Same one-dimension rule as for polylines. Length here runs from np1 to
-                        // np2, along the block's X extent.
+                        // Same one-dimension rule as for polylines. Length here runs from corner1 to
+                        // corner2, along the block's X extent.
                         if (tkS.PaperLength == 0) tkS.PaperLength = (int)Math.Round(tkS.Length / tkS.Width * tkS.PaperWidth);
                         tkS.LocalPaper = p.LocalPaperLst[paperindex];
                         tkS.TkLayout = objLayout.LayoutName;
-                        tkLitem.Add(tkS);
+                        sheets.Add(tkS);
                     }
 
 
@@ -1171,7 +1171,7 @@ namespace MelroNix
             }
             // Either every pick was cancelled or skipped, or none was made. The form comes back
             // with a message.
-            if (tkLitem.Count == 0)
+            if (sheets.Count == 0)
             {
                 Show();
                 MsgBox.BelrevelMsgBox(
@@ -1191,7 +1191,7 @@ namespace MelroNix
             // PrintSheets works on the active document, so that document is locked for the call
             // and unlocked right after.
             Autodesk.AutoCAD.ApplicationServices.DocumentLock locker = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.LockDocument();
-            AcadBridge.PrintSheets(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, tkLitem);
+            AcadBridge.PrintSheets(Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument, sheets);
             locker.Dispose();
         }
     }
