@@ -80,7 +80,7 @@ namespace AcadTextTools {
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static Int32 PrintSheets(Document document, List<CalsaTra.TkStruct> sheets) {
             if (AppState.PrintSettings.PrintSortWay >= 0 && AppState.PrintSettings.PrintSortWay <= 7) {
-                List<CalsaTra.TkStruct> sortedSheets = SortTextsByOrder(sheets);
+                List<CalsaTra.TkStruct> sortedSheets = SortSheetsByTabOrder(sheets);
                 int printedCount = PlotSortedSheets(document, sortedSheets);
                 return printedCount;
             }

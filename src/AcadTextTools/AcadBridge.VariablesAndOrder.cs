@@ -56,50 +56,50 @@ namespace AcadTextTools
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static List<TkStruct> SortTextsByOrder(List<TkStruct> i)
+		private static List<TkStruct> SortSheetsByTabOrder(List<TkStruct> sheets)
 		{
 			List<TkStruct> result;
 			// Lists of zero or one item are returned as the same instance, not as a copy.
-			if (i.Count <= 1)
+			if (sheets.Count <= 1)
 			{
-				result = i;
+				result = sheets;
 			}
 			else
 			{
-				List<TkStruct> list = new List<TkStruct>();
+				List<TkStruct> ordered = new List<TkStruct>();
 				AcadBridge.TabOrderCursor cursor = new AcadBridge.TabOrderCursor();
 				// Tab orders are visited from 0 up to the TabOrder of the last element, so the
 				// input must already be sorted by ascending TabOrder. Values with no frames are
 				// skipped.
-				for (cursor.TargetTabOrder = 0; cursor.TargetTabOrder <= i[i.Count - 1].TabOrder; cursor.TargetTabOrder++)
+				for (cursor.TargetTabOrder = 0; cursor.TargetTabOrder <= sheets[sheets.Count - 1].TabOrder; cursor.TargetTabOrder++)
 				{
-					List<TkStruct> collection = new List<TkStruct>();
-					List<TkStruct> list2 = i.FindAll(cursor.MatchesTabOrder);
-					if (list2.Count != 0)
+					List<TkStruct> tabOrdered = new List<TkStruct>();
+					List<TkStruct> remaining = sheets.FindAll(cursor.MatchesTabOrder);
+					if (remaining.Count != 0)
 					{
 						if (BelrevelAcadSettings.AppState.PrintSettings.PrintSortWay < 4)
 						{
-							list2.Sort(new AcadBridge.MaxYComparer());
-							while (list2.Count > 0)
+							remaining.Sort(new AcadBridge.MaxYComparer());
+							while (remaining.Count > 0)
 							{
 								AcadBridge.AscendingGroup rowGroup = new AcadBridge.AscendingGroup();
 								// A row starts from the last frame after the MaxY sort. The loop
 								// then keeps pulling in frames below the row's current reference
 								// until none remain, so a row can grow over several passes.
-								rowGroup.Reference = list2[list2.Count - 1];
-								List<TkStruct> list3 = list2.FindAll(rowGroup.IsSameRow);
-								list2.RemoveAll(rowGroup.IsSameRow);
-								list3.Sort(new AcadBridge.MinYComparer());
-								rowGroup.Reference = list3[0];
-								List<TkStruct> list4 = list2.FindAll(rowGroup.IsBelow);
-								list2.RemoveAll(rowGroup.IsBelow);
-								while (list4.Count > 0)
+								rowGroup.Reference = remaining[remaining.Count - 1];
+								List<TkStruct> row = remaining.FindAll(rowGroup.IsSameRow);
+								remaining.RemoveAll(rowGroup.IsSameRow);
+								row.Sort(new AcadBridge.MinYComparer());
+								rowGroup.Reference = row[0];
+								List<TkStruct> below = remaining.FindAll(rowGroup.IsBelow);
+								remaining.RemoveAll(rowGroup.IsBelow);
+								while (below.Count > 0)
 								{
-									list3.AddRange(list4);
-									list3.Sort(new AcadBridge.MinYComparer());
-									rowGroup.Reference = list3[0];
-									list4 = list2.FindAll(rowGroup.IsBelow);
-									list2.RemoveAll(rowGroup.IsBelow);
+									row.AddRange(below);
+									row.Sort(new AcadBridge.MinYComparer());
+									rowGroup.Reference = row[0];
+									below = remaining.FindAll(rowGroup.IsBelow);
+									remaining.RemoveAll(rowGroup.IsBelow);
 								}
 								// AddRange puts each new row after the earlier ones.
 								// InsertRange(0) puts it in front, which reverses the order of the
@@ -107,74 +107,74 @@ namespace AcadTextTools
 								switch (BelrevelAcadSettings.AppState.PrintSettings.PrintSortWay)
 								{
 								case 0:
-									list3.Sort(new AcadBridge.LeftToRightComparer());
-									collection.AddRange(list3);
+									row.Sort(new AcadBridge.LeftToRightComparer());
+									tabOrdered.AddRange(row);
 									break;
 								case 1:
-									list3.Sort(new AcadBridge.LeftToRightComparer());
-									collection.InsertRange(0, list3);
+									row.Sort(new AcadBridge.LeftToRightComparer());
+									tabOrdered.InsertRange(0, row);
 									break;
 								case 2:
-									list3.Sort(new AcadBridge.ReverseMinXComparer());
-									collection.AddRange(list3);
+									row.Sort(new AcadBridge.ReverseMinXComparer());
+									tabOrdered.AddRange(row);
 									break;
 								case 3:
-									list3.Sort(new AcadBridge.ReverseMinXComparer());
-									collection.InsertRange(0, list3);
+									row.Sort(new AcadBridge.ReverseMinXComparer());
+									tabOrdered.InsertRange(0, row);
 									break;
 								}
 							}
 						}
 						else if (BelrevelAcadSettings.AppState.PrintSettings.PrintSortWay < 8)
 						{
-							list2.Sort(new AcadBridge.MinXComparer());
-							while (list2.Count > 0)
+							remaining.Sort(new AcadBridge.MinXComparer());
+							while (remaining.Count > 0)
 							{
 								AcadBridge.ColumnFilter columnFilter = new AcadBridge.ColumnFilter();
 								// This mirrors the row pass for columns. A column grows rightward
 								// from its last BottomFirst member until no more frames qualify.
-								columnFilter.Reference = list2[0];
-								List<TkStruct> list5 = list2.FindAll(columnFilter.IsSameColumn);
-								list2.RemoveAll(columnFilter.IsSameColumn);
-								list5.Sort(new AcadBridge.BottomFirstComparer());
-								columnFilter.Reference = list5[list5.Count - 1];
-								List<TkStruct> list6 = list2.FindAll(columnFilter.IsRightOf);
-								list2.RemoveAll(columnFilter.IsRightOf);
-								while (list6.Count > 0)
+								columnFilter.Reference = remaining[0];
+								List<TkStruct> column = remaining.FindAll(columnFilter.IsSameColumn);
+								remaining.RemoveAll(columnFilter.IsSameColumn);
+								column.Sort(new AcadBridge.BottomFirstComparer());
+								columnFilter.Reference = column[column.Count - 1];
+								List<TkStruct> rightOf = remaining.FindAll(columnFilter.IsRightOf);
+								remaining.RemoveAll(columnFilter.IsRightOf);
+								while (rightOf.Count > 0)
 								{
-									list5.AddRange(list6);
-									list5.Sort(new AcadBridge.BottomFirstComparer());
-									columnFilter.Reference = list5[list5.Count - 1];
-									list6 = list2.FindAll(columnFilter.IsRightOf);
-									list2.RemoveAll(columnFilter.IsRightOf);
+									column.AddRange(rightOf);
+									column.Sort(new AcadBridge.BottomFirstComparer());
+									columnFilter.Reference = column[column.Count - 1];
+									rightOf = remaining.FindAll(columnFilter.IsRightOf);
+									remaining.RemoveAll(columnFilter.IsRightOf);
 								}
 								switch (BelrevelAcadSettings.AppState.PrintSettings.PrintSortWay)
 								{
 								case 4:
-									list5.Sort(new AcadBridge.MaxYThenMinXComparer());
-									collection.AddRange(list5);
+									column.Sort(new AcadBridge.MaxYThenMinXComparer());
+									tabOrdered.AddRange(column);
 									break;
 								case 5:
-									list5.Sort(new AcadBridge.BottomToTopComparer());
-									collection.AddRange(list5);
+									column.Sort(new AcadBridge.BottomToTopComparer());
+									tabOrdered.AddRange(column);
 									break;
 								case 6:
-									list5.Sort(new AcadBridge.MaxYThenMinXComparer());
-									collection.InsertRange(0, list5);
+									column.Sort(new AcadBridge.MaxYThenMinXComparer());
+									tabOrdered.InsertRange(0, column);
 									break;
 								case 7:
-									list5.Sort(new AcadBridge.BottomToTopComparer());
-									collection.InsertRange(0, list5);
+									column.Sort(new AcadBridge.BottomToTopComparer());
+									tabOrdered.InsertRange(0, column);
 									break;
 								}
 							}
 						}
-						// Only PrintSortWay values 0–7 fill the collection. Other values add no
+						// Only PrintSortWay values 0–7 fill tabOrdered. Other values add no
 						// frames for this tab order.
-						list.AddRange(collection);
+						ordered.AddRange(tabOrdered);
 					}
 				}
-				result = list;
+				result = ordered;
 			}
 			return result;
 		}
