@@ -29,7 +29,7 @@ namespace AcadPlotSettings
     internal partial class AcadInterop
     {
          [MethodImpl(MethodImplOptions.NoInlining)]
-        public static int PlotSelectedTabs(List<CalsaTra.TkStruct> SelTkLst,bool showProgress)
+        public static int PlotSelectedTabs(List<CalsaTra.TkStruct> sheets,bool showProgress)
         {
             SaveSystemVariables();
             object[] cmdArgs = new object[] { SessionState.PrintJob.PrinterName, SessionState.PrintSettings.SavePath, SessionState.PrintJob.PrinterDuplex, SessionState.PrintJob.PrinterColor };
@@ -53,21 +53,21 @@ namespace AcadPlotSettings
             // Decides up front whether more than one document will be produced, so file names get
             // a numeric suffix only when needed. This test must stay in step with the per-page
             // test further down.
-            for (int i2 = 1; i2 <= SelTkLst.Count - 1; i2++)
-                if (SelTkLst[i2].PaperLength != SelTkLst[i2 - 1].PaperLength || SelTkLst[i2].PaperWidth != SelTkLst[i2 - 1].PaperWidth)//纸张大小不一样
+            for (int i2 = 1; i2 <= sheets.Count - 1; i2++)
+                if (sheets[i2].PaperLength != sheets[i2 - 1].PaperLength || sheets[i2].PaperWidth != sheets[i2 - 1].PaperWidth)//纸张大小不一样
                 {
                     NeedMultiFile = true;
                     break;
                 }
-                else if (SelTkLst[i2].TabOrder > 0)
+                else if (sheets[i2].TabOrder > 0)
                 {
                     // A frame with TabOrder 0 is aligned to its own PP1-PP2 direction, so a
                     // following frame is compared against the X axis; a perpendicular direction
                     // means a different orientation and a new document.
-                    if (SelTkLst[i2 - 1].TabOrder == 0)
+                    if (sheets[i2 - 1].TabOrder == 0)
                     {
                         Vector2d v1 = new Vector2d(1, 0);
-                        Vector2d v2 = SelTkLst[i2].PP2 - SelTkLst[i2].PP1;
+                        Vector2d v2 = sheets[i2].PP2 - sheets[i2].PP1;
                         if (v2.IsPerpendicularTo(v1))
                         {
                             NeedMultiFile = true;
@@ -76,8 +76,8 @@ namespace AcadPlotSettings
                     }
                     else
                     {
-                        Vector2d v = SelTkLst[i2].PP2 - SelTkLst[i2].PP1;
-                        if (v.IsPerpendicularTo(SelTkLst[i2 - 1].PP2 - SelTkLst[i2 - 1].PP1))
+                        Vector2d v = sheets[i2].PP2 - sheets[i2].PP1;
+                        if (v.IsPerpendicularTo(sheets[i2 - 1].PP2 - sheets[i2 - 1].PP1))
                         {
                             NeedMultiFile = true;
                             break;
@@ -117,7 +117,7 @@ namespace AcadPlotSettings
                     break;
                 }
 
-                for (int i = 0; i < SelTkLst.Count; i++)
+                for (int i = 0; i < sheets.Count; i++)
                 {
                     if (SessionState.ShowGrid)
                         SendCopyData((IntPtr)0x1DD00, "停止打印");
@@ -134,56 +134,56 @@ namespace AcadPlotSettings
                         }
                         break;
                     }
-                    if (SelTkLst[i].TabOrder >= 0)
+                    if (sheets[i].TabOrder >= 0)
                     {
-                        if (LayoutManager.Current.CurrentLayout != SelTkLst[i].TkLayout)
-                            LayoutManager.Current.CurrentLayout = SelTkLst[i].TkLayout;
+                        if (LayoutManager.Current.CurrentLayout != sheets[i].TkLayout)
+                            LayoutManager.Current.CurrentLayout = sheets[i].TkLayout;
                     }
                     bool DoWinFit = false;
                     // Frames with TabOrder 0 may be rotated; the UCS is moved to PP1 and turned to
                     // the PP1-PP2 angle, and the view is twisted back by the same angle, so the
                     // frame lies axis-aligned on screen and its window can be given in UCS from
                     // the origin.
-                    if (SelTkLst[i].TabOrder == 0)
+                    if (sheets[i].TabOrder == 0)
                     {
-                        Vector3d vx = (new Vector3d(1, 0, 0)).RotateBy((SelTkLst[i].PP2 - SelTkLst[i].PP1).Angle, new Vector3d(0, 0, 1));
-                        Vector3d vy = (new Vector3d(0, 1, 0)).RotateBy((SelTkLst[i].PP2 - SelTkLst[i].PP1).Angle, new Vector3d(0, 0, 1));
+                        Vector3d vx = (new Vector3d(1, 0, 0)).RotateBy((sheets[i].PP2 - sheets[i].PP1).Angle, new Vector3d(0, 0, 1));
+                        Vector3d vy = (new Vector3d(0, 1, 0)).RotateBy((sheets[i].PP2 - sheets[i].PP1).Angle, new Vector3d(0, 0, 1));
                         Matrix3d mat = Matrix3d.AlignCoordinateSystem(new Point3d(0, 0, 0),
                             new Vector3d(1, 0, 0), new Vector3d(0, 1, 0), new Vector3d(0, 0, 1),
-                            new Point3d(SelTkLst[i].PP1.X, SelTkLst[i].PP1.Y, 0),
+                            new Point3d(sheets[i].PP1.X, sheets[i].PP1.Y, 0),
                             vx, vy, new Vector3d(0, 0, 1));
 
                         ed.CurrentUserCoordinateSystem = mat;
                         ViewTableRecord view = GetCurrentView(ed);
-                        view.ViewTwist = -(SelTkLst[i].PP2 - SelTkLst[i].PP1).Angle;
+                        view.ViewTwist = -(sheets[i].PP2 - sheets[i].PP1).Angle;
                         SetCurrentView(ed, view);
                         DoWinFit = true;
                     }
-                    if (SessionState.PrintJob.PaperName.Contains("__") && SelTkLst[i].PaperLength != pagesetlen)
+                    if (SessionState.PrintJob.PaperName.Contains("__") && sheets[i].PaperLength != pagesetlen)
                     {
                         cmdArgs = new object[] {
                             SessionState.PrintJob.PrinterName, //Printer
-                            SelTkLst[i].PaperWidth, //width
-                            SelTkLst[i].PaperLength, //height
+                            sheets[i].PaperWidth, //width
+                            sheets[i].PaperLength, //height
                             SessionState.AcadRelease
                             };
                         CallBelrevelData(new StringBuilder("(command \"_.PAGESETUP\" \"{0}\" \"{1}\" \"m\" \"{2}\" 1 \"\" \"62\" {3})"), ref cmdArgs, cmdArgs.Length);
-                        pagesetlen = SelTkLst[i].PaperLength;
+                        pagesetlen = sheets[i].PaperLength;
                     }
                     // Drawing units per paper millimetre, the larger of the two axes so the frame
                     // fits inside the paper minus margins. Margins are indexed 0,1 for width and
                     // 2,3 for length. For example, a 4200-long frame on 420 mm paper with 10 mm
                     // margins each side gives 4200 / 400 = 10.5. A margin sum equal to the paper
                     // size divides by zero.
-                    double mbscale = Math.Max(SelTkLst[i].Length / (SelTkLst[i].PaperLength - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3]),
-                        SelTkLst[i].Width / (SelTkLst[i].PaperWidth - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]));
+                    double mbscale = Math.Max(sheets[i].Length / (sheets[i].PaperLength - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3]),
+                        sheets[i].Width / (sheets[i].PaperWidth - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]));
                     DBDictionary layoutDict = (DBDictionary)trans.GetObject(db.LayoutDictionaryId, OpenMode.ForRead);
-                    Layout THSLayout = (Layout)trans.GetObject((ObjectId)layoutDict[SelTkLst[i].TkLayout], OpenMode.ForRead);
+                    Layout THSLayout = (Layout)trans.GetObject((ObjectId)layoutDict[sheets[i].TkLayout], OpenMode.ForRead);
                     PlotSettings plotSetting = new PlotSettings(THSLayout.ModelType);
                     PlotSettingsValidator PSV = PlotSettingsValidator.Current;
                     plotSetting.CopyFrom(THSLayout);
                     plotSetting.PlotPlotStyles = true;
-                    PSV.SetPlotConfigurationName(plotSetting, SessionState.PrintJob.PrinterName, SelTkLst[i].CanonicalPaper);
+                    PSV.SetPlotConfigurationName(plotSetting, SessionState.PrintJob.PrinterName, sheets[i].CanonicalPaper);
                     PSV.RefreshLists(plotSetting);
                     if (SessionState.PrintSettings.DefaultPlotStyle)
                     {
@@ -211,23 +211,23 @@ namespace AcadPlotSettings
                     // The window is grown by the margins scaled to drawing units, plus 0.01% of
                     // the frame size, so frame lines on the edge are not clipped.
                     Point2d ptMin = new Point2d(
-                        -SessionState.PrintSettings.TkPageMargin[2] * mbscale - SelTkLst[i].Length * 0.0001,
-                        -SessionState.PrintSettings.TkPageMargin[1] * mbscale - SelTkLst[i].Width * 0.0001);
+                        -SessionState.PrintSettings.TkPageMargin[2] * mbscale - sheets[i].Length * 0.0001,
+                        -SessionState.PrintSettings.TkPageMargin[1] * mbscale - sheets[i].Width * 0.0001);
                     Point2d ptMax = new Point2d(
-                        SessionState.PrintSettings.TkPageMargin[3] * mbscale + SelTkLst[i].Length * 0.0001,
-                        SessionState.PrintSettings.TkPageMargin[0] * mbscale + SelTkLst[i].Width * 0.0001);
+                        SessionState.PrintSettings.TkPageMargin[3] * mbscale + sheets[i].Length * 0.0001,
+                        SessionState.PrintSettings.TkPageMargin[0] * mbscale + sheets[i].Width * 0.0001);
                     if (DoWinFit)
                     {
                         // For aligned frames ptMin is relative to PP1 in the rotated UCS, so the
                         // frame size is added to ptMax before converting; other frames use their
                         // world extents.
                         ptMin = UcsPointToPlotPoint(ptMin);
-                        ptMax = UcsPointToPlotPoint(new Point2d(ptMax.X + SelTkLst[i].Length, ptMax.Y + SelTkLst[i].Width));
+                        ptMax = UcsPointToPlotPoint(new Point2d(ptMax.X + sheets[i].Length, ptMax.Y + sheets[i].Width));
                     }
                     else
                     {
-                        ptMin = WcsPointToViewPoint(new Point2d(SelTkLst[i].MinX + ptMin.X, SelTkLst[i].MinY + ptMin.Y));
-                        ptMax = WcsPointToViewPoint(new Point2d(SelTkLst[i].MaxX + ptMax.X, SelTkLst[i].MaxY + ptMax.Y));
+                        ptMin = WcsPointToViewPoint(new Point2d(sheets[i].MinX + ptMin.X, sheets[i].MinY + ptMin.Y));
+                        ptMax = WcsPointToViewPoint(new Point2d(sheets[i].MaxX + ptMax.X, sheets[i].MaxY + ptMax.Y));
                     }
                     PSV.SetPlotWindowArea(plotSetting, new Extents2d(
                         ptMin.X, ptMin.Y,
@@ -262,18 +262,18 @@ namespace AcadPlotSettings
                         // The progress maximum allows 8 steps per page, though 4 PerformStep calls
                         // are made per page. The dialog runs modally on its own thread so this
                         // loop keeps going.
-                        pProgress = new MelroNix.AcadPrintInPrintProgress(SelTkLst.Count * SessionState.PrintJob.PrintCopies * (5 + 3));
+                        pProgress = new MelroNix.AcadPrintInPrintProgress(sheets.Count * SessionState.PrintJob.PrintCopies * (5 + 3));
                         Thread pProgress_Thread = new Thread(new ParameterizedThreadStart(
                             ShowProgressDialog));
                         pProgress_Thread.Start(pProgress);
                     }
                     if (showProgress)
                     {
-                        pProgress.Label_PrintProgress.Text = ccnt + "/" + (SelTkLst.Count * SessionState.PrintJob.PrintCopies);
+                        pProgress.Label_PrintProgress.Text = ccnt + "/" + (sheets.Count * SessionState.PrintJob.PrintCopies);
                         pProgress.BringToFront();
                     }
                     else
-                        SendCopyData((IntPtr)0x20029, ccnt + "/" + (SelTkLst.Count * SessionState.PrintJob.PrintCopies));
+                        SendCopyData((IntPtr)0x20029, ccnt + "/" + (sheets.Count * SessionState.PrintJob.PrintCopies));
 
                     PIV.Validate(pi);
                     string currFileName;
@@ -311,22 +311,22 @@ namespace AcadPlotSettings
                     // for the very last page, when the next frame's paper size differs, or when
                     // its direction is perpendicular. The next frame wraps to index 0 so a new
                     // copy can continue the same document.
-                    if (ccnt == SessionState.PrintJob.PrintCopies * SelTkLst.Count)
+                    if (ccnt == SessionState.PrintJob.PrintCopies * sheets.Count)
                     {
                         firtdoc = true;
                     }
                     else
                     {
-                        if (SelTkLst[i].PaperLength != SelTkLst[(i + 1) % SelTkLst.Count].PaperLength || SelTkLst[i].PaperWidth != SelTkLst[(i + 1) % SelTkLst.Count].PaperWidth)//纸张大小不一样
+                        if (sheets[i].PaperLength != sheets[(i + 1) % sheets.Count].PaperLength || sheets[i].PaperWidth != sheets[(i + 1) % sheets.Count].PaperWidth)//纸张大小不一样
                         {
                             firtdoc = true;
                         }
-                        else if (SelTkLst[(i + 1) % SelTkLst.Count].TabOrder > 0)
+                        else if (sheets[(i + 1) % sheets.Count].TabOrder > 0)
                         {
-                            if (SelTkLst[i].TabOrder == 0)
+                            if (sheets[i].TabOrder == 0)
                             {
                                 Vector2d v1 = new Vector2d(1, 0);
-                                Vector2d v2 = SelTkLst[(i + 1) % SelTkLst.Count].PP2 - SelTkLst[(i + 1) % SelTkLst.Count].PP1;
+                                Vector2d v2 = sheets[(i + 1) % sheets.Count].PP2 - sheets[(i + 1) % sheets.Count].PP1;
                                 if (v2.IsPerpendicularTo(v1))
                                 {
                                     firtdoc = true;
@@ -336,8 +336,8 @@ namespace AcadPlotSettings
                             }
                             else
                             {
-                                Vector2d v = SelTkLst[(i + 1) % SelTkLst.Count].PP2 - SelTkLst[(i + 1) % SelTkLst.Count].PP1;
-                                if (v.IsPerpendicularTo(SelTkLst[i].PP2 - SelTkLst[i].PP1))
+                                Vector2d v = sheets[(i + 1) % sheets.Count].PP2 - sheets[(i + 1) % sheets.Count].PP1;
+                                if (v.IsPerpendicularTo(sheets[i].PP2 - sheets[i].PP1))
                                 {
                                     firtdoc = true;
                                 }

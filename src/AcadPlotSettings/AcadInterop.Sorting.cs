@@ -16,7 +16,7 @@ namespace AcadPlotSettings
     partial class AcadInterop
     {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static int SortSelection(List<TkStruct> SelTkLst)
+        public static int SortSelection(List<TkStruct> sheets)
         {
             // Sort ways 0 and 1 group frames by TabOrder and order them by position. Any other
             // value orders them by values read from the frames.
@@ -24,17 +24,17 @@ namespace AcadPlotSettings
             {
                 // The second argument is the inverse of ShowGrid, so the grid setting decides how
                 // PlotSelectedTabs treats the list.
-                return PlotSelectedTabs(SortByTabOrderGroups(SelTkLst), !ShowGrid);
+                return PlotSelectedTabs(SortByTabOrderGroups(sheets), !ShowGrid);
             }
 
             List<TkStruct> TkSetList = new List<TkStruct>();
             if (PrintSettings.TkSetWay == 0)
             {
-                TkSetList = LoadTkStructsByPosition(SelTkLst);
+                TkSetList = LoadTkStructsByPosition(sheets);
             }
             else
             {
-                TkSetList = LoadBlockTkStructs(SelTkLst);
+                TkSetList = LoadBlockTkStructs(sheets);
             }
 
             // With the grid shown and AllAcadSort set, the sorted list is only stored in
@@ -49,17 +49,17 @@ namespace AcadPlotSettings
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static List<TkStruct> SortByTabOrderGroups(List<TkStruct> SelTkLst)
+        static List<TkStruct> SortByTabOrderGroups(List<TkStruct> sheets)
         {
-            List<TkStruct> SelTkLst2 = new List<TkStruct>();
+            List<TkStruct> groupedSheets = new List<TkStruct>();
             List<TkStruct> TkRngLst;
             List<TkStruct> n, n1;
             // The upper bound comes from the last element's TabOrder, so the input is expected to
             // be ordered by TabOrder with the highest value last.
-            for (int i = 0; i <= SelTkLst[SelTkLst.Count - 1].TabOrder; i++)
+            for (int i = 0; i <= sheets[sheets.Count - 1].TabOrder; i++)
             {
                 // TabOrder values with no frames give an empty group and are skipped.
-                TkRngLst = SelTkLst.FindAll(delegate (TkStruct TkSut) { return TkSut.TabOrder == i; });
+                TkRngLst = sheets.FindAll(delegate (TkStruct TkSut) { return TkSut.TabOrder == i; });
                 if (TkRngLst.Count > 0)
                 {
                     if (PrintSettings.PrintSortWay == 0)
@@ -92,7 +92,7 @@ namespace AcadPlotSettings
                             n.Sort(new LayoutOrderComparer());
                             n.Reverse();
                             n.Sort(new MinXComparer());
-                            SelTkLst2.AddRange(n);
+                            groupedSheets.AddRange(n);
                         }
                     }
                     else
@@ -124,24 +124,24 @@ namespace AcadPlotSettings
                             n.Sort(new MinXComparer());
                             n.Sort(new LayoutOrderComparer());
                             n.Reverse();
-                            SelTkLst2.AddRange(n);
+                            groupedSheets.AddRange(n);
                         }
                     }
                 }
             }
 
-            return SelTkLst2;
+            return groupedSheets;
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static List<TkStruct> LoadBlockTkStructs(List<TkStruct> SelTkLst)
+        static List<TkStruct> LoadBlockTkStructs(List<TkStruct> sheets)
         {
             Autodesk.AutoCAD.ApplicationServices.Document Doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Autodesk.AutoCAD.DatabaseServices.Transaction Tr = Doc.Database.TransactionManager.StartTransaction();
             List<TkStruct> SortLst = new List<TkStruct>();
-            for (int i = 0; i <= SelTkLst.Count - 1; i++)
+            for (int i = 0; i <= sheets.Count - 1; i++)
             {
-                TkStruct TkSut = SelTkLst[i];
+                TkStruct TkSut = sheets[i];
                 // Each frame gets four fresh empty slots, matching TkSetName[0..3]. Tags that are
                 // not found stay as empty strings.
                 TkSut.TkSetStr = new string[] { "", "", "", "" };
@@ -151,11 +151,11 @@ namespace AcadPlotSettings
                 {
                     Autodesk.AutoCAD.DatabaseServices.LayoutManager.Current.CurrentLayout = TkSut.TkLayout;
                 }
-                Autodesk.AutoCAD.DatabaseServices.DBObject TkDBObj = Tr.GetObject(TkSut.EntId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+                Autodesk.AutoCAD.DatabaseServices.DBObject frameObject = Tr.GetObject(TkSut.EntId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
                 // Objects that are not block references are left out of the result.
-                if (TkDBObj is Autodesk.AutoCAD.DatabaseServices.BlockReference)
+                if (frameObject is Autodesk.AutoCAD.DatabaseServices.BlockReference)
                 {
-                    Autodesk.AutoCAD.DatabaseServices.BlockReference TkBlkRef = (Autodesk.AutoCAD.DatabaseServices.BlockReference)TkDBObj;
+                    Autodesk.AutoCAD.DatabaseServices.BlockReference TkBlkRef = (Autodesk.AutoCAD.DatabaseServices.BlockReference)frameObject;
                     for (int x = 0; x <= TkBlkRef.AttributeCollection.Count - 1; x++)
                     {
                         Autodesk.AutoCAD.DatabaseServices.AttributeReference Attr = (Autodesk.AutoCAD.DatabaseServices.AttributeReference)Tr.GetObject(TkBlkRef.AttributeCollection[x], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
@@ -185,14 +185,14 @@ namespace AcadPlotSettings
         /// frame, measured along PP1-PP2 and PP2-PP3 from the matching corner PP1 to PP4.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static List<TkStruct> LoadTkStructsByPosition(List<TkStruct> SelTkLst)
+        static List<TkStruct> LoadTkStructsByPosition(List<TkStruct> sheets)
         {
             Autodesk.AutoCAD.ApplicationServices.Document Doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Autodesk.AutoCAD.DatabaseServices.Transaction Tr = Doc.Database.TransactionManager.StartTransaction();
             List<TkStruct> SortLst = new List<TkStruct>();
-            for (int i = 0; i <= SelTkLst.Count - 1; i++)
+            for (int i = 0; i <= sheets.Count - 1; i++)
             {
-                TkStruct TkSut = SelTkLst[i];
+                TkStruct TkSut = sheets[i];
                 TkSut.TkSetStr = new string[] { "", "", "", "" };
                 if (Autodesk.AutoCAD.DatabaseServices.LayoutManager.Current.CurrentLayout != TkSut.TkLayout)
                 {
