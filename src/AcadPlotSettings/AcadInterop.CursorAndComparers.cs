@@ -153,22 +153,22 @@ namespace AcadPlotSettings
             {
             // The handle read from offset 32 of the drawing view is the window drawn on; GetDC is
             // asked for a device context of that window on every pass.
-            IntPtr HandleMV = Marshal.ReadIntPtr(GetAcadDwgView(), 32);
+            IntPtr drawingViewHandle = Marshal.ReadIntPtr(GetAcadDwgView(), 32);
 
-            IntPtr MVWndProcPtr = WindowMessaging.NativeMethods.GetDC(HandleMV);
+            IntPtr deviceContext = WindowMessaging.NativeMethods.GetDC(drawingViewHandle);
 
-            WindowMessaging.NativeMethods.SelectObject(MVWndProcPtr, hFont);
-            WindowMessaging.NativeMethods.SetTextColor(MVWndProcPtr, 0x888888);
+            WindowMessaging.NativeMethods.SelectObject(deviceContext, hFont);
+            WindowMessaging.NativeMethods.SetTextColor(deviceContext, 0x888888);
             // Mode 1 leaves the background transparent, so only the grey glyphs are drawn over the
             // drawing.
-            WindowMessaging.NativeMethods.SetBkMode(MVWndProcPtr, 1);
+            WindowMessaging.NativeMethods.SetBkMode(deviceContext, 1);
 
-            Point CursorPos = Cursor.Position;
+            Point cursorPosition = Cursor.Position;
             // The screen cursor position is converted to client coordinates so the message appears
             // at the pointer.
-            WindowMessaging.NativeMethods.ScreenToClient(HandleMV, ref CursorPos);
+            WindowMessaging.NativeMethods.ScreenToClient(drawingViewHandle, ref cursorPosition);
 
-            WindowMessaging.NativeMethods.TextOut(MVWndProcPtr, CursorPos.X, CursorPos.Y, new StringBuilder(SessionState.LastMessage), SessionState.LastMessage.Length * 2);
+            WindowMessaging.NativeMethods.TextOut(deviceContext, cursorPosition.X, cursorPosition.Y, new StringBuilder(SessionState.LastMessage), SessionState.LastMessage.Length * 2);
             }
 
             // The status text is redrawn about twice a second; while no work runs, the loop only
