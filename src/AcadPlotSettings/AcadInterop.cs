@@ -176,8 +176,8 @@ namespace AcadPlotSettings
             {
                 // GetMethod returns null when the name is not found on the editor type, and the
                 // Invoke on the next line then throws.
-                System.Reflection.MethodInfo MethodInfomethod = (editor.GetType().GetMethod((ResourceStrings.StringTable.Get((7080)))));
-                view = (Autodesk.AutoCAD.DatabaseServices.ViewTableRecord)(MethodInfomethod.Invoke(editor, null));
+                System.Reflection.MethodInfo method = editor.GetType().GetMethod(ResourceStrings.StringTable.Get(7080));
+                view = (Autodesk.AutoCAD.DatabaseServices.ViewTableRecord)(method.Invoke(editor, null));
             }
             return view;
         }
@@ -192,8 +192,8 @@ namespace AcadPlotSettings
             }
             else
             {
-                System.Reflection.MethodInfo MethodInfomethod = (editor.GetType().GetMethod((ResourceStrings.StringTable.Get((7112)))));
-                MethodInfomethod.Invoke(editor, new object[] { view });
+                System.Reflection.MethodInfo method = editor.GetType().GetMethod(ResourceStrings.StringTable.Get(7112));
+                method.Invoke(editor, new object[] { view });
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
