@@ -299,7 +299,7 @@ namespace AcadPlotSettings
 													}
 													else
 													{
-														BlockAttr blockAttr = SessionState.BlockAttributes.Find(delegate (BlockAttr attr) { return attr.BlockName == ((SymbolTableRecord)blockRecord).Name; });
+														BlockAttr blockAttr = SessionState.BlockAttributes.Find(delegate (BlockAttr attr) { return attr.BlockName == blockRecord.Name; });
 														if (blockAttr.BlockName != null)
 														{
 															if (!blockAttr.IsTk)
@@ -487,7 +487,7 @@ namespace AcadPlotSettings
 																else
 																{
 																	BlockAttr emptyBlock = new BlockAttr();
-																	emptyBlock.BlockName = ((SymbolTableRecord)blockRecord).Name;
+																	emptyBlock.BlockName = blockRecord.Name;
 																	emptyBlock.IsTk = false;
 																	SessionState.BlockAttributes.Add(emptyBlock);
 																}
@@ -612,7 +612,7 @@ namespace AcadPlotSettings
 																	else
 																	{
 																		BlockAttr rejectedBlock = new BlockAttr();
-																		rejectedBlock.BlockName = ((SymbolTableRecord)blockRecord).Name;
+																		rejectedBlock.BlockName = blockRecord.Name;
 																		rejectedBlock.IsTk = false;
 																		SessionState.BlockAttributes.Add(rejectedBlock);
 																	}
@@ -633,7 +633,7 @@ namespace AcadPlotSettings
 																	else
 																	{
 																		BlockAttr titleBlock = new BlockAttr();
-																		titleBlock.BlockName = ((SymbolTableRecord)blockRecord).Name;
+																		titleBlock.BlockName = blockRecord.Name;
 																		titleBlock.MinPt = minPt;
 																		titleBlock.MaxPt = maxPt;
 																		titleBlock.IsTk = true;
@@ -918,7 +918,7 @@ namespace AcadPlotSettings
 							continue;
 						}
 						Line line = (Line)lineObject;
-						BlockTableRecord lineOwner = (BlockTableRecord)tr.GetObject(((Entity)line).BlockId, OpenMode.ForRead);
+						BlockTableRecord lineOwner = (BlockTableRecord)tr.GetObject(line.BlockId, OpenMode.ForRead);
 						Layout lineLayout = (Layout)tr.GetObject(lineOwner.LayoutId, OpenMode.ForRead);
 						if (SessionState.PrintSettings.PrintRange == 3)
 						{
@@ -952,7 +952,7 @@ namespace AcadPlotSettings
 								continue;
 							}
 						}
-						LayerTableRecord lineLayer = (LayerTableRecord)tr.GetObject(((Entity)line).LayerId, OpenMode.ForRead);
+						LayerTableRecord lineLayer = (LayerTableRecord)tr.GetObject(line.LayerId, OpenMode.ForRead);
 						if (lineLayer.IsOff || lineLayer.IsFrozen)
 						{
 							pendingIds.RemoveAt(0);

@@ -456,7 +456,7 @@ internal partial class AcadBridge
                                                             }
                                                             else
                                                             {
-                                                                blockInfo.acBlockName = ((SymbolTableRecord)blockRecord).Name.ToLower();
+                                                                blockInfo.acBlockName = blockRecord.Name.ToLower();
                                                             }
 
                                                             // TkName holds one name fragment per line, compared
@@ -577,7 +577,7 @@ internal partial class AcadBridge
                                                                         // Remembered so that layer-0 entities inside the
                                                                         // nested block can follow the right parent layer
                                                                         // below.
-                                                                        if (((SymbolTableRecord)subLayer).Name == "0")
+                                                                        if (subLayer.Name == "0")
                                                                         {
                                                                             nestedOnLayerZero = true;
                                                                         }
@@ -618,7 +618,7 @@ internal partial class AcadBridge
                                                                                     // otherwise the nested insert's layer. Frozen
                                                                                     // parents were already skipped above, so only the
                                                                                     // off state is tested for them.
-                                                                                    if (((SymbolTableRecord)subLayer).Name == "0")
+                                                                                    if (subLayer.Name == "0")
                                                                                     {
                                                                                         visible = nestedOnLayerZero ? !insertLayerOff : !nestedLayerOff;
                                                                                     }
@@ -2964,7 +2964,7 @@ internal partial class AcadBridge
                 Point2d pt3 = candidates[0].PP3;
                 Point2d pt4 = candidates[0].PP4;
                 Polyline outlinePolyline = new Polyline();
-                ((Entity)outlinePolyline).SetDatabaseDefaults();
+                outlinePolyline.SetDatabaseDefaults();
                 outlinePolyline.AddVertexAt(0, pt1, 0.0, 0.0, 0.0);
                 outlinePolyline.AddVertexAt(1, pt2, 0.0, 0.0, 0.0);
                 outlinePolyline.AddVertexAt(2, pt3, 0.0, 0.0, 0.0);
@@ -2975,10 +2975,10 @@ internal partial class AcadBridge
                 // The four corners become a closed polyline and then a Region, so areas and
                 // intersections can be computed. A candidate whose region is null is discarded.
                 Region region = Region.CreateFromCurves(collection)[0] as Region;
-                ((DisposableWrapper)collection).Dispose();
+                collection.Dispose();
                 if (region.IsNull)
                 {
-                    ((DisposableWrapper)region).Dispose();
+                    region.Dispose();
                     candidates.RemoveAt(0);
                 }
                 else
@@ -3001,14 +3001,14 @@ internal partial class AcadBridge
                                 DBObjectCollection collection2 = new DBObjectCollection();
                                 collection2.Add(outlinePolyline);
                                 region = (Region.CreateFromCurves(collection2)[0] as Region);
-                                ((DisposableWrapper)collection2).Dispose();
+                                collection2.Dispose();
                             }
                             Point2d otherPt1 = others[otherIndex].PP1;
                             Point2d otherPt2 = others[otherIndex].PP2;
                             Point2d otherPt3 = others[otherIndex].PP3;
                             Point2d otherPt4 = others[otherIndex].PP4;
                             Polyline otherPolyline = new Polyline();
-                            ((Entity)otherPolyline).SetDatabaseDefaults();
+                            otherPolyline.SetDatabaseDefaults();
                             otherPolyline.AddVertexAt(0, otherPt1, 0.0, 0.0, 0.0);
                             otherPolyline.AddVertexAt(1, otherPt2, 0.0, 0.0, 0.0);
                             otherPolyline.AddVertexAt(2, otherPt3, 0.0, 0.0, 0.0);
@@ -3017,11 +3017,11 @@ internal partial class AcadBridge
                             DBObjectCollection collection3 = new DBObjectCollection();
                             collection3.Add(otherPolyline);
                             Region otherRegion = (Region.CreateFromCurves(collection3)[0] as Region);
-                            ((DisposableWrapper)otherPolyline).Dispose();
-                            ((DisposableWrapper)collection3).Dispose();
+                            otherPolyline.Dispose();
+                            collection3.Dispose();
                             if (otherRegion.IsNull)
                             {
-                                ((DisposableWrapper)otherRegion).Dispose();
+                                otherRegion.Dispose();
                                 candidates.RemoveAt(otherIndex);
                             }
                             else
@@ -3032,12 +3032,12 @@ internal partial class AcadBridge
                                 otherRegion.BooleanOperation(BooleanOperationType.BoolIntersect, region);
                                 if (otherRegion.IsNull)
                                 {
-                                    ((DisposableWrapper)otherRegion).Dispose();
+                                    otherRegion.Dispose();
                                 }
                                 else
                                 {
                                     double commonArea = otherRegion.Area;
-                                    ((DisposableWrapper)otherRegion).Dispose();
+                                    otherRegion.Dispose();
                                     // Overlap counts only above a thousandth of either area. If
                                     // the common part is all of candidates[0] (within 0.1%),
                                     // candidates[0] lies inside the other and is dropped. If it is
@@ -3072,8 +3072,8 @@ internal partial class AcadBridge
                             }
                         }
                     }
-                    ((DisposableWrapper)outlinePolyline).Dispose();
-                    ((DisposableWrapper)region).Dispose();
+                    outlinePolyline.Dispose();
+                    region.Dispose();
                     if (!removedFirst)
                     {
                         TkStruct frame;
