@@ -86,7 +86,7 @@ namespace AcadPlotSettings
                 }
             MelroNix.AcadPrintInPrintProgress pProgress = null;
             PlotEngine engine = null;
-            bool firtdoc = true;
+            bool documentBreak = true;
             // Counter for the "_001", "_002" suffix; starts at 1 and rises once per document
             // begun.
             int i5 = 1;
@@ -105,14 +105,14 @@ namespace AcadPlotSettings
                 {
                     // If a document is still open when stopping, it is ended and the engine
                     // disposed before leaving, so the plot engine is not left mid-job.
-                    if (!firtdoc)
+                    if (!documentBreak)
                     {
                         engine.EndDocument(null);
                         cmdArgs = new object[] { "N" };
                         CallBelrevelData(new StringBuilder("(command \"-PLOT\" \"{0}\")"), ref cmdArgs, cmdArgs.Length);
                         engine.EndPlot(null);
                         engine.Dispose();
-                        firtdoc = true;
+                        documentBreak = true;
                     }
                     break;
                 }
@@ -123,14 +123,14 @@ namespace AcadPlotSettings
                         SendCopyData((IntPtr)0x1DD00, "停止打印");
                     if (SessionState.StopRequested)
                     {
-                        if (!firtdoc)
+                        if (!documentBreak)
                         {
                             engine.EndDocument(null);
                             cmdArgs = new object[] { "N" };
                             CallBelrevelData(new StringBuilder("(command \"-PLOT\" \"{0}\")"), ref cmdArgs, cmdArgs.Length);
                             engine.EndPlot(null);
                             engine.Dispose();
-                            firtdoc = true;
+                            documentBreak = true;
                         }
                         break;
                     }
@@ -277,7 +277,7 @@ namespace AcadPlotSettings
 
                     PIV.Validate(pi);
                     string currFileName;
-                    if (firtdoc)
+                    if (documentBreak)
                     {
                         // Document name is the drawing name, with "_001" and so on added when
                         // several documents are expected; with PrintToFile it is written to
@@ -307,19 +307,19 @@ namespace AcadPlotSettings
                         }
                         i5++;
                     }
-                    // After this page firtdoc means "last page of the current document": it is set
+                    // After this page documentBreak means "last page of the current document": it is set
                     // for the very last page, when the next frame's paper size differs, or when
                     // its direction is perpendicular. The next frame wraps to index 0 so a new
                     // copy can continue the same document.
                     if (ccnt == SessionState.PrintJob.PrintCopies * sheets.Count)
                     {
-                        firtdoc = true;
+                        documentBreak = true;
                     }
                     else
                     {
                         if (sheets[i].PaperLength != sheets[(i + 1) % sheets.Count].PaperLength || sheets[i].PaperWidth != sheets[(i + 1) % sheets.Count].PaperWidth)//纸张大小不一样
                         {
-                            firtdoc = true;
+                            documentBreak = true;
                         }
                         else if (sheets[(i + 1) % sheets.Count].TabOrder > 0)
                         {
@@ -329,29 +329,29 @@ namespace AcadPlotSettings
                                 Vector2d v2 = sheets[(i + 1) % sheets.Count].PP2 - sheets[(i + 1) % sheets.Count].PP1;
                                 if (v2.IsPerpendicularTo(v1))
                                 {
-                                    firtdoc = true;
+                                    documentBreak = true;
                                 }
                                 else
-                                    firtdoc = false;
+                                    documentBreak = false;
                             }
                             else
                             {
                                 Vector2d v = sheets[(i + 1) % sheets.Count].PP2 - sheets[(i + 1) % sheets.Count].PP1;
                                 if (v.IsPerpendicularTo(sheets[i].PP2 - sheets[i].PP1))
                                 {
-                                    firtdoc = true;
+                                    documentBreak = true;
                                 }
                                 else
-                                    firtdoc = false;
+                                    documentBreak = false;
                             }
                         }
                         else
-                            firtdoc = false;
+                            documentBreak = false;
                     }
                     Autodesk.AutoCAD.PlottingServices.PlotPageInfo ppi = new Autodesk.AutoCAD.PlottingServices.PlotPageInfo();
                     // The last-page flag passed here must match whether EndDocument follows below,
                     // or the engine sequence breaks.
-                    engine.BeginPage(ppi, pi, firtdoc, null);
+                    engine.BeginPage(ppi, pi, documentBreak, null);
                     if (showProgress)
                         pProgress.ProgressBar_Progress.PerformStep();
                     engine.BeginGenerateGraphics(null);
@@ -363,9 +363,9 @@ namespace AcadPlotSettings
                     engine.EndPage(null);
                     if (showProgress)
                         pProgress.ProgressBar_Progress.PerformStep();
-                    // Closing the document here leaves firtdoc true, so the next page begins a new
+                    // Closing the document here leaves documentBreak true, so the next page begins a new
                     // engine and document.
-                    if (firtdoc)
+                    if (documentBreak)
                     {
                         engine.EndDocument(null);
                         engine.EndPlot(null);
