@@ -89,7 +89,7 @@ namespace AcadPlotSettings
             bool documentBreak = true;
             // Counter for the "_001", "_002" suffix; starts at 1 and rises once per document
             // begun.
-            int i5 = 1;
+            int documentNumber = 1;
             // Paper length last sent to PAGESETUP; 0 means none yet, so the first frame with a
             // "__" paper name always triggers it.
             int pagesetlen = 0;
@@ -284,7 +284,7 @@ namespace AcadPlotSettings
                         // SavePath using the plotter's default extension.
                         currFileName = Path.GetFileNameWithoutExtension(doc.Name);
                         if (NeedMultiFile)
-                            currFileName += "_"+ i5.ToString("000");
+                            currFileName += "_"+ documentNumber.ToString("000");
                         cmdArgs = new object[] { currFileName };
                         CallBelrevelData(new StringBuilder("(command \"-PLOT\" \"N\" \"{0}\" \"\")"), ref cmdArgs, cmdArgs.Length);
                         engine = PlotFactory.CreatePublishEngine();
@@ -305,7 +305,7 @@ namespace AcadPlotSettings
                                     false, ""
                                     );
                         }
-                        i5++;
+                        documentNumber++;
                     }
                     // After this page documentBreak means "last page of the current document": it is set
                     // for the very last page, when the next frame's paper size differs, or when
