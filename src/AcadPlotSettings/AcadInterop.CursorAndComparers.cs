@@ -81,27 +81,27 @@ namespace AcadPlotSettings
             {
                 acDBText.TextString = acEnt.TextString.TrimEnd();
 
-                Extents3d rangeorg = new Extents3d();
+                Extents3d paddedExtents = new Extents3d();
                 if ((SessionState.AcadRelease <= 162))
                 {
-                    rangeorg = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7818)).GetValue(acDBText, null);
+                    paddedExtents = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7818)).GetValue(acDBText, null);
                 }
                 else if ((SessionState.AcadRelease <= 172))
                 {
-                    rangeorg = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7844)).GetValue(acDBText, null);
+                    paddedExtents = (Extents3d)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7844)).GetValue(acDBText, null);
                 }
                 else
                 {
-                    rangeorg = ((Nullable<Extents3d>)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7880)).GetValue(acDBText, null)).Value;
+                    paddedExtents = ((Nullable<Extents3d>)acDBText.GetType().GetProperty(ResourceStrings.StringTable.Get(7880)).GetValue(acDBText, null)).Value;
                 }
 
 
                 {
-                    Point3d pt2 = rangeorg.MaxPoint;
+                    Point3d pt2 = paddedExtents.MaxPoint;
                     // sepLn is the width the leading spaces add: the left-trimmed-only measure
                     // minus the fully trimmed one. Example: 30 wide with spaces, 22 without, so
                     // the box shifts right by 8.
-                    double sepLn = pt2.X - rangeorg.MinPoint.X - (ext.MaxPoint.X - ext.MinPoint.X);
+                    double sepLn = pt2.X - paddedExtents.MinPoint.X - (ext.MaxPoint.X - ext.MinPoint.X);
                     pMin = new Point3d(sepLn + ext.MinPoint.X, ext.MinPoint.Y, 0);
                     pMax = new Point3d(sepLn + ext.MaxPoint.X, ext.MaxPoint.Y, 0);
                 }
@@ -117,24 +117,24 @@ namespace AcadPlotSettings
 
             {
                 // Transformar para coordenadas do UCS atual
-                Matrix3d ucstrans = Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem;
+                Matrix3d ucsToWorld = Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem;
                 // The inverse of the current user coordinate system takes the world points into
                 // that system, so the returned box lines up with the user's axes.
-                pMin = pMin.TransformBy(ucstrans.Inverse());
+                pMin = pMin.TransformBy(ucsToWorld.Inverse());
                 pMax = pMax.TransformBy(Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem.Inverse());
 
                 // Recrie a caixa envolvente baseda na rotacao
-                Point3d minres = pMin;
+                Point3d firstCorner = pMin;
                 // Rotation can swap which corner is lower or further left, so the box is rebuilt
                 // from the smaller and larger coordinates of the two corners, and Z is set to
                 // zero.
-                pMin = new Point3d(Math.Min(minres.X, pMax.X), Math.Min(minres.Y, pMax.Y), 0);
-                pMax = new Point3d(Math.Max(minres.X, pMax.X), Math.Max(minres.Y, pMax.Y), 0);
+                pMin = new Point3d(Math.Min(firstCorner.X, pMax.X), Math.Min(firstCorner.Y, pMax.Y), 0);
+                pMax = new Point3d(Math.Max(firstCorner.X, pMax.X), Math.Max(firstCorner.Y, pMax.Y), 0);
 
-                Extents3d extres = new Extents3d();
-                extres.Set(pMin, pMax);
+                Extents3d result = new Extents3d();
+                result.Set(pMin, pMax);
 
-                return extres;
+                return result;
             }
         }
 
