@@ -180,37 +180,37 @@ namespace AcadTextTools
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static Extents3d GetTextExtents(DBText i)
+		private static Extents3d GetTextExtents(DBText text)
 		{
 			// The copy sits at the origin with a Z normal, so its extents are in the text's own
 			// unrotated frame. Position and rotation are applied afterwards.
 			DBText dbtext = new DBText();
 			dbtext.Normal = Vector3d.ZAxis;
 			dbtext.Position = Point3d.Origin;
-			dbtext.TextString = i.TextString.Trim();
+			dbtext.TextString = text.TextString.Trim();
 			// The property copied through reflection, and the extents property read below, depend
 			// on AcadRelease.
 			if (BelrevelAcadSettings.AppState.AcadRelease <= 172)
 			{
 				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.Get(2606));
-				i.GetType().GetProperty(StringTable.StringTable.Get(2606));
-				property.SetValue(dbtext, property.GetValue(i, null), null);
+				text.GetType().GetProperty(StringTable.StringTable.Get(2606));
+				property.SetValue(dbtext, property.GetValue(text, null), null);
 			}
 			else
 			{
 				System.Reflection.PropertyInfo property = dbtext.GetType().GetProperty(StringTable.StringTable.Get(2628));
-				i.GetType().GetProperty(StringTable.StringTable.Get(2628));
-				property.SetValue(dbtext, property.GetValue(i, null), null);
+				text.GetType().GetProperty(StringTable.StringTable.Get(2628));
+				property.SetValue(dbtext, property.GetValue(text, null), null);
 			}
-			dbtext.LineWeight = i.LineWeight;
-			dbtext.Thickness = i.Thickness;
-			dbtext.HorizontalMode = i.HorizontalMode;
-			dbtext.VerticalMode = i.VerticalMode;
-			dbtext.Height = i.Height;
-			dbtext.WidthFactor = i.WidthFactor;
-			dbtext.IsMirroredInX = i.IsMirroredInX;
-			dbtext.IsMirroredInY = i.IsMirroredInY;
-			dbtext.Oblique = i.Oblique;
+			dbtext.LineWeight = text.LineWeight;
+			dbtext.Thickness = text.Thickness;
+			dbtext.HorizontalMode = text.HorizontalMode;
+			dbtext.VerticalMode = text.VerticalMode;
+			dbtext.Height = text.Height;
+			dbtext.WidthFactor = text.WidthFactor;
+			dbtext.IsMirroredInX = text.IsMirroredInX;
+			dbtext.IsMirroredInY = text.IsMirroredInY;
+			dbtext.Oblique = text.Oblique;
 			Extents3d extents3d = default(Extents3d);
 			if (BelrevelAcadSettings.AppState.AcadRelease <= 162)
 			{
@@ -224,45 +224,45 @@ namespace AcadTextTools
 			{
 				extents3d = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1792)).GetValue(dbtext, null)).Value;
 			}
-			Point3d point3d = extents3d.MinPoint;
-			Point3d point3d2 = extents3d.MaxPoint;
+			Point3d minPoint = extents3d.MinPoint;
+			Point3d maxPoint = extents3d.MaxPoint;
 			// Leading whitespace is dropped by Trim, so the box is shifted right by the width it
 			// adds. For example, if the trimmed text is 10 wide and the text with leading spaces
 			// is 14 wide, both corners move 4 units in X.
-			if (i.TextString != i.TextString.TrimStart(new char[0]))
+			if (text.TextString != text.TextString.TrimStart(new char[0]))
 			{
-				dbtext.TextString = i.TextString.TrimEnd(new char[0]);
-				Extents3d extents3d2;
+				dbtext.TextString = text.TextString.TrimEnd(new char[0]);
+				Extents3d paddedExtents;
 				if (BelrevelAcadSettings.AppState.AcadRelease <= 162)
 				{
-					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1730)).GetValue(dbtext, null);
+					paddedExtents = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1730)).GetValue(dbtext, null);
 				}
 				else if (BelrevelAcadSettings.AppState.AcadRelease <= 172)
 				{
-					extents3d2 = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1756)).GetValue(dbtext, null);
+					paddedExtents = (Extents3d)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1756)).GetValue(dbtext, null);
 				}
 				else
 				{
-					extents3d2 = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1792)).GetValue(dbtext, null)).Value;
+					paddedExtents = ((Extents3d?)dbtext.GetType().GetProperty(StringTable.StringTable.Get(1792)).GetValue(dbtext, null)).Value;
 				}
-				double num = extents3d2.MaxPoint.X - extents3d2.MinPoint.X - (extents3d.MaxPoint.X - extents3d.MinPoint.X);
-				point3d = new Point3d(num + extents3d.MinPoint.X, extents3d.MinPoint.Y, 0.0);
-				point3d2 = new Point3d(num + extents3d.MaxPoint.X, extents3d.MaxPoint.Y, 0.0);
+				double leadingWidth = paddedExtents.MaxPoint.X - paddedExtents.MinPoint.X - (extents3d.MaxPoint.X - extents3d.MinPoint.X);
+				minPoint = new Point3d(leadingWidth + extents3d.MinPoint.X, extents3d.MinPoint.Y, 0.0);
+				maxPoint = new Point3d(leadingWidth + extents3d.MaxPoint.X, extents3d.MaxPoint.Y, 0.0);
 			}
 			// Corners are rotated about the text's origin and then placed on the text's own plane.
-			Plane plane = new Plane(i.Position, i.Normal);
-			point3d = plane.EvaluatePoint(point3d.Convert2d(new Plane()).RotateBy(i.Rotation, Point2d.Origin));
-			point3d2 = plane.EvaluatePoint(point3d2.Convert2d(new Plane()).RotateBy(i.Rotation, Point2d.Origin));
+			Plane plane = new Plane(text.Position, text.Normal);
+			minPoint = plane.EvaluatePoint(minPoint.Convert2d(new Plane()).RotateBy(text.Rotation, Point2d.Origin));
+			maxPoint = plane.EvaluatePoint(maxPoint.Convert2d(new Plane()).RotateBy(text.Rotation, Point2d.Origin));
 			// The result is expressed in the current UCS, not WCS.
-			point3d = point3d.TransformBy(Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem.Inverse());
-			point3d2 = point3d2.TransformBy(Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem.Inverse());
-			Point3d point3d3 = point3d;
+			minPoint = minPoint.TransformBy(Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem.Inverse());
+			maxPoint = maxPoint.TransformBy(Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem.Inverse());
+			Point3d firstCorner = minPoint;
 			// Rotation and the UCS change can swap the corners, so the minimum and maximum are
 			// taken again. Z is flattened to 0.
-			point3d = new Point3d(Math.Min(point3d3.X, point3d2.X), Math.Min(point3d3.Y, point3d2.Y), 0.0);
-			point3d2 = new Point3d(Math.Max(point3d3.X, point3d2.X), Math.Max(point3d3.Y, point3d2.Y), 0.0);
+			minPoint = new Point3d(Math.Min(firstCorner.X, maxPoint.X), Math.Min(firstCorner.Y, maxPoint.Y), 0.0);
+			maxPoint = new Point3d(Math.Max(firstCorner.X, maxPoint.X), Math.Max(firstCorner.Y, maxPoint.Y), 0.0);
 			extents3d = default(Extents3d);
-			extents3d.Set(point3d, point3d2);
+			extents3d.Set(minPoint, maxPoint);
 			return extents3d;
 		}
 	}
