@@ -69,7 +69,7 @@ namespace MelroNix
 		/// <summary>
 		/// 拖动窗口(按到标题栏上)
 		/// </summary>
-		private void ttlSetWay_MouseDown(object i, MouseEventArgs o)
+		private void lblSure_MouseDown(object sender, MouseEventArgs e)
 		{
 			WindowMessaging.NativeMethods.ReleaseCapture();
 			// The form has no border, so this label serves as the title bar. Mouse capture is
@@ -79,7 +79,7 @@ namespace MelroNix
 		/// <summary>
 		/// 拖动窗口(按到尾端小窗口上)
 		/// </summary>
-		private void pnlSetWayOVer_MouseDown(object i, MouseEventArgs o)
+		private void pnlBottom_MouseDown(object sender, MouseEventArgs e)
 		{
 			WindowMessaging.NativeMethods.ReleaseCapture();
 			WindowMessaging.NativeMethods.SendMessage(this.Handle, 274,61458, 0);
@@ -87,7 +87,7 @@ namespace MelroNix
 		/// <summary>
 		/// 变暗(关闭键)
 		/// </summary>
-		private void oKBttn_MouseMove(object i, MouseEventArgs o)
+		private void lblCancel_MouseMove(object sender, MouseEventArgs e)
 		{
 			// The hover colour comes from the same ColorScheme index as the form colours set in
 			// the constructor.
@@ -96,7 +96,7 @@ namespace MelroNix
 		/// <summary>
 		/// 还原(关闭键)
 		/// </summary>
-		private void oKBttn_MouseLeave(object i, EventArgs o)
+		private void lblCancel_MouseLeave(object sender, EventArgs e)
 		{
 			// This restores the scheme background that the constructor applied to the form.
 			lblCancel.BackColor = this.BackColor;
@@ -104,7 +104,7 @@ namespace MelroNix
 		/// <summary>
 		/// 关闭窗口
 		/// </summary>
-		private void oBttn_Click(object i, EventArgs o)
+		private void lblCancel_Click(object sender, EventArgs e)
 		{
 			this.Close();
 		}
@@ -203,7 +203,7 @@ namespace MelroNix
 		/// <summary>
 		/// 自定义显示保存方案
 		/// </summary>
-		private void cmbSetWay_SelectedIndexChanged(object i, EventArgs o)
+		private void cmbTkSkew_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// This keeps the tab page in step with the combo. Both have three entries, and setting
 			// the same index again raises no further event, so the pair of handlers stops after
@@ -288,9 +288,9 @@ namespace MelroNix
 		/// <summary>
 		/// 随选择框窗口切换
 		/// </summary>
-		private void cmbTkSkew_SelectedIndexChanged(object i, EventArgs o)
+		private void tabBody_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// This is the reverse direction of cmbSetWay_SelectedIndexChanged and keeps combo and
+			// This is the reverse direction of cmbTkSkew_SelectedIndexChanged and keeps combo and
 			// tab indices equal.
 			cmbTkSkew.SelectedIndex = tabBody.SelectedIndex;
 		}
@@ -298,46 +298,46 @@ namespace MelroNix
 		/// <summary>
 		/// 数字
 		/// </summary>
-		private void HanderKeyPress(object i, KeyPressEventArgs o)
+		private void txbLenght_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			//按下的不是退格键，且不是数字，则不接受键入
-			if (o.KeyChar != 8 && !Char.IsDigit(o.KeyChar))
+			if (e.KeyChar != 8 && !Char.IsDigit(e.KeyChar))
 			{
 				// Minus signs and decimal points are rejected too, so only whole non-negative
 				// numbers can be typed.
-				o.Handled = true;
+				e.Handled = true;
 			}
 		}
 		/// <summary>
 		/// 数字(宽度)
 		/// </summary>
-		private void HighKeyPress(object i, KeyPressEventArgs o)
+		private void txbHigh_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (o.KeyChar != 8 && !Char.IsDigit(o.KeyChar))
+			if (e.KeyChar != 8 && !Char.IsDigit(e.KeyChar))
 			{
-				o.Handled = true;
+				e.Handled = true;
 			}
 		}
 		/// <summary>
 		/// 数字及小数点(表格)
 		/// </summary>
-		private void HanderMiddleKeyPress(object i, KeyPressEventArgs o)
+		private void PointCell_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			// '.' is let through for decimals. A minus sign is not, so coordinates typed by hand
 			// cannot be negative.
-			if (o.KeyChar != 8 && !Char.IsDigit(o.KeyChar) && o.KeyChar != '.')
+			if (e.KeyChar != 8 && !Char.IsDigit(e.KeyChar) && e.KeyChar != '.')
 			{
-				o.Handled = true;
+				e.Handled = true;
 			}
 		}
 		/// <summary>
 		/// 编辑单元格时限制输入
 		/// </summary>
-		private void oMime_EditingControlShowing(object i, DataGridViewEditingControlShowingEventArgs o)
+		private void dgvPoints_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
 		{
 			// Only dgvPoints is wired to this event, so the filter applies to its editable
 			// coordinate columns.
-			o.Control.KeyPress += new KeyPressEventHandler(HanderMiddleKeyPress);
+			e.Control.KeyPress += new KeyPressEventHandler(PointCell_KeyPress);
 		}
 
 		#endregion
@@ -345,7 +345,7 @@ namespace MelroNix
 		/// <summary>
 		/// 在图中点选图幅及各绘图幅的坐标
 		/// </summary>
-		private void oBttn_Click_1(object i, EventArgs o)
+		private void btnSelf_Click(object sender, EventArgs e)
 		{
 			// Both forms are hidden so points can be picked in the drawing. Every return path must
 			// show both again.
@@ -645,7 +645,7 @@ namespace MelroNix
 			this.tabBody.SelectedIndex = 0;
 			this.tabBody.Size = new System.Drawing.Size(290, 241);
 			this.tabBody.TabIndex = 1;
-			this.tabBody.SelectedIndexChanged += new System.EventHandler(this.cmbTkSkew_SelectedIndexChanged);
+			this.tabBody.SelectedIndexChanged += new System.EventHandler(this.tabBody_SelectedIndexChanged);
 			// 
 			// tpPoints
 			// 
@@ -707,7 +707,7 @@ namespace MelroNix
 			this.dgvPoints.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
 			this.dgvPoints.Size = new System.Drawing.Size(282, 184);
 			this.dgvPoints.TabIndex = 1;
-			this.dgvPoints.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.oMime_EditingControlShowing);
+			this.dgvPoints.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dgvPoints_EditingControlShowing);
 			// 
 			// column
 			// 
@@ -797,7 +797,7 @@ namespace MelroNix
 			this.btnSelf.Text = "自选";
 			this.ttpSet.SetToolTip(this.btnSelf, "自选新建绘图幅的坐标范围");
 			this.btnSelf.UseVisualStyleBackColor = true;
-			this.btnSelf.Click += new System.EventHandler(this.oBttn_Click_1);
+			this.btnSelf.Click += new System.EventHandler(this.btnSelf_Click);
 			// 
 			// pnlSelf
 			// 
@@ -850,7 +850,7 @@ namespace MelroNix
 			this.txbLenght.Text = "0";
 			this.txbLenght.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
 			this.ttpSet.SetToolTip(this.txbLenght, "选择方式所对应的长度值");
-			this.txbLenght.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HanderKeyPress);
+			this.txbLenght.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txbLenght_KeyPress);
 			// 
 			// lblMultiple
 			// 
@@ -872,7 +872,7 @@ namespace MelroNix
 			this.txbHigh.Text = "0";
 			this.txbHigh.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
 			this.ttpSet.SetToolTip(this.txbHigh, "选择方式所对应的正交方向的长度");
-			this.txbHigh.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.HighKeyPress);
+			this.txbHigh.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txbHigh_KeyPress);
 			// 
 			// lblSelfSet
 			// 
@@ -1098,7 +1098,7 @@ namespace MelroNix
 			this.cmbTkSkew.Size = new System.Drawing.Size(174, 21);
 			this.cmbTkSkew.TabIndex = 0;
 			this.ttpSet.SetToolTip(this.cmbTkSkew, "自定义的图幅大小");
-			this.cmbTkSkew.SelectedIndexChanged += new System.EventHandler(this.cmbSetWay_SelectedIndexChanged);
+			this.cmbTkSkew.SelectedIndexChanged += new System.EventHandler(this.cmbTkSkew_SelectedIndexChanged);
 			// 
 			// btnSave
 			// 
@@ -1195,7 +1195,7 @@ namespace MelroNix
 			this.lblSure.TabIndex = 0;
 			this.lblSure.Text = "CalsaTra06-06";
 			this.lblSure.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.lblSure.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ttlSetWay_MouseDown);
+			this.lblSure.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lblSure_MouseDown);
 			// 
 			// lblCancel
 			// 
@@ -1208,9 +1208,9 @@ namespace MelroNix
 			this.lblCancel.TabIndex = 1;
 			this.lblCancel.Text = "×";
 			this.lblCancel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-			this.lblCancel.Click += new System.EventHandler(this.oBttn_Click);
-			this.lblCancel.MouseLeave += new System.EventHandler(this.oKBttn_MouseLeave);
-			this.lblCancel.MouseMove += new System.Windows.Forms.MouseEventHandler(this.oKBttn_MouseMove);
+			this.lblCancel.Click += new System.EventHandler(this.lblCancel_Click);
+			this.lblCancel.MouseLeave += new System.EventHandler(this.lblCancel_MouseLeave);
+			this.lblCancel.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lblCancel_MouseMove);
 			// 
 			// pnlBody
 			// 
@@ -1232,7 +1232,7 @@ namespace MelroNix
 			this.pnlBottom.Name = "pnlBottom";
 			this.pnlBottom.Size = new System.Drawing.Size(298, 10);
 			this.pnlBottom.TabIndex = 2;
-			this.pnlBottom.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pnlSetWayOVer_MouseDown);
+			this.pnlBottom.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pnlBottom_MouseDown);
 			// 
 			// AcadPrintTkSet
 			// 
