@@ -12,7 +12,7 @@ namespace CalsaTra
 {
 public partial class Print : Form
 {
-	private void SelectPlotAreaAndPaper(object i, EventArgs o)
+	private void SelectPlotAreaAndPaper(object sender, EventArgs e)
 	{
 		CadSession.SessionState.StopRequested = false;
 		this.Hide();

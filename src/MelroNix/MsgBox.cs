@@ -78,7 +78,7 @@ namespace MelroNix
 			return msgBox.ShowDialog();
 		}
 
-		private void CaptionLabel_MouseDown(object i, MouseEventArgs o)
+		private void CaptionLabel_MouseDown(object sender, MouseEventArgs e)
 		{
 			WindowMessaging.NativeMethods.ReleaseCapture();
 			// 274 and 61458 are WM_SYSCOMMAND with SC_MOVE plus HTCAPTION, so the borderless form
@@ -87,13 +87,13 @@ namespace MelroNix
 			WindowMessaging.NativeMethods.SendMessage(Handle, 274, 61458, 0);
 		}
 
-		private void BottomPanel_MouseDown(object i, MouseEventArgs o)
+		private void BottomPanel_MouseDown(object sender, MouseEventArgs e)
 		{
 			WindowMessaging.NativeMethods.ReleaseCapture();
 			WindowMessaging.NativeMethods.SendMessage(Handle, 274, 61458, 0);
 		}
 
-		private void CancelButton_Click(object i, EventArgs o)
+		private void CancelButton_Click(object sender, EventArgs e)
 		{
 			Close();
 		}
@@ -101,12 +101,12 @@ namespace MelroNix
 		/// <summary>
 		/// ShowDialog's result comes from this button's DialogResult, set in InitializeComponent.
 		/// </summary>
-		private void OkButton_Click(object i, EventArgs o)
+		private void OkButton_Click(object sender, EventArgs e)
 		{
 			Close();
 		}
 
-		private void MsgBox_Activated(object i, EventArgs o)
+		private void MsgBox_Activated(object sender, EventArgs e)
 		{
 			// GWL_EXSTYLE (-20) is read for WS_EX_TOPMOST (8). With no owner handle the dialog is
 			// always made topmost.
@@ -119,7 +119,7 @@ namespace MelroNix
 			}
 		}
 
-		private void ReasonButton_Click(object i, EventArgs o)
+		private void ReasonButton_Click(object sender, EventArgs e)
 		{
 			messageLabel.Text = reasonText;
 		}
