@@ -108,8 +108,7 @@ namespace CalsaTra
 				{
 					so = new TypedValue[0];
 				}
-				List<TkStruct> lw = new List<TkStruct>();
-				lw = AcadInterop.ExtractSheets(doc, true, default(Point3d), default(Point3d), so);
+				List<TkStruct> lw = AcadInterop.ExtractSheets(doc, true, default(Point3d), default(Point3d), so);
 				// Copies accumulates across files and is the total used for the n/total progress
 				// text.
 				SessionState.Copies += lw.Count;
@@ -290,11 +289,10 @@ namespace CalsaTra
 			// here; every other message goes to the base handler.
 			if (MyMsg.WParam == SessionState.ControllerWindowHandle && MyMsg.Msg == 74)
 			{
-				COPYDATASTRUCTW cds = default(COPYDATASTRUCTW);
-				cds = (COPYDATASTRUCTW)MyMsg.GetLParam(cds.GetType());
+				COPYDATASTRUCTW cds = (COPYDATASTRUCTW)MyMsg.GetLParam(typeof(COPYDATASTRUCTW));
 				// dwData selects the command; lpData carries the payload, which for 100002 and
 				// 121012 is marshalled into a fixed struct, so both ends must agree on its layout.
-				switch (((IntPtr)cds.dwData).ToInt32())
+				switch (cds.dwData.ToInt32())
 				{
 				// Resets the whole session before a new batch, including the copy counter used for
 				// progress, then stores the print settings.
