@@ -24,9 +24,9 @@ namespace CalsaTra
 	{
 		private IContainer components;
 
-		private Timer TkTimer;
+		private Timer FileJobTimer;
 
-		private Timer OutTkTimer;
+		private Timer SortPrintTimer;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SWndProc()
@@ -156,10 +156,10 @@ namespace CalsaTra
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void TkTimer_Tick(object sender, EventArgs e)
+		private void FileJobTimer_Tick(object sender, EventArgs e)
 		{
 			// Disabled first so the tick runs once per command.
-			this.TkTimer.Enabled = false;
+			this.FileJobTimer.Enabled = false;
 			int result = CollectLayouts();
 			AcadInterop.SendCopyData((IntPtr)121112, result.ToString());
 		}
@@ -276,9 +276,9 @@ namespace CalsaTra
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OutTkTimer_Tick(object sender, EventArgs e)
+		private void SortPrintTimer_Tick(object sender, EventArgs e)
 		{
-			this.OutTkTimer.Enabled = false;
+			this.SortPrintTimer.Enabled = false;
 			SWndProc.Belrevel_OutSortPrint();
 		}
 
@@ -309,13 +309,13 @@ namespace CalsaTra
 					SessionState.PrintJob = (TPrintData)Marshal.PtrToStructure(cds.lpData, typeof(TPrintData));
 					// Work is deferred to a timer so the message handler returns to the sender
 					// before opening or plotting drawings.
-					this.TkTimer.Enabled = true;
+					this.FileJobTimer.Enabled = true;
 					break;
 				case 122012:
 					SessionState.StopRequested = true;
 					break;
 				case 123012:
-					this.OutTkTimer.Enabled = true;
+					this.SortPrintTimer.Enabled = true;
 					break;
 				// Restores print variables, clears the modified flag of every open document, then
 				// quits the host; a document that fails cleanup is discarded instead.
@@ -375,11 +375,11 @@ namespace CalsaTra
 		private void InitializeComponent()
 		{
 			this.components = new Container();
-			this.TkTimer = new Timer(this.components);
-			this.OutTkTimer = new Timer(this.components);
+			this.FileJobTimer = new Timer(this.components);
+			this.SortPrintTimer = new Timer(this.components);
 			base.SuspendLayout();
-			this.TkTimer.Tick += new EventHandler(TkTimer_Tick);
-			this.OutTkTimer.Tick += new EventHandler(OutTkTimer_Tick);
+			this.FileJobTimer.Tick += new EventHandler(FileJobTimer_Tick);
+			this.SortPrintTimer.Tick += new EventHandler(SortPrintTimer_Tick);
 			base.AutoScaleDimensions = new SizeF(6f, 12f);
 			base.AutoScaleMode = AutoScaleMode.Font;
 			base.ClientSize = new Size(10, 2);
