@@ -87,35 +87,35 @@ namespace CalsaTra
 				{
 					return -3;
 				}
-				TypedValue[] so;
+				TypedValue[] filter;
 				// Range 2 filters to group code 67 value 0 (model space), range 3 to value 1
 				// (paper space); any other range applies no filter.
 				if (SessionState.PrintSettings.PrintRange == 2)
 				{
-					so = new TypedValue[1]
+					filter = new TypedValue[1]
 					{
 						new TypedValue(67, 0)
 					};
 				}
 				else if (SessionState.PrintSettings.PrintRange == 3)
 				{
-					so = new TypedValue[1]
+					filter = new TypedValue[1]
 					{
 						new TypedValue(67, 1)
 					};
 				}
 				else
 				{
-					so = new TypedValue[0];
+					filter = new TypedValue[0];
 				}
-				List<TkStruct> lw = AcadInterop.ExtractSheets(doc, true, default(Point3d), default(Point3d), so);
+				List<TkStruct> sheets = AcadInterop.ExtractSheets(doc, true, default(Point3d), default(Point3d), filter);
 				// Copies accumulates across files and is the total used for the n/total progress
 				// text.
-				SessionState.Copies += lw.Count;
-				int lg = -888;
-				if (lw.Count > 0)
+				SessionState.Copies += sheets.Count;
+				int result = -888;
+				if (sheets.Count > 0)
 				{
-					lg = AcadInterop.SortSelection(lw);
+					result = AcadInterop.SortSelection(sheets);
 					// With AllAcadSort, frames are moved into PendingSheets tagged with this file's
 					// printer settings so all files can be sorted together later; SortedSheets is
 					// emptied for the next file.
@@ -147,7 +147,7 @@ namespace CalsaTra
 				{
 					doc.CloseAndDiscard();
 				}
-				return lg;
+				return result;
 			}
 			catch
 			{
@@ -181,18 +181,18 @@ namespace CalsaTra
 					break;
 				}
 
-				TkStruct stk = SessionState.PendingSheets[0];
+				TkStruct sheet = SessionState.PendingSheets[0];
 				Document doc = null;
 				if (Application.DocumentManager.Count > 0)
 				{
 					doc = Application.DocumentManager.MdiActiveDocument;
 					// Reuses the active document when it already holds the frame's file; names
 					// compare case-insensitively.
-					if (stk.FileName.ToLower() != doc.Name.ToLower())
+					if (sheet.FileName.ToLower() != doc.Name.ToLower())
 					{
 						try
 						{
-							doc = Application.DocumentManager.Open(stk.FileName, true);
+							doc = Application.DocumentManager.Open(sheet.FileName, true);
 							if (!doc.IsActive)
 							{
 								Application.DocumentManager.MdiActiveDocument = doc;
@@ -211,7 +211,7 @@ namespace CalsaTra
 				{
 					try
 					{
-						doc = Application.DocumentManager.Open(stk.FileName, true);
+						doc = Application.DocumentManager.Open(sheet.FileName, true);
 						if (!doc.IsActive)
 						{
 							Application.DocumentManager.MdiActiveDocument = doc;
@@ -225,16 +225,16 @@ namespace CalsaTra
 				}
 				// Progress example: Copies 10 with 8 frames left gives "3/10".
 				AcadInterop.SendCopyData((IntPtr)200001, "Belrevel_PrintI  " + (SessionState.Copies - SessionState.PendingSheets.Count + 1) + "/" + SessionState.Copies + ";");
-				SessionState.PrintJob.PrinterName = stk.PrinterName;
-				SessionState.PrintJob.PrinterColor = stk.PrinterColor;
-				SessionState.PrintJob.PrinterDuplex = stk.PrinterDuplex;
-				SessionState.PrintJob.PaperName = stk.PaperName;
+				SessionState.PrintJob.PrinterName = sheet.PrinterName;
+				SessionState.PrintJob.PrinterColor = sheet.PrinterColor;
+				SessionState.PrintJob.PrinterDuplex = sheet.PrinterDuplex;
+				SessionState.PrintJob.PaperName = sheet.PaperName;
 				// Each frame is plotted singly with its own printer settings, so one copy per
 				// call.
 				SessionState.PrintJob.PrintCopies = 1;
 				AcadInterop.PlotSelectedTabs(new List<TkStruct>
 				{
-					stk
+					sheet
 				}, false);
 				SessionState.PendingSheets.RemoveAt(0);
 				if (SessionState.PendingSheets.Count > 0)
@@ -289,10 +289,10 @@ namespace CalsaTra
 			// here; every other message goes to the base handler.
 			if (MyMsg.WParam == SessionState.ControllerWindowHandle && MyMsg.Msg == 74)
 			{
-				COPYDATASTRUCTW cds = (COPYDATASTRUCTW)MyMsg.GetLParam(typeof(COPYDATASTRUCTW));
+				COPYDATASTRUCTW copyData = (COPYDATASTRUCTW)MyMsg.GetLParam(typeof(COPYDATASTRUCTW));
 				// dwData selects the command; lpData carries the payload, which for 100002 and
 				// 121012 is marshalled into a fixed struct, so both ends must agree on its layout.
-				switch (cds.dwData.ToInt32())
+				switch (copyData.dwData.ToInt32())
 				{
 				// Resets the whole session before a new batch, including the copy counter used for
 				// progress, then stores the print settings.
@@ -303,10 +303,10 @@ namespace CalsaTra
 					SessionState.PaperSizeList.Clear();
 					SessionState.StopRequested = false;
 					SessionState.Copies = 0;
-					SessionState.PrintSettings = (TPrintSet)Marshal.PtrToStructure(cds.lpData, typeof(TPrintSet));
+					SessionState.PrintSettings = (TPrintSet)Marshal.PtrToStructure(copyData.lpData, typeof(TPrintSet));
 					break;
 				case 121012:
-					SessionState.PrintJob = (TPrintData)Marshal.PtrToStructure(cds.lpData, typeof(TPrintData));
+					SessionState.PrintJob = (TPrintData)Marshal.PtrToStructure(copyData.lpData, typeof(TPrintData));
 					// Work is deferred to a timer so the message handler returns to the sender
 					// before opening or plotting drawings.
 					this.FileJobTimer.Enabled = true;
