@@ -23,28 +23,28 @@ namespace CalsaTra
 			SessionState.BlockAttributes.Clear();
 			SessionState.StopRequested = false;
 			base.Hide();
-			List<string> list = new List<string>();
-			List<int> list2 = new List<int>();
-			List<int> list3 = new List<int>();
+			List<string> mediaNames = new List<string>();
+			List<int> paperLengths = new List<int>();
+			List<int> paperWidths = new List<int>();
 			// In A4 mode, five slots stand for A0, A1, A2, A3, A4 in that order. Media names,
 			// widths and lengths must stay index-aligned across the three lists.
 			if (SessionState.PrintJob.PaperName == "A4")
 			{
-				list.Add("");
-				list.Add("");
-				list.Add("");
-				list.Add("");
-				list.Add("");
-				list3.Add(0);
-				list3.Add(0);
-				list3.Add(0);
-				list3.Add(0);
-				list3.Add(0);
-				list2.Add(0);
-				list2.Add(0);
-				list2.Add(0);
-				list2.Add(0);
-				list2.Add(0);
+				mediaNames.Add("");
+				mediaNames.Add("");
+				mediaNames.Add("");
+				mediaNames.Add("");
+				mediaNames.Add("");
+				paperWidths.Add(0);
+				paperWidths.Add(0);
+				paperWidths.Add(0);
+				paperWidths.Add(0);
+				paperWidths.Add(0);
+				paperLengths.Add(0);
+				paperLengths.Add(0);
+				paperLengths.Add(0);
+				paperLengths.Add(0);
+				paperLengths.Add(0);
 			}
 			PlotConfig plotConfig = PlotConfigManager.SetCurrentConfig(SessionState.PrintJob.PrinterName);
 			plotConfig.RefreshMediaNameList();
@@ -57,45 +57,45 @@ namespace CalsaTra
 					if (localMediaName.ToUpper() == "A0")
 					{
 						num++;
-						list[0] = canonicalMediaName;
+						mediaNames[0] = canonicalMediaName;
 						Point2d pageSize = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 						// Short side minus margins 0 and 1 gives the printable width; long side
 						// minus margins 2 and 3 gives the printable length. Example: a page of 841
 						// x 1189 with all margins 10 gives 821 and 1169.
-						list3[0] = (int)Math.Min(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
-						list2[0] = (int)Math.Max(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
+						paperWidths[0] = (int)Math.Min(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
+						paperLengths[0] = (int)Math.Max(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
 					}
 					else if (localMediaName.ToUpper() == "A1")
 					{
 						num++;
-						list[1] = canonicalMediaName;
+						mediaNames[1] = canonicalMediaName;
 						Point2d pageSize2 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
-						list3[1] = (int)Math.Min(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
-						list2[1] = (int)Math.Max(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
+						paperWidths[1] = (int)Math.Min(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
+						paperLengths[1] = (int)Math.Max(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
 					}
 					else if (localMediaName.ToUpper() == "A2")
 					{
 						num++;
-						list[2] = canonicalMediaName;
+						mediaNames[2] = canonicalMediaName;
 						Point2d pageSize3 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
-						list3[2] = (int)Math.Min(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
-						list2[2] = (int)Math.Max(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
+						paperWidths[2] = (int)Math.Min(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
+						paperLengths[2] = (int)Math.Max(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
 					}
 					else if (localMediaName.ToUpper() == "A3")
 					{
 						num++;
-						list[3] = canonicalMediaName;
+						mediaNames[3] = canonicalMediaName;
 						Point2d pageSize4 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
-						list3[3] = (int)Math.Min(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
-						list2[3] = (int)Math.Max(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
+						paperWidths[3] = (int)Math.Min(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
+						paperLengths[3] = (int)Math.Max(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
 					}
 					else if (localMediaName.ToUpper() == "A4")
 					{
 						num++;
-						list[4] = canonicalMediaName;
+						mediaNames[4] = canonicalMediaName;
 						Point2d pageSize5 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
-						list3[4] = (int)Math.Min(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
-						list2[4] = (int)Math.Max(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
+						paperWidths[4] = (int)Math.Min(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
+						paperLengths[4] = (int)Math.Max(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
 					}
 					// Stop scanning media once all five sizes are found.
 					if (num == 5)
@@ -105,27 +105,27 @@ namespace CalsaTra
 				}
 				else if (SessionState.PrintJob.PaperName.Contains("ISO") && localMediaName.ToLower() == "iso_full_bleed_a0_(841.00_x_1189.00_mm)")
 				{
-					list.Add(canonicalMediaName);
-					list2.Add(0);
+					mediaNames.Add(canonicalMediaName);
+					paperLengths.Add(0);
 					if (SessionState.PrintJob.PaperName.Contains("A0"))
 					{
-						list3.Add(841 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(841 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
 					}
 					else if (SessionState.PrintJob.PaperName.Contains("A1"))
 					{
-						list3.Add(594 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(594 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
 					}
 					else if (SessionState.PrintJob.PaperName.Contains("A2"))
 					{
-						list3.Add(420 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(420 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
 					}
 					else if (SessionState.PrintJob.PaperName.Contains("A3"))
 					{
-						list3.Add(297 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(297 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
 					}
 					else if (SessionState.PrintJob.PaperName.Contains("A4"))
 					{
-						list3.Add(210 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(210 - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
 					}
 					// Only the first match is used; the length slot stays 0 and is worked out per
 					// frame later.
@@ -133,10 +133,10 @@ namespace CalsaTra
 				}
 				else if (localMediaName.ToLower() == SessionState.PrintJob.PaperName.ToLower())
 				{
-					list.Add(canonicalMediaName);
+					mediaNames.Add(canonicalMediaName);
 					Point2d pageSize6 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
-					list3.Add((int)Math.Min(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
-					list2.Add((int)Math.Max(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3]);
+					paperWidths.Add((int)Math.Min(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1]);
+					paperLengths.Add((int)Math.Max(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3]);
 					break;
 				}
 			}
@@ -511,14 +511,14 @@ namespace CalsaTra
 					// frame that fits two slots gets the larger paper.
 					if (SessionState.PrintJob.PaperName == "A4")
 					{
-						for (int l = 0; l < list3.Count; l++)
+						for (int l = 0; l < paperWidths.Count; l++)
 						{
 							// A slot left at 0 means the printer has no such paper. Skipping it
 							// avoids dividing by zero.
-							if (list3[l] != 0)
+							if (paperWidths[l] != 0)
 							{
-								double num3 = tkStruct.Width / (double)list3[l];
-								double num4 = tkStruct.Length / (double)list2[l];
+								double num3 = tkStruct.Width / (double)paperWidths[l];
+								double num4 = tkStruct.Length / (double)paperLengths[l];
 								// A frame fits a paper only when its short and long sides scale by
 								// the same factor to three decimals. Example: a 20000 x 28700
 								// frame against 200 x 287 gives 100 on both sides, so the ratio is
@@ -536,23 +536,23 @@ namespace CalsaTra
 									// 0.00095 to three. Below 0.00095 nothing matches.
 									if (num3 >= 0.95 && num5 == num6)
 									{
-										tkStruct.PaperWidth = list3[l];
-										tkStruct.PaperLength = list2[l];
-										tkStruct.CanonicalPaper = list[l];
+										tkStruct.PaperWidth = paperWidths[l];
+										tkStruct.PaperLength = paperLengths[l];
+										tkStruct.CanonicalPaper = mediaNames[l];
 										break;
 									}
 									if (num3 < 0.95 && num3 >= 0.095 && num6 == num7)
 									{
-										tkStruct.PaperWidth = list3[l];
-										tkStruct.PaperLength = list2[l];
-										tkStruct.CanonicalPaper = list[l];
+										tkStruct.PaperWidth = paperWidths[l];
+										tkStruct.PaperLength = paperLengths[l];
+										tkStruct.CanonicalPaper = mediaNames[l];
 										break;
 									}
 									if (num3 < 0.095 && num3 >= 0.00095 && num8 == num9)
 									{
-										tkStruct.PaperWidth = list3[l];
-										tkStruct.PaperLength = list2[l];
-										tkStruct.CanonicalPaper = list[l];
+										tkStruct.PaperWidth = paperWidths[l];
+										tkStruct.PaperLength = paperLengths[l];
+										tkStruct.CanonicalPaper = mediaNames[l];
 										break;
 									}
 								}
@@ -563,12 +563,12 @@ namespace CalsaTra
 					{
 						// Outside A4 mode there is only slot 0. Every frame gets that paper
 						// whatever its size.
-						if (list3.Count == 0)
+						if (paperWidths.Count == 0)
 						{
 							continue;
 						}
-						tkStruct.PaperWidth = list3[0];
-						tkStruct.PaperLength = list2[0];
+						tkStruct.PaperWidth = paperWidths[0];
+						tkStruct.PaperLength = paperLengths[0];
 						// The ISO branch stores length 0, so the length comes from the frame's own
 						// shape. Example: a 1189 x 841 frame on width 821 gives round(1189 / 841 *
 						// 821) = 1161.
@@ -576,7 +576,7 @@ namespace CalsaTra
 						{
 							tkStruct.PaperLength = (int)Math.Round(tkStruct.Length / tkStruct.Width * (double)tkStruct.PaperWidth);
 						}
-						tkStruct.CanonicalPaper = list[0];
+						tkStruct.CanonicalPaper = mediaNames[0];
 					}
 					BlockTableRecord blockTableRecord3 = (BlockTableRecord)transaction.GetObject(entity5.BlockId, OpenMode.ForRead);
 					Layout layout3 = (Layout)transaction.GetObject(blockTableRecord3.LayoutId, OpenMode.ForRead);
@@ -795,12 +795,12 @@ namespace CalsaTra
 									bool flag3 = false;
 									if (SessionState.PrintJob.PaperName == "A4")
 									{
-										for (int m = 0; m < list3.Count; m++)
+										for (int m = 0; m < paperWidths.Count; m++)
 										{
-											if (list3[m] != 0)
+											if (paperWidths[m] != 0)
 											{
-												double num12 = num10 / (double)list3[m];
-												double num13 = num11 / (double)list2[m];
+												double num12 = num10 / (double)paperWidths[m];
+												double num13 = num11 / (double)paperLengths[m];
 												// Same equal-scale and round-scale test as for
 												// polyline frames, so a block and a polyline of the
 												// same size pick the same paper slot.
@@ -884,7 +884,7 @@ namespace CalsaTra
 						}
 						// A negative paperindex means no paper was matched. This also covers
 						// unresolved references, which never get measured.
-						if (paperindex < 0 || paperindex >= list3.Count)
+						if (paperindex < 0 || paperindex >= paperWidths.Count)
 						{
 							continue;
 						}
@@ -922,13 +922,13 @@ namespace CalsaTra
 							tkStruct2.Length = point2d20.GetDistanceTo(point2d21);
 							tkStruct2.Width = point2d21.GetDistanceTo(point2d22);
 							tkStruct2.TabOrder = layout4.TabOrder;
-							tkStruct2.PaperWidth = list3[paperindex];
-							tkStruct2.PaperLength = list2[paperindex];
+							tkStruct2.PaperWidth = paperWidths[paperindex];
+							tkStruct2.PaperLength = paperLengths[paperindex];
 							if (tkStruct2.PaperLength == 0)
 							{
 								tkStruct2.PaperLength = (int)Math.Round(tkStruct2.Length / tkStruct2.Width * (double)tkStruct2.PaperWidth);
 							}
-							tkStruct2.CanonicalPaper = list[paperindex];
+							tkStruct2.CanonicalPaper = mediaNames[paperindex];
 							tkStruct2.TkLayout = layout4.LayoutName;
 							list5.Add(tkStruct2);
 						}

@@ -16,28 +16,28 @@ public partial class Print : Form
 	{
 		CadSession.SessionState.StopRequested = false;
 		this.Hide();
-		List<string> list = new List<string>();
-		List<int> list2 = new List<int>();
-		List<int> list3 = new List<int>();
+		List<string> mediaNames = new List<string>();
+		List<int> paperLengths = new List<int>();
+		List<int> paperWidths = new List<int>();
 		// In automatic mode, five slots are pre-filled so each candidate sheet keeps a fixed index
 		// (0 to 4) no matter what order the printer lists its media in.
 		if (CadSession.SessionState.PrintJob.PaperName == ResourceStrings.StringTable.Get(7714))
 		{
-			list.Add("");
-			list.Add("");
-			list.Add("");
-			list.Add("");
-			list.Add("");
-			list3.Add(0);
-			list3.Add(0);
-			list3.Add(0);
-			list3.Add(0);
-			list3.Add(0);
-			list2.Add(0);
-			list2.Add(0);
-			list2.Add(0);
-			list2.Add(0);
-			list2.Add(0);
+			mediaNames.Add("");
+			mediaNames.Add("");
+			mediaNames.Add("");
+			mediaNames.Add("");
+			mediaNames.Add("");
+			paperWidths.Add(0);
+			paperWidths.Add(0);
+			paperWidths.Add(0);
+			paperWidths.Add(0);
+			paperWidths.Add(0);
+			paperLengths.Add(0);
+			paperLengths.Add(0);
+			paperLengths.Add(0);
+			paperLengths.Add(0);
+			paperLengths.Add(0);
 		}
 		PlotConfig val = PlotConfigManager.SetCurrentConfig(CadSession.SessionState.PrintJob.PrinterName);
 		val.RefreshMediaNameList();
@@ -50,46 +50,46 @@ public partial class Print : Form
 				if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7726))
 				{
 					num++;
-					list[0] = canonicalMediaName;
+					mediaNames[0] = canonicalMediaName;
 					Point2d pageSize = val.GetMediaBounds(canonicalMediaName).PageSize;
 					// The printable short side is the smaller rounded page dimension minus margins
 					// 0 and 1. The long side on the next line is the larger one minus margins 2
 					// and 3. Orientation in the printer's media list therefore does not matter.
 					// Example: 297 x 210 with margins 5,5,10,5 gives 200 and 282.
-					list3[0] = (int)Math.Min(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
-					list2[0] = (int)Math.Max(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+					paperWidths[0] = (int)Math.Min(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					paperLengths[0] = (int)Math.Max(Math.Round(pageSize.X), Math.Round(pageSize.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
 				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7734))
 				{
 					num++;
-					list[1] = canonicalMediaName;
+					mediaNames[1] = canonicalMediaName;
 					Point2d pageSize2 = val.GetMediaBounds(canonicalMediaName).PageSize;
-					list3[1] = (int)Math.Min(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
-					list2[1] = (int)Math.Max(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+					paperWidths[1] = (int)Math.Min(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					paperLengths[1] = (int)Math.Max(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
 				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7742))
 				{
 					num++;
-					list[2] = canonicalMediaName;
+					mediaNames[2] = canonicalMediaName;
 					Point2d pageSize3 = val.GetMediaBounds(canonicalMediaName).PageSize;
-					list3[2] = (int)Math.Min(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
-					list2[2] = (int)Math.Max(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+					paperWidths[2] = (int)Math.Min(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					paperLengths[2] = (int)Math.Max(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
 				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7308))
 				{
 					num++;
-					list[3] = canonicalMediaName;
+					mediaNames[3] = canonicalMediaName;
 					Point2d pageSize4 = val.GetMediaBounds(canonicalMediaName).PageSize;
-					list3[3] = (int)Math.Min(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
-					list2[3] = (int)Math.Max(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+					paperWidths[3] = (int)Math.Min(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					paperLengths[3] = (int)Math.Max(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
 				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7750))
 				{
 					num++;
-					list[4] = canonicalMediaName;
+					mediaNames[4] = canonicalMediaName;
 					Point2d pageSize5 = val.GetMediaBounds(canonicalMediaName).PageSize;
-					list3[4] = (int)Math.Min(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
-					list2[4] = (int)Math.Max(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
+					paperWidths[4] = (int)Math.Min(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
+					paperLengths[4] = (int)Math.Max(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
 				// Once all five sheets have been found, the rest of the media list is skipped.
 				if (num == 5)
@@ -104,31 +104,31 @@ public partial class Print : Form
 				// proportions.
 				if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7758)) && localMediaName.ToLower() == ResourceStrings.StringTable.Get(7766))
 				{
-					list.Add(canonicalMediaName);
-					list2.Add(0);
+					mediaNames.Add(canonicalMediaName);
+					paperLengths.Add(0);
 					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7726)))
 					{
-						list3.Add(841 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(841 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
 						break;
 					}
 					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7734)))
 					{
-						list3.Add(594 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(594 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
 						break;
 					}
 					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7742)))
 					{
-						list3.Add(420 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(420 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
 						break;
 					}
 					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7308)))
 					{
-						list3.Add(297 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(297 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
 						break;
 					}
 					if (CadSession.SessionState.PrintJob.PaperName.Contains(ResourceStrings.StringTable.Get(7750)))
 					{
-						list3.Add(210 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+						paperWidths.Add(210 - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
 						break;
 					}
 					break;
@@ -137,16 +137,16 @@ public partial class Print : Form
 				// case) is used, and the search stops there.
 				if (localMediaName.ToLower() == CadSession.SessionState.PrintJob.PaperName.ToLower())
 				{
-					list.Add(canonicalMediaName);
+					mediaNames.Add(canonicalMediaName);
 					MediaBounds mediaBounds = val.GetMediaBounds(canonicalMediaName);
 					Point2d pageSize6 = mediaBounds.PageSize;
-					list3.Add((int)Math.Min(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
-					list2.Add((int)Math.Max(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3]);
+					paperWidths.Add((int)Math.Min(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
+					paperLengths.Add((int)Math.Max(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3]);
 					break;
 				}
 			}
 		}
-		if (list3.Count == 0)
+		if (paperWidths.Count == 0)
 		{
 			this.Show();
 			return;
@@ -217,16 +217,16 @@ public partial class Print : Form
 		val2.Width = val2.PP2.GetDistanceTo(val2.PP3);
 		if (CadSession.SessionState.PrintJob.PaperName == ResourceStrings.StringTable.Get(7714))
 		{
-			for (int j = 0; j < list3.Count; j++)
+			for (int j = 0; j < paperWidths.Count; j++)
 			{
 				// A zero short side means the matching media name was not found for this printer.
 				// Skipping it avoids dividing by zero.
-				if (list3[j] == 0)
+				if (paperWidths[j] == 0)
 				{
 					continue;
 				}
-				double num2 = val2.Width / list3[j];
-				double num3 = val2.Length / list2[j];
+				double num2 = val2.Width / paperWidths[j];
+				double num3 = val2.Length / paperLengths[j];
 				// Sheet j is kept only when the scale across and the scale along agree to three
 				// decimals, so the picked area must have the sheet's proportions. Example: a 400 x
 				// 566 area on a 200 x 283 printable sheet gives 2.0 and 2.0, which match.
@@ -249,24 +249,24 @@ public partial class Print : Form
 				{
 					continue;
 				}
-				val2.PaperWidth = list3[j];
-				val2.PaperLength = list2[j];
-				val2.CanonicalPaper = list[j];
+				val2.PaperWidth = paperWidths[j];
+				val2.PaperLength = paperLengths[j];
+				val2.CanonicalPaper = mediaNames[j];
 				break;
 			}
 		}
 		else
 		{
 			// In fixed mode this reads slot 0. The check before the area pick ensures the media search above added an entry.
-			val2.PaperWidth = list3[0];
-			val2.PaperLength = list2[0];
+			val2.PaperWidth = paperWidths[0];
+			val2.PaperLength = paperLengths[0];
 			if (val2.PaperLength == 0)
 			{
 				// The long side keeps the area's own proportions. Example: a 1000 x 500 area with
 				// a 287 short side gives a length of 574.
 				val2.PaperLength = (int)Math.Round(val2.Length / val2.Width * val2.PaperWidth);
 			}
-			val2.CanonicalPaper = list[0];
+			val2.CanonicalPaper = mediaNames[0];
 		}
 		// A tab order of -1 and the current layout are passed along with the single area to the
 		// plotting call.
