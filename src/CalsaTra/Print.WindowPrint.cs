@@ -172,49 +172,49 @@ public partial class Print : Form
 		}
 		Point3d value2 = point.Value;
 		editor.WriteMessage(ResourceStrings.StringTable.Get(8788));
-		TkStruct val2 = default(TkStruct);
-		val2.MaxX = Math.Max(value.X, value2.X);
-		val2.MaxY = Math.Max(value.Y, value2.Y);
-		val2.MinX = Math.Min(value.X, value2.X);
-		val2.MinY = Math.Min(value.Y, value2.Y);
+		TkStruct sheet = default(TkStruct);
+		sheet.MaxX = Math.Max(value.X, value2.X);
+		sheet.MaxY = Math.Max(value.Y, value2.Y);
+		sheet.MinX = Math.Min(value.X, value2.X);
+		sheet.MinY = Math.Min(value.Y, value2.Y);
 		// The corners are ordered so that PP1 to PP2 always runs along the longer side. Length
 		// below is then the long edge and Width is the short one, whichever way the rectangle was
 		// dragged.
-		if (val2.MaxY - val2.MinY > val2.MaxX - val2.MinX)
+		if (sheet.MaxY - sheet.MinY > sheet.MaxX - sheet.MinX)
 		{
-			val2.PP1 = new Point2d(val2.MaxX, val2.MinY);
-			val2.PP2 = new Point2d(val2.MaxX, val2.MaxY);
-			val2.PP3 = new Point2d(val2.MinX, val2.MaxY);
-			val2.PP4 = new Point2d(val2.MinX, val2.MinY);
+			sheet.PP1 = new Point2d(sheet.MaxX, sheet.MinY);
+			sheet.PP2 = new Point2d(sheet.MaxX, sheet.MaxY);
+			sheet.PP3 = new Point2d(sheet.MinX, sheet.MaxY);
+			sheet.PP4 = new Point2d(sheet.MinX, sheet.MinY);
 		}
 		else
 		{
-			val2.PP1 = new Point2d(val2.MinX, val2.MinY);
-			val2.PP2 = new Point2d(val2.MaxX, val2.MinY);
-			val2.PP3 = new Point2d(val2.MaxX, val2.MaxY);
-			val2.PP4 = new Point2d(val2.MinX, val2.MaxY);
+			sheet.PP1 = new Point2d(sheet.MinX, sheet.MinY);
+			sheet.PP2 = new Point2d(sheet.MaxX, sheet.MinY);
+			sheet.PP3 = new Point2d(sheet.MaxX, sheet.MaxY);
+			sheet.PP4 = new Point2d(sheet.MinX, sheet.MaxY);
 		}
 		// The picked points are in the user coordinate system. Each corner is moved into world
 		// coordinates before bounds and lengths are taken. The bounds are then recomputed because
 		// a rotated UCS changes which corner is extreme.
 		Matrix3d currentUserCoordinateSystem = editor.CurrentUserCoordinateSystem;
-		Point3d val3 = new Point3d(val2.PP1.X, val2.PP1.Y, 0.0);
+		Point3d val3 = new Point3d(sheet.PP1.X, sheet.PP1.Y, 0.0);
 		Point3d val4 = val3.TransformBy(currentUserCoordinateSystem);
-		val2.PP1 = val4.Convert2d(new Plane());
-		Point3d val5 = new Point3d(val2.PP2.X, val2.PP2.Y, 0.0);
+		sheet.PP1 = val4.Convert2d(new Plane());
+		Point3d val5 = new Point3d(sheet.PP2.X, sheet.PP2.Y, 0.0);
 		Point3d val6 = val5.TransformBy(currentUserCoordinateSystem);
-		val2.PP2 = val6.Convert2d(new Plane());
-		Point3d val7 = new Point3d(val2.PP3.X, val2.PP3.Y, 0.0);
+		sheet.PP2 = val6.Convert2d(new Plane());
+		Point3d val7 = new Point3d(sheet.PP3.X, sheet.PP3.Y, 0.0);
 		Point3d val8 = val7.TransformBy(currentUserCoordinateSystem);
-		val2.PP3 = val8.Convert2d(new Plane());
-		Point3d val9 = new Point3d(val2.PP4.X, val2.PP4.Y, 0.0);
-		val2.PP4 = val9.TransformBy(currentUserCoordinateSystem).Convert2d(new Plane());
-		val2.MaxX = Math.Max(Math.Max(val2.PP1.X, val2.PP2.X), Math.Max(val2.PP3.X, val2.PP4.X));
-		val2.MaxY = Math.Max(Math.Max(val2.PP1.Y, val2.PP2.Y), Math.Max(val2.PP3.Y, val2.PP4.Y));
-		val2.MinX = Math.Min(Math.Min(val2.PP1.X, val2.PP2.X), Math.Min(val2.PP3.X, val2.PP4.X));
-		val2.MinY = Math.Min(Math.Min(val2.PP1.Y, val2.PP2.Y), Math.Min(val2.PP3.Y, val2.PP4.Y));
-		val2.Length = val2.PP1.GetDistanceTo(val2.PP2);
-		val2.Width = val2.PP2.GetDistanceTo(val2.PP3);
+		sheet.PP3 = val8.Convert2d(new Plane());
+		Point3d val9 = new Point3d(sheet.PP4.X, sheet.PP4.Y, 0.0);
+		sheet.PP4 = val9.TransformBy(currentUserCoordinateSystem).Convert2d(new Plane());
+		sheet.MaxX = Math.Max(Math.Max(sheet.PP1.X, sheet.PP2.X), Math.Max(sheet.PP3.X, sheet.PP4.X));
+		sheet.MaxY = Math.Max(Math.Max(sheet.PP1.Y, sheet.PP2.Y), Math.Max(sheet.PP3.Y, sheet.PP4.Y));
+		sheet.MinX = Math.Min(Math.Min(sheet.PP1.X, sheet.PP2.X), Math.Min(sheet.PP3.X, sheet.PP4.X));
+		sheet.MinY = Math.Min(Math.Min(sheet.PP1.Y, sheet.PP2.Y), Math.Min(sheet.PP3.Y, sheet.PP4.Y));
+		sheet.Length = sheet.PP1.GetDistanceTo(sheet.PP2);
+		sheet.Width = sheet.PP2.GetDistanceTo(sheet.PP3);
 		if (CadSession.SessionState.PrintJob.PaperName == ResourceStrings.StringTable.Get(7714))
 		{
 			for (int j = 0; j < paperWidths.Count; j++)
@@ -225,8 +225,8 @@ public partial class Print : Form
 				{
 					continue;
 				}
-				double num2 = val2.Width / paperWidths[j];
-				double num3 = val2.Length / paperLengths[j];
+				double num2 = sheet.Width / paperWidths[j];
+				double num3 = sheet.Length / paperLengths[j];
 				// Sheet j is kept only when the scale across and the scale along agree to three
 				// decimals, so the picked area must have the sheet's proportions. Example: a 400 x
 				// 566 area on a 200 x 283 printable sheet gives 2.0 and 2.0, which match.
@@ -249,30 +249,30 @@ public partial class Print : Form
 				{
 					continue;
 				}
-				val2.PaperWidth = paperWidths[j];
-				val2.PaperLength = paperLengths[j];
-				val2.CanonicalPaper = mediaNames[j];
+				sheet.PaperWidth = paperWidths[j];
+				sheet.PaperLength = paperLengths[j];
+				sheet.CanonicalPaper = mediaNames[j];
 				break;
 			}
 		}
 		else
 		{
 			// In fixed mode this reads slot 0. The check before the area pick ensures the media search above added an entry.
-			val2.PaperWidth = paperWidths[0];
-			val2.PaperLength = paperLengths[0];
-			if (val2.PaperLength == 0)
+			sheet.PaperWidth = paperWidths[0];
+			sheet.PaperLength = paperLengths[0];
+			if (sheet.PaperLength == 0)
 			{
 				// The long side keeps the area's own proportions. Example: a 1000 x 500 area with
 				// a 287 short side gives a length of 574.
-				val2.PaperLength = (int)Math.Round(val2.Length / val2.Width * val2.PaperWidth);
+				sheet.PaperLength = (int)Math.Round(sheet.Length / sheet.Width * sheet.PaperWidth);
 			}
-			val2.CanonicalPaper = mediaNames[0];
+			sheet.CanonicalPaper = mediaNames[0];
 		}
 		// A tab order of -1 and the current layout are passed along with the single area to the
 		// plotting call.
-		val2.TabOrder = -1;
-		val2.TkLayout = LayoutManager.Current.CurrentLayout;
-		AcadPlotSettings.AcadInterop.PlotSelectedTabs(new List<TkStruct> { val2 }, true);
+		sheet.TabOrder = -1;
+		sheet.TkLayout = LayoutManager.Current.CurrentLayout;
+		AcadPlotSettings.AcadInterop.PlotSelectedTabs(new List<TkStruct> { sheet }, true);
 	}
 
 	protected override void Dispose(bool disposing)
