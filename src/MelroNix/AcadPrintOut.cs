@@ -165,7 +165,7 @@ namespace MelroNix
 				}
 				HostApplicationServices.WorkingDatabase = document.Database;
 				documentLock.Dispose();
-				AcadBridge.ReadBelrevelInt(((DisposableWrapper)document.Database).UnmanagedObject, 0);
+				AcadBridge.ReadBelrevelInt(document.Database.UnmanagedObject, 0);
 				// 16 is WM_CLOSE. The short sleep gives the window time to react before
 				// CloseAndDiscard, whose failure is ignored.
 				NativeMethods.SendMessage(document.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
@@ -288,7 +288,7 @@ namespace MelroNix
 							{
 								deviceList = deviceList + "| 打印|" + device.DeviceName;
 							}
-							((DisposableWrapper)plotConfig).Dispose();
+							plotConfig.Dispose();
 						}
 						catch
 						{
@@ -309,7 +309,7 @@ namespace MelroNix
 							string localMediaName = plotConfig.GetLocalMediaName(canonicalMediaName);
 							mediaList = mediaList + "||" + localMediaName;
 						}
-						((DisposableWrapper)plotConfig).Dispose();
+						plotConfig.Dispose();
 						mediaList = mediaList.TrimStart('|');
 					}
 					catch
@@ -439,7 +439,7 @@ namespace MelroNix
 							Application.DocumentManager.MdiActiveDocument = item;
 						}
 						HostApplicationServices.WorkingDatabase = item.Database;
-						AcadBridge.ReadBelrevelInt(((DisposableWrapper)item.Database).UnmanagedObject, 0);
+						AcadBridge.ReadBelrevelInt(item.Database.UnmanagedObject, 0);
 						Thread.Sleep(50);
 						NativeMethods.SendMessage(item.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
 						try
@@ -544,7 +544,7 @@ namespace MelroNix
 				}
 				HostApplicationServices.WorkingDatabase = document.Database;
 				sortDocumentLock.Dispose();
-				AcadBridge.ReadBelrevelInt(((DisposableWrapper)document.Database).UnmanagedObject, 0);
+				AcadBridge.ReadBelrevelInt(document.Database.UnmanagedObject, 0);
 				NativeMethods.SendMessage(document.Window.Handle, 16, IntPtr.Zero, IntPtr.Zero);
 				Thread.Sleep(50);
 				try

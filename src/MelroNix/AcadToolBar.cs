@@ -1002,13 +1002,13 @@ namespace MelroNix
 
                 private void PropertiesDialogMenuItem_Click(object sender, EventArgs e)
         {
-            Application.ShowModalDialog((Form)new ImeReatorSet());
+            Application.ShowModalDialog(new ImeReatorSet());
         }
 
 
                 private void PropertiesOption2MenuItem_Click(object sender, EventArgs e)
         {
-            Application.ShowModalDialog((Form)new LayReatorSet());
+            Application.ShowModalDialog(new LayReatorSet());
         }
 
                 private void MoveMenuItem_Click(object sender, EventArgs e)

@@ -110,7 +110,7 @@ namespace MelroNix
 		{
 			// GWL_EXSTYLE (-20) is read for WS_EX_TOPMOST (8). With no owner handle the dialog is
 			// always made topmost.
-			if (ownerHandle == IntPtr.Zero || (((IntPtr)WindowMessaging.NativeMethods.GetWindowLong(ownerHandle, -20)).ToInt32() & 8) == 8)
+			if (ownerHandle == IntPtr.Zero || (WindowMessaging.NativeMethods.GetWindowLong(ownerHandle, -20) & 8) == 8)
 			{
 				// Setting TopMost false then true re-asserts the topmost z-order; assigning true
 				// alone is ignored when it is already true.
