@@ -968,12 +968,12 @@ namespace MelroNix
 
                 private void InitNewMenuItem_Click(object sender, EventArgs e)
         {
-            ToolCommands.Inew();
+            ToolCommands.NewDrawingWithUserConfig();
         }
 
                 private void ToggleSnapMenuItem_Click(object sender, EventArgs e)
         {
-            ToolCommands.toggleSnap();
+            ToolCommands.ToggleSnap();
         }
 
 
@@ -985,7 +985,7 @@ namespace MelroNix
 
                 private void CurrentLayerMenuItem_Click(object sender, EventArgs e)
         {
-            ToolCommands.setCurrentLayer();
+            ToolCommands.SetCurrentLayer();
         }
 
                 private void EntityLayerMenuItem_Click(object sender, EventArgs e)

@@ -19,7 +19,7 @@ namespace MelroNix
         /// Starts a new drawing and sets it up with the settings SaveUserConfig stored: current
         /// layer, snap, grid and linetype scale.
         /// </summary>
-        public static void Inew()
+        public static void NewDrawingWithUserConfig()
         {
             Document doc = Application.DocumentManager.Add("");
             if (Application.DocumentManager.MdiActiveDocument != doc)
@@ -57,7 +57,7 @@ namespace MelroNix
         /// <summary>
         /// Switches snap mode on or off.
         /// </summary>
-        public static void toggleSnap()
+        public static void ToggleSnap()
         {
             using (Application.DocumentManager.MdiActiveDocument.LockDocument())
             {
@@ -82,7 +82,7 @@ namespace MelroNix
         /// <summary>
         /// Makes the layer of a picked entity the current layer.
         /// </summary>
-        public static void setCurrentLayer()
+        public static void SetCurrentLayer()
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
             PromptEntityResult per = doc.Editor.GetEntity(new PromptEntityOptions("\n选择对象:"));
@@ -124,7 +124,7 @@ namespace MelroNix
         }
 
         /// <summary>
-        /// Stores the active drawing's current layer, snap, grid and linetype scale for Inew.
+        /// Stores the active drawing's current layer, snap, grid and linetype scale for NewDrawingWithUserConfig.
         /// </summary>
         public static void SaveUserConfig()
         {
