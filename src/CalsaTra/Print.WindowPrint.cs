@@ -39,19 +39,19 @@ public partial class Print : Form
 			paperLengths.Add(0);
 			paperLengths.Add(0);
 		}
-		PlotConfig val = PlotConfigManager.SetCurrentConfig(CadSession.SessionState.PrintJob.PrinterName);
-		val.RefreshMediaNameList();
+		PlotConfig plotConfig = PlotConfigManager.SetCurrentConfig(CadSession.SessionState.PrintJob.PrinterName);
+		plotConfig.RefreshMediaNameList();
 		int num = 0;
-		foreach (string canonicalMediaName in val.CanonicalMediaNames)
+		foreach (string canonicalMediaName in plotConfig.CanonicalMediaNames)
 		{
-			string localMediaName = val.GetLocalMediaName(canonicalMediaName);
+			string localMediaName = plotConfig.GetLocalMediaName(canonicalMediaName);
 			if (CadSession.SessionState.PrintJob.PaperName == ResourceStrings.StringTable.Get(7714))
 			{
 				if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7726))
 				{
 					num++;
 					mediaNames[0] = canonicalMediaName;
-					Point2d pageSize = val.GetMediaBounds(canonicalMediaName).PageSize;
+					Point2d pageSize = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					// The printable short side is the smaller rounded page dimension minus margins
 					// 0 and 1. The long side on the next line is the larger one minus margins 2
 					// and 3. Orientation in the printer's media list therefore does not matter.
@@ -63,7 +63,7 @@ public partial class Print : Form
 				{
 					num++;
 					mediaNames[1] = canonicalMediaName;
-					Point2d pageSize2 = val.GetMediaBounds(canonicalMediaName).PageSize;
+					Point2d pageSize2 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					paperWidths[1] = (int)Math.Min(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
 					paperLengths[1] = (int)Math.Max(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
@@ -71,7 +71,7 @@ public partial class Print : Form
 				{
 					num++;
 					mediaNames[2] = canonicalMediaName;
-					Point2d pageSize3 = val.GetMediaBounds(canonicalMediaName).PageSize;
+					Point2d pageSize3 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					paperWidths[2] = (int)Math.Min(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
 					paperLengths[2] = (int)Math.Max(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
@@ -79,7 +79,7 @@ public partial class Print : Form
 				{
 					num++;
 					mediaNames[3] = canonicalMediaName;
-					Point2d pageSize4 = val.GetMediaBounds(canonicalMediaName).PageSize;
+					Point2d pageSize4 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					paperWidths[3] = (int)Math.Min(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
 					paperLengths[3] = (int)Math.Max(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
@@ -87,7 +87,7 @@ public partial class Print : Form
 				{
 					num++;
 					mediaNames[4] = canonicalMediaName;
-					Point2d pageSize5 = val.GetMediaBounds(canonicalMediaName).PageSize;
+					Point2d pageSize5 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					paperWidths[4] = (int)Math.Min(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
 					paperLengths[4] = (int)Math.Max(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
@@ -138,7 +138,7 @@ public partial class Print : Form
 				if (localMediaName.ToLower() == CadSession.SessionState.PrintJob.PaperName.ToLower())
 				{
 					mediaNames.Add(canonicalMediaName);
-					MediaBounds mediaBounds = val.GetMediaBounds(canonicalMediaName);
+					MediaBounds mediaBounds = plotConfig.GetMediaBounds(canonicalMediaName);
 					Point2d pageSize6 = mediaBounds.PageSize;
 					paperWidths.Add((int)Math.Min(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1]);
 					paperLengths.Add((int)Math.Max(Math.Round(pageSize6.X), Math.Round(pageSize6.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3]);
@@ -162,21 +162,21 @@ public partial class Print : Form
 			MessageBoxHelper.BelrevelMsgBox(this.Handle, ResourceStrings.StringTable.Get(1148), ResourceStrings.StringTable.Get(9072), true, ResourceStrings.StringTable.Get(986), false, ResourceStrings.StringTable.Get(1042), "", false);
 			return;
 		}
-		Point3d value = point.Value;
-		point = editor.GetCorner(ResourceStrings.StringTable.Get(9096), value);
+		Point3d firstCorner = point.Value;
+		point = editor.GetCorner(ResourceStrings.StringTable.Get(9096), firstCorner);
 		if (point.Status != PromptStatus.OK)
 		{
 			this.Show();
 			MessageBoxHelper.BelrevelMsgBox(this.Handle, ResourceStrings.StringTable.Get(1148), ResourceStrings.StringTable.Get(9072), true, ResourceStrings.StringTable.Get(986), false, ResourceStrings.StringTable.Get(1042), "", false);
 			return;
 		}
-		Point3d value2 = point.Value;
+		Point3d secondCorner = point.Value;
 		editor.WriteMessage(ResourceStrings.StringTable.Get(8788));
 		TkStruct sheet = default(TkStruct);
-		sheet.MaxX = Math.Max(value.X, value2.X);
-		sheet.MaxY = Math.Max(value.Y, value2.Y);
-		sheet.MinX = Math.Min(value.X, value2.X);
-		sheet.MinY = Math.Min(value.Y, value2.Y);
+		sheet.MaxX = Math.Max(firstCorner.X, secondCorner.X);
+		sheet.MaxY = Math.Max(firstCorner.Y, secondCorner.Y);
+		sheet.MinX = Math.Min(firstCorner.X, secondCorner.X);
+		sheet.MinY = Math.Min(firstCorner.Y, secondCorner.Y);
 		// The corners are ordered so that PP1 to PP2 always runs along the longer side. Length
 		// below is then the long edge and Width is the short one, whichever way the rectangle was
 		// dragged.
