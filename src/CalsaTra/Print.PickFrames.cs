@@ -48,7 +48,7 @@ namespace CalsaTra
 			}
 			PlotConfig plotConfig = PlotConfigManager.SetCurrentConfig(SessionState.PrintJob.PrinterName);
 			plotConfig.RefreshMediaNameList();
-			int num = 0;
+			int sizesFound = 0;
 			foreach (string canonicalMediaName in plotConfig.CanonicalMediaNames)
 			{
 				string localMediaName = plotConfig.GetLocalMediaName(canonicalMediaName);
@@ -56,7 +56,7 @@ namespace CalsaTra
 				{
 					if (localMediaName.ToUpper() == "A0")
 					{
-						num++;
+						sizesFound++;
 						mediaNames[0] = canonicalMediaName;
 						Point2d pageSize = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 						// Short side minus margins 0 and 1 gives the printable width; long side
@@ -67,7 +67,7 @@ namespace CalsaTra
 					}
 					else if (localMediaName.ToUpper() == "A1")
 					{
-						num++;
+						sizesFound++;
 						mediaNames[1] = canonicalMediaName;
 						Point2d pageSize2 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 						paperWidths[1] = (int)Math.Min(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
@@ -75,7 +75,7 @@ namespace CalsaTra
 					}
 					else if (localMediaName.ToUpper() == "A2")
 					{
-						num++;
+						sizesFound++;
 						mediaNames[2] = canonicalMediaName;
 						Point2d pageSize3 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 						paperWidths[2] = (int)Math.Min(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
@@ -83,7 +83,7 @@ namespace CalsaTra
 					}
 					else if (localMediaName.ToUpper() == "A3")
 					{
-						num++;
+						sizesFound++;
 						mediaNames[3] = canonicalMediaName;
 						Point2d pageSize4 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 						paperWidths[3] = (int)Math.Min(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
@@ -91,14 +91,14 @@ namespace CalsaTra
 					}
 					else if (localMediaName.ToUpper() == "A4")
 					{
-						num++;
+						sizesFound++;
 						mediaNames[4] = canonicalMediaName;
 						Point2d pageSize5 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 						paperWidths[4] = (int)Math.Min(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - SessionState.PrintSettings.TkPageMargin[0] - SessionState.PrintSettings.TkPageMargin[1];
 						paperLengths[4] = (int)Math.Max(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - SessionState.PrintSettings.TkPageMargin[2] - SessionState.PrintSettings.TkPageMargin[3];
 					}
 					// Stop scanning media once all five sizes are found.
-					if (num == 5)
+					if (sizesFound == 5)
 					{
 						break;
 					}

@@ -41,7 +41,7 @@ public partial class Print : Form
 		}
 		PlotConfig plotConfig = PlotConfigManager.SetCurrentConfig(CadSession.SessionState.PrintJob.PrinterName);
 		plotConfig.RefreshMediaNameList();
-		int num = 0;
+		int sizesFound = 0;
 		foreach (string canonicalMediaName in plotConfig.CanonicalMediaNames)
 		{
 			string localMediaName = plotConfig.GetLocalMediaName(canonicalMediaName);
@@ -49,7 +49,7 @@ public partial class Print : Form
 			{
 				if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7726))
 				{
-					num++;
+					sizesFound++;
 					mediaNames[0] = canonicalMediaName;
 					Point2d pageSize = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					// The printable short side is the smaller rounded page dimension minus margins
@@ -61,7 +61,7 @@ public partial class Print : Form
 				}
 				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7734))
 				{
-					num++;
+					sizesFound++;
 					mediaNames[1] = canonicalMediaName;
 					Point2d pageSize2 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					paperWidths[1] = (int)Math.Min(Math.Round(pageSize2.X), Math.Round(pageSize2.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
@@ -69,7 +69,7 @@ public partial class Print : Form
 				}
 				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7742))
 				{
-					num++;
+					sizesFound++;
 					mediaNames[2] = canonicalMediaName;
 					Point2d pageSize3 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					paperWidths[2] = (int)Math.Min(Math.Round(pageSize3.X), Math.Round(pageSize3.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
@@ -77,7 +77,7 @@ public partial class Print : Form
 				}
 				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7308))
 				{
-					num++;
+					sizesFound++;
 					mediaNames[3] = canonicalMediaName;
 					Point2d pageSize4 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					paperWidths[3] = (int)Math.Min(Math.Round(pageSize4.X), Math.Round(pageSize4.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
@@ -85,14 +85,14 @@ public partial class Print : Form
 				}
 				else if (localMediaName.ToUpper() == ResourceStrings.StringTable.Get(7750))
 				{
-					num++;
+					sizesFound++;
 					mediaNames[4] = canonicalMediaName;
 					Point2d pageSize5 = plotConfig.GetMediaBounds(canonicalMediaName).PageSize;
 					paperWidths[4] = (int)Math.Min(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[0] - CadSession.SessionState.PrintSettings.TkPageMargin[1];
 					paperLengths[4] = (int)Math.Max(Math.Round(pageSize5.X), Math.Round(pageSize5.Y)) - CadSession.SessionState.PrintSettings.TkPageMargin[2] - CadSession.SessionState.PrintSettings.TkPageMargin[3];
 				}
 				// Once all five sheets have been found, the rest of the media list is skipped.
-				if (num == 5)
+				if (sizesFound == 5)
 				{
 					break;
 				}
