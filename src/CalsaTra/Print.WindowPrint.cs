@@ -225,27 +225,27 @@ public partial class Print : Form
 				{
 					continue;
 				}
-				double num2 = sheet.Width / paperWidths[j];
-				double num3 = sheet.Length / paperLengths[j];
+				double widthScale = sheet.Width / paperWidths[j];
+				double lengthScale = sheet.Length / paperLengths[j];
 				// Sheet j is kept only when the scale across and the scale along agree to three
 				// decimals, so the picked area must have the sheet's proportions. Example: a 400 x
 				// 566 area on a 200 x 283 printable sheet gives 2.0 and 2.0, which match.
-				if (Math.Round(num2 / num3, 3) != 1.0)
+				if (Math.Round(widthScale / lengthScale, 3) != 1.0)
 				{
 					continue;
 				}
-				double num4 = Math.Round(num2, 0);
-				double num5 = Math.Round(num2, 1);
-				double num6 = Math.Round(num2, 2);
-				double num7 = Math.Round(num2, 3);
-				double num8 = Math.Round(num2, 4);
+				double num4 = Math.Round(widthScale, 0);
+				double num5 = Math.Round(widthScale, 1);
+				double num6 = Math.Round(widthScale, 2);
+				double num7 = Math.Round(widthScale, 3);
+				double num8 = Math.Round(widthScale, 4);
 				// The scale must be "round" for its size: from 0.95 up it must be a whole number,
 				// from 0.095 up it must have one decimal, and from 0.00095 up it must have three.
 				// A scale of 2.04 fails because rounding to 0 places gives 2 and rounding to 1
 				// place gives 2.0, which are equal, but 2.04 itself is not whole. The check
 				// compares rounded values, so it allows whatever survives that rounding. If no
 				// sheet passes, the paper fields stay at their default values.
-				if (!((num2 >= 0.95 && num4 == num5) || (num2 < 0.95 && num2 >= 0.095 && num5 == num6) || (num2 < 0.095 && num2 >= 0.00095 && num7 == num8)))
+				if (!((widthScale >= 0.95 && num4 == num5) || (widthScale < 0.95 && widthScale >= 0.095 && num5 == num6) || (widthScale < 0.095 && widthScale >= 0.00095 && num7 == num8)))
 				{
 					continue;
 				}
