@@ -968,12 +968,12 @@ namespace MelroNix
 
                 private void InitNewMenuItem_Click(object sender, EventArgs e)
         {
-            ToolCommands.Inew();
+            ToolCommands.NewDrawingWithUserConfig();
         }
 
                 private void ToggleSnapMenuItem_Click(object sender, EventArgs e)
         {
-            ToolCommands.toggleSnap();
+            ToolCommands.ToggleSnap();
         }
 
 
@@ -985,7 +985,7 @@ namespace MelroNix
 
                 private void CurrentLayerMenuItem_Click(object sender, EventArgs e)
         {
-            ToolCommands.setCurrentLayer();
+            ToolCommands.SetCurrentLayer();
         }
 
                 private void EntityLayerMenuItem_Click(object sender, EventArgs e)
@@ -1002,13 +1002,13 @@ namespace MelroNix
 
                 private void PropertiesDialogMenuItem_Click(object sender, EventArgs e)
         {
-            Application.ShowModalDialog((Form)new ImeReatorSet());
+            Application.ShowModalDialog(new ImeReatorSet());
         }
 
 
                 private void PropertiesOption2MenuItem_Click(object sender, EventArgs e)
         {
-            Application.ShowModalDialog((Form)new LayReatorSet());
+            Application.ShowModalDialog(new LayReatorSet());
         }
 
                 private void MoveMenuItem_Click(object sender, EventArgs e)
