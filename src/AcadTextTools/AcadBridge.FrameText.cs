@@ -70,15 +70,15 @@ namespace AcadTextTools
                 Autodesk.AutoCAD.Geometry.Vector2d Vec = new Autodesk.AutoCAD.Geometry.Vector2d(1, 0);
                 if ((Tk.PP2 - Tk.PP1).IsPerpendicularTo(Vec))
                 {
+                    // The turned corners are paired again so that Pt[0] stays the lower-left and
+                    // Pt[1] the upper-right corner, as the bounds check below expects.
                     if ((Tk.PP2 - Tk.PP1).Y > 0)
                     {
-                        Pt[0] = new Point2d(-Pt[0].Y, Pt[0].X);
-                        Pt[1] = new Point2d(-Pt[1].Y, Pt[1].X);
+                        Pt = new Point2d[] { new Point2d(-Pt[1].Y, Pt[0].X), new Point2d(-Pt[0].Y, Pt[1].X) };
                     }
                     else
                     {
-                        Pt[0] = new Point2d(Pt[0].Y, -Pt[0].X);
-                        Pt[1] = new Point2d(Pt[1].Y, -Pt[1].X);
+                        Pt = new Point2d[] { new Point2d(Pt[0].Y, -Pt[1].X), new Point2d(Pt[1].Y, -Pt[0].X) };
                     }
                 }
                 // Without a rotated UCS, the re-based offsets are added to the frame corner that
