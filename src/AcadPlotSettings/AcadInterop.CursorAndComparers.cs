@@ -152,7 +152,8 @@ namespace AcadPlotSettings
             if ((SessionState.IsBusy))
             {
             // The handle read from offset 32 of the drawing view is the window drawn on; GetDC is
-            // asked for a device context of that window on every pass.
+            // asked for a device context of that window on every pass, and it is released at the
+            // end of the pass.
             IntPtr drawingViewHandle = Marshal.ReadIntPtr(GetAcadDwgView(), 32);
 
             IntPtr deviceContext = WindowMessaging.NativeMethods.GetDC(drawingViewHandle);
@@ -168,7 +169,8 @@ namespace AcadPlotSettings
             // at the pointer.
             WindowMessaging.NativeMethods.ScreenToClient(drawingViewHandle, ref cursorPosition);
 
-            WindowMessaging.NativeMethods.TextOut(deviceContext, cursorPosition.X, cursorPosition.Y, new StringBuilder(SessionState.LastMessage), SessionState.LastMessage.Length * 2);
+            WindowMessaging.NativeMethods.TextOut(deviceContext, cursorPosition.X, cursorPosition.Y, new StringBuilder(SessionState.LastMessage), Encoding.Default.GetByteCount(SessionState.LastMessage));
+            WindowMessaging.NativeMethods.ReleaseDC(drawingViewHandle, deviceContext);
             }
 
             // The status text is redrawn about twice a second; while no work runs, the loop only

@@ -239,7 +239,8 @@ namespace AcadTextTools {
                     WindowMessaging.NativeMethods.SetBkMode(deviceContext, 1);
                     System.Drawing.Point cursorPoint = System.Windows.Forms.Cursor.Position;
                     WindowMessaging.NativeMethods.ScreenToClient(windowHandle, ref cursorPoint);
-                    WindowMessaging.NativeMethods.TextOut(deviceContext, cursorPoint.X, cursorPoint.Y, new System.Text.StringBuilder(AppState.CursorText), AppState.CursorText.Length * 2);
+                    WindowMessaging.NativeMethods.TextOut(deviceContext, cursorPoint.X, cursorPoint.Y, new System.Text.StringBuilder(AppState.CursorText), System.Text.Encoding.Default.GetByteCount(AppState.CursorText));
+                    WindowMessaging.NativeMethods.ReleaseDC(windowHandle, deviceContext);
                 }
                 System.Threading.Thread.Sleep(500);
             }

@@ -60,6 +60,9 @@ namespace WindowMessaging
 		public static extern IntPtr GetDC(IntPtr hWnd);
 
 		[DllImport("user32.dll")]
+		public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
+		[DllImport("user32.dll")]
 		public static extern bool ScreenToClient(IntPtr hWnd, ref System.Drawing.Point lpPoint);
 
 		[DllImport("winspool.drv", CharSet = CharSet.Unicode, EntryPoint = "OpenPrinterW")]

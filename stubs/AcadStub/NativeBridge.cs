@@ -26,7 +26,7 @@ namespace AcadStub.Native
         {
             Send, Post, Rect, SetPos, Focus, Capture, Long, Key, Metric, ToClient, Parent, GetDC, Font, Font8, Select,
             TextColor, BkMode, Text, Text8, Printer, AddForm, DelForm, Command, Command8, DbMod, GetView, SetView,
-            DwgView, Plotter, Find, OleDialog
+            DwgView, Plotter, Find, OleDialog, ReleaseDC
         }
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
@@ -47,6 +47,7 @@ namespace AcadStub.Native
 
         private static Callback callback;
         private static readonly Dictionary<IntPtr, object> GdiObjects = new Dictionary<IntPtr, object>();
+        private static int nextGdiObject;
 
         private class DeviceContext
         {
@@ -120,6 +121,8 @@ namespace AcadStub.Native
                 case Op.Text:
                 case Op.Text8:
                     return Draw(op, GdiObjects.TryGetValue(a, out object dc) ? dc as DeviceContext : null, b, c, d);
+                case Op.ReleaseDC:
+                    lock (GdiObjects) return GdiObjects.Remove(b) ? (IntPtr)1 : IntPtr.Zero;
             }
             if (op <= Op.GetDC)
             {
@@ -211,7 +214,7 @@ namespace AcadStub.Native
             }
             int[] xy = new int[2];
             Marshal.Copy(b, xy, 0, 2);
-            string text = op == Op.Text ? Marshal.PtrToStringUni(c, (int)(long)d) : Marshal.PtrToStringAnsi(c);
+            string text = op == Op.Text ? Marshal.PtrToStringUni(c, (int)(long)d) : Marshal.PtrToStringAnsi(c, (int)(long)d);
             return OnUi(dc.Window, () =>
             {
                 // COLORREF is 0x00BBGGRR; background mode 1 is TRANSPARENT, 2 OPAQUE (on white).
@@ -292,7 +295,7 @@ namespace AcadStub.Native
         {
             lock (GdiObjects)
             {
-                IntPtr handle = (IntPtr)(0x1000 + GdiObjects.Count);
+                IntPtr handle = (IntPtr)(0x1000 + nextGdiObject++);
                 GdiObjects[handle] = o;
                 return handle;
             }

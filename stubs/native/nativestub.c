@@ -27,7 +27,8 @@ enum
 {
     OP_SEND, OP_POST, OP_RECT, OP_SETPOS, OP_FOCUS, OP_CAPTURE, OP_LONG, OP_KEY, OP_METRIC, OP_TOCLIENT,
     OP_PARENT, OP_GETDC, OP_FONT, OP_FONT8, OP_SELECT, OP_TEXTCOLOR, OP_BKMODE, OP_TEXT, OP_TEXT8, OP_PRINTER, OP_ADDFORM,
-    OP_DELFORM, OP_COMMAND, OP_COMMAND8, OP_DBMOD, OP_GETVIEW, OP_SETVIEW, OP_DWGVIEW, OP_PLOTTER, OP_FIND, OP_OLEDIALOG
+    OP_DELFORM, OP_COMMAND, OP_COMMAND8, OP_DBMOD, OP_GETVIEW, OP_SETVIEW, OP_DWGVIEW, OP_PLOTTER, OP_FIND, OP_OLEDIALOG,
+    OP_RELEASEDC
 };
 
 typedef intptr_t (*callback_fn)(int op, intptr_t a, intptr_t b, intptr_t c, intptr_t d);
@@ -100,9 +101,10 @@ int ScreenToClient(intptr_t hwnd, int32_t *point) { return (int)call(OP_TOCLIENT
 /* ---- gdi32.dll: a device context and a font are handles that managed code keeps ---- */
 
 intptr_t GetDC(intptr_t hwnd) { return call(OP_GETDC, hwnd, 0, 0, 0); }
+int ReleaseDC(intptr_t hwnd, intptr_t dc) { return (int)call(OP_RELEASEDC, hwnd, dc, 0, 0); }
 
-/* The W forms take UTF-16 text; the plain (ANSI) forms take UTF-8 under Mono, where a code page's
- * "two bytes for each double-byte character" count no longer fits, so their text runs to its terminator. */
+/* The W forms take UTF-16 text and count characters; the plain (ANSI) forms take UTF-8 under Mono and count its
+ * bytes. */
 int32_t CreateFontW(int32_t height, int32_t width, int32_t escapement, int32_t orientation, int32_t weight,
                     uint32_t italic, uint32_t underline, uint32_t strikeout, uint32_t charset, uint32_t outprecision,
                     uint32_t clipprecision, uint32_t quality, uint32_t pitch, const wchar *face)
@@ -133,7 +135,7 @@ int TextOutW(intptr_t dc, int32_t x, int32_t y, const wchar *text, int32_t lengt
 int TextOut(intptr_t dc, int32_t x, int32_t y, const char *text, int32_t length)
 {
     int32_t xy[2] = { x, y };
-    return (int)call(OP_TEXT8, dc, (intptr_t)xy, (intptr_t)text, 0);
+    return (int)call(OP_TEXT8, dc, (intptr_t)xy, (intptr_t)text, length);
 }
 int TextOutA(intptr_t, int32_t, int32_t, const char *, int32_t) ALIAS(TextOut);
 
