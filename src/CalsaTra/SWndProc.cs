@@ -42,6 +42,7 @@ namespace CalsaTra
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static int CollectLayouts()
 		{
+			DocumentLock docLock = null;
 			try
 			{
 				Document doc = null;
@@ -61,7 +62,7 @@ namespace CalsaTra
 				{
 					return -2;
 				}
-				doc.LockDocument();
+				docLock = doc.LockDocument();
 				bool DriverOk = false;
 				IEnumerator enumerator = PlotConfigManager.Devices.GetEnumerator();
 				try
@@ -85,6 +86,7 @@ namespace CalsaTra
 				}
 				if (!DriverOk)
 				{
+					docLock.Dispose();
 					return -3;
 				}
 				TypedValue[] filter;
@@ -134,6 +136,8 @@ namespace CalsaTra
 						SessionState.SortedSheets.Clear();
 					}
 				}
+				// The lock is released before the drawing is closed.
+				docLock.Dispose();
 				HostApplicationServices.WorkingDatabase = doc.Database;
 				try
 				{
@@ -151,6 +155,10 @@ namespace CalsaTra
 			}
 			catch
 			{
+				if (docLock != null)
+				{
+					docLock.Dispose();
+				}
 				return -999;
 			}
 		}
