@@ -1044,8 +1044,8 @@ namespace MelroNix
             Document doc = Application.DocumentManager.MdiActiveDocument;
 
             // A database change started from a modeless form needs a document lock, because it
-            // does not run inside a command context.
-            doc.LockDocument();
+            // does not run inside a command context; it is released when the handler returns.
+            using DocumentLock docLock = doc.LockDocument();
 
             SelectionSet selSet = doc.Editor.SelectAll(new SelectionFilter(filterlist)).Value;
 
@@ -1208,7 +1208,7 @@ namespace MelroNix
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             Editor ed = doc.Editor;
-            Application.DocumentManager.MdiActiveDocument.LockDocument();
+            using DocumentLock docLock = Application.DocumentManager.MdiActiveDocument.LockDocument();
             
             // Escape (char 27) cancels any command already running before the prompts start.
             char  escape = Convert.ToChar(27);
@@ -1305,7 +1305,7 @@ namespace MelroNix
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;
-            Application.DocumentManager.MdiActiveDocument.LockDocument();
+            using DocumentLock docLock = Application.DocumentManager.MdiActiveDocument.LockDocument();
 
             char escape = Convert.ToChar(27);
             AcadBridge.SendBelrevelString(escape.ToString());
