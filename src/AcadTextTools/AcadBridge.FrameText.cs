@@ -125,11 +125,14 @@ namespace AcadTextTools
                             LayerTableRecord Ltr = (LayerTableRecord)Tr.GetObject(MTxt.LayerId, OpenMode.ForRead);
                             if (!Ltr.IsOff) if (!Ltr.IsFrozen)
                                 {
-                                    Ltr.UpgradeOpen();
+                                    // A layer already upgraded for an earlier text in this
+                                    // transaction is open for write, and a second upgrade throws.
+                                    if (!Ltr.IsWriteEnabled) Ltr.UpgradeOpen();
                                     Ltr.IsLocked = false;
                                     DBObjectCollection DBCol = new DBObjectCollection();
                                     MTxt.UpgradeOpen();
                                     MTxt.Explode(DBCol);
+                                    foreach (DBObject Piece in DBCol) Piece.Dispose();
                                 }
                         }
                     }

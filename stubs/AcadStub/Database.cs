@@ -68,6 +68,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Database Database => database;
         public bool IsErased { get; internal set; }
         public void UpgradeOpen() => database?.TransactionManager.TopTransaction?.OpenedForWrite(this);
+        public bool IsWriteEnabled => database?.TransactionManager.TopTransaction?.IsOpenedForWrite(this) ?? false;
         public void Erase() => Erase(true);
         public void Erase(bool erasing) { IsErased = erasing; }
         protected override bool KeepAlive => database != null;
@@ -270,6 +271,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public TransactionManager TransactionManager => manager;
 
         internal void Added(DBObject o) => added.Add(o);
+
+        internal bool IsOpenedForWrite(DBObject o) => opened.ContainsKey(o) || added.Contains(o);
 
         internal void OpenedForWrite(DBObject o)
         {
