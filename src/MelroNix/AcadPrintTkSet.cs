@@ -167,10 +167,11 @@ namespace MelroNix
 			// This runs on FormClosed, so the values are committed to AppState and the
 			// configuration file however the form is closed.
 			AppState.PrintSettings.TkSetReference = cmbSelfRef.SelectedIndex;
-			// The text must parse as Int32. An empty box throws FormatException, and more than ten
-			// digits throws OverflowException.
-			AppState.PrintSettings.TkSetPaperLenght = Convert.ToInt32(txbLenght.Text);
-			AppState.PrintSettings.TkSetPaperWidth = Convert.ToInt32(txbHigh.Text);
+			// A box whose text does not parse as Int32 (empty, or more than ten digits) keeps the
+			// stored size.
+			int paperSize;
+			if (int.TryParse(txbLenght.Text, out paperSize)) AppState.PrintSettings.TkSetPaperLenght = paperSize;
+			if (int.TryParse(txbHigh.Text, out paperSize)) AppState.PrintSettings.TkSetPaperWidth = paperSize;
 			//2.向系统文件写入内容
 			AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1220),AppState.PrintSettings.TkSetWay);
 			AppState.ConfigFile.WriteInteger(StringTable.StringTable.GetString(174), StringTable.StringTable.GetString(1240),AppState.PrintSettings.TkSetReference);

@@ -544,6 +544,8 @@ namespace MelroNix.Tests
                     else if (step == 4)
                     {
                         loaded.AddRange(new[] { grid[1, 0].Value, blocks[1, 0].Value, blocks[2, 0].Value });
+                        // A paper box erased with backspace keeps the stored size.
+                        Field<TextBox>(form, "txbHigh").Text = "";
                         step = 5;
                         Click(Field<Label>(form, "lblCancel"));
                     }
@@ -567,6 +569,7 @@ namespace MelroNix.Tests
             Assert.Equal(1, AppState.PrintSettings.TkSetWay);
             Assert.Equal(140d, AppState.PrintSettings.TkSetPoint[0].MaxPoint.X);
             Assert.Equal("V1", AppState.PrintSettings.TkSelfBlock[0].Value);
+            Assert.Equal(297, AppState.PrintSettings.TkSetPaperWidth);
         }
 
         /// <summary>Drawings the batch list takes: their names end in the drawing extension, a hidden string.</summary>
