@@ -260,12 +260,10 @@ namespace AcadPlotSettings
                     if (pProgress == null && showProgress)
                     {
                         // The progress maximum allows 8 steps per page, though 4 PerformStep calls
-                        // are made per page. The dialog runs modally on its own thread so this
-                        // loop keeps going.
+                        // are made per page. The dialog is modeless on this thread, which updates
+                        // it; the DoEvents after each page lets it draw.
                         pProgress = new MelroNix.AcadPrintInPrintProgress(sheets.Count * SessionState.PrintJob.PrintCopies * (5 + 3));
-                        Thread pProgress_Thread = new Thread(new ParameterizedThreadStart(
-                            ShowProgressDialog));
-                        pProgress_Thread.Start(pProgress);
+                        ShowProgressDialog(pProgress);
                     }
                     if (showProgress)
                     {
@@ -397,7 +395,7 @@ namespace AcadPlotSettings
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ShowProgressDialog(object form)
         {
-            AcadApp.ShowModalDialog((Form)form);
+            AcadApp.ShowModelessDialog((Form)form);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Point2d WcsPointToViewPoint(Point2d pt)
