@@ -276,7 +276,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal void OpenedForWrite(DBObject o)
         {
-            if (!opened.ContainsKey(o) && !added.Contains(o)) opened[o] = o.Snapshot();
+            if (!IsOpenedForWrite(o)) opened[o] = o.Snapshot();
             o.database.Modified = true;
         }
 
